@@ -1,0 +1,67 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Drawing;
+using System.Windows.Forms;
+using Borland.Delphi;
+using Zalveria.Math.Single.Controls;
+using Zalveria.Math.Single;
+
+namespace Zalveria.Signal.Single
+{
+	[ToolboxItem(true)]
+	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalStatsBufferList), "TSignalStatsBufferList.bmp")]
+	[DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
+	public partial class TSignalStatsBufferList: TAnalysisList
+	{
+		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
+		public partial class MetaTSignalStatsBufferList: TAnalysisList.MetaTAnalysisList
+		{
+			
+			// Methods
+			public MetaTSignalStatsBufferList(){
+				// Instance type for the signal stats buffer list. It shares TAnalysisList as
+				// parent with the spectrum variant.
+				this.FInstanceTypeHandle = typeof(TSignalStatsBufferList).TypeHandle;
+				// Parent link, and reading it triggers TAnalysisList's static setup.
+				this.FClassParent = TAnalysisList.MetaTAnalysisList.Instance;
+			}
+			
+			/// <summary>
+			/// Instance first, then TSignalStatsBufferList's class constructor.
+			/// </summary>
+			static MetaTSignalStatsBufferList(){
+				Instance = new TSignalStatsBufferList.MetaTSignalStatsBufferList();
+				RuntimeHelpers.RunClassConstructor(typeof(TSignalStatsBufferList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Unowned list.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307(){
+				object result = new TSignalStatsBufferList();
+				return result;
+			}
+			
+			/// <summary>
+			/// List created through a container.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307(IContainer Container){
+				object result = new TSignalStatsBufferList(Container);
+				return result;
+			}
+
+			/// <summary>
+			/// Owner factory override for TSignalStatsBufferList.
+			/// </summary>
+			public override object __n44d8890f883820620ec58307(Component AOwner)
+			{
+				object result = new TSignalStatsBufferList(AOwner);
+				return result;
+			}
+		}
+	}
+}

@@ -1,0 +1,66 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalBandpassList), nameof(TSignalIncBufferList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalBandpassList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class cg : TSignalList.ai
+		{
+			/// <summary>
+			/// Binds this reference to TSignalBandpassList with the list parent gd.
+			/// </summary>
+			public cg()
+			{
+				FInstanceTypeHandle = typeof(TSignalBandpassList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Keeps one shared reference in hw, then runs the TSignalBandpassList static
+			/// constructor so its class data exists before instances are created.
+			/// </summary>
+			static cg()
+			{
+				hw = new TSignalBandpassList.cg();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalBandpassList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Creates a TSignalBandpassList bare, inside a container, or with an owner.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalBandpassList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalBandpassList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalBandpassList(AOwner);
+				return result;
+			}
+		}
+	}
+}

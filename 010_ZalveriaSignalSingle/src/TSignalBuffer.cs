@@ -1,0 +1,62 @@
+namespace Zalveria.Signal.Single
+{
+	using System;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalBuffer), nameof(TSignalBuffer) + ".bmp")]
+	[ToolboxItem(true)]
+	public partial class TSignalBuffer : TSignal
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class bp : TSignal.ad
+		{
+			/// <summary>
+			/// Describes TSignalBuffer and records TSignal.ad.fy as its parent reference.
+			/// </summary>
+			public bp()
+			{
+				FInstanceTypeHandle = typeof(TSignalBuffer).TypeHandle;
+				FClassParent = TSignal.ad.fy;
+			}
+
+			/// <summary>
+			/// Keeps one class reference in hi, then runs the TSignalBuffer static constructor so
+			/// the type is ready before designers create instances.
+			/// </summary>
+			static bp()
+			{
+				hi = new TSignalBuffer.bp();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBuffer).TypeHandle);
+			}
+
+			/// <summary>
+			/// Creates a TSignalBuffer for an owner, alone or inside a container.
+			/// </summary>
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalBuffer(AOwner);
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalBuffer();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalBuffer(Container);
+				return result;
+
+			}
+		}
+	}
+}

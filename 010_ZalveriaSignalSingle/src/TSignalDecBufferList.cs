@@ -1,0 +1,66 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalDecBufferList), nameof(TSignalDecBufferList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalDecBufferList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class ca : TSignalList.ai
+		{
+			/// <summary>
+			/// Binds this reference to TSignalDecBufferList with the common list parent gd.
+			/// </summary>
+			public ca()
+			{
+				FInstanceTypeHandle = typeof(TSignalDecBufferList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Keeps one shared reference in hr, then runs the TSignalDecBufferList static
+			/// constructor so the class is ready before its first instance is created.
+			/// </summary>
+			static ca()
+			{
+				hr = new TSignalDecBufferList.ca();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalDecBufferList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Factory overloads for a bare, container-hosted or owned TSignalDecBufferList.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalDecBufferList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalDecBufferList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalDecBufferList(AOwner);
+				return result;
+			}
+		}
+	}
+}

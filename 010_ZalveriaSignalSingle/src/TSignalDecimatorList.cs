@@ -1,0 +1,66 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalDecimatorList), nameof(TSignalDecimatorList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalDecimatorList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class cc : TSignalList.ai
+		{
+			/// <summary>
+			/// Binds this reference to TSignalDecimatorList and chains it to the list parent gd.
+			/// </summary>
+			public cc()
+			{
+				FInstanceTypeHandle = typeof(TSignalDecimatorList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Keeps one shared reference in hs, then runs the TSignalDecimatorList static
+			/// constructor so its type setup is done before any instance is created.
+			/// </summary>
+			static cc()
+			{
+				hs = new TSignalDecimatorList.cc();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalDecimatorList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Overloads build a TSignalDecimatorList without an owner, in a container, or owned.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalDecimatorList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalDecimatorList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalDecimatorList(AOwner);
+				return result;
+			}
+		}
+	}
+}

@@ -1,0 +1,67 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalDemodulatorList), nameof(TSignalDemodulatorList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalDemodulatorList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class ce : TSignalList.ai
+		{
+
+			/// <summary>
+			/// Binds this reference to TSignalDemodulatorList with the list parent gd.
+			/// </summary>
+			public ce()
+			{
+				FInstanceTypeHandle = typeof(TSignalDemodulatorList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Keeps one shared reference in hu, then runs the TSignalDemodulatorList static
+			/// constructor so type initialization completes before instances are requested.
+			/// </summary>
+			static ce()
+			{
+				hu = new TSignalDemodulatorList.ce();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalDemodulatorList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Factory overloads for a bare, container-hosted or owned TSignalDemodulatorList.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalDemodulatorList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalDemodulatorList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalDemodulatorList(AOwner);
+				return result;
+			}
+		}
+	}
+}

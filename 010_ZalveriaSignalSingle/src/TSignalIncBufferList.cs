@@ -1,0 +1,66 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalIncBufferList), nameof(TSignalIncBufferList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalIncBufferList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class bx : TSignalList.ai
+		{
+			/// <summary>
+			/// Binds this reference to TSignalIncBufferList with the common list parent gd.
+			/// </summary>
+			public bx()
+			{
+				FInstanceTypeHandle = typeof(TSignalIncBufferList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Stores the one shared reference in hq, then runs the TSignalIncBufferList static
+			/// constructor so the type is initialized before instances are created.
+			/// </summary>
+			static bx()
+			{
+				hq = new TSignalIncBufferList.bx();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalIncBufferList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Overloads produce an unowned, container-hosted or owned TSignalIncBufferList.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalIncBufferList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalIncBufferList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalIncBufferList(AOwner);
+				return result;
+			}
+		}
+	}
+}

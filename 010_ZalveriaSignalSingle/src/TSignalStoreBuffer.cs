@@ -1,0 +1,62 @@
+namespace Zalveria.Signal.Single
+{
+	using System;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalStoreBuffer), nameof(TSignalStoreBuffer) + ".bmp")]
+	[ToolboxItem(true)]
+	public partial class TSignalStoreBuffer : TSignal
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class bq : TSignal.ad
+		{
+			/// <summary>
+			/// Describes TSignalStoreBuffer and records TSignal.ad.fy as the parent reference.
+			/// </summary>
+			public bq()
+			{
+				FInstanceTypeHandle = typeof(TSignalStoreBuffer).TypeHandle;
+				FClassParent = TSignal.ad.fy;
+			}
+
+			/// <summary>
+			/// Stores the one shared reference in hj, then runs the TSignalStoreBuffer static
+			/// constructor so the class is initialized before first use.
+			/// </summary>
+			static bq()
+			{
+				hj = new TSignalStoreBuffer.bq();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalStoreBuffer).TypeHandle);
+			}
+
+			/// <summary>
+			/// Builds a TSignalStoreBuffer with an owner, without one, or within a container.
+			/// </summary>
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalStoreBuffer(AOwner);
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalStoreBuffer();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalStoreBuffer(Container);
+				return result;
+
+			}
+		}
+	}
+}

@@ -1,0 +1,68 @@
+namespace Zalveria.Signal.Single
+{
+	using Zalveria.Math.Single;
+	using Zalveria.Math.Single.Controls;
+	using System;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Drawing;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxBitmap(typeof(TSignalStoreBufferList), nameof(TSignalStoreBufferList) + ".bmp")]
+	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
+	[ToolboxItem(true)]
+	public partial class TSignalStoreBufferList : TSignalList
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class br : TSignalList.ai
+		{
+
+			/// <summary>
+			/// Binds this reference to TSignalStoreBufferList with TSignalList.ai.gd as its parent
+			/// entry.
+			/// </summary>
+			public br()
+			{
+				FInstanceTypeHandle = typeof(TSignalStoreBufferList).TypeHandle;
+				FClassParent = TSignalList.ai.gd;
+			}
+
+			/// <summary>
+			/// Keeps one shared class reference in hk, then runs the TSignalStoreBufferList static
+			/// constructor so type setup finishes before any instance exists.
+			/// </summary>
+			static br()
+			{
+				hk = new TSignalStoreBufferList.br();
+                RuntimeHelpers.RunClassConstructor(typeof(TSignalStoreBufferList).TypeHandle);
+			}
+
+			/// <summary>
+			/// Factory overloads for an unowned, container-hosted or owned TSignalStoreBufferList.
+			/// </summary>
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSignalStoreBufferList();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSignalStoreBufferList(Container);
+				return result;
+			}
+
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSignalStoreBufferList(AOwner);
+				return result;
+			}
+		}
+	}
+}

@@ -1,0 +1,60 @@
+namespace Zalveria.Signal.Single
+{
+	using System;
+	using System.ComponentModel;
+	using System.Runtime.InteropServices;
+
+	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
+	[ToolboxItem(false)]
+	public partial class TSpectrumFilter : TSignal
+	{
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public partial class bw : TSignal.ad
+		{
+			/// <summary>
+			/// Describes TSpectrumFilter and records TSignal.ad.fy as its parent.
+			/// </summary>
+			public bw()
+			{
+				FInstanceTypeHandle = typeof(TSpectrumFilter).TypeHandle;
+				FClassParent = TSignal.ad.fy;
+			}
+
+			/// <summary>
+			/// Stores the shared reference in hp, then runs the TSpectrumFilter static constructor
+			/// so the class is initialized before instances are made.
+			/// </summary>
+			static bw()
+			{
+				hp = new TSpectrumFilter.bw();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrumFilter).TypeHandle);
+			}
+
+			/// <summary>
+			/// Creates a TSpectrumFilter with an owner, alone, or in a container.
+			/// </summary>
+			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+			{
+			    object result;
+				result = new TSpectrumFilter(AOwner);
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307()
+			{
+			    object result;
+				result = new TSpectrumFilter();
+				return result;
+			}
+
+			public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container)
+			{
+			    object result;
+				result = new TSpectrumFilter(Container);
+				return result;
+
+			}
+		}
+	}
+}

@@ -1,0 +1,148 @@
+namespace Zalveria.Signal.Single {
+    using Borland.Delphi;
+    using System;
+    using Zalveria.Math.Single;
+    
+    
+    /// <summary>
+    /// TSignalBrowse класс.
+    /// </summary>
+    [TUnitNameAttribute("Zalveria.Signal.Single.FileSignal")]
+    [System.Drawing.ToolboxBitmapAttribute(typeof(TSignalBrowse), "TSignalBrowse.bmp")]
+    [System.ComponentModel.ToolboxItem(true)]
+    public partial class TSignalBrowse : TAnalysis {
+        
+        /// <summary>
+        /// TSignalBrowse.eq класс.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisible(false)]
+        [System.CLSCompliant(false)]
+        public partial class eq : TAnalysis.v {
+            
+            /// <summary>
+            /// eq конструктор.
+            /// </summary>
+            public eq() {
+                // Each instance records the handle of the component type it creates, so this
+                // metaclass object stands for TSignalBrowse.
+                this.FInstanceTypeHandle = typeof(TSignalBrowse).TypeHandle;
+                // Linking to TAnalysis.v.ft makes the parent's metaclass object the ancestor in
+                // the class chain, matching the TAnalysis base class.
+                this.FClassParent = TAnalysis.v.ft;
+            }
+            
+            static eq() {
+                // The static constructor builds the single shared metaclass object and stores it
+                // in kb before anything reads that field.
+                kb = new TSignalBrowse.eq();
+                // Forcing the TSignalBrowse static constructor here means its static state is set
+                // up by the time this metaclass object is used.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBrowse).TypeHandle);
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <param name="AOwner">System.ComponentModel.Component тип</param>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                // This overload overrides the inherited Component factory, so a call through the
+                // base metaclass still yields a TSignalBrowse.
+                object result = new TSignalBrowse(AOwner);
+                return result;
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public virtual object __n44d8890f883820620ec58307() {
+                // The parameterless overload builds a component with no owner or container.
+                object result = new TSignalBrowse();
+                return result;
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <param name="Container">System.ComponentModel.IContainer тип</param>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
+                // The container overload passes Container to the constructor, which sets up the
+                // new component with that container.
+                object result = new TSignalBrowse(Container);
+                return result;
+            }
+        }
+    }
+    
+    /// <summary>
+    /// TSignalBrowseList класс.
+    /// </summary>
+    [TUnitNameAttribute("Zalveria.Signal.Single.FileSignal")]
+    [System.Drawing.ToolboxBitmapAttribute(typeof(TSignalBrowseList), "TSignalBrowseList.bmp")]
+    [System.ComponentModel.ToolboxItem(true)]
+    public partial class TSignalBrowseList : TSignalList {
+        
+        /// <summary>
+        /// TSignalBrowseList.er класс.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisible(false)]
+        [System.CLSCompliant(false)]
+        public partial class er : TSignalList.ai {
+            
+            /// <summary>
+            /// er конструктор.
+            /// </summary>
+            public er() {
+                // The handle ties this metaclass object to TSignalBrowseList rather than its
+                // TSignalList base.
+                this.FInstanceTypeHandle = typeof(TSignalBrowseList).TypeHandle;
+                // The ancestor in the class chain is the shared TSignalList.ai.gd object,
+                // following the TSignalList base class.
+                this.FClassParent = TSignalList.ai.gd;
+            }
+            
+            static er() {
+                // The shared metaclass object is stored in kc once, when this type is first
+                // touched.
+                kc = new TSignalBrowseList.er();
+                // Running the TSignalBrowseList static constructor now keeps its static setup
+                // ahead of any use of kc.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBrowseList).TypeHandle);
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public virtual object __n44d8890f883820620ec58307() {
+                // Returns a new list component with no owner or container.
+                object result = new TSignalBrowseList();
+                return result;
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <param name="Container">System.ComponentModel.IContainer тип</param>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
+                object result = new TSignalBrowseList(Container);
+                return result;
+            }
+            
+            /// <summary>
+            /// __n44d8890f883820620ec58307 метод.
+            /// </summary>
+            /// <param name="AOwner">System.ComponentModel.Component тип</param>
+            /// <returns>Возвращает новый экземпляр</returns>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                // Overriding the Component overload lets factory calls made through the base
+                // metaclass return a TSignalBrowseList.
+                object result = new TSignalBrowseList(AOwner);
+                return result;
+            }
+        }
+    }
+}

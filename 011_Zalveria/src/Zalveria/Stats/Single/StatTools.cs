@@ -1,0 +1,498 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
+
+using Zalveria.Stats.Single.Units;
+namespace Zalveria.Stats.Single
+{
+	//------------------------------------------------------------------------------------------------
+	// TMtxMDScaling
+	//------------------------------------------------------------------------------------------------
+	[ToolboxItem(true)]
+	[ToolboxBitmap(typeof(TMtxMDScaling), "TMtxMDScaling.bmp")]
+	[TUnitName("Zalveria.Stats.Single.StatTools")]
+	public class TMtxMDScaling : TMtxComponent
+	{
+		//internals
+		internal bool FDirty;
+		internal TMDScalingMethod FScalingMethod;
+		internal bool FAutoUpdate;
+		internal TMDDataFormat FDataFormat;
+		internal TMtx FData;
+		internal TMtx FY;
+		internal TMtx FDHat;
+		internal TVec FEigenValues;
+		internal TMtx internalD;
+		internal float FStress;
+		internal int FDimensions;
+		internal TPWDistMethod FDistanceMethod;
+		//private decls
+		internal void Similarity2Dissimilarity(TMtx S, TMtx D)
+		{
+		
+			((TMtxVec) D).Size( (TMtxVecBase) S);
+
+			for (int i = 0; i <= S.Rows - 1; i++)
+			{
+				for (int j = 0; j <= S.Cols - 1; j++)
+				{
+					// Converts similarity to dissimilarity as d(i,j) = sqrt(s(i,i) + s(j,j) -
+					// s(i,j)), so S must be square. For example s(i,i)=4, s(j,j)=4, s(i,j)=7 gives
+					// sqrt(1) = 1; a negative sum under the root gives no real result.
+					D.Values[(int) i, (int) j] = (float) Borland.Delphi.Units.System.Sqrt(S.Values[(int) i, (int) i] + S.Values[(int) j, (int) j] - S.Values[(int) i, (int) j]);
+					// The mirror write keeps D symmetric even when S is not, and the later pass
+					// over (j,i) overwrites this entry.
+					D.Values[(int) j, (int) i] = D.Values[(int) i, (int) j];
+				}
+			}
+		}	
+		//property methods
+		internal void SetDirty([In] bool Value)
+		{
+		
+			FDirty = Value;
+		}
+		internal void SetScalingMethod([In] TMDScalingMethod Value)
+		{
+		
+			// Dirty reflects only whether the latest assignment changed a value, so a same-value
+			// set clears a flag raised earlier.
+			FDirty =  Value != FScalingMethod;
+			if (FDirty)
+			{
+			
+				FScalingMethod = Value;
+				// While the component is loading, recalculation is deferred so that half-read
+				// properties are not used.
+				if (FAutoUpdate &&  !IsLoading())
+				{
+				
+					Recalc();
+				}
+			}
+		}
+		internal void SetAutoUpdate([In] bool Value)
+		{
+		
+			FAutoUpdate = Value;
+			// Switching AutoUpdate on recalculates at once, even if nothing changed.
+			if (FAutoUpdate &&  !IsLoading())
+			{
+			
+				Recalc();
+			}
+		}
+		internal void SetDataFormat([In] TMDDataFormat Value)
+		{
+		
+			FDirty =  Value != FDataFormat;
+			if (FDirty)
+			{
+			
+				FDataFormat = Value;
+				if (FAutoUpdate &&  !IsLoading())
+				{
+				
+					Recalc();
+				}
+			}
+		}
+		internal void SetData([In] TMtx Value)
+		{
+		
+			// object.Equals compares references here, so assigning the same matrix instance leaves
+			// Dirty false.
+			FDirty =  !object.Equals(FData, Value);
+			if (FDirty &&  Value != null)
+			{
+			
+				// FData is owned by the component, so the values are copied into it and the passed
+				// matrix stays the caller's; this setter never triggers Recalc, even with
+				// AutoUpdate on.
+				FData.Assign( Value);
+			}
+		}	
+		
+		internal void SetDimensions([In] int Value)
+		{
+		
+			FDirty =  FDimensions != Value;
+			if (FDirty)
+			{
+			
+				FDimensions = Value;
+				if (FAutoUpdate &&  !IsLoading())
+				{
+				
+					Recalc();
+				}
+			}
+		}
+		internal void SetDistanceMethod([In] TPWDistMethod Value)
+		{
+		
+			FDirty =  FDistanceMethod != Value;
+			if (FDirty)
+			{
+				FDistanceMethod = Value;
+				if (FAutoUpdate &&  !IsLoading())
+				{
+					Recalc();
+				}
+			}
+		}
+		internal void SetDHat([In] TMtx Value)
+		{
+		
+			FDirty =  !object.Equals(FDHat, Value);
+			// User-supplied fitted distances are only accepted with the custom distance method,
+			// because otherwise Recalc overwrites FDHat.
+			if (FDirty &&  Value != null &&  FDistanceMethod == TPWDistMethod.pwdistCustom)
+			{
+			
+				// The values are copied into the owned FDHat rather than replacing the reference.
+				FDHat.Assign( Value);
+			}
+		}
+		//public decls
+		public void Recalc()
+		{
+	
+			// Every format yields a dissimilarity matrix in internalD, which is then the input for
+			// scaling.
+			switch ( FDataFormat)
+			{
+				case TMDDataFormat.mdFormatDissimilarities:
+					internalD.Copy( (TMtxVec) FData);
+					break;
+				case TMDDataFormat.mdFormatSimilarities:
+					Similarity2Dissimilarity(FData, internalD);
+					break;
+				case TMDDataFormat.mdFormatRaw:
+					// Raw rows are treated as points, with FData.Cols as their dimension, and are
+					// turned into pairwise distances.
+					Statistics.PairwiseDistance(FData, internalD, FData.Cols, FDistanceMethod);
+					break;
+			}
+			// Only metric scaling is computed; any other method leaves the configuration,
+			// eigenvalues and stress from the last run.
+			if (FScalingMethod == TMDScalingMethod.mdScalingMetric)
+			{
+				Statistics.MDScaleMetric(internalD, FY, FEigenValues, FDimensions);
+				// With the custom method, FDHat keeps whatever the user set through DHat.
+				if (FDistanceMethod != TPWDistMethod.pwdistCustom)
+				{
+					Statistics.PairwiseDistance(FY, FDHat, FDimensions, FDistanceMethod);
+				}
+				// A custom DHat can differ in size from the dissimilarities, and stress is then
+				// reported as NaN instead of comparing mismatched matrices.
+				if (internalD.Rows == FDHat.Rows && internalD.Cols == FDHat.Cols)
+				{
+					FStress = Statistics.MDScaleStress(internalD, FDHat);
+				}
+				else
+				{
+					FStress = Math387.NAN;
+				}
+			}
+			
+		}
+		//properties
+		[Browsable(false)]
+		public bool Dirty
+		{
+		
+			get
+			{
+			
+				bool result = FDirty;
+				return result;
+			}
+			[param: In]set
+			{
+			
+				SetDirty( value);
+			}
+		}
+		[Browsable(false)]
+		public TMtx Configuration
+		{
+		
+			get
+			{
+			
+				TMtx result = FY;
+				return result;
+			}
+		}		
+		[Browsable(false)]
+		public TVec EigenValues
+		{
+		
+			get
+			{
+			
+				TVec result = FEigenValues;
+				return result;
+			}
+		}		
+		[Browsable(false)]
+		public float Stress
+		{
+		
+			get
+			{
+				float result = FStress;
+				return result;
+			}
+		}
+		[Browsable(false)]
+		public TMtx DHat
+		{
+		
+			get
+			{
+			
+				TMtx result = FDHat;
+				return result;
+			}
+			[param: In]set
+			{
+			
+				SetDHat( value);
+			}
+		}
+		[Browsable(false)]
+		public TMtx Dissimilarities
+		{
+			get
+			{
+				TMtx result = internalD;
+				return result;
+			}
+		}
+		//constructors/destructors
+		public TMtxMDScaling(Component AOwner)
+			: base( AOwner)
+		{
+			
+			FDirty = false;
+			FAutoUpdate = false;
+			// The default dimension of 1 matches the DefaultValue on Dimensions.
+			FDimensions = 1;
+			FScalingMethod  = TMDScalingMethod.mdScalingMetric;
+			// This differs from the DefaultValue of mdFormatRaw declared on DataFormat, so the
+			// designer may not stream dissimilarities as a non-default value.
+			FDataFormat  = TMDDataFormat.mdFormatDissimilarities;
+			FDistanceMethod  = TPWDistMethod.pwdistEuclidian;
+			FData = new TMtx();
+			FDHat = new TMtx();
+			FY = new TMtx();
+			FEigenValues = new TVec();
+			internalD = new TMtx();
+		}
+		public TMtxMDScaling(IContainer aContainer):this()
+		{
+			aContainer.Add(this);
+		}
+		/// <summary>
+		/// The parameterless constructor passes a null owner and leaves the component unsited.
+		/// </summary>
+		public TMtxMDScaling() : this((Component) null)
+		{
+			
+			Site = null;
+		}
+		public override void Destroy()
+		{ 
+			// The Disposed_ guard makes repeated Destroy calls free the owned matrices only once.
+			if (!this.Disposed_) 
+			{
+				
+				FData.Destroy();
+				FDHat.Destroy();
+				FY.Destroy();
+				FEigenValues.Destroy();
+				internalD.Destroy();
+				base.Destroy();
+				Disposed_ = true;
+			}
+		}
+		//properties
+		[Browsable(true)]
+		[Description("If true, any changes to component properties will trigger the Recalc method.")]
+		[DefaultValue(false)]
+		public bool AutoUpdate
+		{
+		
+			get
+			{
+			
+				bool result = FAutoUpdate;
+				return result;
+			}
+			[param: In]set
+			{
+			
+				SetAutoUpdate( value);
+			}
+		}
+		[Category("Settings")]
+		[DefaultValue(TMDScalingMethod.mdScalingMetric)]
+		[Browsable(true)]
+		[Description("Defines multidimensional scaling algorithm.")]
+		public TMDScalingMethod ScalingMethod
+		{
+			get
+			{
+				TMDScalingMethod result = FScalingMethod;
+				return result;
+			}
+			[param: In]set
+			{
+				SetScalingMethod( value);
+			}
+		}
+		[Category("Data")]
+		[DefaultValue(TMDDataFormat.mdFormatRaw)]
+		[Browsable(true)]
+		[Description("Defines Data format.")]
+		public TMDDataFormat DataFormat
+		{
+			get
+			{
+				TMDDataFormat result = FDataFormat;
+				return result;
+			}
+			[param: In]set
+			{
+				SetDataFormat( value);
+			}
+		}
+		public TMtx Data
+		{
+			get
+			{
+				TMtx result = FData;
+				return result;
+			}
+			[param: In]set
+			{
+				SetData( value);
+			}
+		}
+		public bool stored_Data() 
+		{ 
+			// Data is streamed only when the base component allows streaming.
+			bool result = AllowStreaming(); 
+			return result; 
+		} 
+		[Category("Settings")]
+		[DefaultValue((byte) 1)]
+		[Browsable(true)]
+		[Description("Defines reduced dimension size.")]
+		public int Dimensions
+		{
+		
+			get
+			{
+				int result = FDimensions;
+				return result;
+			}
+			[param: In]set
+			{
+			
+				SetDimensions( value);
+			}
+		}
+		[Category("Settings")]
+		[DefaultValue(TPWDistMethod.pwdistEuclidian)]
+		[Browsable(true)]
+		[Description("Defines metric for distance calculation.")]
+		public TPWDistMethod DistanceMethod
+		{
+			get
+			{
+				TPWDistMethod result = FDistanceMethod;
+				return result;
+			}
+			[param: In]set
+			{
+				SetDistanceMethod(value);
+			}
+		}
+	}
+	
+	//------------------------------------------------------------------------------------------------
+	//  TMtxStepwiseReg
+	//------------------------------------------------------------------------------------------------
+	[ToolboxItem(true)]
+	[ToolboxBitmap(typeof(TMtxStepwiseReg), "TMtxStepwiseReg.bmp")]
+	[TUnitName("Zalveria.Stats.Single.StatTools")]
+	public class TMtxStepwiseReg : TMtxMulLinReg
+	{
+		//internals
+		internal TStepwiseModel FModel;
+		
+		//property methods
+		internal void SetModel([In] TStepwiseModel Value)
+		{
+		
+			// FDirty and FAutoUpdate are the inherited regression fields, so the shared Dirty flag
+			// is updated here.
+			FDirty =  FModel != Value;
+			if (FDirty)
+			{
+				FModel = Value;
+				if (FAutoUpdate &&  !IsLoading())
+				{
+					Recalc();
+				}
+			}
+		}
+		//public decls
+		public void Recalc()
+		{
+		}
+		//constructors/destructors
+		public TMtxStepwiseReg(Component AOwner) : base( AOwner)
+		{
+			FModel = TStepwiseModel.swMSE;
+		}
+		public TMtxStepwiseReg(IContainer aContainer) : this()
+		{
+			aContainer.Add(this);
+		}
+		public TMtxStepwiseReg() : this((Component) null)
+		{
+			Site = null;
+		}
+		public override void Destroy()
+		{ 
+			if (!this.Disposed_) 
+			{
+				base.Destroy();
+				Disposed_ = true;
+			}
+		}	    
+		//properties
+		[DefaultValue(TStepwiseModel.swMSE)]
+		[Browsable(true)]
+		public TStepwiseModel Model
+		{
+			get
+			{
+				TStepwiseModel result = FModel;
+				return result;
+			}
+			[param: In]set
+			{
+				SetModel( value);
+			}
+		}
+	}
+}
