@@ -14,10 +14,7 @@ using Zalveria.Math.Single;
 
 namespace Zalveria.Stats.Single
 {
-[TUnitName("Zalveria.Stats.Single.StatTools")]
-[ToolboxItem(true)]
-[ToolboxBitmap(typeof(TMtxAnova), "TMtxAnova.bmp")]
-public class TMtxAnova : TMtxComponent
+public partial class TMtxAnova : TMtxComponent
 {
     internal bool FDirty;
     internal bool FIsAnova1;
@@ -310,10 +307,7 @@ public class TMtxAnova : TMtxComponent
 
 namespace Zalveria.Stats.Single
 {
-[TUnitName("Zalveria.Stats.Single.StatTools")]
-[ToolboxItem(true)]
-[ToolboxBitmap(typeof(TMtxNonLinReg), "TMtxNonLinReg.bmp")]
-public class 
+public partial class 
 TMtxNonLinReg : TMtxComponent
 {
     internal TStrings FVerbose;
@@ -856,12 +850,7 @@ TMtxNonLinReg : TMtxComponent
 
 namespace Zalveria.Stats.Single
 {
-[TUnitName("Zalveria.Stats.Single.StatTools")]
-[ToolboxItem(true)]
-[ToolboxBitmap(typeof(TMtxMulLinReg), "TMtxMulLinReg.bmp")]
-[DesignerCategory("Component")]
-[Designer("Zalveria.Stats.TMulLinRegEditor,Zalveria.Stats")]
-public class TMtxMulLinReg : TMtxComponent
+public partial class TMtxMulLinReg : TMtxComponent
 {
     internal TVec FY;
     internal TMtx FA;

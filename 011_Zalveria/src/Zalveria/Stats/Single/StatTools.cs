@@ -12,10 +12,7 @@ namespace Zalveria.Stats.Single
 	//------------------------------------------------------------------------------------------------
 	// TMtxMDScaling
 	//------------------------------------------------------------------------------------------------
-	[ToolboxItem(true)]
-	[ToolboxBitmap(typeof(TMtxMDScaling), "TMtxMDScaling.bmp")]
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	public class TMtxMDScaling : TMtxComponent
+	public partial class TMtxMDScaling : TMtxComponent
 	{
 		//internals
 		internal bool FDirty;
@@ -430,10 +427,7 @@ namespace Zalveria.Stats.Single
 	//------------------------------------------------------------------------------------------------
 	//  TMtxStepwiseReg
 	//------------------------------------------------------------------------------------------------
-	[ToolboxItem(true)]
-	[ToolboxBitmap(typeof(TMtxStepwiseReg), "TMtxStepwiseReg.bmp")]
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	public class TMtxStepwiseReg : TMtxMulLinReg
+	public partial class TMtxStepwiseReg : TMtxMulLinReg
 	{
 		//internals
 		internal TStepwiseModel FModel;

@@ -11,9 +11,7 @@ namespace Zalveria.Stats.Single
 	/// specificities and their confidence intervals. FPaired and FAlpha are set by the owning
 	/// component.
 	/// </summary>
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class TBinaryTestTable : System.MarshalByRefObject
+	public partial class TBinaryTestTable : System.MarshalByRefObject
 	{
 		internal Int32 FF0;
 		internal Int32 FF1;

@@ -11,10 +11,7 @@ namespace Zalveria.Stats.Single
 	/// Holds two 2x2 tables and pushes the shared Paired and CIAlpha settings down into both of
 	/// them.
 	/// </summary>
-	[System.Drawing.ToolboxBitmap(typeof(TMtxBinaryTest), "TMtxBinaryTest.bmp")]
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	[ToolboxItem(true)]
-	public class TMtxBinaryTest : TMtxComponent
+	public partial class TMtxBinaryTest : TMtxComponent
 	{
 		internal TBinaryTestType FTestType;
 		internal TBinaryTestTable FTest2Table;

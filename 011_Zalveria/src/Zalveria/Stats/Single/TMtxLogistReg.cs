@@ -11,10 +11,7 @@ namespace Zalveria.Stats.Single
 	/// Wraps logistic regression of Y on A, with B as coefficient output and TBStdErr as standard
 	/// errors; Iterations, FMin and StopReason report on the last run.
 	/// </summary>
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	[System.Drawing.ToolboxBitmap(typeof(TMtxLogistReg), "TMtxLogistReg.bmp")]
-	[ToolboxItem(true)]
-	public class TMtxLogistReg : TMtxComponent
+	public partial class TMtxLogistReg : TMtxComponent
 	{
 		internal Boolean FDirty;
 		internal Boolean FAutoUpdate;

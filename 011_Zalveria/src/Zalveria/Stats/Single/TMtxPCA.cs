@@ -11,10 +11,7 @@ namespace Zalveria.Stats.Single
 	/// Wraps principal component analysis over Data; results live in PC, ZScores, EigValues and
 	/// TotalVarPct and are refreshed only by Recalc.
 	/// </summary>
-	[TUnitName("Zalveria.Stats.Single.StatTools")]
-	[System.Drawing.ToolboxBitmap(typeof(TMtxPCA), "TMtxPCA.bmp")]
-	[ToolboxItem(true)]
-	public class TMtxPCA : TMtxComponent
+	public partial class TMtxPCA : TMtxComponent
 	{
 		internal TMtx FZScores;
 		internal TMtx FData;

@@ -3,7 +3,7 @@ using Zalveria.Math.Single;
 using Borland.Delphi;
 using static Zalveria.Math.Single.Units.Math387;
 using static Zalveria.Math.Single.Units.MtxVec;
-using static Zalveria.Stats.Single.Units.Probabilities;
+using static Zalveria.Math.Single.Units.Probabilities;
 
 namespace Zalveria.Stats.Single.Units
 {

@@ -3,12 +3,12 @@ using Zalveria.Math.Single;
 using System;
 using System.Runtime.InteropServices;
 using MtxVec = Zalveria.Math.Single.Units.MtxVec;
-using Math = Zalveria.Math.Single.Units.Math387;
 using Validation = Zalveria.Math.Single.Units.Validation;
 using Probab = Zalveria.Math.Single.Units.Probabilities;
 
 namespace Zalveria.Stats.Single.Units
 {
+    using Math = Zalveria.Math.Single.Units.Math387;
     public sealed partial class Statistics
     {
 

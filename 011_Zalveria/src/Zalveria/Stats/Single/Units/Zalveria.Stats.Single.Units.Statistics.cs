@@ -560,7 +560,7 @@ namespace Zalveria.Stats.Single.Units
 				Range = Max - Min;
 				BinSize = System.Convert.ToSingle(Range / System.Convert.ToDouble(NumBins));
 				InvBin = System.Convert.ToSingle(System.Convert.ToDouble(NumBins) / Range);
-				Results.Size(NumBins, TIntPrecision.i32s);
+				Results.Size(NumBins, TIntPrecision.prInt32);
 				if (CenterBins)
 				{
 					Bins.Size(NumBins);
