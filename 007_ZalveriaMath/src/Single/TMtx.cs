@@ -248,6 +248,17 @@ namespace Zalveria.Math.Single
             return this;
         }
 
+        /// <summary>Toeplitz matrix with first row Row and, below the diagonal, first column Col: element (i, j) is Row[j - i] for j &gt;= i and Col[i - j - 1] for i &gt; j.</summary>
+        public TMtx Toeplitz(TVec Row, TVec Col)
+        {
+            int n = Row.Length;
+            if (Col.Length < n - 1) Math387.ERaise("Toeplitz: Col must hold Row.Length - 1 values");
+            Size(n, n, false);
+            for (int i = 0; i < n; i++)
+                for (int j = 0; j < n; j++) Values[i, j] = j >= i ? Row.Values[j - i] : Col.Values[i - j - 1];
+            return this;
+        }
+
         /// <summary>Vandermonde matrix of XVals with ACols columns: element (i, j) is XVals[i]^j.</summary>
         public TMtx VanderMonde(int ACols, TVec XVals)
         {

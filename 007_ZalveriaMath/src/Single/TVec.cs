@@ -348,6 +348,13 @@ namespace Zalveria.Math.Single
             return (TVec)Copy(Src, Row * Src.Cols, 0, Src.Cols);
         }
 
+        /// <summary>Len elements of row Row of Src, from column Col, written from Index on.</summary>
+        public TVec GetRow(TMtx Src, int Row, int Col, int Index, int Len)
+        {
+            if (Row < 0 || Row >= Src.Rows || Col < 0 || Col + Len > Src.Cols) Math387.ERaise("GetRow: out of range");
+            return (TVec)Copy(Src, Row * Src.Cols + Col, Index, Len);
+        }
+
         public TVec GetCol(TMtx Src, int Col)
         {
             if (Col < 0 || Col >= Src.Cols) Math387.ERaise("GetCol: column out of range");
