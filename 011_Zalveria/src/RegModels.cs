@@ -250,9 +250,9 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
         }
         public static void MulLinFit(TVec B, TMtx X, TVec Y, bool Constant = false, TVec Weights = default) {
             if (Weights != null) {
-                Regress.MulLinRegress(Y, X, B, Weights, Constant, default, default, TRegSolveMethod.smFastest);
+                Regress.MulLinRegress(Y, X, B, Weights, Constant, default, default, TRegSolveMethod.regSolveLQR);
             } else {
-                Regress.MulLinRegress(Y, X, B, Constant, default, default, TRegSolveMethod.smFastest);
+                Regress.MulLinRegress(Y, X, B, Constant, default, default, TRegSolveMethod.regSolveLQR);
             }
         }
         /// <summary>
@@ -328,9 +328,9 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
                     }
                 }
                 if (Weights != null) {
-                    Regress.MulLinRegress(Y, mX, B, Weights, Constant, default, default, TRegSolveMethod.smFastest);
+                    Regress.MulLinRegress(Y, mX, B, Weights, Constant, default, default, TRegSolveMethod.regSolveLQR);
                 } else {
-                    Regress.MulLinRegress(Y, mX, B, Constant, default, default, TRegSolveMethod.smFastest);
+                    Regress.MulLinRegress(Y, mX, B, Constant, default, default, TRegSolveMethod.regSolveLQR);
                 }
                 if (!Constant) {
                     // Without a constant, B[0] is reset to zero so that the shared evaluation

@@ -6,9 +6,4 @@ namespace Zalveria.Math.Single {
  public class TStrings {}
 }
 namespace Zalveria.Stats.Single {
- public class TANOVA1Result {}
- public class TANOVA2Result {}
- public class TRegStats {}
- public partial class TRegStatsClass { public void Dispose(){} }
- public partial class TRegResultClass { public void Dispose(){} }
 }

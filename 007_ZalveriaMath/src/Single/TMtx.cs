@@ -400,18 +400,9 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        public TMtx Mul(TCplx Value)
+        public new TMtx Mul(TCplx Value)
         {
-            if (!FComplex)
-            {
-                if (Value.Im != 0) Math387.ERaise("Mul: a real matrix can not be multiplied by a complex number");
-                return Mul(Value.Re);
-            }
-            for (int i = 0; i < FLength; i++)
-            {
-                TCplx c = FCData[FOffset + i];
-                FCData[FOffset + i] = new TCplx(c.Re * Value.Re - c.Im * Value.Im, c.Re * Value.Im + c.Im * Value.Re);
-            }
+            base.Mul(Value);
             return this;
         }
 

@@ -373,6 +373,28 @@ namespace Zalveria.Math.Single
 
         public TMtxVec Scale(float Factor) { return Mul(Factor); }
 
+        /// <summary>Src plus Value.</summary>
+        public TMtxVec Add(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x + Value, "Add"); }
+
+        /// <summary>Src times Value.</summary>
+        public TMtxVec Mul(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x * Value, "Mul"); }
+
+        /// <summary>Multiplies by a complex number; real data only by a real one.</summary>
+        public TMtxVec Mul(TCplx Value)
+        {
+            if (!FComplex)
+            {
+                if (Value.Im != 0) Math387.ERaise("Mul: real data can not be multiplied by a complex number");
+                return Mul(Value.Re);
+            }
+            for (int i = 0; i < FLength; i++)
+            {
+                TCplx c = FCData[FOffset + i];
+                FCData[FOffset + i] = new TCplx(c.Re * Value.Re - c.Im * Value.Im, c.Re * Value.Im + c.Im * Value.Re);
+            }
+            return this;
+        }
+
         public TMtxVec Divide(float Value) { return Apply(x => x / Value, "Divide"); }
 
         // ---- arithmetic with vectors ----
@@ -420,6 +442,14 @@ namespace Zalveria.Math.Single
         // ---- reductions ----
 
         public float Sum() { return (float)Reduce((a, x) => a + x, 0, 0, FLength, "Sum"); }
+
+        /// <summary>Sum of the elements, real or complex.</summary>
+        public void Sum(ref TCplx ASum)
+        {
+            ASum = new TCplx();
+            if (!FComplex) { ASum.Re = Sum(); return; }
+            for (int i = 0; i < FLength; i++) { ASum.Re += FCData[FOffset + i].Re; ASum.Im += FCData[FOffset + i].Im; }
+        }
 
         public float Sum(int Index, int Len) { return (float)Reduce((a, x) => a + x, 0, Index, Len, "Sum"); }
 

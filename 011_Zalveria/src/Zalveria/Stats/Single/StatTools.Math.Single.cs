@@ -526,7 +526,7 @@ TMtxNonLinReg : TMtxComponent
         FWeights = new TVec();
         FB = new TVec();
         FYCalc = new TVec();
-        FOptMethod = TOptMethod.omBFGS;
+        FOptMethod = TOptMethod.optBFGS;
         FTolerance = 0.000001f;
         FGradTolerance = 1.192093E-07f;
         FMaxIteration = 500;

@@ -14,7 +14,7 @@ public sealed class Regress {
     switch (Method) {
     case TRegSolveMethod.regSolveLQR :
       {
-        A.LQRSolve(Y, b, ATA, Zalveria.Math.Single.TMtxOperation.moNone);
+        A.LQRSolve(Y, b, ATA, Zalveria.Math.Single.TMtxOperation.opNone);
       }
       break;
     case TRegSolveMethod.regSolveSVD :
@@ -32,15 +32,15 @@ public sealed class Regress {
       break;
     case TRegSolveMethod.regSolveLU :
       {
-        A.LUSolve(Y, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+        A.LUSolve(Y, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
       }
       break;
     }
     if (YCalc != null) {
-      YCalc.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+      YCalc.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
     }
     if (ATA != null) {
-      ATA.Mul(A, A, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+      ATA.Mul(A, A, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
       ATA.Inv();
     }
   }
@@ -58,7 +58,7 @@ public sealed class Regress {
     Zalveria.Math.Single.TVec EigVals, MYD;
     Zalveria.Math.Single.Units.MtxVec.CreateIt(out EigVals, out MYD);
     try {
-      Statistics.PCA(A, fT, P, EigVals, null, Zalveria.Stats.Single.Units.TPCAMode.pcaCorrelation);
+      Statistics.PCA(A, fT, P, EigVals, null, TPCAMode.PCACorrMat);
       // SSE stays 1 when YCalc is null, so bse is then computed with unit residual variance.
       float SSE = 1;
       // MYD must take 1/eigenvalues before EigVals is reused to hold the score coefficients on the
@@ -67,7 +67,7 @@ public sealed class Regress {
       MulLinRegressInt(Y, P, EigVals, YCalc, null, TRegSolveMethod.regSolveLQR);
       // The coefficients of the last NumOmmit components are zeroed before the back-transform.
       EigVals.SetZero(EigVals.Length - NumOmmit, NumOmmit);
-      b.TensorProd(fT, EigVals, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+      b.TensorProd(fT, EigVals, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
       b.Resize(b.Length + 1, false);
       b.Shift(1);
       // Because standardized data is centred, mean(Y) is the intercept before each coefficient's
@@ -88,7 +88,7 @@ public sealed class Regress {
       }
       if (YCalc != null) {
         b.SetSubRange(1, b.Length - 1);
-        YCalc.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+        YCalc.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
         b.SetSubRange();
         YCalc.Add(b.Values[0]);
         EigVals.Sub(Y, YCalc);
@@ -97,7 +97,7 @@ public sealed class Regress {
       if (bse != null) {
         fT.Sqr();
         MYD.Mul(SSE);
-        bse.TensorProd(fT, MYD, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+        bse.TensorProd(fT, MYD, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
         bse.Sqrt();
         {
           j = 0;
@@ -201,14 +201,14 @@ public sealed class Regress {
             } while (j++ != last);
         }
         W.MulElem(A);
-        T.Mul(A, W, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+        T.Mul(A, W, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
         W.Transp(A);
         p.Mul(p, DY);
-        L.TensorProd(W, p, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+        L.TensorProd(W, p, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
         // This solves (Aᵀ·W·A)·b = Aᵀ·W·z. L then becomes the new linear predictor for the next
         // pass.
-        T.LQRSolve(L, b, null, Zalveria.Math.Single.TMtxOperation.moNone);
-        L.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+        T.LQRSolve(L, b, null, Zalveria.Math.Single.TMtxOperation.opNone);
+        L.TensorProd(A, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
       }
       if (BStd != null) {
         W.Size(DY.Length, A.Cols);
@@ -221,7 +221,7 @@ public sealed class Regress {
             } while (j++ != last);
         }
         W.MulElem(A);
-        iV.Mul(A, W, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+        iV.Mul(A, W, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
         // The coefficient standard errors are the square roots of the diagonal of (Aᵀ·W·A)⁻¹,
         // using the weights from the last iteration.
         iV.Inv();
@@ -262,14 +262,14 @@ public sealed class Regress {
     if (W.Length > 0)
       A.ConcatHorz(X, W);
     else A.Copy(X);
-    PL.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+    PL.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
     PL.Exp(PL);
     DenomInv.Normalize(PL, -1, 1);
     PL.Divide(PL, DenomInv);
     if (W.Rows * W.Cols > 0)
       A.ConcatHorz(Z, W);
     else A.Copy(Z);
-    PH.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+    PH.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
     PH.Exp(PH);
     DenomInv.Normalize(PH, -1, 1);
     PH.Divide(PH, DenomInv);
@@ -378,21 +378,21 @@ public sealed class Regress {
     if (fW.Rows * fW.Cols > 0) {
       XA.ConcatHorz(X, fW);
       ScaleRowsInto(Px, XA, CX);
-      Hess.Mul(XA, CX, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
-      CX.Mul(A, A, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+      Hess.Mul(XA, CX, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
+      CX.Mul(A, A, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
       Hess.AddScaled(CX, -1);
       XA.ConcatHorz(Z, fW);
       ScaleRowsInto(Pz, XA, CX);
-      A.Mul(XA, CX, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+      A.Mul(XA, CX, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
       Hess.AddScaled(A, -1);
     }
     else {
       ScaleRowsInto(Px, X, CX);
-      Hess.Mul(X, CX, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
-      CX.Mul(A, A, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+      Hess.Mul(X, CX, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
+      CX.Mul(A, A, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
       Hess.AddScaled(CX, -1);
       ScaleRowsInto(Pz, Z, CX);
-      XA.Mul(Z, CX, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+      XA.Mul(Z, CX, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
       Hess.Add(XA);
     }
   }
@@ -487,7 +487,7 @@ public sealed class Regress {
     Zalveria.Math.Single.TVec rp = (Zalveria.Math.Single.TVec)ObjConst[4];
     RidgeRegress(Y, X, K, B, false);
     B.SetSubRange(1, X.Cols);
-    YCalc.TensorProd(X, B, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+    YCalc.TensorProd(X, B, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
     B.SetSubRange();
     YCalc.Add(B.Values[0]);
     rp.Sub(YCalc, Y);
@@ -1376,8 +1376,8 @@ public sealed class Regress {
         // The augmented matrix always has mm + nn rows and nn columns, so it is square only when
         // mm is 0.
         if (NA.Quadratic)
-          NA.LUSolve(rp, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
-        else NA.LQRSolve(rp, b, null, Zalveria.Math.Single.TMtxOperation.moNone);
+          NA.LUSolve(rp, b, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
+        else NA.LQRSolve(rp, b, null, Zalveria.Math.Single.TMtxOperation.opNone);
         // This maps the coefficients back to the original scale. The intercept is mean(y) − Σ
         // mean_j·b_j and is shifted into b[0], so b grows by one element.
         if (!Normalize) {
@@ -1707,12 +1707,12 @@ public sealed class Regress {
               } while (j++ != last);
           }
           iV.MulElem(A);
-          S.Mul(A, iV, Zalveria.Math.Single.TMtxOperation.moTransp, Zalveria.Math.Single.TMtxOperation.moNone);
+          S.Mul(A, iV, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
           nu.Mul(NuT, W);
-          W.TensorProd(A, nu, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moTransp);
+          W.TensorProd(A, nu, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opTran);
           // This solves (Aᵀ·diag(μ)·A)·β = Aᵀ·diag(μ)·z.
-          S.LUSolve(W, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
-          nu.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.moNone);
+          S.LUSolve(W, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
+          nu.TensorProd(A, Beta, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
         }
         DF = SampSize - R;
         S.Inv();
@@ -1769,7 +1769,7 @@ public sealed class Regress {
         TA.Copy(A, 0, 0, 0, 1, A.Rows, A.Cols, false);
         MulLinRegress(Y, TA, Beta, false, YCalc, Q, TRegSolveMethod.regSolveLQR);
         DY.Sub(Y, YCalc);
-        A_T.Mul(Q, TA, Zalveria.Math.Single.TMtxOperation.moNone, Zalveria.Math.Single.TMtxOperation.moTransp);
+        A_T.Mul(Q, TA, Zalveria.Math.Single.TMtxOperation.opNone, Zalveria.Math.Single.TMtxOperation.opTran);
         H.Mul(TA, A_T);
         Beta.Diag(H, 0);
         Beta.SubFrom(1);

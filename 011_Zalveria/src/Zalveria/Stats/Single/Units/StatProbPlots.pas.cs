@@ -98,8 +98,8 @@ namespace Zalveria.Stats.Single.Units {
 					// 1 keeps index len-1 valid.
 					MinX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[0];
 					MaxX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[len - 1];
-					xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-					xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+					xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+					xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 					((Zalveria.Math.Single.TMtxVec)probs).Size((Zalveria.Math.Single.TMtxVecBase)XDrawVec);
 					// Plotting positions are (i+0.5)/n. For n = 4 they are 0.125, 0.375, 0.625 and
 					// 0.875. This keeps 0 and 1 out, where the inverse normal CDF is infinite.
@@ -112,8 +112,8 @@ namespace Zalveria.Stats.Single.Units {
 					// YDrawVec receives the standard normal quantiles of the ascending positions,
 					// so it is also ascending and lines up with the sorted data.
 					Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((Zalveria.Math.Single.TDenseMtxVec)probs, 0.0f, 1.0f, (Zalveria.Math.Single.TDenseMtxVec)YDrawVec);
-					yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-					yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+					yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+					yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 					// The reference line passes through the quartile points of both axes. Equal x
 					// quartiles, such as many tied values, make the divisor zero.
 					slope = (float)((yQ3 - yQ1) / (xQ3 - xQ1));
@@ -212,10 +212,10 @@ namespace Zalveria.Stats.Single.Units {
 				// fitted line, not the extremes of Y.
 				MinX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[0];
 				MaxX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[len - 1];
-				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
-				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
+				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 				// The slope is the ratio of the Y interquartile range to the X interquartile
 				// range. Equal X quartiles make the divisor zero.
 				var slope = (float)((yQ3 - yQ1) / (xQ3 - xQ1));
@@ -328,16 +328,16 @@ namespace Zalveria.Stats.Single.Units {
 			try {
 				MinX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[0];
 				MaxX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[len - 1];
-				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				var xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				var xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 				// Descending values 1-0.5/n … 0.5/n equal 1-p for ascending positions p =
 				// (i+0.5)/n.
 				YDrawVec.Ramp((float)(1.0 - 0.5 * step), -step);
 				((Zalveria.Math.Single.TMtxVec)YDrawVec).Inv();
 				((Zalveria.Math.Single.TMtxVec)YDrawVec).Ln();
 				((Zalveria.Math.Single.TMtxVec)YDrawVec).Ln();
-				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				var yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				var yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 				// The line is fitted in log x against the transformed y, through the lower
 				// quartile point (ln xQ1, yQ1). Equal quartiles make the divisor zero.
 				var slope = (float)((yQ3 - yQ1) / (Borland.Delphi.Units.System.Ln(xQ3) - Borland.Delphi.Units.System.Ln(xQ1)));
@@ -403,14 +403,14 @@ namespace Zalveria.Stats.Single.Units {
 			try {
 				MinX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[0];
 				MaxX = ((Zalveria.Math.Single.TMtxVec)XDrawVec).Values[len - 1];
-				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+				xQ1 = Statistics.Percentile(XDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				xQ3 = Statistics.Percentile(XDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 				// Descending 1-p values are produced for ascending positions p = (i+0.5)/n.
 				YDrawVec.Ramp((float)(1.0 - 0.5 * step), -step);
 				((Zalveria.Math.Single.TMtxVec)YDrawVec).Ln();
 				((Zalveria.Math.Single.TMtxVec)YDrawVec).Sign();
-				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.xlPctMethod);
-				yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.xlPctMethod);
+				yQ1 = Statistics.Percentile(YDrawVec, 0.25f, TPercentileMethod.pctMethodNMinus);
+				yQ3 = Statistics.Percentile(YDrawVec, 0.75f, TPercentileMethod.pctMethodNMinus);
 				var xMid = (float)((xQ1 + xQ3) * 0.5f);
 				var yMid = (float)((yQ1 + yQ3) * 0.5f);
 				// The exponential line uses linear x, through the quartile midpoint, just like the

@@ -489,10 +489,10 @@ namespace Zalveria.Stats.Single.Units
                             }
 
                             break;
-                        case TDistribution.dsExponential:
+                        case TDistribution.dsExp:
                         case TDistribution.dsWeibull:
                             float lambda, delta;
-                            if (Distribution == TDistribution.dsExponential)
+                            if (Distribution == TDistribution.dsExp)
                             {
                                 lambda = Data.Mean();
                                 delta = 1.0f;

@@ -209,7 +209,7 @@ namespace Zalveria.Stats.Single.Units
 						X.MeanCols(Temp);
 						Temp2.TensorProd(C, Temp, TMtxType.mtGeneral, TMtxOperation.opNone);
 						Covariance(X, Cov, false);
-						Mtx2.Mul(Cov, C, TMtxOperation.opNone, TMtxOperation.opTrans);
+						Mtx2.Mul(Cov, C, TMtxOperation.opNone, TMtxOperation.opTran);
 						Cov.Mul(C, Mtx2);
 						Cov.Inv();
 						Temp.TensorProd(Cov, Temp2, TMtxType.mtGeneral, TMtxOperation.opNone);
@@ -473,12 +473,12 @@ namespace Zalveria.Stats.Single.Units
 				}
 				else
 				{
-					// The exact distribution is computed by MannWCDF1 only when both sample sizes
+					// The exact distribution is computed by MannWhitneyCdfMatrix only when both sample sizes
 					// are 7 or less.
 					if (nx > 7 || ny > 7)
-						Signif = MannWCDF2(nx, ny, v);
+						Signif = MannWhitneyCdfRecurrence(nx, ny, v);
 					else
-						Signif = MannWCDF1(nx, ny, v);
+						Signif = MannWhitneyCdfMatrix(nx, ny, v);
 				}
 				switch (hType)
 				{

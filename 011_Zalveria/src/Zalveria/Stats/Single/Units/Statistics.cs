@@ -305,31 +305,31 @@ namespace Zalveria.Stats.Single.Units
         {
             switch (state.dist)
             {
-                case TDistribution.dtBeta:
+                case TDistribution.dsBeta:
                     Probabilities.BetaPDF((TDenseMtxVec)x, ((TMtxVec)pVec).get_DefaultArray(0), ((TMtxVec)pVec).get_DefaultArray(1), rVM);
                     break;
 
-                case TDistribution.dtCauchy:
+                case TDistribution.dsCauchy:
                     Probabilities.CauchyPDF((TDenseMtxVec)x, ((TMtxVec)pVec).get_DefaultArray(0), ((TMtxVec)pVec).get_DefaultArray(1), rVM);
                     break;
 
-                case TDistribution.dtF:
+                case TDistribution.dsF:
                     Probabilities.FPDF(x, (int)global::System.Math.Round(((TMtxVec)pVec).get_DefaultArray(0)), (int)global::System.Math.Round(((TMtxVec)pVec).get_DefaultArray(1)), rVM);
                     break;
 
-                case TDistribution.dtGamma:
+                case TDistribution.dsGamma:
                     Probabilities.GammaPDF((TDenseMtxVec)x, ((TMtxVec)pVec).get_DefaultArray(0), ((TMtxVec)pVec).get_DefaultArray(1), rVM);
                     break;
 
-                case TDistribution.dtT:
+                case TDistribution.dsStudent:
                     Probabilities.StudentPDF(x, (int)global::System.Math.Round(((TMtxVec)pVec).get_DefaultArray(0)), rVM);
                     break;
 
-                case TDistribution.dtTriangular:
+                case TDistribution.dsTriangular:
                     Probabilities.TriangularPDF((TDenseMtxVec)x, ((TMtxVec)pVec).get_DefaultArray(0), ((TMtxVec)pVec).get_DefaultArray(1), ((TMtxVec)pVec).get_DefaultArray(2), rVM);
                     break;
 
-                case TDistribution.dtWeibull:
+                case TDistribution.dsWeibull:
                     Probabilities.WeibullPDF((TDenseMtxVec)x, ((TMtxVec)pVec).get_DefaultArray(0), ((TMtxVec)pVec).get_DefaultArray(1), (TDenseMtxVec)rVM);
                     break;
             }
@@ -382,7 +382,7 @@ namespace Zalveria.Stats.Single.Units
                 GradPlus.Transp();
                 GradPlus.LQR(Hessian, Work, U, true);
                 U.Inv();
-                Work.Mul(U, U, TMtxOperation.moNoTrans, TMtxOperation.moTrans);
+                Work.Mul(U, U, TMtxOperation.opNone, TMtxOperation.opTran);
                 // Values1D[0] and [3] are the diagonal of the 2x2 covariance. With more than two
                 // parameters, index 3 is no longer a diagonal entry.
                 Sigma[0] = (float)System.Sqrt((double)((TMtxVec)Work).Values1D[0]);
@@ -410,7 +410,7 @@ namespace Zalveria.Stats.Single.Units
         static public float BetaLike(TVec Pars, [In] float[] Con, [In] object[] PConst, ref float[] Sigma)
         {
             float Result = BetaLike(Pars, Con, PConst);
-            LikeCI(Pars, Con, PConst, TDistribution.dtBeta, out Sigma);
+            LikeCI(Pars, Con, PConst, TDistribution.dsBeta, out Sigma);
             return Result;
         }
         static internal float CauchyLike(TVec Pars, [In] float[] Con, [In] params object[] OConst)
@@ -426,7 +426,7 @@ namespace Zalveria.Stats.Single.Units
         static internal float CauchyLike(TVec Pars, [In] float[] Con, [In] object[] PConst, ref float[] Sigma)
         {
             float Result = CauchyLike(Pars, Con, PConst);
-            LikeCI(Pars, Con, PConst, TDistribution.dtCauchy, out Sigma);
+            LikeCI(Pars, Con, PConst, TDistribution.dsCauchy, out Sigma);
             return Result;
         }
         static internal float FLike(TVec Pars, [In] float[] Con, [In] params object[] OConst)
@@ -452,7 +452,7 @@ namespace Zalveria.Stats.Single.Units
         static internal float GammaLike(TVec Pars, [In] float[] Con, [In] object[] PConst, ref float[] Sigma)
         {
             float Result = GammaLike(Pars, Con, PConst);
-            LikeCI(Pars, Con, PConst, TDistribution.dtGamma, out Sigma);
+            LikeCI(Pars, Con, PConst, TDistribution.dsGamma, out Sigma);
             return Result;
         }
         static internal float StudentLike(TVec Pars, [In] float[] Con, [In] params object[] OConst)
@@ -490,7 +490,7 @@ namespace Zalveria.Stats.Single.Units
         static internal float WeibullLike(TVec Pars, [In] float[] Con, [In] object[] PConst, ref float[] Sigma)
         {
             float Result = WeibullLike(Pars, Con, PConst);
-            LikeCI(Pars, Con, PConst, TDistribution.dtWeibull, out Sigma);
+            LikeCI(Pars, Con, PConst, TDistribution.dsWeibull, out Sigma);
             return Result;
         }
         /// <summary>
@@ -507,7 +507,7 @@ namespace Zalveria.Stats.Single.Units
             try {
                 B.Size(2, false);
                 Work.VanderMonde(2, XVals);
-                Work.LQRSolve(YVals, B, null, TMtxOperation.moNoTrans);
+                Work.LQRSolve(YVals, B, null, TMtxOperation.opNone);
                 Result[0] = ((TMtxVec)B).Values[0];
                 Result[1] = ((TMtxVec)B).Values[1];
             } finally {
@@ -520,7 +520,7 @@ namespace Zalveria.Stats.Single.Units
         /// <summary>
         /// Index of the bin whose lower edge is at or below x, found by a linear guess and then
         /// bisection. Edges must ascend. x outside the edges gives -1, except that x equal to the
-        /// last edge maps to the last bin. NumBins here is the count of edges minus one.
+        /// last edge maps to the last bin. NumBins here is the count of edges.
         /// </summary>
         static internal int FindBin(float x, [In] float[] Edges, int NumBins)
         {
@@ -577,7 +577,7 @@ namespace Zalveria.Stats.Single.Units
         static internal void IntHist([In] float[] X, [In] float[] Edges, ref float[] NN)
         {
             int dx, i;
-            int NumBins = (Edges != null ? Edges.Length : 0) - 1;
+            int NumBins = (Edges != null ? Edges.Length : 0);
             for (i = 0; i <= ((X != null ? X.Length : 0) - 1); i++)
             {
                 dx = FindBin(X[i], Edges, NumBins);

@@ -121,10 +121,12 @@ namespace Zalveria.Stats.Single.Units
                 // SortAscend sorts Data itself, so the caller's vector comes back in ascending
                 // order and is not left in its original order.
                 Data.SortAscend(I);
-                // The ranks come from gathering the sort permutation. Tied values get distinct
-                // consecutive ranks in the order the sort leaves them, not an average. TiedRanks
-                // is the version that averages ties.
-                rks.GatherByIndex(Data, I);
+                // Each element's rank is its 1-based position in the sorted order, written back
+                // through the sort permutation. Tied values get distinct consecutive ranks in the
+                // order the sort leaves them, not an average. TiedRanks is the version that
+                // averages ties.
+                rks.Size(I);
+                for (int i = 0; i < I.Length; i++) rks.Values[I.IValues[i]] = i + 1;
             }
             finally
             {

@@ -323,7 +323,7 @@ namespace Zalveria.Stats.Single.Units
 					Residuals.SetSubRange(X.Length, Y.Length);
 					Residuals.Add(Y, System.Convert.ToSingle(Y.Mean() * -1.0));
 					Residuals.SetFullRange();
-					Result.Mul(Residuals, Residuals, TMtxOperation.moNoTrans, TMtxOperation.moTrans);
+					Result.Mul(Residuals, Residuals, TMtxOperation.opNone, TMtxOperation.opTran);
 					if (NormN)
 					{
 						Result.Mul(System.Convert.ToSingle(1 / Num));
@@ -372,7 +372,7 @@ namespace Zalveria.Stats.Single.Units
 					{
 						Residuals.AddScaled(vMean, -1f, 0, I * Residuals.Cols, Residuals.Cols);
 					}
-					Result.Mul(Residuals, Residuals, TMtxOperation.moTrans, TMtxOperation.moNoTrans);
+					Result.Mul(Residuals, Residuals, TMtxOperation.opTran, TMtxOperation.opNone);
 					if (NormN)
 					{
 						Result.Mul(System.Convert.ToSingle(1.0 / N));
