@@ -321,11 +321,12 @@ namespace Zalveria.Math.Single
 
         public TMtxVec Inv(TMtxVec Src) { return ApplyFrom(Src, x => 1 / x, "Inv"); }
 
-        public TMtxVec Sign() { return Apply(x => System.Math.Sign(x), "Sign"); }
+        /// <summary>Changes the sign of every element.</summary>
+        public TMtxVec Sign() { return Apply(x => -x, "Sign"); }
 
-        public TMtxVec Sign(TMtxVec Src) { return ApplyFrom(Src, x => System.Math.Sign(x), "Sign"); }
+        public TMtxVec Sign(TMtxVec Src) { return ApplyFrom(Src, x => -x, "Sign"); }
 
-        public TMtxVec Sign(TMtxVec Src, int SrcIndex, int Index, int Len) { return ApplyFrom(Src, x => System.Math.Sign(x), SrcIndex, Index, Len, "Sign"); }
+        public TMtxVec Sign(TMtxVec Src, int SrcIndex, int Index, int Len) { return ApplyFrom(Src, x => -x, SrcIndex, Index, Len, "Sign"); }
 
         public TMtxVec Ceil() { return Apply(x => (float)System.Math.Ceiling(x), "Ceil"); }
 

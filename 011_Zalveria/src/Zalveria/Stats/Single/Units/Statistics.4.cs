@@ -28,7 +28,7 @@ namespace Zalveria.Stats.Single.Units
 				{
 					PCA(Data, TransformMtx, ScoresMtx, EigenValues, (TVec)null, TPCAMode.PCACorrMat);
 					ScoresMtx.Resize(NRows, NumPC);
-					TransformMtx.Resize(NRows, NumPC);
+					TransformMtx.Resize(NCols, NumPC);
 					Data.MeanCols(Means);
 					MeanD.Size(Data);
 					i = 0;

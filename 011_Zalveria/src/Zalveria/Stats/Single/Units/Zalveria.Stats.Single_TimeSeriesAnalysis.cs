@@ -113,7 +113,6 @@ namespace Zalveria.Stats.Single.Units {
         SUpdate.Size(K, 2);
         ((TMtxVec)SUpdate).SetVal(1);
         SUpdate.SetCol((TDenseMtxVec)Y, 0);
-        Z.TriangleForm = TTriangleForm.tfUpper;
         // The two columns of SUpdate are the data Y and a column of ones. Solving both at once
         // gives the whitened data and the whitened constant, so the mean can be projected out in
         // the same pass.
