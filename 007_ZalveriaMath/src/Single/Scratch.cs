@@ -1,5 +1,4 @@
 namespace Zalveria.Math.Single.Units {
- public static partial class Probabilities {}
  public static partial class Optimization {}
 }
 namespace Zalveria.Math.Single {

@@ -295,9 +295,22 @@ namespace Zalveria.Math.Single
 
         // ---- unary functions: in place, or of a source ----
 
-        public TMtxVec Abs() { return Apply(x => System.Math.Abs(x), "Abs"); }
+        /// <summary>Absolute values; complex elements become their real magnitudes.</summary>
+        public TMtxVec Abs() { return Abs(this); }
 
-        public TMtxVec Abs(TMtxVec Src) { return ApplyFrom(Src, x => System.Math.Abs(x), "Abs"); }
+        public TMtxVec Abs(TMtxVec Src)
+        {
+            if (!Src.FComplex) return ApplyFrom(Src, x => System.Math.Abs(x), "Abs");
+            float[] r = new float[Src.FLength];
+            for (int i = 0; i < r.Length; i++)
+            {
+                TCplx c = Src.FCData[Src.FOffset + i];
+                r[i] = (float)System.Math.Sqrt((double)c.Re * c.Re + (double)c.Im * c.Im);
+            }
+            SizeData(r.Length, false);
+            Array.Copy(r, 0, FSData, FOffset, r.Length);
+            return this;
+        }
 
         public TMtxVec Sqr() { return Apply(x => x * x, "Sqr"); }
 
