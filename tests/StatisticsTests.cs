@@ -176,7 +176,7 @@ public class StatisticsTests
     {
         TVec c = new TVec(), counts = new TVec(), bins = new TVec();
         c.Size(3, true);
-        Assert.Contains("Data.Complex", Assert.Throws<EMtxVecException>(() => Statistics.Histogram(c, 4, counts, bins)).Message);
+        Assert.Contains("Data.Complex", Assert.Throws<EMtxVecException>(() => Statistics.Histogram(c, 4, counts, bins, false, 1, 0)).Message);
         Assert.Throws<EMtxVecException>(() => Statistics.Histogram(Sample(), 0, counts, bins));
         Assert.Throws<EMtxVecException>(() => Statistics.Histogram(Sample(), new TVec(), counts));
         Assert.Throws<EMtxVecException>(() => Statistics.Percentile(Sample(), 1.5f));
