@@ -96,6 +96,7 @@ namespace Zalveria.Math.Single
         public TMtx Size(int ARows, int ACols, bool AComplex)
         {
             if (ARows < 0 || ACols < 0) Math387.ERaise("Size: Rows and Cols can not be negative");
+            CheckResizable(ARows * ACols);
             FRows = ARows;
             FCols = ACols;
             SizeData(ARows * ACols, AComplex);
