@@ -333,8 +333,10 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
                     Regress.MulLinRegress(Y, mX, B, Constant, default, default, TRegSolveMethod.regSolveLQR);
                 }
                 if (!Constant) {
-                    // Without a constant, B[0] is reset to zero so that the shared evaluation
-                    // layout stays consistent.
+                    // Without a constant, the coefficients move up one place and B[0] = 0 stands
+                    // for the constant, so that the shared evaluation layout stays consistent.
+                    B.Resize(B.Length + 1, false);
+                    B.Shift(1);
                     B.Values[0] = 0.0f;
                 }
             } catch (Exception E) {

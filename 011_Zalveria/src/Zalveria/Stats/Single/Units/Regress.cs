@@ -393,7 +393,7 @@ public sealed class Regress {
       Hess.AddScaled(CX, -1);
       ScaleRowsInto(Pz, Z, CX);
       XA.Mul(Z, CX, Zalveria.Math.Single.TMtxOperation.opTran, Zalveria.Math.Single.TMtxOperation.opNone);
-      Hess.Add(XA);
+      Hess.AddScaled(XA, -1);
     }
   }
 
