@@ -37,10 +37,10 @@ namespace Zalveria.Stats.Single
 			{
 				for (int j = 0; j <= S.Cols - 1; j++)
 				{
-					// Converts similarity to dissimilarity as d(i,j) = sqrt(s(i,i) + s(j,j) -
-					// s(i,j)), so S must be square. For example s(i,i)=4, s(j,j)=4, s(i,j)=7 gives
+					// Converts similarity to dissimilarity as d(i,j) = sqrt(s(i,i) + s(j,j) - 2
+					// s(i,j)), so S must be square. For example s(i,i)=4, s(j,j)=4, s(i,j)=3.5 gives
 					// sqrt(1) = 1; a negative sum under the root gives no real result.
-					D.Values[(int) i, (int) j] = (float) Borland.Delphi.Units.System.Sqrt(S.Values[(int) i, (int) i] + S.Values[(int) j, (int) j] - S.Values[(int) i, (int) j]);
+					D.Values[(int) i, (int) j] = (float) Borland.Delphi.Units.System.Sqrt(S.Values[(int) i, (int) i] + S.Values[(int) j, (int) j] - 2 * S.Values[(int) i, (int) j]);
 					// The mirror write keeps D symmetric even when S is not, and the later pass
 					// over (j,i) overwrites this entry.
 					D.Values[(int) j, (int) i] = D.Values[(int) i, (int) j];

@@ -90,7 +90,7 @@ namespace Zalveria.Stats.Single
 		}
 
 		/// <summary>
-		/// Same pattern as Se1 but over the first column: paired M1/N, otherwise F1/M1.
+		/// Same pattern as Se1 but over the first column: paired M1/N, otherwise T1/M1.
 		/// </summary>
 		internal float GetSe2()
 		{
@@ -106,7 +106,7 @@ namespace Zalveria.Stats.Single
 			{
 				if (M1 > 0)
 				{
-					Result = (float)FF1 / M1; 
+					Result = (float)FT1 / M1; 
 				}
 			}
 			return Result;

@@ -39,8 +39,17 @@ namespace Zalveria.Stats.Single
 			THypothesisResult hRes = THypothesisResult.hrNan;
 			float Signif = Zalveria.Math.Single.Units.Math387.NAN;
 			float[] ConfInt = new float[] { Zalveria.Math.Single.Units.Math387.NAN, Zalveria.Math.Single.Units.Math387.NAN };
+			FStatistic = Zalveria.Math.Single.Units.Math387.NAN;
+			// The normality tests expect their data sorted ascending; Data1 itself stays as set.
+			TVec sorted;
+			Zalveria.Math.Single.Units.MtxVec.CreateIt(out sorted);
 			try
 			{
+				if (FMethod == THypothesisMethod.hmShapiroFrancia || FMethod == THypothesisMethod.hmShapiroWilks || FMethod == THypothesisMethod.hmAndersonDarling)
+				{
+					sorted.Copy(FData1);
+					sorted.SortAscend();
+				}
 				switch (FMethod)
 				{
 					case THypothesisMethod.hmSignTest:
@@ -78,18 +87,19 @@ namespace Zalveria.Stats.Single
 						FStatistic = Statistics.MannWhitneyTest(FData1, FData2, out hRes, out Signif, out ConfInt, FHypothesisType, FAlpha);
 						break;
 					case THypothesisMethod.hmShapiroFrancia:
-						FStatistic = Statistics.ShapiroFrancia(FData1, out hRes, out Signif, FHypothesisType, FAlpha);
+						FStatistic = Statistics.ShapiroFrancia(sorted, out hRes, out Signif, FHypothesisType, FAlpha);
 						break;
 					case THypothesisMethod.hmShapiroWilks:
-						FStatistic = Statistics.ShapiroWilks(FData1, out hRes, out Signif, FHypothesisType, FAlpha);
+						FStatistic = Statistics.ShapiroWilks(sorted, out hRes, out Signif, FHypothesisType, FAlpha);
 						break;
 					case THypothesisMethod.hmAndersonDarling:
-						FStatistic = Statistics.AndersonDarling(FData1, TDistribution.dsNormal, out hRes, out Signif, FAlpha);
+						FStatistic = Statistics.AndersonDarling(sorted, TDistribution.dsNormal, out hRes, out Signif, FAlpha);
 						break;
 				}
 			}
 			finally
 			{
+				Zalveria.Math.Single.Units.MtxVec.FreeIt(ref sorted);
 				FResult = hRes;
 				FSignif = Signif;
 				FConfInt = ConfInt ?? new float[] { Zalveria.Math.Single.Units.Math387.NAN, Zalveria.Math.Single.Units.Math387.NAN };
@@ -134,18 +144,18 @@ namespace Zalveria.Stats.Single
 			}
 		}
 
-		/// <summary>First sample; it is copied.</summary>
+		/// <summary>First sample; it is copied (null is ignored).</summary>
 		public TVec Data1
 		{
 			get { return FData1; }
-			set { FData1.Copy(value); Changed(); }
+			set { if (value != null) FData1.Copy(value); Changed(); }
 		}
 
 		/// <summary>Second sample of the two-sample and paired tests; it is copied.</summary>
 		public TVec Data2
 		{
 			get { return FData2; }
-			set { FData2.Copy(value); Changed(); }
+			set { if (value != null) FData2.Copy(value); Changed(); }
 		}
 
 		[Category("Settings")]
@@ -176,6 +186,7 @@ namespace Zalveria.Stats.Single
 		}
 
 		[Category("Settings")]
+		[DefaultValue(0f)]
 		[Description("Hypothesised mean (median for the sign and Wilcoxon tests).")]
 		public float Mean
 		{
@@ -184,6 +195,7 @@ namespace Zalveria.Stats.Single
 		}
 
 		[Category("Settings")]
+		[DefaultValue(1f)]
 		[Description("Known standard deviation (Z test) or hypothesised standard deviation (chi-square test).")]
 		public float Sigma
 		{
@@ -214,7 +226,10 @@ namespace Zalveria.Stats.Single
 		[Browsable(false)]
 		public float Signif { get { return FSignif; } }
 
-		/// <summary>Value the test function returned (the test statistic or estimate).</summary>
+		/// <summary>
+		/// Value the test function returned (the test statistic or estimate; for the pooled t test the
+		/// confidence-interval half-width, and NaN for the chi-square test, which returns none).
+		/// </summary>
 		[Browsable(false)]
 		public float Statistic { get { return FStatistic; } }
 

@@ -26,7 +26,9 @@ namespace Zalveria.Stats.Single.Units
 				MtxVec.CreateIt(out EigenValues, out Means);
 				try
 				{
-					PCA(Data, TransformMtx, ScoresMtx, EigenValues, (TVec)null, TPCAMode.PCACorrMat);
+					// Covariance mode: the scores are those of the centered data, so scores*loadings' plus the
+					// column means rebuilds Data in its own units.
+					PCA(Data, TransformMtx, ScoresMtx, EigenValues, (TVec)null, TPCAMode.PCACovMat);
 					ScoresMtx.Resize(NRows, NumPC);
 					TransformMtx.Resize(NCols, NumPC);
 					Data.MeanCols(Means);
@@ -84,7 +86,7 @@ namespace Zalveria.Stats.Single.Units
 					{
 						// isize is the length of each run of equal values in this column, and it
 						// doubles from one column to the next. For n=3 the runs are 1, 2 and 4.
-						// Each column is written at index n-j-1, so the last column alternates
+						// Each column is written (and scaled by MulVec) at index n-j-1, so the last column alternates
 						// fastest and the first column changes slowest.
 						int isize = Rows / i;
 						i = i / 2;
@@ -95,7 +97,7 @@ namespace Zalveria.Stats.Single.Units
 							Col.SetVal(1.0f, (irow + 1) * isize, isize);
 						}
 						if (MulVec != null)
-							Col.Mul(MulVec.Values[j]);
+							Col.Mul(MulVec.Values[n - j - 1]);
 						Result.SetCol(Col, n- j-1);
 					}
 				}

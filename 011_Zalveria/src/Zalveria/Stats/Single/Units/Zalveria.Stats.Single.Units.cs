@@ -214,8 +214,8 @@ public sealed partial class Statistics
                         Tb = R1.Sum();
 
                         //  calc grad function
-                        Tc = (float)(2 * (C.DotProd(R1) - (double)(Gamma * Ta * Tb) / F.Cols));
-                        Td = (float)(C.DotProd(C) - R1.DotProd(R1) - Gamma * ((double)Ta * Ta - (double)Tb * Tb) / F.Cols);
+                        Tc = (float)(2 * (C.DotProd(R1) - (double)(Gamma * Ta * Tb) / F.Rows));
+                        Td = (float)(C.DotProd(C) - R1.DotProd(R1) - Gamma * ((double)Ta * Ta - (double)Tb * Tb) / F.Rows);
                         // Alpha is the quarter-angle that optimises the criterion for this pair.
                         Alpha = (float)(0.25 * Zalveria.Math.Single.Units.Math387.ArcTan2(Tc, Td));
                         // LastS tracks the largest angle in this sweep. A sweep with only tiny
@@ -237,6 +237,8 @@ public sealed partial class Statistics
                         //  now do the same to the matrix R
                         C.GetCol(R, J);
                         A.GetCol(R, K);
+                        W.Size(R.Rows, 2);
+                        Z.Size(W);
                         W.SetCol(C, 0);
                         W.SetCol(A, 1);
                         Z.Mul(W, G);
