@@ -225,12 +225,14 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        /// <summary>Square matrix with Vec on its K-th diagonal and zeros elsewhere.</summary>
+        /// <summary>Sizes the matrix to the smallest that holds Vec on its K-th diagonal (Vec.Length rows
+        /// and Vec.Length + K columns for K &gt;= 0, the transpose shape for K &lt; 0), keeping the values
+        /// that fit like Size, and writes Vec onto that diagonal. Callers clear or set the rest
+        /// (Eye then Diag(v, 1) gives the difference contrasts e_i - e_(i+1)).</summary>
         public TMtx Diag(TVec Vec, int K)
         {
-            int n = Vec.Length + System.Math.Abs(K);
-            Size(n, n, false);
-            SetZero();
+            int n = Vec.Length, a = System.Math.Abs(K);
+            Size(K >= 0 ? n : n + a, K >= 0 ? n + a : n, false);
             for (int i = 0; i < Vec.Length; i++)
             {
                 if (K >= 0) Values[i, i + K] = Vec.Values[i];

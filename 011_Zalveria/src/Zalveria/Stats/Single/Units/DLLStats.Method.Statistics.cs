@@ -53,6 +53,8 @@ namespace Zalveria.Stats.Single.Units
                         add += j;
 
                         newcolumn = add + 2;
+                        // The slot the previous pass left at index l-1 starts this pass empty.
+                        newrow.Values[l - 1] = 0;
 
                         for (int n = 1 + add / 2, m = l, o = 1; o <= n; ++o)
                         {

@@ -171,13 +171,13 @@ namespace Zalveria.Stats.Single.Units
                     float ssig;
                     float transW;
                     // Small samples of 4 to 11 use the small-sample transform of W with a gamma
-                    // bound; all other sizes use log(1 - W) with different mean and sigma
-                    // polynomials in ln n.
+                    // bound and mean and sigma polynomials in n; all other sizes use log(1 - W)
+                    // with polynomials in ln n.
                     if (i > 3 && i < 12)
                     {
-                        float gam = (float)(-2.273 + 0.459 * logn);
-                        mmu = (float)(0.544 - 0.399780 * logn + 0.025054 * logn * logn - 0.0006714 * Math387.IntPower(logn, 3));
-                        ssig = (float)Borland.Delphi.Units.System.Exp(1.3822 - 0.77857 * logn + 0.062767 * logn * logn - 0.0020322 * Math387.IntPower(logn, 3));
+                        float gam = (float)(-2.273 + 0.459 * i);
+                        mmu = (float)(0.544 - 0.399780 * i + 0.025054 * i * i - 0.0006714 * Math387.IntPower(i, 3));
+                        ssig = (float)Borland.Delphi.Units.System.Exp(1.3822 - 0.77857 * i + 0.062767 * i * i - 0.0020322 * Math387.IntPower(i, 3));
                         transW = (float)(-Borland.Delphi.Units.System.Ln(gam - Borland.Delphi.Units.System.Ln(1.0 - W)));
                     }
                     else
@@ -260,7 +260,7 @@ namespace Zalveria.Stats.Single.Units
                     statw = (float)(weighted * weighted / ranks.DotProd(ranks, 0, 0, -1));
                     result = statw;
                     float mmu = (float)(-1.272500 + 1.052100 * (Borland.Delphi.Units.System.Ln(logn) - logn));
-                    float ssig = (float)(1.030800 - 0.026758 * (Borland.Delphi.Units.System.Ln(logn) + 2.0 / logn));
+                    float ssig = (float)(1.030800 - 0.26758 * (Borland.Delphi.Units.System.Ln(logn) + 2.0 / logn));
                     float transW = (float)Borland.Delphi.Units.System.Ln(1.0 - statw);
                     float z = (float)((transW - mmu) / ssig);
                     Signif = Probabilities.NormalCDF(z, 0.000000f, 1.000000f);

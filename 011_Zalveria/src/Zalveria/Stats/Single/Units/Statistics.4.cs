@@ -282,7 +282,9 @@ namespace Zalveria.Stats.Single.Units
 						Temp2.TensorProd(C, Temp, TMtxType.mtGeneral, TMtxOperation.opNone);
 						T2 = (float)((double)Temp.DotProd(Temp2) * (double)N_X1 * N_X2 / (N_X1 + N_X2));
 						v = (float)(double)(N_X1 + N_X2 - 2);
-						T2Stat((int)System.Math.Round((double)v), p, T2, out V1, out Signif);
+						// T2Stat takes a one-sample size, whose covariance has one degree of freedom
+						// less, so v + 1 gives F(p, v - p + 1).
+						T2Stat((int)System.Math.Round((double)v) + 1, p, T2, out V1, out Signif);
 					}
 					else
 					{
@@ -305,7 +307,7 @@ namespace Zalveria.Stats.Single.Units
 						C.Inv();
 						Temp2.TensorProd(C, Temp, TMtxType.mtGeneral, TMtxOperation.opNone);
 						T2 = Temp.DotProd(Temp2);
-						T2Stat((int)System.Math.Round((double)v), p, T2, out V1, out Signif);
+						T2Stat((int)System.Math.Round((double)v) + 1, p, T2, out V1, out Signif);
 					}
 					hRes = THypothesisResult.hrNotReject;
 					if (Math387.IsNanInf((double)Signif) || Math387.IsNanInf((double)T2))

@@ -270,9 +270,9 @@ namespace Zalveria.Stats.Single.Units
                     // method.
                     OldP = Percentile(CStats, (float)(1.0f * (1f - Alpha)), TPercentileMethod.pctMethodNPlus);
                     // Z is reused to gather the simulated statistics above the observed one. Their
-                    // sum, not their count, is divided by NumLeft below.
+                    // count divided by NumLeft is this batch's p-value.
                     Z.FindAndGather(CStats, ">", KSStat, null);
-                    NewP = (float)(((TMtxVec)Z).Sum() / NumLeft);
+                    NewP = (float)(((TMtxVec)Z).Length / NumLeft);
                     OldRuns = (float)(NumLeft + NewRuns);
                     Crit = (float)((Crit * NewRuns + OldP * NumLeft) / OldRuns);
                     Signif = (float)((Signif * NewRuns + NewP * NumLeft) / OldRuns);

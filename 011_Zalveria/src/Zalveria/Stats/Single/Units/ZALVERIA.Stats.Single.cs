@@ -419,27 +419,27 @@ namespace Zalveria.Stats.Single.Units
                     s1 = (float)(sd1 * sd1);
                     double sd2 = Data2.StdDev();
                     s2 = (float)(sd2 * sd2);
-                    // The statistic is Data2's variance over Data1's, so the degrees of freedom
-                    // are ordered (n1 - 1, n - 1) in every call below. Example: variances 2 and 6
-                    // give a = 3.
+                    // The statistic is Data2's variance over Data1's, so its degrees of freedom
+                    // are ordered (n1 - 1, n - 1); the interval bounds a times a quantile of
+                    // F(n - 1, n1 - 1). Example: variances 2 and 6 give a = 3.
                     a = (float)(s2 / s1);
                     result = a;
                     if(hType == THypothesisType.htLeftTailed) {
                         Signif = FCDF(a, n1 - 1, n - 1);
-                        ConfInt[0] = (float)(a * FCDFInv((float)(1.0 - Alpha), n1 - 1, n - 1));
+                        ConfInt[0] = (float)(a * FCDFInv((float)(1.0 - Alpha), n - 1, n1 - 1));
                         ConfInt[1] = INF;
                     }
                  else if(hType == THypothesisType.htRightTailed) {
                         Signif = (float)(1.0 - FCDF(a, n1 - 1, n - 1));
                         ConfInt[0] = 0.0f;
-                        ConfInt[1] = (float)(a * FCDFInv(Alpha, n1 - 1, n - 1));
+                        ConfInt[1] = (float)(a * FCDFInv(Alpha, n - 1, n1 - 1));
                     }
                  else {
                         // FCDF is evaluated twice with the same arguments; the two-tailed value is
                         // twice the smaller tail.
                         Signif = (float)(2.0 * Min(FCDF(a, n1 - 1, n - 1), (float)(1.0 - FCDF(a, n1 - 1, n - 1))));
-                        ConfInt[0] = (float)(a * FCDFInv((float)(0.5 * Alpha), n1 - 1, n - 1));
-                        ConfInt[1] = (float)(a * FCDFInv((float)(1.0 - 0.5 * Alpha), n1 - 1, n - 1));
+                        ConfInt[0] = (float)(a * FCDFInv((float)(0.5 * Alpha), n - 1, n1 - 1));
+                        ConfInt[1] = (float)(a * FCDFInv((float)(1.0 - 0.5 * Alpha), n - 1, n1 - 1));
                     }
                     hRes = THypothesisResult.hrNotReject;
                     if(IsNanInf(Signif) || IsNanInf(result)) hRes = THypothesisResult.hrNan;

@@ -840,8 +840,9 @@ namespace Zalveria.Stats.Single.Units
                         // The probability of at most signTestSign positives when k fair signs are
                         // drawn.
                         Signif = Probab.BinomCDF(signTestSign, k, 0.5f);
+                        // The upper tail includes the observed count: P(S >= signTestSign).
                         if (hType == THypothesisType.htRightTailed)
-                            Signif = 1 - Signif;
+                            Signif = 1 - Probab.BinomCDF(signTestSign - 1, k, 0.5f);
 
                         else if (hType == THypothesisType.htTwoTailed) Signif = 2 * Probab.BinomCDF((int)System.Math.Round((double)zarg), k, 0.5f);
                     }

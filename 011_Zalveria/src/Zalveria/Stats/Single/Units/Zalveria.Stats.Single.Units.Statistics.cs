@@ -417,9 +417,9 @@ namespace Zalveria.Stats.Single.Units
 			Exception E;
 			try
 			{
-				// This uses the biased estimate and reads element (0,1) without normalising, so v
-				// is taken as r only if Result already holds correlations.
+				// The covariance is scaled into correlations, so element (0,1) is r.
 				Covariance(X, Y, Result, true);
+				IntPearsonCorr(Result);
 				double v = Result.get_DefArray(0, 1);
 				// t = r * sqrt((n - 2) / (1 - r^2)) with n - 2 degrees of freedom; |r| = 1 divides
 				// by zero.
