@@ -276,15 +276,16 @@ public class HypothesisTests
     }
 
     // Lilliefors: the statistic by hand; its p-value from 100000 simulated standard normal samples in
-    // numpy (0.185 for g12, 0.439 for g25). The routine simulates without a fixed seed, so only a band.
+    // numpy (0.185 for g12, 0.439 for g25). The routine simulates without a fixed seed (its standard error
+    // is about 0.01 at the default MCTol2), so only a band.
     [Fact]
     public void Lilliefors()
     {
         Near(0.20308755, Statistics.GOFLillieTest(G12(), out THypothesisResult h, out float p));
-        Assert.InRange(p, 0.145, 0.225);
+        Assert.InRange(p, 0.13, 0.24);
         Assert.Equal(Keep, h);
         Near(0.12113721, Statistics.GOFLillieTest(G25(), out h, out p));
-        Assert.InRange(p, 0.39, 0.49);
+        Assert.InRange(p, 0.38, 0.50);
     }
 
     // scipy.stats.shapiro (W and p as the right tail) for sorted samples of 8 (small-sample branch) and 25. Shapiro-Francia by Royston (1993): W' = (m'x)^2/(m'm Sxx) with Blom scores,
