@@ -532,6 +532,7 @@ namespace Zalveria.Stats.Single.Units
                     TempD3 = 1.128f;
                     // TempVec has one element fewer than Data.
                     TempVec.Difference(Data, 1);
+                    TempVec.Abs();
                     TempStat = ((TDenseMtxVec)TempVec).Mean();
                     CL = ((TDenseMtxVec)Data).Mean();
                     UCL = (float)(CL + TempZ * TempStat / TempD3);

@@ -126,10 +126,10 @@ namespace Zalveria.Stats.Single.Units {
 					// probs is reused here as scratch to build a factor per point from YDrawVec.
 					// The base errors are then scaled by the line slope and by that factor.
 					if (StdErrs != null) {
-						((Zalveria.Math.Single.TMtxVec)probs).Inv((Zalveria.Math.Single.TMtxVec)YDrawVec);
-						((Zalveria.Math.Single.TMtxVec)probs).Sqr();
+						((Zalveria.Math.Single.TMtxVec)probs).Sqr((Zalveria.Math.Single.TMtxVec)YDrawVec);
 						((Zalveria.Math.Single.TMtxVec)probs).Mul(-0.5f);
 						((Zalveria.Math.Single.TMtxVec)probs).Exp();
+						((Zalveria.Math.Single.TMtxVec)probs).Inv();
 						((Zalveria.Math.Single.TMtxVec)probs).Mul(Zalveria.Math.Single.Units.Math387.SQRT2PI);
 						((Zalveria.Math.Single.TMtxVec)StdErrs).Mul(slope);
 						((Zalveria.Math.Single.TDenseMtxVec)StdErrs).Mul((Zalveria.Math.Single.TMtxVec)probs);

@@ -58,11 +58,11 @@ namespace Zalveria.Stats.Single.Units {
       sig.Transp();
       // zh = muy + (Vxx^-1 Vyx')' * (x - mux), the conditional mean of the future values given the
       // observed ones.
-      gu.TensorProd(sig, B, TMtxType.mtGeneral, TMtxOperation.opNone);
+      gu.TensorProd(sig, gu, TMtxType.mtGeneral, TMtxOperation.opNone);
       ((TDenseMtxVec)zh).Add((TMtxVec)gu);
       // Vp = Vyy - (projection term), the conditional covariance of the prediction errors. The
       // product is negated before Vyy is added.
-      Vp.Mul(sig, sig, TMtxOperation.opNone, TMtxOperation.opTran);
+      Vp.Mul(sig, Vyx, TMtxOperation.opNone, TMtxOperation.opTran);
       ((TMtxVec)Vp).Sign();
       ((TDenseMtxVec)Vp).Add((TMtxVec)Vyy);
     } finally {
@@ -376,8 +376,9 @@ namespace Zalveria.Stats.Single.Units {
         // Shift dataset |Y(t) - Phi1*Y(t-1) - Phi2*Y(t-2)|
         S.Size(T - 2);
         ((TMtxVec)S).Copy((TMtxVec)Y, 2, 0, T - 2);
-        ((TDenseMtxVec)S).AddScaled((TMtxVec)Y, -_phi, 1, 2, T - 2);
-        ((TDenseMtxVec)S).AddScaled((TMtxVec)Y, -Phi2, 0, 2, T - 2);
+        ((TDenseMtxVec)S).AddScaled((TMtxVec)Y, -_phi, 1, 0, T - 2);
+        ((TDenseMtxVec)S).AddScaled((TMtxVec)Y, -Phi2, 0, 0, T - 2);
+        tau = 2;
         ShortMode = 'M';
       } finally {
         Array.Resize(ref Pars, 0);
@@ -425,7 +426,7 @@ namespace Zalveria.Stats.Single.Units {
         // A lone coefficient from a lag-tau filter is widened to length tau+1: 1 at index 0 and
         // the coefficient moved to the last slot. For example, tau = 3 and [-0.95] give [1, 0, 0,
         // -0.95].
-        if (((TMtxVecBase)Filter).Length == 1 && tau > 1) {
+        if (((TMtxVecBase)Filter).Length == 1 && tau >= 1) {
           Filter.Resize(tau + 1, true);
           Filter.Rotate(-1);
           ((TMtxVec)Filter).Values.set_Items(0, 1);
