@@ -260,14 +260,14 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        /// <summary>Vandermonde matrix of XVals with ACols columns: element (i, j) is XVals[i]^j.</summary>
+        /// <summary>Vandermonde matrix of XVals with ACols columns in descending powers: element (i, j) is XVals[i]^(ACols - 1 - j), so the last column is ones.</summary>
         public TMtx VanderMonde(int ACols, TVec XVals)
         {
             Size(XVals.Length, ACols, false);
             for (int i = 0; i < XVals.Length; i++)
             {
                 double p = 1;
-                for (int j = 0; j < ACols; j++) { Values[i, j] = (float)p; p *= XVals.Values[i]; }
+                for (int j = ACols - 1; j >= 0; j--) { Values[i, j] = (float)p; p *= XVals.Values[i]; }
             }
             return this;
         }

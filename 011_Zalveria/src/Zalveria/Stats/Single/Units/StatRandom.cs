@@ -1061,9 +1061,9 @@ namespace Zalveria.Stats.Single.Units
                 {
                     generator.StreamCount = 1;
                     generator.Init(TBasicRandomGenerator.brgMRG32K3A, Seed);
-                    // The generator is given shape b, location 0 and scale a^(-1/b). For example,
-                    // a = 4 and b = 2 give a scale of 4^-0.5 = 0.5.
-                    generator.get_Stream(0).RandomWeibull(Results, b, 0f, Math387.Power(a, (float)(-1.0 / ((double)b))));
+                    // The generator is given shape b, location 0 and scale a, so the samples follow
+                    // 1 - exp(-(x/a)^b) like WeibullFit, WeibullCDF and WeibullPDF.
+                    generator.get_Stream(0).RandomWeibull(Results, b, 0f, a);
                 }
                 finally
                 {

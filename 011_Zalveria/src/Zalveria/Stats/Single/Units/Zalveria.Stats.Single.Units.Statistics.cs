@@ -137,7 +137,7 @@ namespace Zalveria.Stats.Single.Units
 
 		/// <summary>
 		/// Returns the coefficients of a Weibull fit A,B to X using the linear method as seeds to a non-linear downhill simplex optimisation with convergence criterium
-		/// It defines the failure distribution W(x)=1-[e^-(x/B)^A]
+		/// It defines the failure distribution W(x)=1-[e^-(x/A)^B], A the scale and B the shape
 		/// </summary>
 		public static void WeibullFit(TVec X, out float A, out float B, [Optional, DefaultParameterValue(500)] int MaxIter, [Optional, DefaultParameterValue(1e-08f)] float Tolerance)
 		{
@@ -170,9 +170,9 @@ namespace Zalveria.Stats.Single.Units
 					// before the straight-line fit.
 					q.SortAscend();
 					Array.Copy(FitLine(q, p), T, 2);
-					// From the fitted line the seed scale is exp(T[1] / T[0]) and the seed shape
-					// is the slope T[0].
-					Best[0] = System.Convert.ToSingle(System.Math.Exp(T[1] / T[0]));
+					// The line is ln(-ln(1 - p)) = B ln x - B ln A, so the seed scale is
+					// exp(-T[1] / T[0]) and the seed shape is the slope T[0].
+					Best[0] = System.Convert.ToSingle(System.Math.Exp(-T[1] / T[0]));
 					Best[1] = T[0];
 					TOptStopReason StopReason;
 					Optimization.Simplex(WeibullLike, ref Best, new float[] {  }, new object[] { X, q }, out Final, out StopReason, MaxIter, Tolerance, null);
@@ -193,7 +193,7 @@ namespace Zalveria.Stats.Single.Units
 
 		/// <summary>
 		/// Returns the coefficients of a Weibull fit A,B to X using the linear method as seeds to a non-linear downhill simplex optimisation with 95% confidence interval on A and B. There are two parameters, A and B.
-		/// It defines the failure distribution W(x)=1-[e^-(x/B)^A]
+		/// It defines the failure distribution W(x)=1-[e^-(x/A)^B], A the scale and B the shape
 		/// </summary>
 		public static void WeibullFit(TVec X, out float A, out float B, out float[] PCIA, out float[] PCIB, [Optional, DefaultParameterValue(500)] int MaxIter, [Optional, DefaultParameterValue(1e-08f)] float Tolerance, [Optional, DefaultParameterValue(0.05f)] float alpha)
 		{
