@@ -324,6 +324,8 @@ public class HypothesisTests
         Near(0.18941975, Statistics.AndersonDarling(g8, TDistribution.dsLogNormal, out h, out p));
         P(0.98740235197, p, 2e-3);
         Near(0.97721897, Statistics.AndersonDarling(g8, TDistribution.dsExp, out h, out p));
+        // Weibull with scipy's fit of g8 (shape 1.88423, scale 3.75779), the same small-sample factor.
+        Near(0.31998, Statistics.AndersonDarling(g8, TDistribution.dsWeibull, out h, out p), 2e-3);
 
         Near(2.06630467, Statistics.GrubbsTest(g8, out h, out p, out float[] ci));
         P(0.04684178867, p);
