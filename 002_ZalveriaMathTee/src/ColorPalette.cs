@@ -5,7 +5,7 @@ namespace Zalveria.Math.Tee {
   using System.Drawing;
   using System.ComponentModel;
   using System.Security.Permissions;
-  using Zalveria.Math.Units;
+  using Zalveria.Math.Single.Units;
   using System.Runtime.CompilerServices;
 
   /// <summary>
@@ -315,9 +315,9 @@ namespace Zalveria.Math.Tee {
     }
 
     internal void CheckPalette( double amax, double amin ) {
-      // Only the palExact and palRangeDiscrete styles rebuild the palette. The other styles leave
+      // Only the palRange and palRangeDiscrete styles rebuild the palette. The other styles leave
       // it alone.
-      if ( palettestyle == GridPaletteStyle.palExact || palettestyle == GridPaletteStyle.palRangeDiscrete )
+      if ( palettestyle == GridPaletteStyle.palRange || palettestyle == GridPaletteStyle.palRangeDiscrete )
         switch ( this.palettescale ) {
           case PaletteScale.ppsAuto:
             this.CreateDefaultPalette( amax, amin );

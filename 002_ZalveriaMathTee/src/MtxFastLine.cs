@@ -6,7 +6,8 @@ namespace Zalveria.Math.Tee {
   using System.ComponentModel;
   using Steema.TeeChart.Styles;
   using Steema.TeeChart.Drawing;
-  using Zalveria.Math.Units;
+  using Zalveria.Math.Single;
+  using Zalveria.Math.Single.Units;
 
   /// <summary>
   /// Fast line series with optional pixel down sampling.

@@ -5,8 +5,8 @@ using System.ComponentModel;
 using Steema.TeeChart;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Drawing;
-using Zalveria.Math;
-using Zalveria.Math.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
 
 
 namespace Zalveria.Math.Tee{

@@ -1,5 +1,6 @@
 using System;
-using Zalveria.Math.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
 
 namespace Zalveria.Math.Tee
 {
@@ -141,7 +142,7 @@ namespace Zalveria.Math.Tee
 			else 
 			{
 				System.Drawing.Point[] src=new System.Drawing.Point[len];
-				pts.CopyTo(src,0);
+				Array.Copy(pts,index,src,0,len);
 				gr.Polyline(src);
 			}
 		}
@@ -295,6 +296,7 @@ namespace Zalveria.Math.Tee
 					double[] _X=new double[length];
 					for (int seriesindex=LB; seriesindex<=UB; seriesindex++) 
 					{
+						_X=new double[length];
 						vectors[seriesindex].CopyToArray(ref _X);
 						series.ValuesLists[seriesindex].Count     = length;
 						series.ValuesLists[seriesindex].Value     = _X; 

@@ -191,7 +191,7 @@ namespace Zalveria.Stats.Tee
             if (this.boundingBox != null) this.boundingBox.Chart = c;
         } // SetChart
 
-        protected override void Draw()
+        public override void Draw()
         {
             // This must run before base.Draw, because DrawValue reads l, r, t and b.
             this.SetupBoundingRectangle();

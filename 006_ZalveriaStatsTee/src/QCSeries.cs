@@ -141,13 +141,13 @@ namespace Zalveria.Stats.Tee
 			
 			// Including UCL and LCL in the Y extremes keeps automatic axes wide enough to show
 			// both control lines even when every data point lies between them.
-			return Math.Max(base.MaxYValue(),ucl);
+			return System.Math.Max(base.MaxYValue(),ucl);
 		}
 
 		public override double MinYValue()
 		{
 			
-			return Math.Min(base.MinYValue(),lcl);
+			return System.Math.Min(base.MinYValue(),lcl);
 		}
 
 

@@ -8,7 +8,7 @@ namespace Zalveria.Math.Single.Units
     /// holds exactly the vector's elements, else a copy. DismissIt with a vector writes a copy back
     /// into the vector; every DismissIt clears the array reference.
     /// </summary>
-    public static class MtxVec
+    public static partial class MtxVec
     {
         public static void CreateIt(out TVec a) { a = new TVec(); }
 
