@@ -199,6 +199,11 @@ public class ChartTests
         using (Bitmap b = chart.Bitmap(400, 300))
             Assert.True(Has(b, grid.CalcXPosValue(-0.45), grid.CalcYPosValue(-0.45), Color.FromArgb(0, 0, 128)));
         Assert.Throws<EMtxVecException>(() => grid.Matrix = new TMtx().Size(1, 1, true));
+        // A colour-scale bar for the grid: a 2000-sample ramp stepped over the grid's value range 0..1.5.
+        var scale = new MtxGridSeries(new Chart());
+        scale.SeriesToLegend(grid, ColorScaleLegend.cslVertical);
+        Assert.Equal(1999, scale.Matrix.Values[1999, 0]);
+        Assert.Equal(1.5 / 2000, scale.YStep, 9);
 
         // 51 steps from navy to white over 0..10: 5 is step round(25.5) = 26, 26/50 of the way.
         var palette = new ColorPalette();

@@ -157,7 +157,8 @@ namespace Zalveria.Math.Single
         /// they come, so a line through the result covers the same range per column as the full data.
         /// This vector gets the kept values and XDst (when given) their X values, or their indexes when
         /// X is null. Columns hold equal numbers of samples when X is null or Mode is self, else equal
-        /// spans of the (ascending) X values. Src is copied whole when it has no more than Width samples.
+        /// spans of the (ascending) X values. Src is copied whole when it has no more than two samples
+        /// per column.
         /// </summary>
         public TVec PixelDownSample(int Width, TVec Src, TVec X, TVec XDst, TEquidistantSample Mode)
         {
