@@ -12,7 +12,7 @@ namespace Zalveria.Signal.Single
     /// The base update steps do nothing.
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.AdaptiveFiltering")]
-    public class TBaseKalmanFilter : IDisposable
+    public partial class TBaseKalmanFilter : IDisposable
     {
         static TBaseKalmanFilter()
         {
@@ -145,7 +145,7 @@ namespace Zalveria.Signal.Single
     /// OnDrivingFunction on each step.
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.AdaptiveFiltering")]
-    public class TKalmanFilter : TBaseKalmanFilter
+    public partial class TKalmanFilter : TBaseKalmanFilter
     {
         static TKalmanFilter()
         {
@@ -323,7 +323,7 @@ namespace Zalveria.Signal.Single
     /// h(x). A and H must hold the current Jacobians, which the caller keeps up to date.
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.AdaptiveFiltering")]
-    public class TExtendedKalmanFilter : TBaseKalmanFilter
+    public partial class TExtendedKalmanFilter : TBaseKalmanFilter
     {
         static TExtendedKalmanFilter()
         {

@@ -21,6 +21,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTBiSpectrumAnalyzerList: TSpectrumList.MetaTSpectrumList
 		{
+			public static new MetaTBiSpectrumAnalyzerList Instance;
 			
 			// Methods
 			public MetaTBiSpectrumAnalyzerList(){
@@ -78,6 +79,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTCrossSpectrumAnalyzerList: TSpectrumList.MetaTSpectrumList
 		{
+			public static new MetaTCrossSpectrumAnalyzerList Instance;
 			
 			// Methods
 			public MetaTCrossSpectrumAnalyzerList(){

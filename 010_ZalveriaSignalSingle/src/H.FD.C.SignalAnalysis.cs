@@ -10,14 +10,12 @@ using Zalveria.Math.Single;
 
 namespace Zalveria.Signal.Single
 {
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	[ToolboxItem(true)]
-	[ToolboxBitmap(typeof(TSpectrogram), "TSpectrogram.bmp")]
 	public partial class TSpectrogram: TStaticSpectrumAnalyzer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSpectrogram: TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer
+		public partial class MetaTSpectrogram: TStaticSpectrumAnalyzer.cq
 		{
+			public static new MetaTSpectrogram Instance;
 			
 			// Methods
 			public MetaTSpectrogram(){
@@ -26,7 +24,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSpectrogram).TypeHandle;
 				// Reading the parent's Instance runs the parent metaclass's static constructor
 				// first, so the parent chain is built before this level links to it.
-				this.FClassParent = TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer.Instance;
+				this.FClassParent = TStaticSpectrumAnalyzer.cq.ih;
 			}
 			
 			/// <summary>

@@ -19,6 +19,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSpectrogramList: TSpectrumList.MetaTSpectrumList
 		{
+			public static new MetaTSpectrogramList Instance;
 			
 			// Methods
 			public MetaTSpectrogramList(){

@@ -19,8 +19,9 @@ namespace Zalveria.Signal.Single
 	public partial class TSignalAnalyzerList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalAnalyzerList: TSignalList.MetaTSignalList
+		public partial class MetaTSignalAnalyzerList: TSignalList.ai
 		{
+			public static new MetaTSignalAnalyzerList Instance;
 			
 			// Methods
 			public MetaTSignalAnalyzerList(){
@@ -29,7 +30,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalAnalyzerList).TypeHandle;
 				// Reads the TSignalList metaclass Instance, which initializes that metaclass
 				// before it is linked.
-				this.FClassParent = TSignalList.MetaTSignalList.Instance;
+				this.FClassParent = TSignalList.ai.gd;
 			}
 			
 			/// <summary>

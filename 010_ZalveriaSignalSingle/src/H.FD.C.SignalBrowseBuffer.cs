@@ -8,14 +8,12 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	[ToolboxBitmap(typeof(TSignalBrowseBuffer), "TSignalBrowseBuffer.bmp")]
-	[ToolboxItem(true)]
 	public partial class TSignalBrowseBuffer: TSignal
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalBrowseBuffer: TSignal.MetaTSignal
 		{
+			public static new MetaTSignalBrowseBuffer Instance;
 			// Methods
 			public MetaTSignalBrowseBuffer()
 			{
@@ -23,7 +21,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalBrowseBuffer).TypeHandle;
 				// The parent is the TSignal metaclass. Reading its Instance first completes that
 				// class's static setup.
-				this.FClassParent = TSignal.MetaTSignal.Instance;
+				this.FClassParent = TSignal.MetaTSignal.fy;
 			}
 			
 			/// <summary>

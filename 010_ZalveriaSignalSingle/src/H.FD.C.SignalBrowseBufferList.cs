@@ -20,6 +20,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalBrowseBufferList: TAnalysisList.MetaTAnalysisList
 		{
+			public static new MetaTSignalBrowseBufferList Instance;
 			
 			// Methods
 			public MetaTSignalBrowseBufferList(){

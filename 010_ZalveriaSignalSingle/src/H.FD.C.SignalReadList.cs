@@ -16,8 +16,9 @@ namespace Zalveria.Signal.Single
 	public partial class TSignalReadList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalReadList: TSignalList.MetaTSignalList
+		public partial class MetaTSignalReadList: TSignalList.ai
 		{
+			public static new MetaTSignalReadList Instance;
 			
 			// Methods
 			public MetaTSignalReadList(){
@@ -26,7 +27,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalReadList).TypeHandle;
 				// Parent link to the TSignalList metaclass. Its static initialization runs on this
 				// read.
-				this.FClassParent = TSignalList.MetaTSignalList.Instance;
+				this.FClassParent = TSignalList.ai.gd;
 			}
 			
 			/// <summary>

@@ -8,21 +8,19 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.FileSignal")]
-	[ToolboxItem(true)]
-	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalWriteList), "TSignalWriteList.bmp")]
 	public partial class TSignalWriteList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalWriteList: TSignalList.MetaTSignalList
+		public partial class MetaTSignalWriteList: TSignalList.ai
 		{
+			public static new MetaTSignalWriteList Instance;
 			// Methods
 			public MetaTSignalWriteList()
 			{
 				// Binds the metaclass to TSignalWriteList under the FileSignal unit name.
 				this.FInstanceTypeHandle = typeof(TSignalWriteList).TypeHandle;
 				// Reading TSignalList's Instance initializes it before the link is stored.
-				this.FClassParent = TSignalList.MetaTSignalList.Instance;
+				this.FClassParent = TSignalList.ai.gd;
 			}
 			
 			/// <summary>

@@ -21,6 +21,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSpectrumAnalyzerList: TSpectrumList.MetaTSpectrumList
 		{
+			public static new MetaTSpectrumAnalyzerList Instance;
 			
 			// Methods
 			public MetaTSpectrumAnalyzerList(){

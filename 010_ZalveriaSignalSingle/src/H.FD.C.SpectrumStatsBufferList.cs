@@ -20,6 +20,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSpectrumStatsBufferList: TAnalysisList.MetaTAnalysisList
 		{
+			public static new MetaTSpectrumStatsBufferList Instance;
 			
 			// Methods
 			public MetaTSpectrumStatsBufferList(){

@@ -14,6 +14,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTFileStorage: TSignal.MetaTSignal
 		{
+			public static new MetaTFileStorage Instance;
 			
 			// Methods
 			public MetaTFileStorage(){
@@ -21,7 +22,7 @@ namespace Zalveria.Signal.Single
 				// TSignalRead and TSignalWrite.
 				this.FInstanceTypeHandle = typeof(TFileStorage).TypeHandle;
 				// Parent link to the TSignal metaclass, initialized on this read.
-				this.FClassParent = TSignal.MetaTSignal.Instance;
+				this.FClassParent = TSignal.MetaTSignal.fy;
 			}
 			
 			/// <summary>

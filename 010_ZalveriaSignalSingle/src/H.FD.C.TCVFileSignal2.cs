@@ -8,16 +8,13 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[ToolboxBitmap(typeof(TSignalRead), "TSignalRead.bmp")]
-	[DesignerCategory("Component")]
-	[Designer("Zalveria.Signal.SignalReadEditor,Zalveria.Signal.Editors.dll")]
-	[ToolboxItem(true)]
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.FileSignal")]
 	public partial class TSignalRead: TFileStorage
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalRead: TFileStorage.MetaTFileStorage
 		{
+			public static new MetaTSignalRead Instance;
 			
 			// Methods
 			public MetaTSignalRead(){
@@ -67,14 +64,12 @@ namespace Zalveria.Signal.Single
 		}
 	}
 	
-	[ToolboxBitmap(typeof(TSignalWrite), "TSignalWrite.bmp")]
-	[ToolboxItem(true)]
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.FileSignal")]
 	public partial class TSignalWrite: TFileStorage
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalWrite: TFileStorage.MetaTFileStorage
 		{
+			public static new MetaTSignalWrite Instance;
 			
 			// Methods
 			public MetaTSignalWrite(){

@@ -10,21 +10,19 @@ using Zalveria.Math.Single.Controls;
 
 namespace Zalveria.Signal.Single
 {
-	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalSaturationWarning), "TSignalSaturationWarning.bmp")]
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	[ToolboxItem(true)]
 	public partial class TSignalSaturationWarning: TSignal
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalSaturationWarning: TSignal.MetaTSignal
 		{
+			public static new MetaTSignalSaturationWarning Instance;
 			
 			// Methods
 			public MetaTSignalSaturationWarning(){
 				// Binds the metaclass to TSignalSaturationWarning.
 				this.FInstanceTypeHandle = typeof(TSignalSaturationWarning).TypeHandle;
 				// Parent is the TSignal metaclass, initialized by this read.
-				this.FClassParent = TSignal.MetaTSignal.Instance;
+				this.FClassParent = TSignal.MetaTSignal.fy;
 			}
 			
 			/// <summary>
@@ -72,6 +70,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalSaturationWarningList: TAnalysisList.MetaTAnalysisList
 		{
+			public static new MetaTSignalSaturationWarningList Instance;
 			
 			// Methods
 			public MetaTSignalSaturationWarningList(){

@@ -20,6 +20,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalStatsBufferList: TAnalysisList.MetaTAnalysisList
 		{
+			public static new MetaTSignalStatsBufferList Instance;
 			
 			// Methods
 			public MetaTSignalStatsBufferList(){

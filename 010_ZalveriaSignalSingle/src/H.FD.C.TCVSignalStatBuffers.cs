@@ -8,12 +8,12 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TStatsBuffer: TSignal
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTStatsBuffer: TSignal.MetaTSignal
 		{
+			public static new MetaTStatsBuffer Instance;
 			
 			// Methods
 			public MetaTStatsBuffer(){
@@ -22,7 +22,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TStatsBuffer).TypeHandle;
 				// Links to the TSignal metaclass. The read triggers that metaclass's static
 				// initialization.
-				this.FClassParent = TSignal.MetaTSignal.Instance;
+				this.FClassParent = TSignal.MetaTSignal.fy;
 			}
 			
 			/// <summary>
@@ -62,13 +62,12 @@ namespace Zalveria.Signal.Single
 		}
 	}
 
-	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalStatsBuffer), "TSignalStatsBuffer.bmp")]
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TSignalStatsBuffer: TStatsBuffer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSignalStatsBuffer: TStatsBuffer.MetaTStatsBuffer
 		{
+			public static new MetaTSignalStatsBuffer Instance;
 			
 			// Methods
 			public MetaTSignalStatsBuffer(){
@@ -116,14 +115,12 @@ namespace Zalveria.Signal.Single
 		}
 	}
 	
-	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSpectrumStatsBuffer), "TSpectrumStatsBuffer.bmp")]
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	[ToolboxItem(true)]
 	public partial class TSpectrumStatsBuffer: TStatsBuffer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTSpectrumStatsBuffer: TStatsBuffer.MetaTStatsBuffer
 		{
+			public static new MetaTSpectrumStatsBuffer Instance;
 			
 			// Methods
 			public MetaTSpectrumStatsBuffer(){

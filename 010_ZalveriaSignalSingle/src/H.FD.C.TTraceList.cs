@@ -6,12 +6,12 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TTraceItem: MarshalByRefObject, IDisposable
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTTraceItem: Borland.Delphi.__na21253d601aa31a4612b438b
 		{
+			public static new MetaTTraceItem Instance;
 			
 			// Methods
 			public MetaTTraceItem(){
@@ -39,12 +39,12 @@ namespace Zalveria.Signal.Single
 		}
 	}
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TTraceList: MarshalByRefObject, IDisposable
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
 		public partial class MetaTTraceList: Borland.Delphi.__na21253d601aa31a4612b438b
 		{
+			public static new MetaTTraceList Instance;
 			
 			// Methods
 			public MetaTTraceList(){

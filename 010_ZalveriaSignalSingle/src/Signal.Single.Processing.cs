@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single {
   [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
   [ToolboxItem(true)]
   [ToolboxBitmap(typeof(TSignalBandpass), "TSignalBandpass.bmp")]
-  public class TSignalBandpass : TSignalDemodulator {
+  public partial class TSignalBandpass : TSignalDemodulator {
     internal TSignalRateConverter UpConverter;
     protected override TPipeState InternalUpdate() {
       if (!Initialized) Initialize();
@@ -143,7 +143,7 @@ namespace Zalveria.Signal.Single {
   [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
   [ToolboxItem(false)]
   [ToolboxBitmap(typeof(TSignalVariableRateConverter), "TSignalVariableRateConverter.bmp")]
-  public class TSignalVariableRateConverter : TSignalRateConverter {
+  public partial class TSignalVariableRateConverter : TSignalRateConverter {
     internal int intFilterDelay;
     internal TVec FRateVector;
     internal TVec FSampleVector;
@@ -277,7 +277,7 @@ namespace Zalveria.Signal.Single {
   [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
   [ToolboxItem(true)]
   [ToolboxBitmap(typeof(TSignalEnvelopeDetector), "TSignalEnvelopeDetector.bmp")]
-  public class TSignalEnvelopeDetector : TSignalDecimator {
+  public partial class TSignalEnvelopeDetector : TSignalDecimator {
     internal TVec HilbertTaps;
     internal TFirState HilbertState;
     internal TMedianState DelayState;
@@ -347,7 +347,7 @@ namespace Zalveria.Signal.Single {
 
     public override void InitFilters() {
       base.InitFilters();
-      OptimalFir.RemezImpulse(HilbertTaps, new float[] {HilbertTransBW, 1 - HilbertTransBW}, HilbertRipple, TFilterType.ftHilbert, 1, 2, true);
+      OptimalFir.RemezImpulse(HilbertTaps, new float[] {HilbertTransBW, 1 - HilbertTransBW}, HilbertRipple, TFilterType.ftHilbertIII, 1, 2, true);
       FEnvelopeFactor = 0;
     }
 
@@ -404,7 +404,7 @@ namespace Zalveria.Signal.Single {
   [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
   [ToolboxItem(true)]
   [ToolboxBitmap(typeof(TSignalBuffer), "TSignalBuffer.bmp")]
-  public class TSignalBuffer : TSignal {
+  public partial class TSignalBuffer : TSignal {
     internal TVec Buffer;
     internal TCircularBufferState BufferState;
     internal TBufferType FBufferType;

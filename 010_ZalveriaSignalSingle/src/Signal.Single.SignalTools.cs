@@ -10,19 +10,8 @@ using System;
 
 namespace Zalveria.Signal.Single
 {
-    namespace Units
-    {
-        /// <summary>
-        /// Empty holder type; the static constructors below force its type initializer to run
-        /// before any collection or item type is used.
-        /// </summary>
-        public class SignalTools
-        {
-        }
-    }
-
     [TUnitName("Zalveria.Signal.Single.SignalTools")]
-    public class TConnectorsCollection : TMtxCollection
+    public partial class TConnectorsCollection : TMtxCollection
     {
         /// <summary>
         /// Single handler shared by every connector item; it is pushed into each item whenever it
@@ -75,8 +64,7 @@ namespace Zalveria.Signal.Single
             RuntimeHelpers.RunClassConstructor(typeof(Zalveria.Signal.Single.Units.SignalTools).TypeHandle);
         }
     }
-    [TUnitName("Zalveria.Signal.Single.SignalTools")]
-    public class TAnalysisConnectorsCollection : TConnectorsCollection
+    public partial class TAnalysisConnectorsCollection : TConnectorsCollection
     {
         internal TSignalConnectItem GetItems(int index)
         {
@@ -117,7 +105,7 @@ namespace Zalveria.Signal.Single
         }
     }
     [TUnitName("Zalveria.Signal.Single.SignalTools")]
-    public class TSignalCollection : TAnalysisConnectorsCollection
+    public partial class TSignalCollection : TAnalysisConnectorsCollection
     {
         internal TSignalItem GetItems(int index)
         {
@@ -206,7 +194,7 @@ namespace Zalveria.Signal.Single
         }
     }
     [TUnitName("Zalveria.Signal.Single.SignalTools")]
-    public class TSignalItem : TSignalConnectItem
+    public partial class TSignalItem : TSignalConnectItem
     {
         internal TSignal GetInput()
         {

@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.SignalTools")]
     [ToolboxItem(false)]
-    public class TAnalysis : TMtxComponent
+    public partial class TAnalysis : TMtxComponent
     {
         internal TNotifyEvent FOnAfterUpdate;
         internal TNotifyEvent FOnBeforeUpdate;

@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single {
     [ToolboxBitmap(typeof(TSignalAnalyzer), "TSignalAnalyzer.bmp")]
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [DesignerAttribute("Zalveria.Signal.SignalAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-    public class TSignalAnalyzer : TSignal {
+    public partial class TSignalAnalyzer : TSignal {
         
         internal bool fWindowInitialized;
         
@@ -622,7 +622,7 @@ namespace Zalveria.Signal.Single {
     
     [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-    public class TSignalReport : MarshalByRefObject, IDisposable {
+    public partial class TSignalReport : MarshalByRefObject, IDisposable {
         
         internal TSignalAnalyzer Signal;
         

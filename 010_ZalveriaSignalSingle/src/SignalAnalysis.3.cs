@@ -11,7 +11,7 @@ namespace Zalveria.Signal.Single
 	
 	[DesignerCategory("Component"), Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis"), Designer("Zalveria.Signal.CrossSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
 	[ToolboxBitmap(typeof(TCrossSpectrumAnalyzer), @"TCrossSpectrumAnalyzer.bmp")]
-	public class TCrossSpectrumAnalyzer : TSpectrumAnalyzer
+	public partial class TCrossSpectrumAnalyzer : TSpectrumAnalyzer
 	{
 		
 		internal TCrossAnalyzer FCrossAnalyzer;
@@ -82,7 +82,7 @@ namespace Zalveria.Signal.Single
 					if (Input.SamplingFrequency != Output.SamplingFrequency)
 						Math387.ERaise("Input.SamplingFrequency <> Output.SamplingFrequency");
 					
-					if ((Method != TSpectrumMethod.smfFFT) && (Method != TSpectrumMethod.smCZT))
+					if ((Method != TSpectrumMethod.smFFT) && (Method != TSpectrumMethod.smCZT))
 						Math387.ERaise("not ((Method = smfFFT) or (Method = smfCZT))");
 					
 					TSignal OldInput = default(TSignal);
@@ -135,7 +135,7 @@ namespace Zalveria.Signal.Single
 						switch (Stats.Averaging)
 						{
 							case TAveraging.avLinear:
-							case TAveraging.avExponential:
+							case TAveraging.avExponentInf:
 							case TAveraging.avLinearInf:
 							{
 								switch (Stats.Averaging)
@@ -535,7 +535,7 @@ namespace Zalveria.Signal.Single
 {
 	
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	public class TStatsBuffer : TSignal
+	public partial class TStatsBuffer : TSignal
 	{
 		
 		internal TMtxExpression FExpression;
@@ -684,7 +684,7 @@ namespace Zalveria.Signal.Single
 {
 	
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis"), ToolboxBitmap(typeof(TSignalStatsBuffer), @"TSignalStatsBuffer.bmp")]
-	public class TSignalStatsBuffer : TStatsBuffer
+	public partial class TSignalStatsBuffer : TStatsBuffer
 	{
 		
 		internal TSignalStatsBuffer FMean;

@@ -17,6 +17,7 @@ namespace Zalveria.Signal.Single{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cn: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cn id;
 			/// <summary>
 			/// TBandRecord's factory derives straight from the runtime base class and has no parent
 			/// list type. For that reason the constructor below sets no FClassParent.
@@ -41,12 +42,13 @@ namespace Zalveria.Signal.Single{
 		} // cn
 	} // TBandRecord
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	public partial class TSpectrumBands : Zalveria.Math.Single.TStreamedList {
+	public partial class TSpectrumBands : Zalveria.Signal.Single.TStreamedList {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class co: Zalveria.Math.Single.TStreamedList.am {
+		public new partial class co: Zalveria.Signal.Single.TStreamedList.am {
+			public static co ie;
 			/// <summary>
 			/// ie is set before TSpectrumBands is initialized, the same order as every other
 			/// factory in this file.
@@ -80,6 +82,7 @@ namespace Zalveria.Signal.Single{
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cp: Zalveria.Signal.Single.TStreamTemplates.an {
+			public static cp ig;
 			static cp(){
 				ig = new Zalveria.Signal.Single.TSpectrumBandsAnalyzer.cp();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumBandsAnalyzer).TypeHandle);
@@ -100,17 +103,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cp
 	} // TSpectrumBandsAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.Designer("Zalveria.Signal.StaticSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TStaticSpectrumAnalyzer), "TStaticSpectrumAnalyzer.bmp")]
-	[System.ComponentModel.DesignerCategory("Component")]
-	[System.ComponentModel.ToolboxItem(false)]
 	public partial class TStaticSpectrumAnalyzer : Zalveria.Signal.Single.TSpectrum {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cq: Zalveria.Signal.Single.TSpectrum.af {
+		public new partial class cq: Zalveria.Signal.Single.TSpectrum.MetaTSpectrum {
+			public static cq ih;
 			/// <summary>
 			/// TStaticSpectrumAnalyzer is hidden from the toolbox but still needs this factory.
 			/// TCustomSpectrumAnalyzer's factory reads ih as its parent.
@@ -121,12 +120,12 @@ namespace Zalveria.Signal.Single{
 			}
 			public cq () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzer).TypeHandle;
-				  // Parent is TSpectrum.af.ga, which puts this factory at the root of the spectrum
+				  // Parent is TSpectrum.MetaTSpectrum.ga, which puts this factory at the root of the spectrum
 				  // analyzer chain shown below.
-				  this.FClassParent = Zalveria.Signal.Single.TSpectrum.af.ga;
+				  this.FClassParent = Zalveria.Signal.Single.TSpectrum.MetaTSpectrum.ga;
 			}
 			/// <summary>
-			/// Overrides TSpectrum.af's owner factory. The parameterless and container forms below
+			/// Overrides TSpectrum.MetaTSpectrum's owner factory. The parameterless and container forms below
 			/// are new virtuals at this level.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
@@ -143,14 +142,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cq
 	} // TStaticSpectrumAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSpectrumPeaksAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cr: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cr ii;
 			static cr(){
 				ii = new Zalveria.Signal.Single.TSpectrumPeaksAnalyzer.cr();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumPeaksAnalyzer).TypeHandle);
@@ -168,14 +166,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cr
 	} // TSpectrumPeaksAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSpectrumPeakInterpolation : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cs: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cs ij;
 			static cs(){
 				ij = new Zalveria.Signal.Single.TSpectrumPeakInterpolation.cs();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumPeakInterpolation).TypeHandle);
@@ -193,14 +190,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cs
 	} // TSpectrumPeakInterpolation
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TNormalizedFreq : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class ct: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static ct ik;
 			static ct(){
 				ik = new Zalveria.Signal.Single.TNormalizedFreq.ct();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TNormalizedFreq).TypeHandle);
@@ -218,14 +214,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // ct
 	} // TNormalizedFreq
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TNormalizedAmplt : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cu: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cu il;
 			static cu(){
 				il = new Zalveria.Signal.Single.TNormalizedAmplt.cu();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TNormalizedAmplt).TypeHandle);
@@ -239,17 +234,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cu
 	} // TNormalizedAmplt
-	[System.ComponentModel.DesignerCategory("Component")]
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TSpectrumAnalyzer), "TSpectrumAnalyzer.bmp")]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.ToolboxItem(true)]
-	[System.ComponentModel.Designer("Zalveria.Signal.SpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
 	public partial class TSpectrumAnalyzer : Zalveria.Signal.Single.TCustomSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cv: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw {
+			public static cv im;
 			/// <summary>
 			/// im is assigned before TSpectrumAnalyzer is initialized. TBiSpectrumAnalyzer's
 			/// factory later reads im as its parent.
@@ -283,14 +274,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cv
 	} // TSpectrumAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.ToolboxItem(false)]
 	public partial class TCustomSpectrumAnalyzer : Zalveria.Signal.Single.TStaticSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cw: Zalveria.Signal.Single.TStaticSpectrumAnalyzer.cq {
+			public static cw io;
 			/// <summary>
 			/// io must be set before TCustomSpectrumAnalyzer's initializer runs. Both cv and dd use
 			/// io as their parent link.
@@ -323,14 +313,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cw
 	} // TCustomSpectrumAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSpectrumStats : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cx: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cx ip;
 			static cx(){
 				ip = new Zalveria.Signal.Single.TSpectrumStats.cx();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumStats).TypeHandle);
@@ -356,6 +345,7 @@ namespace Zalveria.Signal.Single{
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class cy: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cy iq;
 			static cy(){
 				iq = new Zalveria.Signal.Single.TSpectrumCZT.cy();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumCZT).TypeHandle);
@@ -380,6 +370,7 @@ namespace Zalveria.Signal.Single{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cz: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static cz ir;
 			static cz(){
 				ir = new Zalveria.Signal.Single.TSpectrumDescriptor.cz();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumDescriptor).TypeHandle);
@@ -404,6 +395,7 @@ namespace Zalveria.Signal.Single{
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class da: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static da it;
 			static da(){
 				it = new Zalveria.Signal.Single.TSpectrumReport.da();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumReport).TypeHandle);
@@ -421,14 +413,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // da
 	} // TSpectrumReport
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSpectrumReportSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class db: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static db iu;
 			static db(){
 				iu = new Zalveria.Signal.Single.TSpectrumReportSet.db();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumReportSet).TypeHandle);
@@ -442,24 +433,22 @@ namespace Zalveria.Signal.Single{
 			}
 		} // db
 	} // TSpectrumReportSet
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TStaticSpectrumAnalyzerList), "TStaticSpectrumAnalyzerList.bmp")]
-	[System.ComponentModel.ToolboxItem(false)]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TStaticSpectrumAnalyzerList : Zalveria.Signal.Single.TAnalysisList {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dc: Zalveria.Signal.Single.TAnalysisList.ah {
+		public new partial class dc: Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList {
+			public static dc iv;
 			static dc(){
 				iv = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList.dc();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzerList).TypeHandle);
 			}
 			public dc () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzerList).TypeHandle;
-				  // Parent is TAnalysisList.ah.gc. This list type chains through TAnalysisList,
+				  // Parent is TAnalysisList.MetaTAnalysisList.Instance. This list type chains through TAnalysisList,
 				  // not TSignalList like the lists in SignalProcessing.
-				  this.FClassParent = Zalveria.Signal.Single.TAnalysisList.ah.gc;
+				  this.FClassParent = Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList();
@@ -470,7 +459,7 @@ namespace Zalveria.Signal.Single{
 				return rslt;
 			}
 			/// <summary>
-			/// Owner override of TAnalysisList.ah's factory. The other two forms are new virtuals
+			/// Owner override of TAnalysisList.MetaTAnalysisList's factory. The other two forms are new virtuals
 			/// and are not reachable through ah.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
@@ -479,14 +468,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dc
 	} // TStaticSpectrumAnalyzerList
-	[System.ComponentModel.ToolboxItem(false)]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TStoredSpectrumAnalyzer : Zalveria.Signal.Single.TCustomSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class dd: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw {
+			public static dd iw;
 			static dd(){
 				iw = new Zalveria.Signal.Single.TStoredSpectrumAnalyzer.dd();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TStoredSpectrumAnalyzer).TypeHandle);
@@ -511,14 +499,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dd
 	} // TStoredSpectrumAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSignalReportSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class de: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static de ix;
 			static de(){
 				ix = new Zalveria.Signal.Single.TSignalReportSet.de();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalReportSet).TypeHandle);
@@ -532,14 +519,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // de
 	} // TSignalReportSet
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TSignalReport : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class dg: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static dg iy;
 			static dg(){
 				iy = new Zalveria.Signal.Single.TSignalReport.dg();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalReport).TypeHandle);
@@ -557,28 +543,25 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dg
 	} // TSignalReport
-	[System.ComponentModel.Designer("Zalveria.Signal.SignalAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalAnalyzer), "TSignalAnalyzer.bmp")]
-	[System.ComponentModel.DesignerCategory("Component")]
 	public partial class TSignalAnalyzer : Zalveria.Signal.Single.TSignal {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class dh: Zalveria.Signal.Single.TSignal.ad {
+		public new partial class dh: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static dh iz;
 			static dh(){
 				iz = new Zalveria.Signal.Single.TSignalAnalyzer.dh();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalAnalyzer).TypeHandle);
 			}
 			public dh () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalAnalyzer).TypeHandle;
-				  // Links to TSignal.ad.fy. The signal analyzer's chain is separate from the
+				  // Links to TSignal.MetaTSignal.fy. The signal analyzer's chain is separate from the
 				  // spectrum analyzers'.
-				  this.FClassParent = TSignal.ad.fy;
+				  this.FClassParent = TSignal.MetaTSignal.fy;
 			}
 			/// <summary>
-			/// Overrides TSignal.ad's owner factory so that base-level creation returns a
+			/// Overrides TSignal.MetaTSignal's owner factory so that base-level creation returns a
 			/// TSignalAnalyzer.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
@@ -595,14 +578,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dh
 	} // TSignalAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TBiAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class di: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static di ja;
 			static di(){
 				ja = new Zalveria.Signal.Single.TBiAnalyzer.di();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TBiAnalyzer).TypeHandle);
@@ -616,16 +598,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // di
 	} // TBiAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.Designer("Zalveria.Signal.BiSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TBiSpectrumAnalyzer), "TBiSpectrumAnalyzer.bmp")]
-	[System.ComponentModel.DesignerCategory("Component")]
 	public partial class TBiSpectrumAnalyzer : Zalveria.Signal.Single.TSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class dj: Zalveria.Signal.Single.TSpectrumAnalyzer.cv {
+			public static dj jb;
 			static dj(){
 				jb = new Zalveria.Signal.Single.TBiSpectrumAnalyzer.dj();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TBiSpectrumAnalyzer).TypeHandle);
@@ -654,14 +633,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dj
 	} // TBiSpectrumAnalyzer
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public partial class TCrossAnalysisSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class dk: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static dk jc;
 			static dk(){
 				jc = new Zalveria.Signal.Single.TCrossAnalysisSet.dk();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TCrossAnalysisSet).TypeHandle);
@@ -678,14 +656,13 @@ namespace Zalveria.Signal.Single{
 			}
 		} // dk
 	} // TCrossAnalysisSet
-	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TCrossAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class dl: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static dl jd;
 			static dl(){
 				jd = new Zalveria.Signal.Single.TCrossAnalyzer.dl();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TCrossAnalyzer).TypeHandle);

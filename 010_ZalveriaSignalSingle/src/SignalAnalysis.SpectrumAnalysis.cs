@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
     [DesignerCategory("Component")]
     [ToolboxBitmap(typeof(TStaticSpectrumAnalyzer), "TStaticSpectrumAnalyzer.bmp")]
     [Designer("Zalveria.Signal.StaticSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-    public class TStaticSpectrumAnalyzer : TSpectrum
+    public partial class TStaticSpectrumAnalyzer : TSpectrum
     {
         #region Fields Declarations
 

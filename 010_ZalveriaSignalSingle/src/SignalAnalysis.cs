@@ -29,7 +29,7 @@ namespace Zalveria.Signal.Single
     /// </p></remarks>
     [ToolboxItem(false)]
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-    public class TStoredSpectrumAnalyzer : TCustomSpectrumAnalyzer
+    public partial class TStoredSpectrumAnalyzer : TCustomSpectrumAnalyzer
     {
         /// <summary>
         /// Forces the unit-level class constructor of SignalAnalysis to run before any member of
@@ -344,7 +344,7 @@ namespace Zalveria.Signal.Single
     /// </remarks>
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TSpectrumReportSet : MarshalByRefObject
+    public partial class TSpectrumReportSet : MarshalByRefObject
     {
         /// <summary>
         /// Forces the SignalAnalysis unit's class constructor to run before this type is used.
@@ -826,7 +826,7 @@ namespace Zalveria.Signal.Single
     [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [ToolboxItem(false)]
     [ToolboxBitmap(typeof(TStaticSpectrumAnalyzerList), "TStaticSpectrumAnalyzerList.bmp")]
-    public class TStaticSpectrumAnalyzerList : TAnalysisList
+    public partial class TStaticSpectrumAnalyzerList : TAnalysisList
     {
         /// <summary>
         /// Forces the SignalAnalysis unit's class constructor to run before this type is used.
@@ -943,7 +943,7 @@ namespace Zalveria.Signal.Single
     /// </remarks>
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TSignalReportSet : MarshalByRefObject
+    public partial class TSignalReportSet : MarshalByRefObject
     {
         /// <summary>
         /// Forces the SignalAnalysis unit's class constructor to run before this type is used.

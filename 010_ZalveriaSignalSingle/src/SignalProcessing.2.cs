@@ -413,7 +413,7 @@ namespace Zalveria.Signal.Single
 				// the front and the same number from the end.
 				SignalUtils.FractionalFirImpulse( FilterLength + 2, Taps, new float[] { FFilterStart, FFilterStop }, 0f,
 					(float) (1.0 / FImpulseFactor), TFilterType.ftLowPass, 2f );
-				SignalUtils.SignalWindow( Taps, TSignalWindowType.wtKaiser, SignalUtils.KaiserBetaFir( Eps ), TSignalWindowMode.wmAbsolute, false );
+				SignalUtils.SignalWindow( Taps, TSignalWindowType.wtKaiser, SignalUtils.KaiserBetaFir( Eps ), TSignalWindowMode.wmSymmetric, false );
 				Taps.Shift( -FImpulseFactor );
 				Taps.Resize( Taps.Length - FImpulseFactor, false );
 			}

@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalDecBufferList : TSignalList {
+  public partial class TSignalDecBufferList : TSignalList {
     /// <summary>
     /// The indexer is emitted as DefaultItems, so other .NET languages see this name rather than
     /// the default Item.
@@ -132,7 +132,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalDecimatorList : TSignalList {
+  public partial class TSignalDecimatorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalDecimator this[int index] {
@@ -225,7 +225,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalInterpolatorList : TSignalList {
+  public partial class TSignalInterpolatorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalInterpolator this[int index] {
@@ -313,7 +313,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalDemodulatorList : TSignalList {
+  public partial class TSignalDemodulatorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalDemodulator this[int index] {
@@ -401,7 +401,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalModulatorList : TSignalList {
+  public partial class TSignalModulatorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalModulator this[int index] {
@@ -489,7 +489,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalBandpassList : TSignalList {
+  public partial class TSignalBandpassList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalBandpass this[int index] {
@@ -577,7 +577,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalRateConverterList : TSignalList {
+  public partial class TSignalRateConverterList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalRateConverter this[int index] {
@@ -665,7 +665,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalVariableRateConverterList : TSignalList {
+  public partial class TSignalVariableRateConverterList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalVariableRateConverter this[int index] {
@@ -753,7 +753,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TBandlimitedInterpolatorList : TSignalList {
+  public partial class TBandlimitedInterpolatorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TBandlimitedInterpolator this[int index] {
@@ -841,7 +841,7 @@ namespace Zalveria.Signal.Single
   [System.ComponentModel.ToolboxItem(true)]
   [System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer),  typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
   [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-  public class TSignalEnvelopeDetectorList : TSignalList {
+  public partial class TSignalEnvelopeDetectorList : TSignalList {
     [IndexerName("DefaultItems")]
     [System.ComponentModel.Browsable(false)]
     public TSignalEnvelopeDetector this[int index] {

@@ -10,16 +10,13 @@ using System.Xml.Serialization;
 #pragma warning disable 109, 114, 219, 429, 168, 162
 namespace Zalveria.Signal.Single{
 	using Zalveria.Math.Single;
-	[System.ComponentModel.ToolboxItem(true)]
-	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalEnvelopeDetectorList), "TSignalDemuxList.bmp")]
-	[System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Zalveria.Math.Single.Controls.ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
-	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalProcessing")]
 	public partial class TSignalEnvelopeDetectorList : Zalveria.Signal.Single.TSignalList {
 	
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public new partial class ck: Zalveria.Signal.Single.TSignalList.ai {
+			public static ck ia;
 			/// <summary>
 			/// Runs once, on first use of ck. It stores the single ck instance in ia before it
 			/// forces TSignalEnvelopeDetectorList's own static constructor, so ia is already
@@ -81,6 +78,7 @@ namespace Zalveria.Signal.Single{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cl: Zalveria.Signal.Single.TSignalList.ai {
+			public static cl ib;
 			/// <summary>
 			/// Same rule as ck: ib is assigned before TSignalDemuxList's static constructor is
 			/// forced, so ib is set during that initializer.
@@ -123,6 +121,7 @@ namespace Zalveria.Signal.Single{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public new partial class cm: Zalveria.Signal.Single.TSignalList.ai {
+			public static cm ic;
 			/// <summary>
 			/// ic is set first, then TSignalMuxList is initialized. Swapping the two lines would
 			/// let the component's static constructor see ic as null.
@@ -151,5 +150,92 @@ namespace Zalveria.Signal.Single{
 			}
 		} // cm
 	} // TSignalMuxList
+	public partial class TSignalDecimator : Zalveria.Signal.Single.TSignalMultiRate {
+	
+		// constructor-destructor
+		[System.Runtime.InteropServices.ComVisible(false)]
+		[System.CLSCompliant(false)]
+		public new partial class bg: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static bg gz;
+			static bg(){
+				gz = new Zalveria.Signal.Single.TSignalDecimator.bg();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalDecimator).TypeHandle);
+			}
+			public bg () : base () {
+				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDecimator).TypeHandle;
+				  this.FClassParent = TSignal.MetaTSignal.fy;
+			}
+			public virtual object __n44d8890f883820620ec58307( ) {
+				object rslt = new Zalveria.Signal.Single.TSignalDecimator();
+				return rslt;
+			}
+			public virtual object __n44d8890f883820620ec58307( System.ComponentModel.IContainer Container) {
+				object rslt = new Zalveria.Signal.Single.TSignalDecimator(Container);
+				return rslt;
+			}
+			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
+				object rslt = new Zalveria.Signal.Single.TSignalDecimator(AOwner);
+				return rslt;
+			}
+		} // bg
+	} // TSignalDecimator
+	public partial class TSignalRateConverter : Zalveria.Signal.Single.TSignal {
+	
+		// constructor-destructor
+		[System.Runtime.InteropServices.ComVisible(false)]
+		[System.CLSCompliant(false)]
+		public new partial class bj: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static bj hc;
+			static bj(){
+				hc = new Zalveria.Signal.Single.TSignalRateConverter.bj();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalRateConverter).TypeHandle);
+			}
+			public bj () : base () {
+				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalRateConverter).TypeHandle;
+				  this.FClassParent = TSignal.MetaTSignal.fy;
+			}
+			public virtual object __n44d8890f883820620ec58307( ) {
+				object rslt = new Zalveria.Signal.Single.TSignalRateConverter();
+				return rslt;
+			}
+			public virtual object __n44d8890f883820620ec58307( System.ComponentModel.IContainer Container) {
+				object rslt = new Zalveria.Signal.Single.TSignalRateConverter(Container);
+				return rslt;
+			}
+			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
+				object rslt = new Zalveria.Signal.Single.TSignalRateConverter(AOwner);
+				return rslt;
+			}
+		} // bj
+	} // TSignalRateConverter
+	public partial class TSignalDemodulator : Zalveria.Signal.Single.TSignalRateConverter {
+	
+		// constructor-destructor
+		[System.Runtime.InteropServices.ComVisible(false)]
+		[System.CLSCompliant(false)]
+		public new partial class bk: Zalveria.Signal.Single.TSignalRateConverter.bj {
+			public static bk hd;
+			static bk(){
+				hd = new Zalveria.Signal.Single.TSignalDemodulator.bk();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalDemodulator).TypeHandle);
+			}
+			public bk () : base () {
+				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDemodulator).TypeHandle;
+				  this.FClassParent = TSignalRateConverter.bj.hc;
+			}
+			public virtual object __n44d8890f883820620ec58307( ) {
+				object rslt = new Zalveria.Signal.Single.TSignalDemodulator();
+				return rslt;
+			}
+			public virtual object __n44d8890f883820620ec58307( System.ComponentModel.IContainer Container) {
+				object rslt = new Zalveria.Signal.Single.TSignalDemodulator(Container);
+				return rslt;
+			}
+			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
+				object rslt = new Zalveria.Signal.Single.TSignalDemodulator(AOwner);
+				return rslt;
+			}
+		} // bk
+	} // TSignalDemodulator
 } // Zalveria.Signal.Single
 #pragma warning restore 109, 114, 219, 429, 168, 162

@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
   	[TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 	[ToolboxItem(true)]
 	[ToolboxBitmap(typeof(TSignal), "TSignal.bmp")]
-    public class TSignal : TAnalysis
+    public partial class TSignal : TAnalysis
     {
         internal float fBandwidth;
         internal float fBandwidthH;
@@ -778,7 +778,7 @@ namespace Zalveria.Signal.Single
     }
 
     [TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
-    public class TSpectrumItem : TSignalConnectItem
+    public partial class TSpectrumItem : TSignalConnectItem
     {
         internal TSpectrum GetInput()
         {

@@ -9,16 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TBandlimitedInterpolatorList), nameof(TBandlimitedInterpolatorList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TBandlimitedInterpolatorList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class cj : TSignalList.ai
 		{
+			public static cj hz;
 
 			/// <summary>
 			/// Binds this reference to TBandlimitedInterpolatorList with the list parent gd.

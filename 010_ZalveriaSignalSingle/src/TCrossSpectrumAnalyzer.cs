@@ -10,15 +10,12 @@ using Zalveria.Math.Single;
 
 namespace Zalveria.Signal.Single
 {
-	[Designer("Zalveria.Signal.CrossSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TCrossSpectrumAnalyzer), "TCrossSpectrumAnalyzer.bmp")]
-	[DesignerCategory("Component")]
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TCrossSpectrumAnalyzer: TSpectrumAnalyzer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTCrossSpectrumAnalyzer: TSpectrumAnalyzer.MetaTSpectrumAnalyzer
+		public partial class MetaTCrossSpectrumAnalyzer: TSpectrumAnalyzer.cv
 		{
+			public static new MetaTCrossSpectrumAnalyzer Instance;
 			
 			// Methods
 			public MetaTCrossSpectrumAnalyzer(){
@@ -27,7 +24,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TCrossSpectrumAnalyzer).TypeHandle;
 				// Reading the parent Instance forces the TSpectrumAnalyzer metaclass to initialize
 				// before it is linked here.
-				this.FClassParent = TSpectrumAnalyzer.MetaTSpectrumAnalyzer.Instance;
+				this.FClassParent = TSpectrumAnalyzer.cv.im;
 			}
 			
 			/// <summary>

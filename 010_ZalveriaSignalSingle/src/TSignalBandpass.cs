@@ -5,15 +5,13 @@ namespace Zalveria.Signal.Single
 	using System.Drawing;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalBandpass), nameof(TSignalBandpass) + ".bmp")]
-	[ToolboxItem(true)]
 	public partial class TSignalBandpass : TSignalDemodulator
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bm : TSignalDemodulator.bk
 		{
+			public static bm hf;
 			/// <summary>
 			/// Sets the instance type handle and the parent class reference, so this object
 			/// describes TSignalBandpass and links to the TSignalDemodulator entry.

@@ -17,7 +17,7 @@ namespace Zalveria.Signal.Single
     ToolboxBitmap(typeof(TSignalBrowse), "TSignalBrowse.bmp"), 
     ToolboxItem(true)
   ]
-  public class TSignalBrowse : TAnalysis 
+  public partial class TSignalBrowse : TAnalysis 
   {
     internal long FRecordPosition;
     internal int FIncrement = 20;
@@ -606,7 +606,7 @@ namespace Zalveria.Signal.Single
       string overviewName;
       switch (Event) 
       {
-        case MtxProgressEvent.mpeStart:
+        case MtxProgressEvent.peInit:
           this.FUpdateInProgress = true;
           this.PeakFile.CloseFile();
           this.SW = new TSignalWrite((Component) null);
@@ -629,14 +629,14 @@ namespace Zalveria.Signal.Single
           this.SW2.Input = this.SW2;
           this.SW2.SaveFile();
           this.SR.OpenFile();
-          this.DoProgressUpdate(MtxProgressEvent.mpeStart);
+          this.DoProgressUpdate(MtxProgressEvent.peInit);
           break;
 
-        case MtxProgressEvent.mpeRun:
-          this.DoProgressUpdate(MtxProgressEvent.mpeRun);
+        case MtxProgressEvent.peCycle:
+          this.DoProgressUpdate(MtxProgressEvent.peCycle);
           break;
 
-        case MtxProgressEvent.mpeStop:
+        case MtxProgressEvent.peCleanUp:
           try 
           {
             if (this.SW != null) 
@@ -655,7 +655,7 @@ namespace Zalveria.Signal.Single
             this.FUpdateInProgress = false;
           }
           this.OpenBrowseFiles();
-          this.DoProgressUpdate(MtxProgressEvent.mpeStop);
+          this.DoProgressUpdate(MtxProgressEvent.peCleanUp);
           break;
       }
     }
@@ -859,9 +859,9 @@ namespace Zalveria.Signal.Single
       {
         this.ProgressThread.Start();
       } else {
-        this.CreateFileProgressUpdate(this, MtxProgressEvent.mpeStart);
+        this.CreateFileProgressUpdate(this, MtxProgressEvent.peInit);
         this.CreateFileOnCompute(this, null);
-        this.CreateFileProgressUpdate(this, MtxProgressEvent.mpeStop);
+        this.CreateFileProgressUpdate(this, MtxProgressEvent.peCleanUp);
       }
     }
 
@@ -895,7 +895,7 @@ namespace Zalveria.Signal.Single
           this.DeleteBrowseFiles(AFileName);
           this.CreateBrowseFile(AFileName);
         } else {
-          this.CreateFileProgressUpdate(this, MtxProgressEvent.mpeStop);
+          this.CreateFileProgressUpdate(this, MtxProgressEvent.peCleanUp);
         }
       }
     }

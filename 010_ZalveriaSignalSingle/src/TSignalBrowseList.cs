@@ -13,10 +13,7 @@ namespace Zalveria.Signal.Single
     /// List component whose items are TSignalBrowse objects; the indexer hands out typed items and
     /// refuses assignment.
     /// </summary>
-    [TUnitName("Zalveria.Signal.Single.FileSignal")]
-    [ToolboxBitmap(typeof(TSignalBrowseList), "TSignalBrowseList.bmp")]
-    [ToolboxItem(true)]
-    public class TSignalBrowseList : TSignalList
+    public partial class TSignalBrowseList : TSignalList
     {
         static TSignalBrowseList()
         {

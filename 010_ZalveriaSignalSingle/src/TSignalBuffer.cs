@@ -5,22 +5,20 @@ namespace Zalveria.Signal.Single
 	using System.Drawing;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalBuffer), nameof(TSignalBuffer) + ".bmp")]
-	[ToolboxItem(true)]
 	public partial class TSignalBuffer : TSignal
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bp : TSignal.ad
+		public partial class bp : TSignal.MetaTSignal
 		{
+			public static bp hi;
 			/// <summary>
-			/// Describes TSignalBuffer and records TSignal.ad.fy as its parent reference.
+			/// Describes TSignalBuffer and records TSignal.MetaTSignal.fy as its parent reference.
 			/// </summary>
 			public bp()
 			{
 				FInstanceTypeHandle = typeof(TSignalBuffer).TypeHandle;
-				FClassParent = TSignal.ad.fy;
+				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>

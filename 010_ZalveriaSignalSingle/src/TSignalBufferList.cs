@@ -9,16 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalBufferList), nameof(TSignalBufferList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TSignalBufferList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bt : TSignalList.ai
 		{
+			public static bt hm;
 			/// <summary>
 			/// Binds this reference to TSignalBufferList and chains it to the shared list parent
 			/// gd.

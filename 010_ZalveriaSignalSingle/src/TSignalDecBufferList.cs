@@ -9,16 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalDecBufferList), nameof(TSignalDecBufferList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TSignalDecBufferList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class ca : TSignalList.ai
 		{
+			public static ca hr;
 			/// <summary>
 			/// Binds this reference to TSignalDecBufferList with the common list parent gd.
 			/// </summary>

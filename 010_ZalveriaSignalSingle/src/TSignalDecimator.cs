@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
 using Zalveria.Signal.Single.Units;
@@ -12,7 +11,7 @@ using Zalveria.Signal.Single.Units;
 namespace Zalveria.Signal.Single
 {
     [ToolboxBitmap(typeof(TSignalDecimator), "TSignalDecimator.bmp"), TUnitName("Zalveria.Signal.Single.SignalProcessing"), ToolboxItem(true)]
-    public class TSignalDecimator : TSignalMultiRate
+    public partial class TSignalDecimator : TSignalMultiRate
     {
         internal TVec FAbsVec;
         internal int FEnvelopeFactor;

@@ -8,15 +8,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalEnvelopeDetector), nameof(TSignalEnvelopeDetector) + ".bmp")]
-	[ToolboxItem(true)]
 	public partial class TSignalEnvelopeDetector : TSignalDecimator
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bo : TSignalDecimator.bg
 		{
+			public static bo hh;
 			/// <summary>
 			/// Points this class reference at TSignalEnvelopeDetector and chains it to the
 			/// TSignalDecimator reference gz.

@@ -9,18 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalFilterList), nameof(TSignalFilterList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
-	[Designer("Zalveria.Signal.SignalFilterListEditor,Zalveria.Signal.Editors.dll")]
-	[DesignerCategory("Component")]
 	public partial class TSignalFilterList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bu : TSignalList.ai
 		{
+			public static bu hn;
 			/// <summary>
 			/// Binds this reference to TSignalFilterList, whose designer is the filter list editor,
 			/// and chains it to gd.

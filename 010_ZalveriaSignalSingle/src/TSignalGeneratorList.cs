@@ -9,18 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalGeneratorList), nameof(TSignalGeneratorList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
-	[Designer("Zalveria.Signal.SignalGeneratorListEditor,Zalveria.Signal.Editors.dll")]
-	[DesignerCategory("Component")]
 	public partial class TSignalGeneratorList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bv : TSignalList.ai
 		{
+			public static bv ho;
 			/// <summary>
 			/// Binds this reference to TSignalGeneratorList, whose designer is the generator list
 			/// editor, with gd as its parent.

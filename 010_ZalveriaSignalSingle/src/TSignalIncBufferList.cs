@@ -9,16 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalIncBufferList), nameof(TSignalIncBufferList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TSignalIncBufferList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bx : TSignalList.ai
 		{
+			public static bx hq;
 			/// <summary>
 			/// Binds this reference to TSignalIncBufferList with the common list parent gd.
 			/// </summary>

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
 using Zalveria.Signal.Single.Units;

@@ -9,16 +9,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalInterpolatorList), nameof(TSignalInterpolatorList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TSignalInterpolatorList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class cd : TSignalList.ai
 		{
+			public static cd ht;
 			/// <summary>
 			/// Binds this reference to TSignalInterpolatorList with the list parent gd.
 			/// </summary>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
 using Zalveria.Math.Single.Controls;

@@ -1,6 +1,5 @@
 using Borland.Delphi;
 using Zalveria.Math;
-using Zalveria.Math.Numeric;
 using Zalveria.Signal.Single.Units;
 using Zalveria.Math.Single.Units;
 using Zalveria.Math.Single;
@@ -15,12 +14,7 @@ namespace Zalveria.Signal.Single {
 	/// <summary>
 	/// TSignalReadList - Add and manage a list of TSignalRead components
 	/// </summary>
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.FileSignal")]
-	[Designer("Zalveria.Signal.SignalReadListEditor,Zalveria.Signal.Editors.dll")]
-	[ToolboxItem(true)]
-	[DesignerCategory("Component")]
-	[ToolboxBitmap(typeof(TSignalReadList), "TSignalReadList.bmp")]
-	public class TSignalReadList : TSignalList {
+	public partial class TSignalReadList : TSignalList {
 		internal TSignalRead GetItems(int index) {
 			TSignalRead GetItems_v = Alist[index] as TSignalRead;
 			return GetItems_v;

@@ -5,22 +5,20 @@ namespace Zalveria.Signal.Single
 	using System.Drawing;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalStoreBuffer), nameof(TSignalStoreBuffer) + ".bmp")]
-	[ToolboxItem(true)]
 	public partial class TSignalStoreBuffer : TSignal
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bq : TSignal.ad
+		public partial class bq : TSignal.MetaTSignal
 		{
+			public static bq hj;
 			/// <summary>
-			/// Describes TSignalStoreBuffer and records TSignal.ad.fy as the parent reference.
+			/// Describes TSignalStoreBuffer and records TSignal.MetaTSignal.fy as the parent reference.
 			/// </summary>
 			public bq()
 			{
 				FInstanceTypeHandle = typeof(TSignalStoreBuffer).TypeHandle;
-				FClassParent = TSignal.ad.fy;
+				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>

@@ -8,15 +8,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalToComplexList), nameof(TSignalToComplexList) + ".bmp")]
-	[ToolboxItem(false)]
 	public partial class TSignalToComplexList : TSignalList
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bs : TSignalList.ai
 		{
+			public static bs hl;
 			/// <summary>
 			/// Binds this reference to TSignalToComplexList, with the list reference gd as its
 			/// parent.

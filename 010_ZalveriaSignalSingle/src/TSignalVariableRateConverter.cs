@@ -8,15 +8,13 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalVariableRateConverter), nameof(TSignalVariableRateConverter) + ".bmp")]
-	[ToolboxItem(false)]
 	public partial class TSignalVariableRateConverter : TSignalRateConverter
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public partial class bn : TSignalRateConverter.bj
 		{
+			public static bn hg;
 
 			/// <summary>
 			/// Marks this class reference as describing TSignalVariableRateConverter, with bj.hc as

@@ -9,10 +9,6 @@ namespace Zalveria.Signal.Single
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxBitmap(typeof(TSignalVariableRateConverterList), nameof(TSignalVariableRateConverterList) + ".bmp")]
-	[DesignerSerializerAttribute(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-	[ToolboxItem(true)]
 	public partial class TSignalVariableRateConverterList : TSignalList
 	{
 		
@@ -20,6 +16,7 @@ namespace Zalveria.Signal.Single
 		[CLSCompliant(false)]
 		public partial class ci : TSignalList.ai
 		{
+			public static ci hy;
 
 			/// <summary>
 			/// Binds this reference to TSignalVariableRateConverterList with the list parent gd.

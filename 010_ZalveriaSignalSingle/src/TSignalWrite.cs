@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Zalveria;
 using Zalveria.Math;
-using Zalveria.Math.Numeric;
 using Zalveria.Signal.Single.Units;
 using Zalveria.Math.Single.Units;
 using Zalveria.Math.Single;
@@ -47,7 +46,7 @@ namespace Zalveria.Signal.Single {
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.FileSignal")]
 	[ToolboxBitmap(typeof(TSignalWrite), "TSignalWrite.bmp")]
 	[ToolboxItem(true)]
-	public class TSignalWrite : TFileStorage {
+	public partial class TSignalWrite : TFileStorage {
 		internal bool RecordInitialized = false;
 		internal bool DoInitRecord;
 		internal int DataSize;

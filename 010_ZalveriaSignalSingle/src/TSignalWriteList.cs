@@ -7,7 +7,7 @@ namespace Zalveria.Signal.Single
     [System.Drawing.ToolboxBitmap(typeof(TSignalWriteList), "TSignalWriteList.bmp")]
     [System.ComponentModel.ToolboxItemAttribute(true)]
     [Borland.Delphi.TUnitNameAttribute(@"Zalveria.Signal.Single.FileSignal")]
-    public class TSignalWriteList : TSignalList
+    public partial class TSignalWriteList : TSignalList
     {
         internal TSignalWrite GetItems(int index)
         {

@@ -10,7 +10,7 @@ namespace Zalveria.Signal.Single;
 [ToolboxItem(true)]
 [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalTools")]
 [ToolboxBitmap(typeof(TSpectrum), "TSpectrum.bmp")]
-public class TSpectrum : TAnalysis
+public partial class TSpectrum : TAnalysis
 {
     internal int FMainlobeWidth;
 

@@ -4,21 +4,20 @@ namespace Zalveria.Signal.Single
 	using System.ComponentModel;
 	using System.Runtime.InteropServices;
 
-	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-	[ToolboxItem(false)]
 	public partial class TSpectrumFilter : TSignal
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bw : TSignal.ad
+		public partial class bw : TSignal.MetaTSignal
 		{
+			public static bw hp;
 			/// <summary>
-			/// Describes TSpectrumFilter and records TSignal.ad.fy as its parent.
+			/// Describes TSpectrumFilter and records TSignal.MetaTSignal.fy as its parent.
 			/// </summary>
 			public bw()
 			{
 				FInstanceTypeHandle = typeof(TSpectrumFilter).TypeHandle;
-				FClassParent = TSignal.ad.fy;
+				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>

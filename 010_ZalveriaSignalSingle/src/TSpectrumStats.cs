@@ -9,9 +9,10 @@ using Zalveria.Signal.Single.Units;
 
 namespace Zalveria.Signal.Single
 {
+    using Math = global::System.Math;
     [TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TSpectrumStats : MarshalByRefObject, IDisposable
+    public partial class TSpectrumStats : MarshalByRefObject, IDisposable
     {
         internal TVecList Work;
 
@@ -207,7 +208,7 @@ namespace Zalveria.Signal.Single
                             Work[2].Sqr(Spectrum.Amplt);
                             ((TDenseMtxVec)Work[0]).Add(Work[2]);
                             // Phase squares are accumulated only when the spectrum carries phase.
-                            if (Spectrum.PhaseMode != TPhaseMode.phNone)
+                            if (Spectrum.PhaseMode != TPhaseMode.pmIgnore)
                             {
                                 Work[3].Sqr(Spectrum.Phase);
                                 ((TDenseMtxVec)Work[1]).Add(Work[3]);
@@ -312,7 +313,7 @@ namespace Zalveria.Signal.Single
                                 // sum, before the division below. FAveraged has not yet been
                                 // incremented for this spectrum.
                                 SignalUtils.StdDev(Work[0], AveragedSpectrum.Amplt, (int)FAveraged, StdDev[0]);
-                                if (Spectrum.PhaseMode != TPhaseMode.phNone)
+                                if (Spectrum.PhaseMode != TPhaseMode.pmIgnore)
                                 {
                                     SignalUtils.StdDev(Work[1], AveragedSpectrum.Phase, (int)FAveraged, StdDev[1]);
                                 }
@@ -527,8 +528,8 @@ namespace Zalveria.Signal.Single
                         LowerLimit[0].Sqrt();
                     }
 
-                    SignalUtils.AmpltToDb(UpperLimit[0], 10f, (float)Spectrum.LDbSpan, Spectrum.LogMaxAmplt, Spectrum.LogType == TLogType.lgPLog);
-                    SignalUtils.AmpltToDb(LowerLimit[0], 10f, (float)Spectrum.LDbSpan, Spectrum.LogMaxAmplt, Spectrum.LogType == TLogType.lgPLog);
+                    SignalUtils.AmpltToDb(UpperLimit[0], 10f, (float)Spectrum.LDbSpan, Spectrum.LogMaxAmplt, Spectrum.LogType == TLogType.ltRelative);
+                    SignalUtils.AmpltToDb(LowerLimit[0], 10f, (float)Spectrum.LDbSpan, Spectrum.LogMaxAmplt, Spectrum.LogType == TLogType.ltRelative);
                 }
             }
         }
@@ -624,7 +625,7 @@ namespace Zalveria.Signal.Single
                     // The deviation is computed from the raw sums before the mean is formed, as in
                     // the recursive path.
                     SignalUtils.StdDev(Work[0], AveragedSpectrum.Amplt, (int)FAveraged, StdDev[0]);
-                    if (Spectrum.PhaseMode != TPhaseMode.phNone)
+                    if (Spectrum.PhaseMode != TPhaseMode.pmIgnore)
                     {
                         SignalUtils.StdDev(Work[1], AveragedSpectrum.Phase, (int)FAveraged, StdDev[1]);
                     }

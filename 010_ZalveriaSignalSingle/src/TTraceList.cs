@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 namespace Zalveria.Signal.Single
 {
   [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-  public class TTraceList :
+  public partial class TTraceList :
     MarshalByRefObject,
     IDisposable
   {

@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single
 {
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class TBiAnalyzer : MarshalByRefObject, IDisposable
+	public partial class TBiAnalyzer : MarshalByRefObject, IDisposable
 	{
 		internal TSpectrumAnalyzer Spectrum;
 		internal float FFrequency;
@@ -501,7 +501,7 @@ namespace Zalveria.Signal.Single
 	[Designer("Zalveria.Signal.BiSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
 	[System.Drawing.ToolboxBitmap(typeof(TBiSpectrumAnalyzer), "TBiSpectrumAnalyzer.bmp")]
 	[DesignerCategory("Component")]
-	public class TBiSpectrumAnalyzer : TSpectrumAnalyzer
+	public partial class TBiSpectrumAnalyzer : TSpectrumAnalyzer
 	{
 		internal TBiAnalyzer FBiAnalyzer;
 		internal TNotifyVecEvent FOnGetSpectrum;
@@ -773,7 +773,7 @@ namespace Zalveria.Signal.Single
 
 						switch (Stats.Averaging)
 						{
-							case TAveraging.avLinearInf: case TAveraging.avLinear: case TAveraging.avExponential:
+							case TAveraging.avLinearInf: case TAveraging.avLinear: case TAveraging.avExponentInf:
 								{
 									if (B.Recursive)
 									{
@@ -963,7 +963,7 @@ namespace Zalveria.Signal.Single
 
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class TCrossAnalysisSet : MarshalByRefObject
+	public partial class TCrossAnalysisSet : MarshalByRefObject
 	{
 		internal bool FTransferFunction;
 		internal bool FCoherence;

@@ -11,7 +11,7 @@ namespace Zalveria.Signal.Single
 	Borland.Delphi.TUnitNameAttribute( "Zalveria.Signal.Single.SignalAnalysis" ),
 	System.ComponentModel.ToolboxItem( false )
 	]
-	public class TCustomSpectrumAnalyzer : TStaticSpectrumAnalyzer
+	public partial class TCustomSpectrumAnalyzer : TStaticSpectrumAnalyzer
 	{
 		#region Fields
 

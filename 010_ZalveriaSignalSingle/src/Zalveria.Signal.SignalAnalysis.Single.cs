@@ -8,7 +8,7 @@ namespace Zalveria.Signal.Single
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[ToolboxItem(true)]
 	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSpectrogram), "TSpectrogram.bmp")]
-	public class TSpectrogram : Zalveria.Signal.Single.TStaticSpectrumAnalyzer
+	public partial class TSpectrogram : Zalveria.Signal.Single.TStaticSpectrumAnalyzer
 	{
 		internal Zalveria.Signal.Single.TStaticSpectrumAnalyzerList FSpectrumList;
 		

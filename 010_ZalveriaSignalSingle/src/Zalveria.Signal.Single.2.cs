@@ -7,7 +7,6 @@ namespace Zalveria.Signal.Single {
     /// <summary>
     /// TBaseKalmanFilter класс.
     /// </summary>
-    [TUnitNameAttribute("Zalveria.Signal.Single.AdaptiveFiltering")]
     public partial class TBaseKalmanFilter : System.IDisposable {
         
         /// <summary>
@@ -16,6 +15,7 @@ namespace Zalveria.Signal.Single {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class es : __na21253d601aa31a4612b438b {
+            public static es kd;
             
             /// <summary>
             /// es конструктор.
@@ -51,7 +51,6 @@ namespace Zalveria.Signal.Single {
     /// <summary>
     /// TKalmanFilter класс.
     /// </summary>
-    [TUnitNameAttribute("Zalveria.Signal.Single.AdaptiveFiltering")]
     public partial class TKalmanFilter : TBaseKalmanFilter {
         
         /// <summary>
@@ -60,6 +59,7 @@ namespace Zalveria.Signal.Single {
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class et : TBaseKalmanFilter.es {
+            public static et ke;
             
             /// <summary>
             /// et конструктор.
@@ -95,7 +95,6 @@ namespace Zalveria.Signal.Single {
     /// <summary>
     /// TExtendedKalmanFilter класс.
     /// </summary>
-    [TUnitNameAttribute("Zalveria.Signal.Single.AdaptiveFiltering")]
     public partial class TExtendedKalmanFilter : TBaseKalmanFilter {
         
         /// <summary>
@@ -104,6 +103,7 @@ namespace Zalveria.Signal.Single {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class eu : TBaseKalmanFilter.es {
+            public static eu kf;
             
             /// <summary>
             /// eu конструктор.

@@ -7,9 +7,6 @@ namespace Zalveria.Signal.Single {
     /// <summary>
     /// TSignalBrowse класс.
     /// </summary>
-    [TUnitNameAttribute("Zalveria.Signal.Single.FileSignal")]
-    [System.Drawing.ToolboxBitmapAttribute(typeof(TSignalBrowse), "TSignalBrowse.bmp")]
-    [System.ComponentModel.ToolboxItem(true)]
     public partial class TSignalBrowse : TAnalysis {
         
         /// <summary>
@@ -17,7 +14,8 @@ namespace Zalveria.Signal.Single {
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public partial class eq : TAnalysis.v {
+        public partial class eq : TAnalysis.MetaTAnalysis {
+            public static eq kb;
             
             /// <summary>
             /// eq конструктор.
@@ -26,9 +24,9 @@ namespace Zalveria.Signal.Single {
                 // Each instance records the handle of the component type it creates, so this
                 // metaclass object stands for TSignalBrowse.
                 this.FInstanceTypeHandle = typeof(TSignalBrowse).TypeHandle;
-                // Linking to TAnalysis.v.ft makes the parent's metaclass object the ancestor in
+                // Linking to TAnalysis.MetaTAnalysis.ft makes the parent's metaclass object the ancestor in
                 // the class chain, matching the TAnalysis base class.
-                this.FClassParent = TAnalysis.v.ft;
+                this.FClassParent = TAnalysis.MetaTAnalysis.ft;
             }
             
             static eq() {
@@ -90,6 +88,7 @@ namespace Zalveria.Signal.Single {
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class er : TSignalList.ai {
+            public static er kc;
             
             /// <summary>
             /// er конструктор.

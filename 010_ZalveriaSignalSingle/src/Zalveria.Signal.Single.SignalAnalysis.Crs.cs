@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime;
 using System.Security.Permissions;
-using Borland.Delphi.System;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Controls;
 namespace Zalveria.Signal.Single
@@ -13,7 +12,7 @@ namespace Zalveria.Signal.Single
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     [Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-    public class TCrossAnalyzer : System.MarshalByRefObject, IDisposable
+    public partial class TCrossAnalyzer : System.MarshalByRefObject, IDisposable
     {
         internal TVec FCrossSpectrum;
         internal TVec FCoherence;
@@ -218,7 +217,7 @@ namespace Zalveria.Signal.Single
                             // and then squared back. For example, a power of 4 becomes 2, is
                             // integrated, and then the integrated value is squared. With
                             // integration off, the power is used unchanged.
-                            if (spec.Integration != TSpectrumIntegration.siOff)
+                            if (spec.Integration != TIntegration.inNone)
                             {
                                 spec.Amplt.Sqrt();
                                 spec.IntegrateSpectrum();
@@ -258,7 +257,7 @@ namespace Zalveria.Signal.Single
                         // the same handling as power.
                         case TSpectrumType.spComplex:
                             spec.Amplt.Copy(InputSpectrum);
-                            if (spec.Integration != TSpectrumIntegration.siOff)
+                            if (spec.Integration != TIntegration.inNone)
                             {
                                 spec.Amplt.Sqrt();
                                 spec.IntegrateSpectrum();
@@ -287,7 +286,7 @@ namespace Zalveria.Signal.Single
                         case TSpectrumType.spPower:
                         case TSpectrumType.spComplex:
                             spec.Amplt.Copy(OutputSpectrum);
-                            if (spec.Integration != TSpectrumIntegration.siOff)
+                            if (spec.Integration != TIntegration.inNone)
                             {
                                 spec.Amplt.Sqrt();
                                 spec.IntegrateSpectrum();

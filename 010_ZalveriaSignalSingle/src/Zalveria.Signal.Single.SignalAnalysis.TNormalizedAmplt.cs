@@ -15,7 +15,7 @@ namespace Zalveria.Signal.Single
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TNormalizedAmplt : MarshalByRefObject
+    public partial class TNormalizedAmplt : MarshalByRefObject
     {
         internal TSpectrum Spectrum;
 

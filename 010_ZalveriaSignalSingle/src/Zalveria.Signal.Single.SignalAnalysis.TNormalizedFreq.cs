@@ -15,7 +15,7 @@ namespace Zalveria.Signal.Single
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TNormalizedFreq : MarshalByRefObject
+    public partial class TNormalizedFreq : MarshalByRefObject
     {
         internal TSpectrum Spectrum;
 

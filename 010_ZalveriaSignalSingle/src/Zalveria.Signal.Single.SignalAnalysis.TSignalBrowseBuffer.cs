@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[ToolboxBitmap(typeof(TSignalBrowseBuffer), "TSignalBrowseBuffer.bmp")]
 	[ToolboxItem(true)]
-	public class TSignalBrowseBuffer : TSignal
+	public partial class TSignalBrowseBuffer : TSignal
 	{
 		internal int OverviewLevel;
 		internal int Data2Len = 0;

@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[ToolboxBitmap(typeof(TSignalSaturationWarning), "TSignalSaturationWarning.bmp")]
 	[ToolboxItem(true)]
-	public class TSignalSaturationWarning : TSignal
+	public partial class TSignalSaturationWarning : TSignal
 	{
 		internal float Timer = (float) 0;
 		internal bool FSigned = false;

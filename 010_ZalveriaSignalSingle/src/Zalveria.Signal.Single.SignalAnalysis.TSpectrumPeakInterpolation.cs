@@ -14,7 +14,7 @@ namespace Zalveria.Signal.Single
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TSpectrumPeakInterpolation : MarshalByRefObject
+    public partial class TSpectrumPeakInterpolation : MarshalByRefObject
     {
         /// <summary>
         /// Numeric form of FPrecision, kept in step by SetPrecision and only ever read through

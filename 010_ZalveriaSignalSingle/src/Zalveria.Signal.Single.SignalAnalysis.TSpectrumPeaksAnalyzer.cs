@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single
 {
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class TSpectrumPeaksAnalyzer : MarshalByRefObject, IDisposable
+    public partial class TSpectrumPeaksAnalyzer : MarshalByRefObject, IDisposable
     {
         internal int BandLIndex;
         internal int BandHIndex;

@@ -18,7 +18,7 @@ namespace Zalveria.Signal.Single
 	[ToolboxBitmap(typeof(TSpectrumStatsBuffer), "TSpectrumStatsBuffer.bmp")]
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
 	[ToolboxItem(true)]
-	public class TSpectrumStatsBuffer : TStatsBuffer
+	public partial class TSpectrumStatsBuffer : TStatsBuffer
 	{
 		internal TSpectrumAnalyzer FSpectrumAnalyzer = null;
 		internal int FBandIndex = 0;

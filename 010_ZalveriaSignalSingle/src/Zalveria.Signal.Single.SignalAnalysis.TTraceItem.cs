@@ -11,7 +11,7 @@ namespace Zalveria.Signal.Single
 	/// spectral timing values.
 	/// </summary>
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	public class TTraceItem : MarshalByRefObject, IDisposable
+	public partial class TTraceItem : MarshalByRefObject, IDisposable
 	{
 		public TVec Amplt = null, Freq = null, Time = null, Phase;
 		internal int FMarkIndex = 0;

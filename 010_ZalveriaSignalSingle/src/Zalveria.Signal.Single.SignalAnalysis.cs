@@ -19,7 +19,7 @@ namespace Zalveria.Signal.Single
 	///  Computes the power or amplitude spectrum of a signal. Peaks in the spectrum can be detected and analyzed.
 	/// </summary>
 	[Designer("Zalveria.Signal.SpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
-	public class TSpectrumAnalyzer : TCustomSpectrumAnalyzer
+	public partial class TSpectrumAnalyzer : TCustomSpectrumAnalyzer
 	{
         /// <summary>
         /// FInishedAveraging is cleared by ResetAveraging.
@@ -95,25 +95,25 @@ namespace Zalveria.Signal.Single
                         switch (Window)
                         {
                             case TSignalWindowType.wtHanning:
-                                SignalUtils.Hanning(WindowData, TSignalWindowMode.wdmFull);
+                                SignalUtils.Hanning(WindowData, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtHamming:
-                                SignalUtils.Hamming(WindowData, TSignalWindowMode.wdmFull);
+                                SignalUtils.Hamming(WindowData, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtFlatTop:
-                                SignalUtils.FlatTop(WindowData, TSignalWindowMode.wdmFull);
+                                SignalUtils.FlatTop(WindowData, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtBartlett:
                                 SignalUtils.Bartlett(WindowData);
                                 break;
                             case TSignalWindowType.wtBlackman:
-                                SignalUtils.Blackman(WindowData, -0.16f, TSignalWindowMode.wdmFull);
+                                SignalUtils.Blackman(WindowData, -0.16f, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtBlackmanHarris:
-                                SignalUtils.BlackmanHarris(WindowData, TSignalWindowMode.wdmFull);
+                                SignalUtils.BlackmanHarris(WindowData, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtBlackmanExact:
-                                SignalUtils.BlackmanExact(WindowData, TSignalWindowMode.wdmFull);
+                                SignalUtils.BlackmanExact(WindowData, TSignalWindowMode.wmPeriodic);
                                 break;
                             case TSignalWindowType.wtCosineTappered:
                                 SignalUtils.CosineTappered(WindowData, 20, 0, -1);
@@ -244,7 +244,7 @@ namespace Zalveria.Signal.Single
 		/// </summary>
 		internal void CheckPeaks()
 		{
-			if (Peaks.Interpolation.Method != TPeakInterpolateMethod.ptNone)
+			if (Peaks.Interpolation.Method != TInterpolationMethod.imNone)
 			{
                 if ((Method == TSpectrumMethod.smFFT) || (Method == TSpectrumMethod.smCZT))
                 {
@@ -485,7 +485,7 @@ namespace Zalveria.Signal.Single
                     {
                         case TAveraging.avCplxLinear:
                         case TAveraging.avCplxLinearInf:
-                        case TAveraging.avCplxExpDecay:
+                        case TAveraging.avCplxExponentInf:
                             if (TempData2 == null)
                             {
                                 TempData2 = new TVec();
@@ -608,7 +608,7 @@ namespace Zalveria.Signal.Single
                                 // LogSpc is reused to hold a Hanning window of the same length,
                                 // which is applied only to the unpadded part.
                                 LogSpc.SetVal(1.0f);
-                                SignalUtils.SignalWindow(LogSpc, TSignalWindowType.wtHanning, 0.0f, TSignalWindowMode.wdmFull, true);
+                                SignalUtils.SignalWindow(LogSpc, TSignalWindowType.wtHanning, 0.0f, TSignalWindowMode.wmPeriodic, true);
                                 TempData.Mul(LogSpc, 0, 0, LogSpc.Length);
                                 // The quefrency axis is set so that one unit equals the length of
                                 // the log spectrum. This overwrites the sampling frequency set by
@@ -692,7 +692,7 @@ namespace Zalveria.Signal.Single
                         // LogMaxAmplt is kept for AmpltLogEst, so single estimates use the same 0
                         // dB reference as the displayed spectrum.
                         LogMaxAmplt = Amplt.Max();
-                        LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRegular);
+                        LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRelative);
                         Peaks.LogAmplt();
                     }
                     MinMax();
@@ -1067,7 +1067,7 @@ namespace Zalveria.Signal.Single
         protected void InitPeakAnalysis()
         {
             TPeakTraceMethod tem = Peaks.TraceMethod;
-            if (tem == TPeakTraceMethod.ptLast || tem == TPeakTraceMethod.ptFirst)
+            if (tem == TPeakTraceMethod.ptCurrent || tem == TPeakTraceMethod.ptFreqHarmonics)
             {
                 int L = Math387.LargestExp2(Input.Length) * ZeroPadding;
                 TempData.Size(L, Input.Complex);
@@ -1251,7 +1251,7 @@ namespace Zalveria.Signal.Single
             // Interpolated estimates are used only when there is no averaging, because TempData3
             // holds just the latest frame. Otherwise the lookup runs on the stored amplitude
             // spectrum.
-            if ((Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TPeakInterpolateMethod.ptNone &&
+            if ((Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TInterpolationMethod.imNone &&
                 SupportComplexSpectra))
             {
                 Result = AmpltEst(Freq, ComplexEst(Freq));
@@ -1370,7 +1370,7 @@ namespace Zalveria.Signal.Single
 			float Result;
 			// Unwrapped phase can't come from a single Goertzel bin, so unwrapping forces the
 			// lookup on the stored phase.
-			if ((Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TPeakInterpolateMethod.ptNone &&
+			if ((Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TInterpolationMethod.imNone &&
               SupportComplexSpectra && UnwrapPhase == false))
 			{
 				Result = PhaseEst(Freq, ComplexEst(Freq));
@@ -1388,7 +1388,7 @@ namespace Zalveria.Signal.Single
         /// <param name="Freq">input frequency</param>
         public void AmpltLogEst(ref float Amplitude, float Freq)
         {
-            if (Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TPeakInterpolateMethod.ptNone &&
+            if (Stats.Averaging == TAveraging.avNone && Peaks.Interpolation.Method != TInterpolationMethod.imNone &&
                 SupportComplexSpectra)
             {
                 float MinLeveldB;
@@ -1427,7 +1427,7 @@ namespace Zalveria.Signal.Single
                 if (LogMaxAmplt > 0.0f)
                 {
                     float tempAmpltMin;
-                    if (LogType == TLogType.ltRegular)
+                    if (LogType == TLogType.ltRelative)
                     {
                         tempAmpltMin = (float)(-MinLeveldB);
                         // Regular dB is relative to the spectrum maximum, so the peak sits at 0
@@ -1747,7 +1747,7 @@ namespace Zalveria.Signal.Single
 				if (Logarithmic && FSpectrumType != TSpectrumType.spComplex)
 				{
 					LogMaxAmplt = Amplt.Max();
-					LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRegular);
+					LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRelative);
 					Peaks.LogAmplt();
 				}
 				Stats.UpdateStatsLimits();
@@ -1785,7 +1785,7 @@ namespace Zalveria.Signal.Single
 				if (Logarithmic && FSpectrumType != TSpectrumType.spComplex)
 				{
 					LogMaxAmplt = Amplt.Max();
-					LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRegular);
+					LogAmplt(10.0f, (float)LDbSpan, LogMaxAmplt, LogType == TLogType.ltRelative);
 					Peaks.LogAmplt();
 				}
 				Stats.UpdateStatsAmpltLimits();

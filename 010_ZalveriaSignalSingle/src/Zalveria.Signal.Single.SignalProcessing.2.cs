@@ -19,7 +19,7 @@ namespace Zalveria.Signal.Single {
     [ToolboxItem(true)]
     [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
     [ToolboxBitmap(typeof(TSignalRateConverter), "TSignalRateConverter.bmp")]
-    public class TSignalRateConverter : TSignal {
+    public partial class TSignalRateConverter : TSignal {
         internal bool Initialized;
         internal TSignalDecimator DownSample;
         internal TSignalInterpolator UpSample;
@@ -428,7 +428,7 @@ namespace Zalveria.Signal.Single {
 	[ToolboxItem(true)]
 	[TUnitName("Zalveria.Signal.Single.SignalProcessing")]
 	[ToolboxBitmap(typeof(TSignalDemodulator), "TSignalDemodulator.bmp")]
-	public class TSignalDemodulator : TSignalRateConverter {
+	public partial class TSignalDemodulator : TSignalRateConverter {
 		internal float FSubBandWidth,FSubBandFrequency;
 		internal TToneState DownToneState,UpToneState;
 		internal TVec ToneData;

@@ -340,7 +340,7 @@ namespace Zalveria.Signal.Single
 	/// through the virtual Delete, so overrides can release items before the pointers are cleared.
 	/// </summary>
 	[TUnitName("Zalveria.Signal.Single.SignalTools")]
-	public class TStreamedList : Zalveria.Math.Single.TList
+	public partial class TStreamedList : Zalveria.Math.Single.TList
 	{
 		public virtual void SaveToStream(Stream Dst)
 		{
@@ -395,7 +395,7 @@ namespace Zalveria.Signal.Single
 	[Serializable()]
 	[TUnitName("Zalveria.Signal.Single.SignalTools")]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class TStreamTemplates : MarshalByRefObject, IDisposable
+	public partial class TStreamTemplates : MarshalByRefObject, IDisposable
 	{
 		public TStreamTemplates(Component AOwner) : base()
 		{

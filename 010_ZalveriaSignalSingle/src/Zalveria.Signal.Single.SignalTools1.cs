@@ -10,7 +10,7 @@ using Zalveria.Signal.Single.Units;
 
 namespace Zalveria.Signal.Single
 {
-    public class TSpectrumCollection : TAnalysisConnectorsCollection
+    public partial class TSpectrumCollection : TAnalysisConnectorsCollection
     {
         internal TSpectrumItem GetItems(int index)
         {
@@ -79,7 +79,7 @@ namespace Zalveria.Signal.Single
 namespace Zalveria.Signal.Single
 {
     [ToolboxItem(false)]
-    public class TAnalysisList : TMtxComponentList
+    public partial class TAnalysisList : TMtxComponentList
     {
         internal TAnalysis FInput;
 
@@ -922,7 +922,7 @@ namespace Zalveria.Signal.Single
 
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(TSignalList), "TSignalList.bmp")]
-    public class TSignalList : TAnalysisList
+    public partial class TSignalList : TAnalysisList
     {
         internal TSignal GetItems(int index)
         {
@@ -987,7 +987,7 @@ namespace Zalveria.Signal.Single
 {
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(TSpectrumList), "TSpectrumList.bmp")]
-    public class TSpectrumList : TAnalysisList
+    public partial class TSpectrumList : TAnalysisList
     {
         internal TSpectrum GetItems(int index)
         {

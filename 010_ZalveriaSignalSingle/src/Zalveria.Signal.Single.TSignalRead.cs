@@ -12,7 +12,7 @@ namespace Zalveria.Signal.Single;
 
 /// <summary>Reads a signal file into Data.</summary>
 [Designer("Zalveria.Signal.SignalReadEditor,Zalveria.Signal.Editors.dll"), DesignerCategory("Component"), ToolboxBitmap(typeof(TSignalRead), "TSignalRead.bmp"), ToolboxItem(true)]
-public class TSignalRead : TFileStorage {
+public partial class TSignalRead : TFileStorage {
   internal long fFileSize;
   internal int PrevRecordNumber, FNumberOfRecords;
 

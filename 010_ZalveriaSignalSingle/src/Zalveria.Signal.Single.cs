@@ -1,6 +1,5 @@
 namespace Zalveria.Signal.Single {
 using Borland.Delphi;
-using Borland.Delphi.Interop;
 using Zalveria.Math.Single;
 using System;
 using System.ComponentModel;
@@ -840,6 +839,10 @@ public enum TSpectrumType : byte {
         spRealCepstrum = 4,
         
         spComplex = 5,
+        
+        spComplexMagn = 6,
+        
+        spPhase = 7,
     }
     
     [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalUtils")]
@@ -911,11 +914,12 @@ public enum TWaveletType : byte {
     }
     
     [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
-public class TMarkRecord {
+public partial class TMarkRecord {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMarkRecord : Borland.Delphi.__na21253d601aa31a4612b438b {
+            public static MetaTMarkRecord fp;
             
             /// <summary>
             /// FClassParent is never set for TMarkRecord, unlike the other metas here, so the chain
@@ -948,6 +952,7 @@ public partial class TMarkList : Zalveria.Math.Single.TList {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMarkList : Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d {
+            public static MetaTMarkList fq;
             
             public MetaTMarkList() {
                 this.FInstanceTypeHandle = typeof(TMarkList).TypeHandle;
@@ -974,6 +979,7 @@ public partial class TMtxConnectItem : Zalveria.Math.Single.TMtxCollectionItem, 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMtxConnectItem : Zalveria.Math.Single.TMtxCollectionItem.__na6f6efc51780e4caa75430c7 {
+            public static MetaTMtxConnectItem fr;
             
             public MetaTMtxConnectItem() {
                 this.FInstanceTypeHandle = typeof(TMtxConnectItem).TypeHandle;
@@ -1007,6 +1013,7 @@ public partial class TSignalConnectItem : TMtxConnectItem {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalConnectItem : TMtxConnectItem.MetaTMtxConnectItem {
+            public static MetaTSignalConnectItem fs;
             
             public MetaTSignalConnectItem() {
                 this.FInstanceTypeHandle = typeof(TSignalConnectItem).TypeHandle;
@@ -1038,13 +1045,12 @@ public partial class MetaTSignalConnectItem : TMtxConnectItem.MetaTMtxConnectIte
         }
     }
     
-    [System.ComponentModel.ToolboxItem(false)]
-[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 public partial class TAnalysis : Zalveria.Math.Single.TMtxComponent {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTAnalysis : Zalveria.Math.Single.TMtxComponent.__n3af8200e0d8d4563fc0ee694 {
+            public static MetaTAnalysis ft;
             
             public MetaTAnalysis() {
                 this.FInstanceTypeHandle = typeof(TAnalysis).TypeHandle;
@@ -1078,6 +1084,7 @@ public partial class TAnalysisConnectorsCollection : TConnectorsCollection {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTAnalysisConnectorsCollection : TConnectorsCollection.MetaTConnectorsCollection {
+            public static MetaTAnalysisConnectorsCollection fu;
             
             public MetaTAnalysisConnectorsCollection() {
                 this.FInstanceTypeHandle = typeof(TAnalysisConnectorsCollection).TypeHandle;
@@ -1099,12 +1106,12 @@ public partial class MetaTAnalysisConnectorsCollection : TConnectorsCollection.M
         }
     }
     
-    [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 public partial class TConnectorsCollection : Zalveria.Math.Single.TMtxCollection {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTConnectorsCollection : Zalveria.Math.Single.TMtxCollection.__nff44f4760d77d29115d22a9e {
+            public static MetaTConnectorsCollection fv;
             
             public MetaTConnectorsCollection() {
                 this.FInstanceTypeHandle = typeof(TConnectorsCollection).TypeHandle;
@@ -1123,12 +1130,12 @@ public partial class MetaTConnectorsCollection : Zalveria.Math.Single.TMtxCollec
         }
     }
     
-    [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 public partial class TSignalCollection : TAnalysisConnectorsCollection {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalCollection : TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection {
+            public static MetaTSignalCollection fw;
             
             public MetaTSignalCollection() {
                 this.FInstanceTypeHandle = typeof(TSignalCollection).TypeHandle;
@@ -1151,12 +1158,12 @@ public partial class MetaTSignalCollection : TAnalysisConnectorsCollection.MetaT
         }
     }
     
-    [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 public partial class TSignalItem : TSignalConnectItem {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalItem : TSignalConnectItem.MetaTSignalConnectItem {
+            public static MetaTSignalItem fx;
             
             public MetaTSignalItem() {
                 this.FInstanceTypeHandle = typeof(TSignalItem).TypeHandle;
@@ -1180,14 +1187,12 @@ public partial class MetaTSignalItem : TSignalConnectItem.MetaTSignalConnectItem
         }
     }
     
-    [System.Drawing.ToolboxBitmapAttribute(typeof(TSignal), "TSignal.bmp")]
-[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
-[System.ComponentModel.ToolboxItem(true)]
 public partial class TSignal : TAnalysis {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
+            public static MetaTSignal fy;
             
             public MetaTSignal() {
                 this.FInstanceTypeHandle = typeof(TSignal).TypeHandle;
@@ -1224,12 +1229,12 @@ public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
         }
     }
     
-    [Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
 public partial class TSpectrumItem : TSignalConnectItem {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrumItem : TSignalConnectItem.MetaTSignalConnectItem {
+            public static MetaTSpectrumItem fz;
             
             public MetaTSpectrumItem() {
                 this.FInstanceTypeHandle = typeof(TSpectrumItem).TypeHandle;
@@ -1253,14 +1258,12 @@ public partial class MetaTSpectrumItem : TSignalConnectItem.MetaTSignalConnectIt
         }
     }
     
-    [System.ComponentModel.ToolboxItem(true)]
-[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalTools")]
-[System.Drawing.ToolboxBitmapAttribute(typeof(TSpectrum), "TSpectrum.bmp")]
 public partial class TSpectrum : TAnalysis {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrum : TAnalysis.MetaTAnalysis {
+            public static MetaTSpectrum ga;
             
             public MetaTSpectrum() {
                 this.FInstanceTypeHandle = typeof(TSpectrum).TypeHandle;
@@ -1303,6 +1306,7 @@ public partial class TSpectrumCollection : TAnalysisConnectorsCollection {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrumCollection : TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection {
+            public static MetaTSpectrumCollection gb;
             
             public MetaTSpectrumCollection() {
                 this.FInstanceTypeHandle = typeof(TSpectrumCollection).TypeHandle;
@@ -1319,6 +1323,150 @@ public partial class MetaTSpectrumCollection : TAnalysisConnectorsCollection.Met
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
                 object Result = new TSpectrumCollection(AOwner);
+                return Result;
+            }
+        }
+    }
+    
+public partial class TAnalysisList {
+        
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+[System.CLSCompliantAttribute(false)]
+public partial class MetaTAnalysisList : Zalveria.Math.Single.TMtxComponent.__n3af8200e0d8d4563fc0ee694 {
+            public static new MetaTAnalysisList Instance;
+            
+            public MetaTAnalysisList() {
+                this.FInstanceTypeHandle = typeof(TAnalysisList).TypeHandle;
+                this.FClassParent = Zalveria.Math.Single.TMtxComponent.__n3af8200e0d8d4563fc0ee694.__nb235c1e93c71e7796b98d39c;
+            }
+            
+            static MetaTAnalysisList() {
+                Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList.Instance = new Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TAnalysisList).TypeHandle);
+            }
+            
+            public virtual object __n44d8890f883820620ec58307() {
+                object Result = new TAnalysisList();
+                return Result;
+            }
+            
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                object Result = new TAnalysisList(AOwner);
+                return Result;
+            }
+        }
+    }
+    
+public partial class TSignalList {
+        
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+[System.CLSCompliantAttribute(false)]
+public partial class ai : TAnalysisList.MetaTAnalysisList {
+            public static ai gd;
+            
+            public ai() {
+                this.FInstanceTypeHandle = typeof(TSignalList).TypeHandle;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList.Instance;
+            }
+            
+            static ai() {
+                Zalveria.Signal.Single.TSignalList.ai.gd = new Zalveria.Signal.Single.TSignalList.ai();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalList).TypeHandle);
+            }
+            
+            public virtual object __n44d8890f883820620ec58307() {
+                object Result = new TSignalList();
+                return Result;
+            }
+            
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
+                object Result = new TSignalList(Container);
+                return Result;
+            }
+            
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                object Result = new TSignalList(AOwner);
+                return Result;
+            }
+        }
+    }
+    
+public partial class TSpectrumList {
+        
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+[System.CLSCompliantAttribute(false)]
+public partial class MetaTSpectrumList : TAnalysisList.MetaTAnalysisList {
+            public static new MetaTSpectrumList Instance;
+            
+            public MetaTSpectrumList() {
+                this.FInstanceTypeHandle = typeof(TSpectrumList).TypeHandle;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList.Instance;
+            }
+            
+            static MetaTSpectrumList() {
+                Zalveria.Signal.Single.TSpectrumList.MetaTSpectrumList.Instance = new Zalveria.Signal.Single.TSpectrumList.MetaTSpectrumList();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrumList).TypeHandle);
+            }
+            
+            public virtual object __n44d8890f883820620ec58307() {
+                object Result = new TSpectrumList();
+                return Result;
+            }
+            
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
+                object Result = new TSpectrumList(Container);
+                return Result;
+            }
+            
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                object Result = new TSpectrumList(AOwner);
+                return Result;
+            }
+        }
+    }
+    
+public partial class TStreamedList {
+        
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+[System.CLSCompliantAttribute(false)]
+public partial class am : Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d {
+            public static am gg;
+            
+            public am() {
+                this.FInstanceTypeHandle = typeof(TStreamedList).TypeHandle;
+                this.FClassParent = Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d.__nb235c1e93c71e7796b98d39c;
+            }
+            
+            static am() {
+                Zalveria.Signal.Single.TStreamedList.am.gg = new Zalveria.Signal.Single.TStreamedList.am();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStreamedList).TypeHandle);
+            }
+            
+            public virtual object __n44d8890f883820620ec58307() {
+                object Result = new TStreamedList();
+                return Result;
+            }
+        }
+    }
+    
+public partial class TStreamTemplates {
+        
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+[System.CLSCompliantAttribute(false)]
+public partial class an : Borland.Delphi.__na21253d601aa31a4612b438b {
+            public static an gh;
+            
+            public an() {
+                this.FInstanceTypeHandle = typeof(TStreamTemplates).TypeHandle;
+            }
+            
+            static an() {
+                Zalveria.Signal.Single.TStreamTemplates.an.gh = new Zalveria.Signal.Single.TStreamTemplates.an();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStreamTemplates).TypeHandle);
+            }
+            
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+                object Result = new TStreamTemplates(AOwner);
                 return Result;
             }
         }

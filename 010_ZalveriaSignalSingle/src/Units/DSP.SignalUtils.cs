@@ -5,6 +5,7 @@ namespace Zalveria.Signal.Single.Units {
   using Borland.Delphi;
   using Zalveria.Math.Single;
   using Zalveria.Math.Single.Units;
+  using Math = global::System.Math;
   #region SignalUtils
   /// <summary>
   /// This static class implements functions that directly generate either
@@ -122,7 +123,7 @@ namespace Zalveria.Signal.Single.Units {
       // H.Size resizes H to the adjusted length. The window is then applied across the whole
       // resized vector.
       FirImpulse(H.Size(vecLength), W, FilterType, FS);
-      SignalWindow(H, WindowType, WindowParam, TSignalWindowMode.wmBoth);
+      SignalWindow(H, WindowType, WindowParam, TSignalWindowMode.wmSymmetric);
       H.Scale(Gain);
     }
     #endregion
@@ -209,7 +210,7 @@ namespace Zalveria.Signal.Single.Units {
       FirImpulse(H.Size(vecLength), W, FilterType, FS);
       // The Kaiser beta is derived from the halved ripple when the reflection above was applied.
       SignalWindow(H, TSignalWindowType.wtKaiser, 
-        KaiserBetaFir(Ripple), TSignalWindowMode.wmBoth);
+        KaiserBetaFir(Ripple), TSignalWindowMode.wmSymmetric);
       H.Scale(Gain);
     }
     #endregion

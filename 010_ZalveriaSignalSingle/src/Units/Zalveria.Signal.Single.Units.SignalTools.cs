@@ -63,7 +63,7 @@ namespace Zalveria.Signal.Single.Units
 			Dst.Amplt.Copy(Src.Amplt, SrcIndex, Index, Len);
 			// Phases are copied only when the source keeps them; otherwise Dst keeps its old phase
 			// values.
-			if (Src.PhaseMode != TPhaseMode.pmDisabled)
+			if (Src.PhaseMode != TPhaseMode.pmIgnore)
 				Dst.Phase.Copy(Src.Phase, SrcIndex, Index, Len);
 			// The sampling frequency is always taken over, so the copied bins keep their frequency
 			// spacing.

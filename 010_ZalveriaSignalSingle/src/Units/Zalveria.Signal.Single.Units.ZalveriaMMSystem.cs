@@ -5,7 +5,6 @@ namespace Zalveria.Signal.Single.Units
 	using Borland.Delphi;
 	using Zalveria.Math.Single;
 	using Zalveria;
-	using Zalveria.Signal.Single.Controls;
 	using System.Runtime.InteropServices;
 	using System.Security;
 	using Borland.Delphi.Units;
