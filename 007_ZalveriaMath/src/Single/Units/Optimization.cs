@@ -14,7 +14,7 @@ namespace Zalveria.Math.Single.Units
     /// or when no lower point can be found; orSmallGradient when the 2-norm of the gradient is at most
     /// GradTol; orTooManyIterations after MaxIter iterations. Tol is at least 4 float epsilons.
     /// </summary>
-    public static class Optimization
+    public static partial class Optimization
     {
         private const double Eps = 1.192093E-07;
 

@@ -4,7 +4,7 @@ using Cx = System.Numerics.Complex;
 namespace Zalveria.Math.Single.Units
 {
     /// <summary>Polynomial roots and piecewise polynomial interpolation.</summary>
-    public static class Polynoms
+    public static partial class Polynoms
     {
         /// <summary>
         /// Piecewise linear interpolant through (X[i], Y[i]) into PiecePoly. X must be in ascending order;

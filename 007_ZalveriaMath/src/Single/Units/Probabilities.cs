@@ -7,7 +7,7 @@ namespace Zalveria.Math.Single.Units
     /// functions. Single precision arguments and results, computed in double precision. Out-of-domain
     /// arguments give NaN. Vector forms size Result like X and fill it element by element.
     /// </summary>
-    public static class Probabilities
+    public static partial class Probabilities
     {
         private const double Eps = 1e-15;
         private const double Sqrt2Pi = 2.50662827463100050242;
