@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Zalveria;
-using Zalveria.Math;
-using Zalveria.Math.Editors;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Editors;
 
 using Microsoft.VisualStudio.DebuggerVisualizers;
 

@@ -68,7 +68,7 @@ namespace Zalveria.Math.Single
         public bool Complex
         {
             get { return FComplex; }
-            set { if (value != FComplex) SizeData(FLength, value); }
+            set { if (value != FComplex) ReinterpretComplex(value); }
         }
 
         /// <summary>True when the elements hold integers (IValues).</summary>

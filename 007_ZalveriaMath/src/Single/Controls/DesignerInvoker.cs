@@ -31,7 +31,7 @@ namespace Zalveria.Math.Single.Controls
 			{
 				// Create instance of designer, and invoke it
 				ComponentDesigner dsgn = Activator.CreateInstance(Type.GetType((designer[0] as DesignerAttribute).DesignerTypeName)) as ComponentDesigner;
-				if (dsgn != null) dsgn.DoDefaultAction();
+				if (dsgn != null) { dsgn.Initialize(parentclass as IComponent); dsgn.DoDefaultAction(); }
 				
 			}
 			// The same object is always returned, so the property value never changes through this

@@ -85,7 +85,7 @@ namespace Zalveria.Math.Single.Controls {
       TMtxComponent s = CurrentSource();
       if (s != null) {
         if (!s.EditorActive) {                    
-          Type t = s.EditorClass().GetType();
+          Type t = Type.GetType(s.EditorClass());
           if (t != null) { 
             editorForm = Activator.CreateInstance(t) as Form;
             FloatEdit fe;

@@ -9,7 +9,7 @@ namespace Zalveria.Math.Single.Units
     }
 
     /// <summary>Constants and scalar routines shared by the whole library.</summary>
-    public static class Math387
+    public static partial class Math387
     {
         public const float PI = (float)System.Math.PI;
         public const float SQRT2 = 1.41421356237309505f;

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Text;
+using Zalveria.Math.Single.Units;
+
+namespace Zalveria.Math.Single
+{
+    /// <summary>
+    /// The component's name, editor state, reference list and its settings in streams and template
+    /// files. SaveToStream writes an int32 byte count and then UTF-8 text: the class name on the first
+    /// line, then one "Name=Value" line (value escaped as in a URI) for every browsable, writable
+    /// property of a primitive, enum or string type. LoadFromStream sets the properties it knows back.
+    /// </summary>
+    public partial class TMtxComponent
+    {
+        private string FName = "";
+        private TReferenceList FReference;
+
+        /// <summary>The component's name: the designer's name when it is sited.</summary>
+        [Browsable(false)]
+        public string Name
+        {
+            get { return Site != null ? Site.Name : FName; }
+            set { FName = value; }
+        }
+
+        /// <summary>While set, assignments of connected components are not stored (set around template loads).</summary>
+        [Browsable(false)]
+        public bool BlockAssign { get; set; }
+
+        /// <summary>Set while an editor form of the component is open.</summary>
+        [Browsable(false)]
+        public bool EditorActive { get; set; }
+
+        /// <summary>The components that refer to this one.</summary>
+        [Browsable(false)]
+        public TReferenceList Reference
+        {
+            get { return FReference ?? (FReference = new TReferenceList()); }
+        }
+
+        /// <summary>Called when a component this one refers to is removed.</summary>
+        public virtual void ReferenceRemoved(object Sender) { }
+
+        /// <summary>Releases the component (Dispose).</summary>
+        public void Free()
+        {
+            Dispose();
+        }
+
+        private static bool Streamed(PropertyDescriptor p)
+        {
+            Type t = p.PropertyType;
+            return p.IsBrowsable && !p.IsReadOnly && p.SerializationVisibility != DesignerSerializationVisibility.Hidden
+                && (t.IsPrimitive || t.IsEnum || t == typeof(string));
+        }
+
+        /// <summary>Writes the settings (see the class summary).</summary>
+        public virtual void SaveToStream(Stream Stream)
+        {
+            StringBuilder sb = new StringBuilder(GetType().Name).Append('\n');
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this))
+                if (Streamed(p))
+                    sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(this)) ?? "")).Append('\n');
+            byte[] b = Encoding.UTF8.GetBytes(sb.ToString());
+            Stream.Write(BitConverter.GetBytes(b.Length), 0, 4);
+            Stream.Write(b, 0, b.Length);
+        }
+
+        /// <summary>Reads settings written by SaveToStream of the same class.</summary>
+        public virtual void LoadFromStream(Stream Stream)
+        {
+            byte[] n = new byte[4];
+            if (Stream.Read(n, 0, 4) != 4) Math387.ERaise("LoadFromStream: no settings in the stream");
+            int len = BitConverter.ToInt32(n, 0);
+            byte[] b = new byte[System.Math.Max(len, 0)];
+            if (len < 0 || Stream.Read(b, 0, len) != len) Math387.ERaise("LoadFromStream: the settings are cut short");
+            string[] lines = Encoding.UTF8.GetString(b).Split('\n');
+            if (lines[0] != GetType().Name) Math387.ERaise("Data format type missmatch: " + lines[0] + " <> " + GetType().Name);
+            PropertyDescriptorCollection props = TypeDescriptor.GetProperties(this);
+            for (int i = 1; i < lines.Length; i++)
+            {
+                int k = lines[i].IndexOf('=');
+                if (k < 0) continue;
+                PropertyDescriptor p = props[lines[i].Substring(0, k)];
+                if (p != null && Streamed(p)) p.SetValue(this, p.Converter.ConvertFromInvariantString(Uri.UnescapeDataString(lines[i].Substring(k + 1))));
+            }
+        }
+
+        /// <summary>Saves the settings to a template (.cfg) file.</summary>
+        public void SaveTemplateToFile(string FileName)
+        {
+            using (FileStream f = new FileStream(FileName, FileMode.Create, FileAccess.Write)) SaveToStream(f);
+        }
+
+        /// <summary>Loads the settings from a template (.cfg) file.</summary>
+        public void LoadTemplateFromFile(string FileName)
+        {
+            using (FileStream f = File.OpenRead(FileName)) LoadFromStream(f);
+        }
+    }
+
+    /// <summary>The components that refer to a component.</summary>
+    public partial class TReferenceList
+    {
+        private readonly List<TMtxComponent> items = new List<TMtxComponent>();
+
+        public void Add(TMtxComponent Item)
+        {
+            if (!items.Contains(Item)) items.Add(Item);
+        }
+
+        /// <summary>Removes Item without calling its ReferenceRemoved.</summary>
+        public void RemoveWithoutNotify(TMtxComponent Item)
+        {
+            items.Remove(Item);
+        }
+    }
+}
