@@ -13,6 +13,7 @@ namespace Zalveria.Math.Single.Controls
     /// within MinValue..MaxValue. The Up and Down keys step it by Increment (to whole numbers with
     /// IntegerIncrement). With EditorEnabled the context menu opens FloatEditEditor on the formats and
     /// the step; with StoreInRegistry these settings are kept under HKCU\RegistryPath\Name.
+    /// Increment may be written with a comma as the decimal separator, as some designer files have it.
     /// </summary>
     [ToolboxItem(true)]
     public class FloatEdit : TextBox
@@ -108,7 +109,7 @@ namespace Zalveria.Math.Single.Controls
         {
             if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
             {
-                float step = Math387.StrToSample(Increment), p = Position + (e.KeyCode == Keys.Up ? step : -step);
+                float step = Math387.StrToSample(Increment.Replace(',', '.')), p = Position + (e.KeyCode == Keys.Up ? step : -step);
                 Position = IntegerIncrement ? (float)System.Math.Round(p) : p;
                 e.Handled = true;
             }
