@@ -101,6 +101,19 @@ public class MathUITests
 
     private static object Cell(DataGridView g, int row, int col) { return g.Rows[row].Cells[col].Value; }
 
+    /// <summary>A step that waits for the window of type T (captioned text, if given) and then acts on it.</summary>
+    private static Func<bool> On<T>(string text, Action<T> act) where T : Form
+    {
+        return () =>
+        {
+            T f = Open<T>(text);
+            if (f != null) act(f);
+            return f != null;
+        };
+    }
+
+    private static void Press(Control c, string button) { Find<Button>(c, b => b.Text == button).PerformClick(); }
+
     // ---- M1: MtxVecEdit ----
 
     [Fact]
@@ -108,10 +121,8 @@ public class MathUITests
     {
         TMtx m = Mtx(2, 3, 1, 2, 3, 4, 5, 6);
         Modal(() => MtxVecEdit.ViewValues(m, "M", true, false, true),
-            () =>
+            On<MtxVecEdit>("M", f =>
             {
-                MtxVecEdit f = Open<MtxVecEdit>("M");
-                if (f == null) return false;
                 MtxGridView g = Find<MtxGridView>(f);
                 Assert.Equal(2, g.RowCount);
                 Assert.Equal(3, g.ColumnCount);
@@ -121,8 +132,7 @@ public class MathUITests
                 Assert.Equal(3, g.RowCount);
                 Assert.Equal(7.5, Cell(g, 1, 0));
                 f.BeginInvoke((Action)f.Close);
-                return true;
-            },
+            }),
             () => Answer("Confirmation", DialogResult.Yes));
         Assert.Equal(3, m.Rows);
         Near(new double[] { 1, 4, 7.5, 5, 3, 6 }, new TVec().Copy(m));
@@ -145,7 +155,7 @@ public class MathUITests
 
         // A modal window whose edit is declined keeps the original.
         Modal(() => MtxVecEdit.ViewValues(v, "V", true),
-            () => { MtxVecEdit e = Open<MtxVecEdit>("V"); if (e == null) return false; Find<MtxGridView>(e).Rows[0].Cells[0].Value = "5"; e.BeginInvoke((Action)e.Close); return true; },
+            On<MtxVecEdit>("V", e => { Find<MtxGridView>(e).Rows[0].Cells[0].Value = "5"; e.BeginInvoke((Action)e.Close); }),
             () => Answer("Confirmation", DialogResult.No));
         Near(new double[] { 1, 2, 3 }, v);
 
@@ -154,7 +164,7 @@ public class MathUITests
         iv.Size(2, TIntPrecision.prInt32);
         iv.IData[0] = 4; iv.IData[1] = -1;
         Modal(() => MtxVecEdit.ViewValues(iv, "I", true),
-            () => { MtxVecEdit e = Open<MtxVecEdit>("I"); if (e == null) return false; Find<MtxGridView>(e).Rows[1].Cells[0].Value = "2.6"; e.BeginInvoke((Action)e.Close); return true; },
+            On<MtxVecEdit>("I", e => { Find<MtxGridView>(e).Rows[1].Cells[0].Value = "2.6"; e.BeginInvoke((Action)e.Close); }),
             () => Answer("Confirmation", DialogResult.Yes));
         Assert.Equal(new[] { 4, 3 }, iv.IData);
     }
@@ -165,10 +175,8 @@ public class MathUITests
         TMtx m = new TMtx();
         m.SetIt(1, 2, true, new float[] { 3, 4, 1, -1 });
         Modal(() => MtxVecEdit.ViewValues(m, "C", true, false, true),
-            () =>
+            On<MtxVecEdit>("C", f =>
             {
-                MtxVecEdit f = Open<MtxVecEdit>("C");
-                if (f == null) return false;
                 MtxGridView g = Find<MtxGridView>(f);
                 Assert.Equal("3+4i", Cell(g, 0, 0));
                 Click(f, "Split Complex Numbers");
@@ -181,8 +189,7 @@ public class MathUITests
                 Assert.Equal(5.0, Cell(g, 0, 0));
                 Assert.Equal(Math.Sqrt(2), (double)Cell(g, 1, 0), 6);
                 f.Close();
-                return true;
-            });
+            }));
         // Without an edit in the grid, closing does not offer the result back.
         Assert.True(m.Complex);
         Assert.Equal(2, m.Cols);
@@ -416,7 +423,7 @@ public class MathUITests
             pd.CleanUp += (s, e) => cleanups++;
             pd.Start();
             while (n < 5) { Application.DoEvents(); Thread.Sleep(5); }
-            Find<Button>(pd.Form, b => b.Text == "&Cancel").PerformClick();
+            Press(pd.Form, "&Cancel");
             pd.WaitToFinish();
             Assert.Equal(1, cleanups);
 
@@ -480,42 +487,33 @@ public class MathUITests
     {
         TValueRec vr = new TValueRec();
         Modal(() => Assert.True(new VariableEditor().Execute(vr)),
-            () =>
+            On<VariableEditor>(null, f =>
             {
-                VariableEditor f = Open<VariableEditor>();
-                if (f == null) return false;
                 Find<RadioButton>(f, r => r.Text == "Double").Checked = true;
                 Find<FloatEdit>(f, x => x.Parent.Visible).Value = "2.5";
-                Find<Button>(f, b => b.Text == "&OK").PerformClick();
-                return true;
-            });
+                Press(f, "&OK");
+            }));
         Assert.Equal(TValueType.VT_DOUBLE, vr.ValueType);
         Assert.Equal(2.5, vr.DoubleValue);
 
         vr.DefineVector();
         vr.VectorValue.Copy(Vec(1, 2, 3));
         Modal(() => Assert.True(new VariableEditor().Execute(vr)),
-            () =>
+            On<VariableEditor>(null, f =>
             {
-                VariableEditor f = Open<VariableEditor>();
-                if (f == null) return false;
                 MtxGridView g = Find<MtxGridView>(f, x => x.Parent.Visible);
                 Assert.Equal(3, g.RowCount);
                 g.Rows[2].Cells[0].Value = "-7";
-                Find<Button>(f, b => b.Text == "&OK").PerformClick();
-                return true;
-            });
+                Press(f, "&OK");
+            }));
         Near(new double[] { 1, 2, -7 }, vr.VectorValue);
 
         Modal(() => Assert.False(new VariableEditor().Execute(vr)),
-            () =>
+            On<VariableEditor>(null, f =>
             {
-                VariableEditor f = Open<VariableEditor>();
-                if (f == null) return false;
                 Find<RadioButton>(f, r => r.Text == "Undefined").Checked = true;
-                Find<Button>(f, b => b.Text == "Cancel").PerformClick();
-                return true;
-            });
+                Press(f, "Cancel");
+            }));
         Assert.Equal(TValueType.VT_VECTOR, vr.ValueType);
     }
 
@@ -525,17 +523,14 @@ public class MathUITests
         TExprContext ctx = new TExprContext { Expression = "y = a*x + b" };
         ExprContextEditor ed = new ExprContextEditor { Context = ctx };
         Modal(() => ed.ShowDialog(),
-            () =>
+            On<ExprContextEditor>(null, f =>
             {
-                ExprContextEditor f = Open<ExprContextEditor>();
-                if (f == null) return false;
                 Assert.Contains("sqrt()", Find<ListBox>(f, l => l.Items.Count > 10).Items.Cast<string>());
                 Click(f, "Detect");
                 Assert.Equal(new[] { "a : Undefined", "x : Undefined", "b : Undefined", "y : Undefined" },
                     Find<ListBox>(f, l => l.Items.Count == 4).Items.Cast<string>());
-                Find<Button>(f, b => b.Text == "&OK").PerformClick();
-                return true;
-            });
+                Press(f, "&OK");
+            }));
         Assert.Equal(4, ctx.Variables.Count);
         Assert.Equal("y", ctx.Variables[3].VarName);
     }
@@ -551,41 +546,32 @@ public class MathUITests
         fe.Position = 12;
         Assert.Equal(10f, fe.Position);
         Modal(() => fe.ContextMenuStrip.Items[0].PerformClick(),
-            () =>
+            On<Form>("Edit number properties", f =>
             {
-                Form f = Open<Form>("Edit number properties");
-                if (f == null) return false;
                 Find<TextBox>(f, t => t.Text == "0.0").Text = "0.000";
                 Find<FloatEdit>(f).Value = "0.5";
-                Find<Button>(f, b => b.Text == "OK").PerformClick();
-                return true;
-            });
+                Press(f, "OK");
+            }));
         Assert.Equal("0.000", fe.ReFormat);
         Assert.Equal("10.000", fe.Text);
         Assert.Equal(0.5f, Zalveria.Math.Single.Units.Math387.StrToSample(fe.Increment));
         Modal(() => fe.ContextMenuStrip.Items[0].PerformClick(),
-            () =>
+            On<Form>("Edit number properties", f =>
             {
-                Form f = Open<Form>("Edit number properties");
-                if (f == null) return false;
                 Find<CheckBox>(f, c => c.Text == "Scientific").Checked = true;
-                Find<Button>(f, b => b.Text == "Cancel").PerformClick();
-                return true;
-            });
+                Press(f, "Cancel");
+            }));
         Assert.False(fe.Scientific);
 
         // With StoreInRegistry the editor's settings are kept under RegistryPath\Name.
         string key = @"Software\Zalveria Research\MtxVec\Tests";
         fe = new FloatEdit { Name = "fe", RegistryPath = key, Increment = "0,1" };
         Modal(() => fe.ContextMenuStrip.Items[0].PerformClick(),
-            () =>
+            On<Form>("Edit number properties", f =>
             {
-                Form f = Open<Form>("Edit number properties");
-                if (f == null) return false;
                 Find<CheckBox>(f, c => c.Text == "Scientific").Checked = true;
-                Find<Button>(f, b => b.Text == "OK").PerformClick();
-                return true;
-            });
+                Press(f, "OK");
+            }));
         FloatEdit other = new FloatEdit { Name = "fe", RegistryPath = key, Value = "1234.5" };
         other.LoadFromRegistry();
         Assert.True(other.Scientific);
@@ -646,16 +632,17 @@ public class MathUITests
         DesignerInvoker inv = new DesignerInvoker(ev);
         Assert.Equal("Edit...", inv.ToString());
         Modal(() => Assert.Same(inv, new DesignerInvokerEditor().EditValue(null, null, inv)),
-            () =>
+            On<ExprContextEditor>(null, f =>
             {
-                ExprContextEditor f = Open<ExprContextEditor>();
-                if (f == null) return false;
                 Assert.Equal("x + 1", Find<TextBox>(f, t => t.Multiline).Text);
                 Click(f, "Detect");
-                Find<Button>(f, b => b.Text == "&OK").PerformClick();
-                return true;
-            });
+                Press(f, "&OK");
+            }));
         Assert.Equal("x", ev.Context.Variables[0].VarName);
+
+        MtxFunctionEvaluatorEditor designer = new MtxFunctionEvaluatorEditor();
+        designer.Initialize(ev);
+        Assert.Equal(new[] { "MtxVec 5.0", Zalveria.Math.Single.Units.Math387.MtxVecCopyright, "&Edit" }, designer.Verbs.Cast<System.ComponentModel.Design.DesignerVerb>().Select(v => v.Text));
     }
 
     /// <summary>The designer's serializer for single values: assigns the value to the expression in the context.</summary>
@@ -786,14 +773,11 @@ public class MathUITests
 
     private static Func<bool> CloseEditor(string title, Action<MtxGridView> check)
     {
-        return () =>
+        return On<MtxVecEdit>(title, f =>
         {
-            MtxVecEdit f = Open<MtxVecEdit>(title);
-            if (f == null) return false;
             check(Find<MtxGridView>(f));
             f.Close();
-            return true;
-        };
+        });
     }
 
     [Fact]
