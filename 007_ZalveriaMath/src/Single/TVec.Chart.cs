@@ -26,9 +26,6 @@ namespace Zalveria.Math.Single
     // arrays, views of other vectors, down-sampling for the screen and colour-map helpers.
     public abstract partial class TMtxVec
     {
-        /// <summary>Name shown by charts and editors.</summary>
-        public string Caption { get; set; }
-
         /// <summary>Copies the values to Dst, which is made Length long unless it already is.</summary>
         public void CopyToArray(ref double[] Dst)
         {
@@ -211,14 +208,6 @@ namespace Zalveria.Math.Single
 
     public partial class TMtx
     {
-        /// <summary>Magnitudes of Src (its values when real), sized like Src.</summary>
-        public TMtx Mag(TMtx Src)
-        {
-            Size(Src.Rows, Src.Cols, false);
-            Abs(Src);
-            return this;
-        }
-
         /// <summary>
         /// Resamples the window SrcRect of this matrix (columns SrcRect.Left to Right and rows Top to
         /// Bottom, both ends included) onto all of Dst at Dst's size, by bilinear interpolation.

@@ -178,14 +178,6 @@ namespace Zalveria.Math.Single.Units
 
         public static string IntToStr(int x) { return x.ToString(CultureInfo.InvariantCulture); }
 
-        /// <summary>X as text in the .NET numeric format Format (general format when Format is empty).</summary>
-        public static string FormatSample(string Format, float X)
-        {
-            return X.ToString(string.IsNullOrEmpty(Format) ? "G" : Format);
-        }
-
-        public static string FormatSample(float X, string Format) { return FormatSample(Format, X); }
-
         /// <summary>X with 7 significant digits, the precision of a single.</summary>
         public static string SampleToStr(float X) { return SampleToStr(X, 0, 7); }
 
@@ -196,9 +188,9 @@ namespace Zalveria.Math.Single.Units
         /// </summary>
         public static string SampleToStr(float X, int Precision, int Digits)
         {
-            if (Precision > 0) return X.ToString("F" + Precision);
-            if (Digits <= 0 || Digits > 8) return X.ToString("R");
-            return X.ToString("G" + Digits);
+            if (Precision > 0) return X.ToString("F" + Precision, CultureInfo.InvariantCulture);
+            if (Digits <= 0 || Digits > 8) return X.ToString("R", CultureInfo.InvariantCulture);
+            return X.ToString("G" + Digits, CultureInfo.InvariantCulture);
         }
     }
 }

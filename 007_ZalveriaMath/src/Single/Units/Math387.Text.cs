@@ -56,17 +56,5 @@ namespace Zalveria.Math.Single.Units
                 : FormatSample(ImFormat, Value.Im);
             return FormatSample(ReFormat, Value.Re) + im;
         }
-
-        /// <summary>Value in general format with Precision significant digits (above 7 the shortest exact text); Digits is not used by the general format.</summary>
-        public static string SampleToStr(float Value, int Digits, int Precision)
-        {
-            return Value.ToString(Precision > 7 ? "R" : "G" + Precision, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>True when Low &lt;= Value &lt;= High.</summary>
-        public static bool CheckRange(float Low, float Value, float High)
-        {
-            return Value >= Low && Value <= High;
-        }
     }
 }
