@@ -58,7 +58,7 @@ namespace Zalveria.Math.Single
 
         public void set_DefArray(int row, int col, float value) { Values[row, col] = value; }
 
-        protected override void OnSetSize()
+        protected override void SizeChanged()
         {
             // A change of the length alone makes the matrix one row wide.
             if (FRows * FCols != FLength)
@@ -350,7 +350,10 @@ namespace Zalveria.Math.Single
             return t ? m.Values[j, i] : m.Values[i, j];
         }
 
-        /// <summary>Matrix product OpA(A) * OpB(B).</summary>
+        /// <summary>
+        /// Matrix product Alfa * OpA(A) * OpB(B) + Beta * this (real parts of Alfa and Beta; this keeps
+        /// its size when Beta is not zero). Alfa and Beta are reset to 1 and 0 afterwards.
+        /// </summary>
         public TMtx Mul(TMtx A, TMtx B, TMtxOperation OpA, TMtxOperation OpB)
         {
             A.CheckReal("Mul");
@@ -359,6 +362,10 @@ namespace Zalveria.Math.Single
             int m = ta ? A.Cols : A.Rows, k = ta ? A.Rows : A.Cols;
             int kb = tb ? B.Cols : B.Rows, n = tb ? B.Rows : B.Cols;
             if (k != kb) Math387.ERaise("Mul: inner matrix dimensions do not match: " + k + " <> " + kb);
+            double alfa = Alfa.Re, beta = Beta.Re;
+            Alfa = new TCplx(1, 0);
+            Beta = new TCplx();
+            if (beta != 0 && (FRows != m || FCols != n)) Math387.ERaise("Mul: with Beta the result must have the size of the product");
             TMtx r = new TMtx();
             r.Size(m, n, false);
             for (int i = 0; i < m; i++)
@@ -366,7 +373,7 @@ namespace Zalveria.Math.Single
                 {
                     double s = 0;
                     for (int l = 0; l < k; l++) s += (double)Get(A, i, l, ta) * Get(B, l, j, tb);
-                    r.FSData[i * n + j] = (float)s;
+                    r.FSData[i * n + j] = (float)(alfa * s + (beta != 0 ? beta * Values[i, j] : 0));
                 }
             Copy(r);
             return this;

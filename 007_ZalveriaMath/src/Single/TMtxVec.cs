@@ -102,11 +102,12 @@ namespace Zalveria.Math.Single
             if (FIData != null) Array.Resize(ref FIData, length);
             FComplex = complex;
             FLength = length;
-            OnSetSize();
+            SizeChanged();
+            OnSetSize?.Invoke(this);
         }
 
-        /// <summary>Called after the size changed; matrices keep Rows and Cols in step.</summary>
-        protected virtual void OnSetSize() { }
+        /// <summary>Called after the size changed, before OnSetSize; matrices keep Rows and Cols in step.</summary>
+        protected virtual void SizeChanged() { }
 
         /// <summary>Sizes like Src: its length and Complex.</summary>
         public virtual TMtxVec Size(TMtxVecBase Src)
@@ -135,74 +136,100 @@ namespace Zalveria.Math.Single
 
         // ---- element-wise helpers ----
 
-        internal TMtxVec Apply(Func<float, float> f, int Index, int Len, string name)
+        internal TMtxVec Apply(Func<float, float> f, int Index, int Len, string name, Func<TCplx, TCplx> cf = null)
         {
-            CheckReal(name);
             CheckRange(Index, ref Len);
             int o = FOffset + Index;
+            if (FComplex && cf != null)
+            {
+                for (int i = 0; i < Len; i++) FCData[o + i] = cf(FCData[o + i]);
+                return this;
+            }
+            CheckReal(name);
             for (int i = 0; i < Len; i++) FSData[o + i] = f(FSData[o + i]);
             return this;
         }
 
-        internal TMtxVec Apply(Func<float, float> f, string name)
+        internal TMtxVec Apply(Func<float, float> f, string name, Func<TCplx, TCplx> cf = null)
         {
-            return Apply(f, 0, FLength, name);
+            return Apply(f, 0, FLength, name, cf);
         }
 
-        internal TMtxVec ApplyFrom(TMtxVec Src, Func<float, float> f, int SrcIndex, int Index, int Len, string name)
+        internal TMtxVec ApplyFrom(TMtxVec Src, Func<float, float> f, int SrcIndex, int Index, int Len, string name, Func<TCplx, TCplx> cf = null)
         {
-            Src.CheckReal(name);
-            CheckReal(name);
             Src.CheckRange(SrcIndex, ref Len);
             CheckRange(Index, ref Len);
             int so = Src.FOffset + SrcIndex, o = FOffset + Index;
+            if (cf != null && (Src.FComplex || FComplex))
+            {
+                if (!FComplex) PromoteToComplex();
+                for (int i = 0; i < Len; i++) FCData[o + i] = cf(Src.ComplexAt(so + i));
+                return this;
+            }
+            Src.CheckReal(name);
+            CheckReal(name);
             for (int i = 0; i < Len; i++) FSData[o + i] = f(Src.FSData[so + i]);
             return this;
         }
 
-        internal TMtxVec ApplyFrom(TMtxVec Src, Func<float, float> f, string name)
+        internal TMtxVec ApplyFrom(TMtxVec Src, Func<float, float> f, string name, Func<TCplx, TCplx> cf = null)
         {
-            Src.CheckReal(name);
+            if (cf == null) Src.CheckReal(name);
             Size(Src);
-            return ApplyFrom(Src, f, 0, 0, Src.FLength, name);
+            return ApplyFrom(Src, f, 0, 0, Src.FLength, name, cf);
         }
 
-        internal TMtxVec Combine(TMtxVec A, Func<float, float, float> f, int AIndex, int Index, int Len, string name)
+        internal TMtxVec Combine(TMtxVec A, Func<float, float, float> f, int AIndex, int Index, int Len, string name, Func<TCplx, TCplx, TCplx> cf = null)
         {
-            A.CheckReal(name);
-            CheckReal(name);
             A.CheckRange(AIndex, ref Len);
             CheckRange(Index, ref Len);
             int ao = A.FOffset + AIndex, o = FOffset + Index;
+            if (cf != null && (A.FComplex || FComplex))
+            {
+                if (!FComplex) PromoteToComplex();
+                for (int i = 0; i < Len; i++) FCData[o + i] = cf(FCData[o + i], A.ComplexAt(ao + i));
+                return this;
+            }
+            A.CheckReal(name);
+            CheckReal(name);
             for (int i = 0; i < Len; i++) FSData[o + i] = f(FSData[o + i], A.FSData[ao + i]);
             return this;
         }
 
-        internal TMtxVec Combine(TMtxVec A, Func<float, float, float> f, string name)
+        internal TMtxVec Combine(TMtxVec A, Func<float, float, float> f, string name, Func<TCplx, TCplx, TCplx> cf = null)
         {
             CheckSameLength(this, A);
-            return Combine(A, f, 0, 0, FLength, name);
+            return Combine(A, f, 0, 0, FLength, name, cf);
         }
 
-        internal TMtxVec Combine(TMtxVec A, TMtxVec B, Func<float, float, float> f, int AIndex, int BIndex, int Index, int Len, string name)
+        internal TMtxVec Combine(TMtxVec A, TMtxVec B, Func<float, float, float> f, int AIndex, int BIndex, int Index, int Len, string name, Func<TCplx, TCplx, TCplx> cf = null)
         {
-            A.CheckReal(name);
-            B.CheckReal(name);
-            CheckReal(name);
             A.CheckRange(AIndex, ref Len);
             B.CheckRange(BIndex, ref Len);
             CheckRange(Index, ref Len);
             int ao = A.FOffset + AIndex, bo = B.FOffset + BIndex, o = FOffset + Index;
+            if (cf != null && (A.FComplex || B.FComplex || FComplex))
+            {
+                if (!FComplex) PromoteToComplex();
+                for (int i = 0; i < Len; i++) FCData[o + i] = cf(A.ComplexAt(ao + i), B.ComplexAt(bo + i));
+                return this;
+            }
+            A.CheckReal(name);
+            B.CheckReal(name);
+            CheckReal(name);
             for (int i = 0; i < Len; i++) FSData[o + i] = f(A.FSData[ao + i], B.FSData[bo + i]);
             return this;
         }
 
-        internal TMtxVec Combine(TMtxVec A, TMtxVec B, Func<float, float, float> f, string name)
+        internal TMtxVec Combine(TMtxVec A, TMtxVec B, Func<float, float, float> f, string name, Func<TCplx, TCplx, TCplx> cf = null)
         {
             CheckSameLength(A, B);
-            A.CheckReal(name);
-            Size(A);
-            return Combine(A, B, f, 0, 0, 0, A.FLength, name);
+            bool c = cf != null && (A.FComplex || B.FComplex);
+            if (!c) A.CheckReal(name);
+            // An operand that is also the result keeps its values when it becomes complex.
+            if (c && (ReferenceEquals(A, this) || ReferenceEquals(B, this))) PromoteToComplex();
+            Size(A, c);
+            return Combine(A, B, f, 0, 0, 0, A.FLength, name, cf);
         }
 
         internal double Reduce(Func<double, float, double> f, double seed, int Index, int Len, string name)
@@ -312,34 +339,34 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        public TMtxVec Sqr() { return Apply(x => x * x, "Sqr"); }
+        public TMtxVec Sqr() { return Apply(x => x * x, "Sqr", c => CplxOps.Mul(c, c)); }
 
-        public TMtxVec Sqr(TMtxVec Src) { return ApplyFrom(Src, x => x * x, "Sqr"); }
+        public TMtxVec Sqr(TMtxVec Src) { return ApplyFrom(Src, x => x * x, "Sqr", c => CplxOps.Mul(c, c)); }
 
-        public TMtxVec Sqrt() { return Apply(x => (float)System.Math.Sqrt(x), "Sqrt"); }
+        public TMtxVec Sqrt() { return Apply(x => (float)System.Math.Sqrt(x), "Sqrt", CplxOps.Sqrt); }
 
-        public TMtxVec Sqrt(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Sqrt(x), "Sqrt"); }
+        public TMtxVec Sqrt(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Sqrt(x), "Sqrt", CplxOps.Sqrt); }
 
-        public TMtxVec Exp() { return Apply(x => (float)System.Math.Exp(x), "Exp"); }
+        public TMtxVec Exp() { return Apply(x => (float)System.Math.Exp(x), "Exp", CplxOps.Exp); }
 
-        public TMtxVec Exp(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Exp(x), "Exp"); }
+        public TMtxVec Exp(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Exp(x), "Exp", CplxOps.Exp); }
 
-        public TMtxVec Exp(int Index, int Len) { return Apply(x => (float)System.Math.Exp(x), Index, Len, "Exp"); }
+        public TMtxVec Exp(int Index, int Len) { return Apply(x => (float)System.Math.Exp(x), Index, Len, "Exp", CplxOps.Exp); }
 
-        public TMtxVec Ln() { return Apply(x => (float)System.Math.Log(x), "Ln"); }
+        public TMtxVec Ln() { return Apply(x => (float)System.Math.Log(x), "Ln", CplxOps.Ln); }
 
-        public TMtxVec Ln(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Log(x), "Ln"); }
+        public TMtxVec Ln(TMtxVec Src) { return ApplyFrom(Src, x => (float)System.Math.Log(x), "Ln", CplxOps.Ln); }
 
-        public TMtxVec Inv() { return Apply(x => 1 / x, "Inv"); }
+        public TMtxVec Inv() { return Apply(x => 1 / x, "Inv", CplxOps.Inv); }
 
-        public TMtxVec Inv(TMtxVec Src) { return ApplyFrom(Src, x => 1 / x, "Inv"); }
+        public TMtxVec Inv(TMtxVec Src) { return ApplyFrom(Src, x => 1 / x, "Inv", CplxOps.Inv); }
 
         /// <summary>Changes the sign of every element.</summary>
-        public TMtxVec Sign() { return Apply(x => -x, "Sign"); }
+        public TMtxVec Sign() { return Apply(x => -x, "Sign", CplxOps.Neg); }
 
-        public TMtxVec Sign(TMtxVec Src) { return ApplyFrom(Src, x => -x, "Sign"); }
+        public TMtxVec Sign(TMtxVec Src) { return ApplyFrom(Src, x => -x, "Sign", CplxOps.Neg); }
 
-        public TMtxVec Sign(TMtxVec Src, int SrcIndex, int Index, int Len) { return ApplyFrom(Src, x => -x, SrcIndex, Index, Len, "Sign"); }
+        public TMtxVec Sign(TMtxVec Src, int SrcIndex, int Index, int Len) { return ApplyFrom(Src, x => -x, SrcIndex, Index, Len, "Sign", CplxOps.Neg); }
 
         public TMtxVec Ceil() { return Apply(x => (float)System.Math.Ceiling(x), "Ceil"); }
 
@@ -368,30 +395,30 @@ namespace Zalveria.Math.Single
 
         // ---- arithmetic with a scalar ----
 
-        public TMtxVec Add(float Value) { return Apply(x => x + Value, "Add"); }
+        public TMtxVec Add(float Value) { return Apply(x => x + Value, "Add", c => CplxOps.Add(c, Value)); }
 
-        public TMtxVec Add(float Value, int Index, int Len) { return Apply(x => x + Value, Index, Len, "Add"); }
+        public TMtxVec Add(float Value, int Index, int Len) { return Apply(x => x + Value, Index, Len, "Add", c => CplxOps.Add(c, Value)); }
 
-        public TMtxVec Sub(float Value) { return Apply(x => x - Value, "Sub"); }
+        public TMtxVec Sub(float Value) { return Apply(x => x - Value, "Sub", c => CplxOps.Add(c, -Value)); }
 
-        public TMtxVec Sub(float Value, int Index, int Len) { return Apply(x => x - Value, Index, Len, "Sub"); }
+        public TMtxVec Sub(float Value, int Index, int Len) { return Apply(x => x - Value, Index, Len, "Sub", c => CplxOps.Add(c, -Value)); }
 
         /// <summary>Value minus each element.</summary>
         public TMtxVec SubFrom(float Value) { return Apply(x => Value - x, "SubFrom"); }
 
-        public TMtxVec Mul(float Value) { return Apply(x => x * Value, "Mul"); }
+        public TMtxVec Mul(float Value) { return Apply(x => x * Value, "Mul", c => CplxOps.Scale(c, Value)); }
 
         public TMtxVec Mul(double Value) { return Mul((float)Value); }
 
-        public TMtxVec Mul(float Value, int Index, int Len) { return Apply(x => x * Value, Index, Len, "Mul"); }
+        public TMtxVec Mul(float Value, int Index, int Len) { return Apply(x => x * Value, Index, Len, "Mul", c => CplxOps.Scale(c, Value)); }
 
         public TMtxVec Scale(float Factor) { return Mul(Factor); }
 
         /// <summary>Src plus Value.</summary>
-        public TMtxVec Add(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x + Value, "Add"); }
+        public TMtxVec Add(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x + Value, "Add", c => CplxOps.Add(c, Value)); }
 
         /// <summary>Src times Value.</summary>
-        public TMtxVec Mul(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x * Value, "Mul"); }
+        public TMtxVec Mul(TMtxVec Src, float Value) { return ApplyFrom(Src, x => x * Value, "Mul", c => CplxOps.Scale(c, Value)); }
 
         /// <summary>Multiplies by a complex number; real data only by a real one.</summary>
         public TMtxVec Mul(TCplx Value)
@@ -409,44 +436,44 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        public TMtxVec Divide(float Value) { return Apply(x => x / Value, "Divide"); }
+        public TMtxVec Divide(float Value) { return Apply(x => x / Value, "Divide", c => CplxOps.Scale(c, 1.0 / Value)); }
 
         // ---- arithmetic with vectors ----
 
-        public TMtxVec Add(TMtxVec A) { return Combine(A, (x, y) => x + y, "Add"); }
+        public TMtxVec Add(TMtxVec A) { return Combine(A, (x, y) => x + y, "Add", CplxOps.Add); }
 
-        public TMtxVec Add(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x + y, "Add"); }
+        public TMtxVec Add(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x + y, "Add", CplxOps.Add); }
 
-        public TMtxVec Add(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x + y, AIndex, Index, Len, "Add"); }
+        public TMtxVec Add(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x + y, AIndex, Index, Len, "Add", CplxOps.Add); }
 
-        public TMtxVec Add(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x + y, AIndex, BIndex, Index, Len, "Add"); }
+        public TMtxVec Add(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x + y, AIndex, BIndex, Index, Len, "Add", CplxOps.Add); }
 
-        public TMtxVec Sub(TMtxVec A) { return Combine(A, (x, y) => x - y, "Sub"); }
+        public TMtxVec Sub(TMtxVec A) { return Combine(A, (x, y) => x - y, "Sub", CplxOps.Sub); }
 
-        public TMtxVec Sub(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x - y, "Sub"); }
+        public TMtxVec Sub(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x - y, "Sub", CplxOps.Sub); }
 
-        public TMtxVec Sub(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x - y, AIndex, Index, Len, "Sub"); }
+        public TMtxVec Sub(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x - y, AIndex, Index, Len, "Sub", CplxOps.Sub); }
 
-        public TMtxVec Sub(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x - y, AIndex, BIndex, Index, Len, "Sub"); }
+        public TMtxVec Sub(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x - y, AIndex, BIndex, Index, Len, "Sub", CplxOps.Sub); }
 
-        public TMtxVec Mul(TMtxVec A) { return Combine(A, (x, y) => x * y, "Mul"); }
+        public TMtxVec Mul(TMtxVec A) { return Combine(A, (x, y) => x * y, "Mul", CplxOps.Mul); }
 
-        public TMtxVec Mul(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x * y, "Mul"); }
+        public TMtxVec Mul(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x * y, "Mul", CplxOps.Mul); }
 
-        public TMtxVec Mul(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x * y, AIndex, Index, Len, "Mul"); }
+        public TMtxVec Mul(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x * y, AIndex, Index, Len, "Mul", CplxOps.Mul); }
 
-        public TMtxVec Mul(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x * y, AIndex, BIndex, Index, Len, "Mul"); }
+        public TMtxVec Mul(TMtxVec A, TMtxVec B, int AIndex, int BIndex, int Index, int Len) { return Combine(A, B, (x, y) => x * y, AIndex, BIndex, Index, Len, "Mul", CplxOps.Mul); }
 
-        public TMtxVec Divide(TMtxVec A) { return Combine(A, (x, y) => x / y, "Divide"); }
+        public TMtxVec Divide(TMtxVec A) { return Combine(A, (x, y) => x / y, "Divide", CplxOps.Div); }
 
-        public TMtxVec Divide(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x / y, "Divide"); }
+        public TMtxVec Divide(TMtxVec A, TMtxVec B) { return Combine(A, B, (x, y) => x / y, "Divide", CplxOps.Div); }
 
-        public TMtxVec Divide(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x / y, AIndex, Index, Len, "Divide"); }
+        public TMtxVec Divide(TMtxVec A, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x / y, AIndex, Index, Len, "Divide", CplxOps.Div); }
 
         /// <summary>Adds Factor times A.</summary>
-        public TMtxVec AddScaled(TMtxVec A, float Factor) { return Combine(A, (x, y) => x + Factor * y, "AddScaled"); }
+        public TMtxVec AddScaled(TMtxVec A, float Factor) { return Combine(A, (x, y) => x + Factor * y, "AddScaled", (x, y) => CplxOps.Add(x, CplxOps.Scale(y, Factor))); }
 
-        public TMtxVec AddScaled(TMtxVec A, float Factor, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x + Factor * y, AIndex, Index, Len, "AddScaled"); }
+        public TMtxVec AddScaled(TMtxVec A, float Factor, int AIndex, int Index, int Len) { return Combine(A, (x, y) => x + Factor * y, AIndex, Index, Len, "AddScaled", (x, y) => CplxOps.Add(x, CplxOps.Scale(y, Factor))); }
 
         /// <summary>(Src - SubValue) / DivValue.</summary>
         public TMtxVec Normalize(TMtxVec Src, float SubValue, float DivValue) { return ApplyFrom(Src, x => (x - SubValue) / DivValue, "Normalize"); }

@@ -13,7 +13,9 @@ namespace Zalveria.Math.Single
         /// <summary>The X values given set their own spacing: columns span equal X ranges.</summary>
         own,
         /// <summary>The X values are equidistant: columns hold equal numbers of samples.</summary>
-        self
+        self,
+        /// <summary>Width equal groups of samples, each giving its first sample (see PixelDownSampleGroups).</summary>
+        csUseFirst
     }
 
     /// <summary>Interpolation of TMtx.PixelResample.</summary>
@@ -162,6 +164,7 @@ namespace Zalveria.Math.Single
         /// </summary>
         public TVec PixelDownSample(int Width, TVec Src, TVec X, TVec XDst, TEquidistantSample Mode)
         {
+            if (Mode == TEquidistantSample.csUseFirst) return PixelDownSampleGroups(Width, Src, X, XDst, 0);
             Src.CheckReal("PixelDownSample");
             int n = Src.Length, columns = System.Math.Max(Width / 2, 1);
             List<int> keep = new List<int>(2 * columns);

@@ -285,28 +285,15 @@ namespace Zalveria.Math.Single
         /// <summary>Circular shift: element i moves to (i + Offset) mod Length.</summary>
         public TVec Rotate(int Offset)
         {
-            CheckReal("Rotate");
-            int n = FLength;
-            if (n == 0) return this;
-            float[] r = new float[n];
-            for (int i = 0; i < n; i++) r[(((i + Offset) % n) + n) % n] = FSData[FOffset + i];
-            Array.Copy(r, 0, FSData, FOffset, n);
+            if (FComplex) RotateData(FCData, FOffset, FLength, Offset);
+            else RotateData(FSData, FOffset, FLength, Offset);
             return this;
         }
 
         /// <summary>Element i moves to i + Offset; the elements shifted in are zero.</summary>
         public TVec Shift(int Offset)
         {
-            CheckReal("Shift");
-            int n = FLength;
-            float[] r = new float[n];
-            for (int i = 0; i < n; i++)
-            {
-                int j = i + Offset;
-                if (j >= 0 && j < n) r[j] = FSData[FOffset + i];
-            }
-            Array.Copy(r, 0, FSData, FOffset, n);
-            return this;
+            return Shift(Offset, 0, FLength);
         }
 
         /// <summary>The vectors one after another.</summary>
@@ -469,33 +456,6 @@ namespace Zalveria.Math.Single
             SizeData(r.Length, false);
             Array.Copy(r, 0, FSData, FOffset, r.Length);
             return this;
-        }
-
-        /// <summary>The complex element of the largest magnitude.</summary>
-        public TCplx Maxc()
-        {
-            return ExtremeMagnitude(true);
-        }
-
-        /// <summary>The complex element of the smallest magnitude.</summary>
-        public TCplx Minc()
-        {
-            return ExtremeMagnitude(false);
-        }
-
-        private TCplx ExtremeMagnitude(bool largest)
-        {
-            if (!FComplex) Math387.ERaise("Maxc, Minc: the vector is not complex");
-            if (FLength == 0) Math387.ERaise("Maxc, Minc: the vector is empty");
-            TCplx best = FCData[FOffset];
-            double bm = best.Re * (double)best.Re + best.Im * (double)best.Im;
-            for (int i = 1; i < FLength; i++)
-            {
-                TCplx c = FCData[FOffset + i];
-                double m = c.Re * (double)c.Re + c.Im * (double)c.Im;
-                if (largest ? m > bm : m < bm) { best = c; bm = m; }
-            }
-            return best;
         }
     }
 }
