@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Zalveria.Math.Single
 {
     /// <summary>List of text lines; the optimizers write their progress (Verbose) into it.</summary>
-    public class TStrings
+    public partial class TStrings
     {
         private readonly List<string> lines = new List<string>();
 

@@ -18,7 +18,7 @@ namespace Zalveria.Math.Single.Units
     public static class Validation { }
 
     /// <summary>Numeric helpers.</summary>
-    public static class MtxVecUtils
+    public static partial class MtxVecUtils
     {
         /// <summary>Rounds to the nearest integer, halves away from zero.</summary>
         public static int aRound(float x)
