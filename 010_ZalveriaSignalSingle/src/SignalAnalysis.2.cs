@@ -197,6 +197,19 @@ namespace Zalveria.Signal.Single {
         }
         
         /// <summary>
+        /// Puts every integrator and differentiator stage back to the zero state, so the next block
+        /// starts a new stream.
+        /// </summary>
+        public void ResetIntegrator() {
+            for (int i = 0; (i < IntgState.Length); i++) {
+                IntgState[i] = new TIntegrateState();
+            }
+            for (int i = 0; (i < DiffState.Length); i++) {
+                DiffState[i] = new TDiffState();
+            }
+        }
+        
+        /// <summary>
         /// Copies up to two inputs into TempData, optionally removes the mean, integrates or
         /// differentiates, then rotates. Each input i uses state slots 2*i and 2*i+1, so the
         /// four-element state arrays cover two channels with two stages each.

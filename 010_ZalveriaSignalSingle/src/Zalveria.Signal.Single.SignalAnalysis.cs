@@ -362,17 +362,22 @@ namespace Zalveria.Signal.Single
             }
         }
 
-        [SpecialName]
-        protected internal TSignal get_Output()
+        /// <summary>
+        /// The second signal (system output) of a transfer function or cross spectrum, kept as the
+        /// second entry of Inputs; null when only Input is connected.
+        /// </summary>
+        protected internal TSignal Output
         {
-            TSignal Result = GetOutput();
-            return Result;
-        }
-
-        [SpecialName]
-        protected internal void set_Output([In] TSignal Value)
-        {
-            SetOutput(Value);
+            get
+            {
+                TSignal Result = GetOutput();
+                return Result;
+            }
+            [param: In]
+            set
+            {
+                SetOutput(value);
+            }
         }
 
         protected internal bool stored_Output()
