@@ -24,6 +24,23 @@ namespace Borland.Delphi
         public static implicit operator LongBool(bool b) { return new LongBool { value = b ? -1 : 0 }; }
     }
 
+    /// <summary>Marks a parameter or field that holds a Windows handle (HANDLE-sized integer).</summary>
+    [System.AttributeUsage(System.AttributeTargets.All, AllowMultiple = false)]
+    public sealed class THandleAttribute : System.Attribute
+    {
+    }
+
+    /// <summary>Delphi date-time: days since 30 December 1899, the time of day as the fraction.</summary>
+    public struct TDateTime
+    {
+        public double Value;
+
+        public static explicit operator TDateTime(System.DateTime d) { return new TDateTime { Value = d.ToOADate() }; }
+
+        /// <summary>The difference in days.</summary>
+        public static double operator -(TDateTime a, TDateTime b) { return a.Value - b.Value; }
+    }
+
     /// <summary>The TObject methods that every class has in Delphi.</summary>
     public static class TObjectHelper
     {

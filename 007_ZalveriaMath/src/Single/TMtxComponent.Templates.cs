@@ -38,7 +38,7 @@ namespace Zalveria.Math.Single
         [Browsable(false)]
         public TReferenceList Reference
         {
-            get { return FReference ?? (FReference = new TReferenceList()); }
+            get { return FReference ?? (FReference = new TReferenceList(this)); }
         }
 
         /// <summary>Called when a component this one refers to is removed.</summary>
@@ -102,20 +102,88 @@ namespace Zalveria.Math.Single
         }
     }
 
-    /// <summary>The components that refer to a component.</summary>
+    /// <summary>
+    /// The objects (components, connector items, chart series) that refer to a component, its
+    /// owner. When the owner is freed, each entry's OnRemoved gets the owner (for a component
+    /// added by Add(x) that is its ReferenceRemoved).
+    /// </summary>
     public partial class TReferenceList
     {
-        private readonly List<TMtxComponent> items = new List<TMtxComponent>();
+        private readonly object owner;
+        private readonly List<TReferenceItem> items = new List<TReferenceItem>();
 
-        public void Add(TMtxComponent Item)
+        public TReferenceList(object Owner)
         {
-            if (!items.Contains(Item)) items.Add(Item);
+            owner = Owner;
         }
 
-        /// <summary>Removes Item without calling its ReferenceRemoved.</summary>
-        public void RemoveWithoutNotify(TMtxComponent Item)
+        /// <summary>Adds Item (notified through ReferenceRemoved when it is a component) unless it is already in the list.</summary>
+        public void Add(object Item)
         {
-            items.Remove(Item);
+            TMtxComponent c = Item as TMtxComponent;
+            Add(Item, c != null ? new TNotifyEvent(c.ReferenceRemoved) : null, Item);
         }
+
+        /// <summary>Adds Item with the handler called when the owner goes and the component it stands for.</summary>
+        public void Add(object Item, TNotifyEvent OnRemoved, object Component)
+        {
+            if (IndexOf(Item) < 0) items.Add(new TReferenceItem(Item, OnRemoved, Component));
+        }
+
+        /// <summary>Removes Item without calling its handler.</summary>
+        public void RemoveWithoutNotify(object Item)
+        {
+            int i = IndexOf(Item);
+            if (i >= 0) items.RemoveAt(i);
+        }
+
+        public int Count() { return items.Count; }
+
+        public TReferenceItem get_Items(int Index) { return items[Index]; }
+
+        private int IndexOf(object Item)
+        {
+            return items.FindIndex(r => ReferenceEquals(r.Item, Item));
+        }
+
+        /// <summary>
+        /// For an owner that is a component list: registers every entry of the list's references
+        /// with each of its items too, so that the referring objects also hear when an item goes.
+        /// </summary>
+        public void UpdateListReferences()
+        {
+            TMtxComponentList list = owner as TMtxComponentList;
+            if (list == null) return;
+            for (int i = 0; i < list.Count; i++)
+                foreach (TReferenceItem r in items) list.Alist[i].Reference.Add(r.Item, r.OnRemoved, r.Component);
+        }
+
+        /// <summary>Empties the list and calls each entry's OnRemoved with the owner.</summary>
+        internal void NotifyRemoved()
+        {
+            TReferenceItem[] a = items.ToArray();
+            items.Clear();
+            foreach (TReferenceItem r in a) r.OnRemoved?.Invoke(owner);
+        }
+    }
+
+    /// <summary>An entry of a TReferenceList.</summary>
+    public class TReferenceItem
+    {
+        public TReferenceItem(object Item, TNotifyEvent OnRemoved, object Component)
+        {
+            this.Item = Item;
+            this.OnRemoved = OnRemoved;
+            this.Component = Component;
+        }
+
+        /// <summary>The registered object (the key of RemoveWithoutNotify).</summary>
+        public object Item { get; }
+
+        /// <summary>Called with the owner when the owner is freed.</summary>
+        public TNotifyEvent OnRemoved { get; }
+
+        /// <summary>The referring component or item.</summary>
+        public object Component { get; }
     }
 }

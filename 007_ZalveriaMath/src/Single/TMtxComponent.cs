@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace Zalveria.Math.Single
@@ -31,11 +33,36 @@ namespace Zalveria.Math.Single
 
         public virtual void Destroy() { }
 
+        /// <summary>Destroys the component, then tells the components that refer to it (ReferenceRemoved).</summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing) Destroy();
+            if (disposing)
+            {
+                Destroy();
+                FReference?.NotifyRemoved();
+            }
             base.Dispose(disposing);
         }
+
+        /// <summary>
+        /// Copies the settings of a component of the same class (the properties SaveToStream
+        /// writes); other sources raise an error.
+        /// </summary>
+        public virtual void Assign(MarshalByRefObject Source)
+        {
+            if (Source == null || Source.GetType() != GetType())
+                Units.Math387.ERaise("Cannot assign " + (Source == null ? "nil" : Source.GetType().Name) + " to " + GetType().Name);
+            if (Source == this) return;
+            using (MemoryStream m = new MemoryStream())
+            {
+                ((TMtxComponent)Source).SaveToStream(m);
+                m.Position = 0;
+                LoadFromStream(m);
+            }
+        }
+
+        /// <summary>Brings the component back to its state before processing; descendants add their own state.</summary>
+        public virtual void Reset() { }
 
         /// <summary>Class reference (meta class) of TMtxComponent: creates components of its class.</summary>
         [ComVisible(false), CLSCompliant(false)]
@@ -48,10 +75,21 @@ namespace Zalveria.Math.Single
                 FInstanceTypeHandle = typeof(TMtxComponent).TypeHandle;
             }
 
+            /// <summary>
+            /// Virtual constructor: creates a component of this meta class's class through its
+            /// (Component AOwner) constructor, or the parameterless one when the class has none.
+            /// </summary>
+            public virtual object __n44d8890f883820620ec58307(Component AOwner)
+            {
+                Type t = Type.GetTypeFromHandle(FInstanceTypeHandle);
+                ConstructorInfo c = t.GetConstructor(new[] { typeof(Component) });
+                return c != null ? c.Invoke(new object[] { AOwner }) : Activator.CreateInstance(t);
+            }
+
             /// <summary>Creates a component of this meta class's class, owned by AOwner.</summary>
             public virtual object CreateInstance(Component AOwner)
             {
-                return Activator.CreateInstance(Type.GetTypeFromHandle(FInstanceTypeHandle), AOwner);
+                return __n44d8890f883820620ec58307(AOwner);
             }
         }
     }
