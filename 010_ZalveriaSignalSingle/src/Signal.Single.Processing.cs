@@ -79,7 +79,7 @@ namespace Zalveria.Signal.Single {
 
     public TSignalBandpass(Component AOwner)
       : base(AOwner) {
-      UpConverter = new TSignalRateConverter(null);
+      UpConverter = new TSignalRateConverter((Component)null);
     }
 
     public override void Destroy() {
@@ -230,7 +230,7 @@ namespace Zalveria.Signal.Single {
       : base(AOwner) {
       FRateVector = new TVec();
       FSampleVector = new TVec();
-      BLSample2 = new TVariableBandlimitedInterpolator(null);
+      BLSample2 = new TVariableBandlimitedInterpolator((Component)null);
     }
 
     public override void Destroy() {

@@ -813,7 +813,7 @@ namespace Zalveria.Signal.Single
             {
                 throw new Exception("Collection = nil!");
             }
-            FOnInputUpdated = (Collection as TSpectrumCollection).OnInputUpdated;
+            FOnInputUpdated = (Collection as TSpectrumCollection).get_OnInputUpdated();
         }
 
         /// <summary>

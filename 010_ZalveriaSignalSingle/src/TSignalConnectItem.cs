@@ -31,7 +31,7 @@ namespace Zalveria.Signal.Single
                 if (FInput != null) FInput.Reference.RemoveWithoutNotify(this);
                 FInput = Value;
                 FDirty = false;
-                if (FInput != null) FInput.Reference.Add(this);
+                if (FInput != null) FInput.Reference.Add(this, ReferenceRemoved, this);
             }
         }
 

@@ -808,8 +808,8 @@ namespace Zalveria.Signal.Single
 		
 		public TSpectrogram(Component AOwner) : base(AOwner)
 		{
-			FSpectrumList = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList(null);
-			FBackupList = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList(null);
+			FSpectrumList = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList((Component)null);
+			FBackupList = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList((Component)null);
 			// The default span is ls120, which sets LDBSpan to 120 through the setter.
 			LogSpan = Zalveria.Signal.Single.TLogSpan.ls120;
 			FMaxSpectrumCount = 20;

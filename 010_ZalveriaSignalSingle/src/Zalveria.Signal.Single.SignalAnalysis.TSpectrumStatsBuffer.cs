@@ -156,7 +156,7 @@ namespace Zalveria.Signal.Single
 						}
 					} else
 					{
-						OnComputeStats(this, ref v1);
+						FOnComputeStats(this, ref v1);
 						Data.set_DefaultArray(Counter, v1);
 					}
 					break;
@@ -197,7 +197,7 @@ namespace Zalveria.Signal.Single
 			{
 				if (PipeState == PA37_1.pipeOK)
 				{
-					OnBufferFilled(this);
+					FOnBufferFilled(this);
 				}
 			}
 			Result = temp;

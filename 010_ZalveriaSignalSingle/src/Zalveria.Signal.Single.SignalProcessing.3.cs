@@ -111,7 +111,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalBuffer(null);
+            __result = new TSignalBuffer((Component)null);
             return __result;
         }
         /// <summary>
@@ -215,7 +215,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalFilter(null);
+            __result = new TSignalFilter((Component)null);
             return __result;
         }
         static TSignalFilterList()
@@ -315,7 +315,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalGenerator(null);
+            __result = new TSignalGenerator((Component)null);
             return __result;
         }
         static TSignalGeneratorList()
@@ -413,7 +413,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalIncBuffer(null);
+            __result = new TSignalIncBuffer((Component)null);
             return __result;
         }
         static TSignalIncBufferList()
@@ -511,7 +511,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalStoreBuffer(null);
+            __result = new TSignalStoreBuffer((Component)null);
             return __result;
         }
         static TSignalStoreBufferList()
@@ -907,7 +907,7 @@ namespace Zalveria.Signal.Single
         protected override TMtxComponent AddItem()
         {
             TMtxComponent __result = default(TMtxComponent);
-            __result = new TSignalToComplex(null);
+            __result = new TSignalToComplex((Component)null);
             return __result;
         }
 

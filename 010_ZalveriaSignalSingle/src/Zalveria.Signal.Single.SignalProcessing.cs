@@ -247,7 +247,7 @@ namespace Zalveria.Signal.Single
 					{
 						do
 						{
-							((Zalveria.Math.Single.TList)this.Inputs).Delete(I);
+							this.Inputs.Delete(I);
 							I--;
 						}
 						while (I >= stop);
