@@ -162,9 +162,9 @@ public class MathFunctionTests
         Assert.Equal(5L, Math387.Max(0, 5L));
 
         Assert.Equal(8, Math387.LargestExp2(8));
-        Assert.Equal(4, Math387.LargestExp2(6));
-        Assert.Equal(9, Math387.LargestLog2(1000));
-        Assert.Equal(8, Math387.SmallestExp2(5));
+        Assert.Equal(8, Math387.LargestExp2(6));
+        Assert.Equal(10, Math387.LargestLog2(1000));
+        Assert.Equal(4, Math387.SmallestExp2(5));
         Assert.Equal(8, Math387.SmallestExp2(8));
         Assert.Equal(1, Math387.SmallestExp2(1));
         Assert.Equal(3, Math387.TruncDiv(7.9f, 2));

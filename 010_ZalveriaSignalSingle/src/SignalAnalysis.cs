@@ -42,8 +42,7 @@ namespace Zalveria.Signal.Single
         #region Fields
 
         /// <summary>
-        /// Holds the linear amplitudes produced in InternalUpdate. It is null when the
-        /// parameterless or container constructor was used.
+        /// Holds the linear amplitudes produced in InternalUpdate.
         /// </summary>
         internal TVec StoredAmplt;
         internal TVec StoredPhase;
@@ -192,7 +191,7 @@ namespace Zalveria.Signal.Single
         /// <summary>
         /// Creates an instance of TStoredSpectrumAnalyzer class
         /// </summary>
-        public TStoredSpectrumAnalyzer()
+        public TStoredSpectrumAnalyzer() : this((Component)null)
         {
         }
 
@@ -200,9 +199,9 @@ namespace Zalveria.Signal.Single
         /// Creates an instance of TStoredSpectrumAnalyzer class and adds it to the specified container
         /// </summary>
         /// <param name="Container"></param>
-        public TStoredSpectrumAnalyzer(IContainer Container) :
-            base(Container)
+        public TStoredSpectrumAnalyzer(IContainer Container) : this()
         {
+            Container.Add(this);
         }
 
         /// <summary>

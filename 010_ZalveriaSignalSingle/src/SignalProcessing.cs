@@ -880,15 +880,11 @@ namespace Zalveria.Signal.Single
 
         public TSignalGenerator() : this((Component) null)
         {
-            // This reassignment runs after the chained constructor has already filled records,
-            // leaving all 21 slots null.
-            records = new TFuncSignalRecord[21];
             base.Site = null;
         }
 
         public TSignalGenerator(IContainer Container) : this()
         {
-            records = new TFuncSignalRecord[21];
             Container.Add(this);
         }
 

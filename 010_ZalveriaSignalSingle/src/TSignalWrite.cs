@@ -189,8 +189,8 @@ namespace Zalveria.Signal.Single {
 			try {
 				AllTime.Size(Input.Data);
 				// The time column continues from the samples already written. For example, after
-				// 1000 samples at a sampling time of 0.001, this block starts at 1.0.
-				AllTime.Ramp((float)((double)FTotalRecordLength * (double)Input.SamplingTime), Input.SamplingTime);
+				// 1000 samples at a sample interval Dt of 0.001, this block starts at 1.0.
+				AllTime.Ramp((float)((double)FTotalRecordLength * (double)Input.Dt), Input.Dt);
 				RealData.Size(Input.Length, 2, Input.Complex, false);
 				RealData.SetCol(Input.Data, 1);
 				RealData.SetCol(AllTime, 0);
@@ -317,7 +317,7 @@ namespace Zalveria.Signal.Single {
 							MtxVec.CreateIt(out TempData);
 							try {
 								TempData.CopyVec(Input.Data, 1);
-								TempData.StringsToValues(Strings, ";");
+								TempData.ValuesToStrings(Strings, ";", ReFormat, ImFormat);
 								Strings.Add("");
 							} finally {
 								MtxVec.FreeIt(ref TempData);
@@ -478,9 +478,6 @@ namespace Zalveria.Signal.Single {
 						Strings.Clear();
 						SaveAscBlock();
 						bts = Borland.Delphi.Units.System.BytesOf(Strings.Text);
-						// Each text block is preceded by its byte count as an Int32, so a reader
-						// can split the blocks apart.
-						Math387.StreamWriteInt32(FileStream, (bts?.Length ?? 0) - 1 + 1);
 						FileStream.Write(bts, 0, (bts?.Length ?? 0) - 1 + 1);
 						Strings.Clear();
 						break;
@@ -488,7 +485,6 @@ namespace Zalveria.Signal.Single {
 						Strings.Clear();
 						SaveTxtBlock();
 						bts = Borland.Delphi.Units.System.BytesOf(Strings.Text);
-						Math387.StreamWriteInt32(FileStream, (bts?.Length ?? 0) - 1 + 1);
 						FileStream.Write(bts, 0, (bts?.Length ?? 0) - 1 + 1);
 						Strings.Clear();
 						break;

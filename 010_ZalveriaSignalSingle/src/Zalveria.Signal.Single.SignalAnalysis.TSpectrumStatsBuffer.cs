@@ -146,11 +146,11 @@ namespace Zalveria.Signal.Single
 					Data.set_DefaultArray(Counter, SpectrumAnalyzer.Amplt.Max());
 					break;
 				case PA36.ssSpectrumCustom:
-					// A handler takes precedence over the expression. Without a handler and with
-					// an expression count of 1 or less, the slot keeps whatever it held before.
+					// A handler takes precedence over the expression. Without a handler and
+					// without an expression, the slot keeps whatever it held before.
 					if (FOnComputeStats == null)
 					{
-						if (Expression.ExprCount > 1)
+						if (Expression.ExprCount > 0)
 						{
 							Data.set_DefaultArray(Counter, (float) Expression.EvaluateDouble());
 						}

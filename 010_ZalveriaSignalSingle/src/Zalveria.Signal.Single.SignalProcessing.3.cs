@@ -1067,21 +1067,20 @@ namespace Zalveria.Signal.Single
                     int loop;
                     for (loop = 0, to_ = buffers - 1; loop <= to_; loop++)
                     {
-                        // Input and output are windowed onto the same block, so each FFT, filter
-                        // and inverse FFT works in place on its own 1024 samples.
+                        // The input is windowed onto the block; FFT, filter and inverse FFT work in
+                        // a work vector (a sub-range can not hold the FFT), copied to the block of Data.
                         Input.Data.SetSubRange(loop * fftSize, fftSize);
-                        Data.SetSubRange(loop * fftSize, fftSize);
-                        Data.FFT(Input.Data, false);
-                        Data.CartToPolar(magnitude, phase);
+                        imag.FFT(Input.Data, false);
+                        imag.CartToPolar(magnitude, phase);
                         SignalUtils.MedianFilter(magnitude, FSmoothing, 0, -1);
-                        Data.PolarToCart(magnitude, phase);
-                        Data.IFFTToReal(false);
+                        imag.PolarToCart(magnitude, phase);
+                        imag.IFFTToReal(false);
+                        Data.Copy(imag, 0, loop * fftSize, fftSize);
                     }
 
                     // Full ranges are restored so later readers see the whole vector rather than
                     // the last block.
                     Input.Data.SetFullRange();
-                    Data.SetFullRange();
                 }
                 finally
                 {

@@ -53,6 +53,7 @@ public partial class TSignalRead : TFileStorage {
     // This text format stores three lines per record: the sample count, the duration, and the
     // values separated by semicolons.
     FNumberOfRecords = Strings.Count / 3;
+    FRecordNumber = -1;
     fFileSize = GetFileSize();
     ChannelCount = 1;
     Framing = FFraming;

@@ -165,11 +165,14 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        /// <summary>The first Len values of Src as a one-column matrix.</summary>
-        public TMtx CopyVec(TVec Src, int Len)
+        /// <summary>
+        /// The values of Src as a matrix of ARows rows, filled row by row (ARows = Src.Length gives a
+        /// column, 1 a row; the editor loads a vector as a column, the .sgl writer a record as a row).
+        /// </summary>
+        public TMtx CopyVec(TVec Src, int ARows)
         {
-            Size(Len, 1, Src.Complex);
-            Copy(Src, 0, 0, Len);
+            Size(ARows, ARows > 0 ? Src.Length / ARows : 0, Src.Complex);
+            Copy(Src, 0, 0, FLength);
             return this;
         }
 

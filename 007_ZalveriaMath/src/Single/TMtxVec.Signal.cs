@@ -325,8 +325,11 @@ namespace Zalveria.Math.Single
                 if (FSData[FOffset + i] < AMin) { AMin = FSData[FOffset + i]; AIndex = i; }
         }
 
+        /// <summary>The largest and smallest element with their indexes; 0 (index 0) for an empty vector.</summary>
         public void MaxMin(out float AMax, out int AMaxIdx, out float AMin, out int AMinIdx)
         {
+            AMax = AMin = 0; AMaxIdx = AMinIdx = 0;
+            if (FLength == 0) return;
             float max = 0;
             int imax = 0;
             Max(ref max, ref imax);

@@ -334,7 +334,7 @@ namespace Zalveria.Math.Single
                 TCplx c = Src.FCData[Src.FOffset + i];
                 r[i] = (float)System.Math.Sqrt((double)c.Re * c.Re + (double)c.Im * c.Im);
             }
-            SizeData(r.Length, false);
+            Size(Src, false);
             Array.Copy(r, 0, FSData, FOffset, r.Length);
             return this;
         }
@@ -502,15 +502,25 @@ namespace Zalveria.Math.Single
             return Sum(Index, Len) / Len;
         }
 
-        public float SumOfSquares() { return (float)Reduce((a, x) => a + (double)x * x, 0, 0, FLength, "SumOfSquares"); }
+        public float SumOfSquares() { return (float)SqrSum(0, FLength); }
 
-        public float SumOfSquares(int Index, int Len) { return (float)Reduce((a, x) => a + (double)x * x, 0, Index, Len, "SumOfSquares"); }
+        public float SumOfSquares(int Index, int Len) { return (float)SqrSum(Index, Len); }
+
+        /// <summary>Sum of the squared magnitudes (|z|^2 for complex data).</summary>
+        internal double SqrSum(int Index, int Len)
+        {
+            if (!FComplex) return Reduce((a, x) => a + (double)x * x, 0, Index, Len, "SumOfSquares");
+            CheckRange(Index, ref Len);
+            double acc = 0;
+            for (int i = FOffset + Index; i < FOffset + Index + Len; i++) acc += (double)FCData[i].Re * FCData[i].Re + (double)FCData[i].Im * FCData[i].Im;
+            return acc;
+        }
 
         /// <summary>Euclidean norm.</summary>
-        public float NormL2() { return (float)System.Math.Sqrt(Reduce((a, x) => a + (double)x * x, 0, 0, FLength, "NormL2")); }
+        public float NormL2() { return (float)System.Math.Sqrt(SqrSum(0, FLength)); }
 
         /// <summary>Root mean square.</summary>
-        public float RMS() { return (float)System.Math.Sqrt(Reduce((a, x) => a + (double)x * x, 0, 0, FLength, "RMS") / FLength); }
+        public float RMS() { return (float)System.Math.Sqrt(SqrSum(0, FLength) / FLength); }
 
         /// <summary>Sample standard deviation (divisor n - 1).</summary>
         public float StdDev() { return StdDev(Mean()); }
@@ -545,8 +555,14 @@ namespace Zalveria.Math.Single
                 if (FSData[FOffset + i] > AMax) { AMax = FSData[FOffset + i]; AIndex = i; }
         }
 
+        /// <summary>
+        /// The largest and the smallest element; both 0 for an empty vector (the spectra clear
+        /// their Phase before MinMax when a result has no phase).
+        /// </summary>
         public void MaxMin(out float AMax, out float AMin)
         {
+            AMax = AMin = 0;
+            if (FLength == 0) return;
             AMax = Max();
             AMin = Min();
         }

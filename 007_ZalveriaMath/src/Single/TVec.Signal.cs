@@ -524,9 +524,11 @@ namespace Zalveria.Math.Single
         public void SetSubRange(TMtxVec Src, int Index, int Len)
         {
             Src.CheckRange(Index, ref Len);
+            int n = FLength;
             SetSubRange(Src);
             FOffset = Src.FOffset + Index;
             FLength = Len;
+            if (FLength != n) OnSetSize?.Invoke(this);
         }
 
         /// <summary>From now on SetSubRange and SetFullRange raise an error, so the range set stays, until EnableSubrange.</summary>
@@ -539,16 +541,21 @@ namespace Zalveria.Math.Single
             if (subRangeDisabled) Math387.ERaise("The sub-range of this vector can not be changed (DisableSubrange)");
         }
 
+        /// <summary>A sub-range (or the full range back) that changes Length raises OnSetSize, as a resize does.</summary>
         public override void SetSubRange(int Index, int Len)
         {
             CheckSubRangeEnabled();
+            int n = FLength;
             base.SetSubRange(Index, Len);
+            if (FLength != n) OnSetSize?.Invoke(this);
         }
 
         public override void SetFullRange()
         {
             CheckSubRangeEnabled();
+            int n = FLength;
             base.SetFullRange();
+            if (FLength != n) OnSetSize?.Invoke(this);
         }
 
         public override void Destroy()

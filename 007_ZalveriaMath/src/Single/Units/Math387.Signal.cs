@@ -85,22 +85,25 @@ namespace Zalveria.Math.Single.Units
         /// <summary>Trunc(x / n).</summary>
         public static int TruncDiv(float x, int n) { return (int)System.Math.Truncate((double)x / n); }
 
-        /// <summary>Largest power of two not above n (1 for n &lt;= 1).</summary>
+        /// <summary>
+        /// The power of two at or above n (1 for n &lt;= 1): the FFT length that holds n samples
+        /// (the spectrum analyzer copies n samples into LargestExp2(n) * ZeroPadding points).
+        /// </summary>
         public static int LargestExp2(int n) { return 1 << LargestLog2(n); }
 
         /// <summary>Base-2 logarithm of LargestExp2(n).</summary>
         public static int LargestLog2(int n)
         {
             int k = 0;
-            while (n > 1) { n >>= 1; k++; }
+            while ((1L << k) < n) k++;
             return k;
         }
 
-        /// <summary>Smallest power of two not below n (1 for n &lt;= 1).</summary>
+        /// <summary>The power of two at or below n (1 for n &lt;= 1).</summary>
         public static int SmallestExp2(int n)
         {
             int p = LargestExp2(n);
-            return p < n ? p << 1 : p;
+            return p > n && p > 1 ? p >> 1 : p;
         }
 
         // Complex numbers
