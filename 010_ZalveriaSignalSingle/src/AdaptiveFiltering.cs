@@ -231,7 +231,7 @@ namespace Zalveria.Signal.Single
             {
                 // Compute K = ( P H^T ) / ( H P H^T + R )
                 this.tmpA.Mul(this.P, (float)(this.H.DefArray[0, 0] * this.H.DefArray[0, 0]));
-                this.tmpA.Add(this.P, this.R);
+                this.tmpA.Add(this.R); this.tmpM.Mul(this.P, (float)(this.H.DefArray[0, 0]));
                 this.tmpM.Transp();
                 // Solving S^T K^T = (P H^T)^T and then transposing gives K = P H^T S^-1 without
                 // forming an explicit inverse.
@@ -246,7 +246,7 @@ namespace Zalveria.Signal.Single
                 this.x.Mul(this.K, this.tmpA);
                 // Compute P = ( 1 - K H ) P
                 this.tmpA.Eye(this.K.Rows, this.K.Cols, false);
-                this.tmpM.Sub(this.tmpA, this.K);
+                this.tmpM.Mul(this.K, (float)(this.H.DefArray[0, 0])); this.tmpM.Sub(this.tmpA, this.tmpM);
                 this.tmpA.Mul(this.tmpM, this.P);
                 this.P.Copy(this.tmpA);
             }

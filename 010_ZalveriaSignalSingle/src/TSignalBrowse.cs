@@ -41,7 +41,7 @@ namespace Zalveria.Signal.Single
     internal TVec FChannelMax = new TVec();
     internal TVec FChannelMin = new TVec();
     internal bool FUpdateInProgress;
-    internal string FOverviewRepositoryPath;
+    internal string FOverviewRepositoryPath = "";
 
     internal void SetIncrement([In] int Value) 
     {

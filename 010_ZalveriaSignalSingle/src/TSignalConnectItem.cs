@@ -51,11 +51,13 @@ namespace Zalveria.Signal.Single
             [param: In] set { FDirty = value; }
         }
 
-        /// <summary>Takes over the input and the OnInputUpdated handler of Source.</summary>
-        public void Assign(TSignalConnectItem Source)
+        /// <summary>Takes over the input and the OnInputUpdated handler of Source (another connector item).</summary>
+        public override void Assign(System.MarshalByRefObject Source)
         {
-            SetInput(Source.FInput);
-            FOnInputUpdated = Source.FOnInputUpdated;
+            TSignalConnectItem s = Source as TSignalConnectItem;
+            if (s == null) { base.Assign(Source); return; }
+            SetInput(s.FInput);
+            FOnInputUpdated = s.FOnInputUpdated;
         }
 
         /// <summary>The connected component is going away: the item is left without input.</summary>

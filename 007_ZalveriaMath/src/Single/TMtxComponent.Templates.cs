@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Zalveria.Math.Single.Units;
 
@@ -57,13 +58,30 @@ namespace Zalveria.Math.Single
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string));
         }
 
-        /// <summary>Writes the settings (see the class summary).</summary>
+        /// <summary>
+        /// A browsable property whose content is serialized (DesignerSerializationVisibility.Content)
+        /// and whose object streams itself (SaveToStream/LoadFromStream of a Stream), such as the
+        /// template lists of the signal components.
+        /// </summary>
+        private static MethodInfo ContentStream(PropertyDescriptor p, string Name)
+        {
+            return p.IsBrowsable && p.SerializationVisibility == DesignerSerializationVisibility.Content
+                ? p.PropertyType.GetMethod(Name, new[] { typeof(Stream) }) : null;
+        }
+
+        /// <summary>Writes the settings (see the class summary); a streamed content object is written as its bytes in base 64.</summary>
         public virtual void SaveToStream(Stream Stream)
         {
             StringBuilder sb = new StringBuilder(GetType().Name).Append('\n');
             foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this))
                 if (Streamed(p))
                     sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(this)) ?? "")).Append('\n');
+                else if (ContentStream(p, "SaveToStream") != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(this) != null)
+                    using (MemoryStream m = new MemoryStream())
+                    {
+                        ContentStream(p, "SaveToStream").Invoke(p.GetValue(this), new object[] { m });
+                        sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(Convert.ToBase64String(m.ToArray()))).Append('\n');
+                    }
             byte[] b = Encoding.UTF8.GetBytes(sb.ToString());
             Stream.Write(BitConverter.GetBytes(b.Length), 0, 4);
             Stream.Write(b, 0, b.Length);
@@ -86,6 +104,9 @@ namespace Zalveria.Math.Single
                 if (k < 0) continue;
                 PropertyDescriptor p = props[lines[i].Substring(0, k)];
                 if (p != null && Streamed(p)) p.SetValue(this, p.Converter.ConvertFromInvariantString(Uri.UnescapeDataString(lines[i].Substring(k + 1))));
+                else if (p != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(this) != null)
+                    using (MemoryStream m = new MemoryStream(Convert.FromBase64String(Uri.UnescapeDataString(lines[i].Substring(k + 1)))))
+                        ContentStream(p, "LoadFromStream").Invoke(p.GetValue(this), new object[] { m });
             }
         }
 
