@@ -128,7 +128,7 @@ public class SignalTests
         TSignalRateConverter r = new TSignalRateConverter { Factor = 1.5f, Input = g };
         r.Pull();
         Assert.Equal(1500f, r.SamplingFrequency);
-        Near(1536, r.Length, 1e-3);
+        Assert.InRange(r.Length, 1536, 1537);  // the band-limited stage carries a fractional sample between blocks
 
         // 300 Hz lies above the decimated Nyquist frequency of 125 Hz.
         TSignalDecimator d2 = new TSignalDecimator { Factor = 4, Input = Sine(300, 1, 1024, 1000) };
