@@ -1,11 +1,13 @@
 // Stand-in for the charting library Steema.TeeChart (TeeChart for .NET), which is not to be had here.
 // It holds the members that the project's chart code calls (001/002 Zalveria.Math.Tee, 006
-// Zalveria.Stats.Tee; 005 extends it): the TChart control and its Chart model (series, axes,
-// titles, legend, panel, walls, zoom), series that keep their data in ValueLists, and a plain 2D
-// Graphics3D that draws through System.Drawing. A paint of the control, or Chart.Draw/Bitmap, lays
-// out the axes from the series' Min/Max values and runs, for each series that has values, its
-// DoBeforeDrawChart, Draw (its DrawValue per visible point), marks and DoAfterDrawValues, then draws
-// the legend. Depth (z) is ignored.
+// Zalveria.Stats.Tee; 005 Zalveria.Signal.Tee): the TChart control and its Chart model (series, axes,
+// titles, legend, panel, walls, zoom, tools), series that keep their data in ValueLists, and a plain
+// 2D Graphics3D that draws through System.Drawing. A paint of the control, or Chart.Draw/Bitmap, lays
+// out the axes from the series' Min/Max values, gives the tools a BeforeDrawAxes chart event, runs for
+// each series that has values its DoBeforeDrawChart, Draw (its DrawValue per visible point), marks
+// (text from GetSeriesMark) and DoAfterDrawValues, draws the legend, and gives the tools an AfterDraw
+// event. Mouse down/move/up on the control go to the active tools. Depth (z) is ignored. The
+// registries of series and tool types (Utils) only record what is registered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +17,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;
+using Steema.TeeChart.Tools;
 
 namespace Steema.TeeChart
 {
@@ -36,13 +39,27 @@ namespace Steema.TeeChart
         public string Text { get { return string.Join("\n", Lines); } set { Lines = (value ?? "").Split('\n'); } }
     }
 
-    public class AxisTitle : Title { }
+    public class AxisTitle : Title
+    {
+        public string Caption { get { return Text; } set { Text = value; } }
+        public int CustomSize { get; set; }
+    }
 
-    public class AxisLabels : TextShape { }
+    public enum AxisLabelStyle { Auto }
+
+    public class AxisLabels : TextShape
+    {
+        public int Separation { get; set; } = 10;
+        public AxisLabelStyle Style { get; set; }
+        public string ValueFormat { get; set; } = "#,##0.###";
+    }
 
     public class Legend : TextShape { public Title Title { get; } = new Title(); }
 
-    public class Panel : TextShape { }
+    public class Panel : TextShape
+    {
+        public Color Color { get { return Brush.Color; } set { Brush.Color = value; } }
+    }
 
     public class Wall : TextShape { public bool AutoHide { get; set; } }
 
@@ -54,7 +71,24 @@ namespace Steema.TeeChart
         public Wall Right { get; } = new Wall();
     }
 
-    public class Zoom { public ChartBrush Brush { get; } = new ChartBrush(); }
+    public class Zoom
+    {
+        public ChartBrush Brush { get; } = new ChartBrush();
+        public bool Zoomed { get; set; }
+    }
+
+    public enum MouseEventKinds { Down, Move, Up }
+
+    /// <summary>Registries of the series and tool types a chart editor offers (the editor forms are not kept).</summary>
+    public static class Utils
+    {
+        public static readonly List<Type> SeriesTypesOf = new List<Type>();
+        public static readonly List<Type> ToolTypesOf = new List<Type>();
+
+        public static void RegisterSeries(Type seriesType, Type editorType, int galleryPage, int galleryCount) { SeriesTypesOf.Add(seriesType); }
+
+        public static void RegisterTool(Type tool, Type editor) { ToolTypesOf.Add(tool); }
+    }
 
     public enum LegendTextStyles { Plain }
 
@@ -63,6 +97,7 @@ namespace Steema.TeeChart
     {
         public static readonly string Marks = "Marks";
         public static readonly string Dotted = "Dotted";
+        public static readonly string None = "(none)";
     }
 
     public class Axes
@@ -83,7 +118,7 @@ namespace Steema.TeeChart
 
     /// <summary>
     /// Maps values to pixels between IStartPos and IEndPos (left to right, or bottom to top for a
-    /// vertical axis) over Minimum..Maximum, which an automatic axis takes from its series.
+    /// vertical axis) over Minimum..Maximum; an automatic end is taken from the axis' series.
     /// </summary>
     public class Axis
     {
@@ -92,7 +127,13 @@ namespace Steema.TeeChart
         internal Axis(Chart c, bool horizontal) { chart = c; Horizontal = horizontal; }
 
         public bool Horizontal { get; }
-        public bool Automatic { get; set; } = true;
+        public bool Automatic
+        {
+            get { return AutomaticMinimum && AutomaticMaximum; }
+            set { AutomaticMinimum = AutomaticMaximum = value; }
+        }
+        public bool AutomaticMinimum { get; set; } = true;
+        public bool AutomaticMaximum { get; set; } = true;
         public bool AutoHide { get; set; }
         public ChartPen Grid { get; } = new ChartPen(null);
         public ChartPen MinorTicks { get; } = new ChartPen(null);
@@ -137,20 +178,27 @@ namespace Steema.TeeChart
             return Logarithmic ? System.Math.Pow(10, v) : v;
         }
 
-        internal void AdjustFromSeries(SeriesCollection series)
+        /// <summary>The range of the axis' series (min > max when none has values).</summary>
+        public void CalcMinMax(ref double min, ref double max)
         {
-            if (!Automatic) return;
-            double min = double.MaxValue, max = double.MinValue;
-            foreach (Series s in series)
+            min = double.MaxValue; max = double.MinValue;
+            foreach (Series s in chart.Series)
             {
                 if (s.Count == 0 || (Horizontal ? s.GetHorizAxis : s.GetVertAxis) != this) continue;
                 min = System.Math.Min(min, Horizontal ? s.MinXValue() : s.MinYValue());
                 max = System.Math.Max(max, Horizontal ? s.MaxXValue() : s.MaxYValue());
             }
+        }
+
+        /// <summary>Takes the automatic ends from the series.</summary>
+        public void AdjustMaxMin()
+        {
+            double min = 0, max = 0;
+            CalcMinMax(ref min, ref max);
             if (min > max) return;
             if (min == max) { min -= 1; max += 1; }
-            Minimum = min;
-            Maximum = max;
+            if (AutomaticMinimum) Minimum = min;
+            if (AutomaticMaximum) Maximum = max;
         }
 
         internal void DrawAxis(Graphics3D g, Rectangle r)
@@ -193,8 +241,11 @@ namespace Steema.TeeChart
             this.parent = parent;
             Axes = new Axes(this);
             Series = new SeriesCollection(this);
+            Tools = new ToolsCollection(this);
             Graphics3D = new Graphics3D();
         }
+
+        private bool drawing;
 
         public Aspect Aspect { get; } = new Aspect();
         public bool AutoRepaint { get; set; } = true;
@@ -210,14 +261,27 @@ namespace Steema.TeeChart
         public Walls Walls { get; } = new Walls();
         public Zoom Zoom { get; } = new Zoom();
         public SeriesCollection Series { get; }
+        public ToolsCollection Tools { get; }
         public int Width { get; set; } = 400;
         public int Height { get; set; } = 250;
 
         internal Color NextColor() { return palette[(Series.Count - 1) % palette.Length]; }
 
+        /// <summary>Repaints the control, unless the chart is being drawn (series filled while drawing).</summary>
         public void Invalidate()
         {
-            if (AutoRepaint) parent?.Invalidate();
+            if (AutoRepaint && !drawing) parent?.Invalidate();
+        }
+
+        private void ToolsEvent(EventArgs e)
+        {
+            foreach (Tool t in Tools.ToArray()) if (t.Active) t.DoChartEvent(e);
+        }
+
+        /// <summary>Passes a mouse event of the control to the active tools.</summary>
+        internal void DoMouseEvent(MouseEventKinds kind, MouseEventArgs e, ref Cursor c)
+        {
+            foreach (Tool t in Tools.ToArray()) if (t.Active) t.DoMouseEvent(kind, e, ref c);
         }
 
         /// <summary>Draws the chart into a new bitmap of the given size.</summary>
@@ -231,9 +295,15 @@ namespace Steema.TeeChart
         /// <summary>Lays out the axes from the series and draws panel, axes, series and legend into r.</summary>
         public void Draw(Graphics gr, Rectangle r)
         {
+            drawing = true;
+            try { DrawChart(gr, r); } finally { drawing = false; }
+        }
+
+        private void DrawChart(Graphics gr, Rectangle r)
+        {
             Graphics3D g = Graphics3D;
             g.G = gr;
-            foreach (Series s in Series) if (s.Count > 0) s.DoBeforeDrawChart();
+            foreach (Series s in Series) { s.CalcZOrder(); if (s.Count > 0) s.DoBeforeDrawChart(); }
             bool legend = Legend.Visible && Series.Count > 0;
             int top = r.Top + (Header.Text.Trim().Length > 0 ? 30 : 14);
             ChartRect = Rectangle.FromLTRB(r.Left + 60, top, r.Right - (legend ? 130 : 20), r.Bottom - 44);
@@ -246,9 +316,10 @@ namespace Steema.TeeChart
                 left = System.Math.Max(left, l); right = System.Math.Max(right, rr); up = System.Math.Max(up, t); down = System.Math.Max(down, b);
             }
             foreach (Axis a in new[] { Axes.Bottom, Axes.Top })
-            { a.AdjustFromSeries(Series); a.IStartPos = ChartRect.Left + left; a.IEndPos = ChartRect.Right - right; }
+            { a.AdjustMaxMin(); a.IStartPos = ChartRect.Left + left; a.IEndPos = ChartRect.Right - right; }
             foreach (Axis a in new[] { Axes.Left, Axes.Right })
-            { a.AdjustFromSeries(Series); a.IStartPos = ChartRect.Top + up; a.IEndPos = ChartRect.Bottom - down; }
+            { a.AdjustMaxMin(); a.IStartPos = ChartRect.Top + up; a.IEndPos = ChartRect.Bottom - down; }
+            ToolsEvent(new BeforeDrawAxesEventArgs());
 
             g.Brush = Panel.Brush;
             g.Pen = new ChartPen(null) { Visible = false };
@@ -264,6 +335,7 @@ namespace Steema.TeeChart
                 g.UnClip();
             }
             if (legend) DrawLegend(g, Rectangle.FromLTRB(ChartRect.Right + 10, ChartRect.Top, r.Right - 4, ChartRect.Bottom));
+            ToolsEvent(new AfterDrawEventArgs());
         }
 
         /// <summary>The values of a single series (with its legend hooks), else one line per series.</summary>
@@ -293,6 +365,8 @@ namespace Steema.TeeChart
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
         }
 
+        public TChart(object instance) : this() { }
+
         public Chart Chart { get; }
         public Aspect Aspect { get { return Chart.Aspect; } }
         public Axes Axes { get { return Chart.Axes; } }
@@ -305,6 +379,20 @@ namespace Steema.TeeChart
         public Walls Walls { get { return Chart.Walls; } }
         public Zoom Zoom { get { return Chart.Zoom; } }
         public SeriesCollection Series { get { return Chart.Series; } }
+        public ToolsCollection Tools { get { return Chart.Tools; } }
+
+        private void ToolsMouse(MouseEventKinds kind, MouseEventArgs e)
+        {
+            Cursor c = Cursor;
+            Chart.DoMouseEvent(kind, e, ref c);
+            Cursor = c;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); ToolsMouse(MouseEventKinds.Down, e); }
+
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); ToolsMouse(MouseEventKinds.Move, e); }
+
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); ToolsMouse(MouseEventKinds.Up, e); }
 
         protected override void OnResize(EventArgs e)
         {
@@ -410,6 +498,13 @@ namespace Steema.TeeChart.Drawing
         {
             if (Brush.Visible) using (SolidBrush b = new SolidBrush(Brush.Color)) G.FillRectangle(b, r);
             if (Pen.Visible) using (Pen p = Pen.DrawingPen) G.DrawRectangle(p, r);
+        }
+
+        /// <summary>Fills the polygon with the Brush and frames it with the Pen.</summary>
+        public void Polygon(Point[] p)
+        {
+            if (Brush.Visible) using (SolidBrush b = new SolidBrush(Brush.Color)) G.FillPolygon(b, p);
+            if (Pen.Visible) using (Pen pen = Pen.DrawingPen) G.DrawPolygon(pen, p);
         }
 
         /// <summary>A line from p0 to p1 with a head at p1, headWidth across and headHeight long.</summary>
@@ -567,6 +662,15 @@ namespace Steema.TeeChart.Styles
         }
     }
 
+    /// <summary>The text of a series' mark at ValueIndex, which a GetSeriesMark handler may change.</summary>
+    public class GetSeriesMarkEventArgs : EventArgs
+    {
+        public GetSeriesMarkEventArgs(int valueIndex, string markText) { ValueIndex = valueIndex; MarkText = markText; }
+
+        public int ValueIndex { get; }
+        public string MarkText { get; set; }
+    }
+
     /// <summary>The marker drawn at each point of a series.</summary>
     public class SeriesPointer
     {
@@ -611,6 +715,10 @@ namespace Steema.TeeChart.Styles
 
         public delegate void SubGalleryEventHandler(string name);
 
+        public delegate void GetSeriesMarkEventHandler(Series series, GetSeriesMarkEventArgs e);
+
+        public event GetSeriesMarkEventHandler GetSeriesMark;
+
         public Series() : this(null) { }
 
         public Series(Chart c)
@@ -631,6 +739,7 @@ namespace Steema.TeeChart.Styles
         public string ValueFormat { get; set; } = "#,##0.###";
         public int StartZ { get; set; }
         public int MiddleZ { get; set; }
+        public int ZOrder { get; set; }
         public int Count { get { return mandatory.Count; } }
         public Color Color { get { return color; } set { SetSeriesColor(value); } }
         public virtual string Description { get { return GetType().Name; } }
@@ -752,6 +861,12 @@ namespace Steema.TeeChart.Styles
 
         public virtual int Clicked(int x, int y) { return -1; }
 
+        /// <summary>The series' place in the chart's list (its depth slot).</summary>
+        protected internal virtual void CalcZOrder() { ZOrder = chart.Series.IndexOf(this); }
+
+        /// <summary>Whether other series share this one's depth slot: never in this 2D chart.</summary>
+        protected virtual bool MoreSameZOrder() { return false; }
+
         protected internal virtual void CalcHorizMargins(ref int leftMargin, ref int rightMargin) { }
 
         protected internal virtual void CalcVerticalMargins(ref int topMargin, ref int bottomMargin) { }
@@ -776,6 +891,12 @@ namespace Steema.TeeChart.Styles
                 for (int i = FirstVisibleIndex; i <= LastVisibleIndex; i++)
                 {
                     string st = mandatory[i].ToString(ValueFormat);
+                    if (GetSeriesMark != null)
+                    {
+                        GetSeriesMarkEventArgs e = new GetSeriesMarkEventArgs(i, st);
+                        GetSeriesMark(this, e);
+                        st = e.MarkText;
+                    }
                     SeriesMarks.Position p = new SeriesMarks.Position();
                     p.ArrowFrom = new Point(CalcXPos(i), CalcYPos(i));
                     p.ArrowTo = new Point(p.ArrowFrom.X, p.ArrowFrom.Y - Marks.ArrowLength);
@@ -851,8 +972,13 @@ namespace Steema.TeeChart.Styles
 
         public override void DrawValue(int valueIndex)
         {
-            if (Pointer.Visible) Pointer.Draw(CalcXPos(valueIndex), CalcYPos(valueIndex), ValueColor(valueIndex));
+            if (Pointer.Visible) DrawPointer(CalcXPos(valueIndex), CalcYPos(valueIndex), ValueColor(valueIndex), valueIndex);
         }
+
+        public void DrawPointer(int x, int y, Color color, int valueIndex) { Pointer.Draw(x, y, color); }
+
+        /// <summary>The pixel a value's bar or stem starts from: the bottom of the vertical axis.</summary>
+        protected virtual int GetOriginPos(int valueIndex) { return GetVertAxis.IEndPos; }
     }
 
     public class Points : CustomPoint
@@ -890,6 +1016,16 @@ namespace Steema.TeeChart.Styles
         public ValueList HighValues { get { return vyValues; } }
         public ValueList LowValues { get; } = new ValueList("Low");
         public ChartPen Pen { get; } = new ChartPen(null);
+        public ChartPen HighPen { get; } = new ChartPen(null);
+        public ChartPen LowPen { get; } = new ChartPen(null);
+        /// <summary>Fill between the high and low values; Color.Empty until a colour is given.</summary>
+        public ChartBrush HighBrush { get; } = new ChartBrush { Color = Color.Empty };
+
+        protected override void SetSeriesColor(Color value)
+        {
+            base.SetSeriesColor(value);
+            Pen.Color = HighPen.Color = LowPen.Color = value;
+        }
 
         public override double MinYValue() { return System.Math.Min(HighValues.Minimum, LowValues.Minimum); }
 
@@ -905,6 +1041,96 @@ namespace Steema.TeeChart.Styles
 
 namespace Steema.TeeChart.Tools
 {
-    /// <summary>Base of chart tools (the namespace is imported by 006; 005 derives its tools).</summary>
-    public class Tool { }
+    /// <summary>
+    /// Base of chart tools: made with a chart, a tool joins its Tools; while Active it gets the
+    /// chart's drawing events (ChartEvent) and the control's mouse events (MouseEvent).
+    /// </summary>
+    public class Tool
+    {
+        private Chart chart;
+
+        public Tool() : this(null) { }
+
+        public Tool(Chart c) { Chart = c; }
+
+        public Chart Chart
+        {
+            get { return chart; }
+            set { chart = value; if (value != null && value.Tools.IndexOf(this) < 0) value.Tools.Add(this); }
+        }
+
+        public bool Active { get; set; } = true;
+        public virtual string Description { get { return GetType().Name; } }
+        public virtual string Summary { get { return ""; } }
+
+        public void Invalidate() { chart?.Invalidate(); }
+
+        protected virtual void ChartEvent(EventArgs e) { }
+
+        protected virtual void MouseEvent(MouseEventKinds kind, MouseEventArgs e, ref Cursor c) { }
+
+        internal void DoChartEvent(EventArgs e) { ChartEvent(e); }
+
+        internal void DoMouseEvent(MouseEventKinds kind, MouseEventArgs e, ref Cursor c) { MouseEvent(kind, e, ref c); }
+    }
+
+    /// <summary>A tool working on one series, and on that series' axes.</summary>
+    public class ToolSeries : Tool
+    {
+        protected Series iSeries;
+
+        public ToolSeries(Chart c) : base(c) { }
+
+        public Series Series { get { return iSeries; } set { iSeries = value; Invalidate(); } }
+        public Axis GetHorizAxis { get { return iSeries != null ? iSeries.GetHorizAxis : Chart.Axes.Bottom; } }
+        public Axis GetVertAxis { get { return iSeries != null ? iSeries.GetVertAxis : Chart.Axes.Left; } }
+    }
+
+    /// <summary>A tool working on one axis.</summary>
+    public class ToolAxis : Tool
+    {
+        public ToolAxis(Chart c) : base(c) { }
+
+        public Axis Axis { get; set; }
+    }
+
+    public class ToolsCollection
+    {
+        private readonly List<Tool> list = new List<Tool>();
+        private readonly Chart chart;
+
+        internal ToolsCollection(Chart c) { chart = c; }
+
+        public int Count { get { return list.Count; } }
+        public Tool this[int index] { get { return list[index]; } }
+        public int IndexOf(Tool t) { return list.IndexOf(t); }
+        internal Tool[] ToArray() { return list.ToArray(); }
+
+        /// <summary>Adds the tool and makes the chart its chart.</summary>
+        public Tool Add(Tool t)
+        {
+            list.Add(t);
+            if (t.Chart != chart) t.Chart = chart;
+            return t;
+        }
+    }
+
+    /// <summary>Chart event: the axes are laid out and about to be drawn.</summary>
+    public class BeforeDrawAxesEventArgs : EventArgs { }
+
+    /// <summary>Chart event: the chart is drawn.</summary>
+    public class AfterDrawEventArgs : EventArgs { }
+}
+
+namespace Steema.TeeChart.Editors.Series
+{
+    /// <summary>Editor form of a HighLow series: the series' properties in a grid.</summary>
+    public class HighLow : Form
+    {
+        public HighLow(Steema.TeeChart.Styles.Series s)
+        {
+            Text = "HighLow";
+            Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = s });
+        }
+    }
 }

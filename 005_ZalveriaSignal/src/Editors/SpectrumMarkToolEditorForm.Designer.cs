@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Zalveria.Math;
+using Zalveria.Math.Single;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Tools;
 using Steema.TeeChart;

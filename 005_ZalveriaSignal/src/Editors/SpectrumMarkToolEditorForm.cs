@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Zalveria.Math;
+using Zalveria.Math.Single;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Tools;
 using Steema.TeeChart;

@@ -1,7 +1,7 @@
 using System;
 using Steema.TeeChart.Tools;
-using Zalveria.Signal.Datatype;
-using Zalveria.Signal.Units;
+using Zalveria.Signal.Single;
+using Zalveria.Signal.Single.Units;
 using System.ComponentModel;
 
 namespace Zalveria.Signal.Tee

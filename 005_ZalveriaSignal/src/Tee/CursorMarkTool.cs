@@ -6,7 +6,8 @@ using Steema.TeeChart;
 using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Tools;
-using Zalveria.Math;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal.Tee
 {

@@ -6,11 +6,10 @@ using System.ComponentModel;
 using Steema.TeeChart;
 using Steema.TeeChart.Tools;
 using Steema.TeeChart.Styles;
-using Zalveria.Math;
-using Zalveria.Math.Units;
-using Zalveria.Math.TeePro;
-using Zalveria.Signal;
-using Zalveria.Signal.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
+using Zalveria.Signal.Single;
+using Zalveria.Signal.Single.Units;
 
 namespace Zalveria.Signal.Tee
 {
@@ -23,7 +22,7 @@ namespace Zalveria.Signal.Tee
 
 		private void AddMark( TSignal mSignal, double Time )
 		{
-			CurrentMark.Time = Time;
+			CurrentMark.Time = (float)Time;
 			// The candidate is dropped when it lies outside the signal's time range. An exact time
 			// match with an existing point is skipped so the same time is not drawn twice.
 			if (CurrentMark.Time >= mSignal.MinX && CurrentMark.Time <= mSignal.MaxX)
@@ -256,12 +255,12 @@ namespace Zalveria.Signal.Tee
 				{
 					// The time is scaled only for its label and then scaled back. Value is a copy
 					// passed by ref, so the mark in the list keeps its time in seconds.
-					Value.Time = Value.Time * 1000.0;
+					Value.Time = (float)(Value.Time * 1000.0);
 				}
 				AddMarkXY(ref Value, lineFeed + Value.Time.ToString(FTimeFormat));
 				if (mSecs)
 				{
-					Value.Time = Value.Time / 1000.0;
+					Value.Time = (float)(Value.Time / 1000.0);
 				}
 			}
 		}
@@ -332,8 +331,8 @@ namespace Zalveria.Signal.Tee
 						AddMark( Signal, CurrentMark.Time );
 						break;
 					case SignalMarkMode.tmZeroCrossing:
-						double work = cursorPos;
-						double amplt;
+						float work = cursorPos;
+						float amplt;
 						SignalUtils.NearestZeroCrossing( Signal.Data, ref work, out amplt, true );
 						// The zero crossing comes back as a fractional sample position, so the
 						// mark's time can fall between samples.

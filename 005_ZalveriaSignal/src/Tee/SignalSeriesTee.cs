@@ -6,6 +6,7 @@ using Zalveria.Math.Tee;
 
 namespace	Zalveria.Signal.Tee
 {
+	using Math = Zalveria.Math.Single;
 	public class SignalSeriesTee
 	{
 		/// <summary>
@@ -79,7 +80,7 @@ namespace	Zalveria.Signal.Tee
 	/// </summary>
 	public class SignalHighLowSeries: Steema.TeeChart.Styles.HighLow
 	{
-		Math.TEquidistantSample FEquidistantXSample = Math.TEquidistantSample.esUseAverage;
+		Math.TEquidistantSample FEquidistantXSample = Math.TEquidistantSample.self;
 
 		SignalSeriesMode FSeriesMode;
 		SignalSeriesDataType FSeriesDataType;
@@ -192,13 +193,13 @@ namespace	Zalveria.Signal.Tee
 					// plotted.
 					switch (complexSignalPart)
 					{
-						case ComplexSignalPart.sspReal: 
+						case ComplexSignalPart.cspReal: 
 							Vec.RealPart(Src);
 							break;
-						case ComplexSignalPart.sspImag: 
+						case ComplexSignalPart.cspImaginary: 
 							Vec.ImagPart(Src);
 							break;
-						case ComplexSignalPart.sspMag: 
+						case ComplexSignalPart.cspMagnitude: 
 							Vec.Mag(Src);
 							break;
 					}
@@ -243,15 +244,15 @@ namespace	Zalveria.Signal.Tee
 					{
 						switch(complexSignalPart)
 						{
-							case ComplexSignalPart.sspReal:
+							case ComplexSignalPart.cspReal:
 								HiVec.RealPart(DownSampleMax);
 								LoVec.RealPart(DownSampleMin);
 								break;
-							case ComplexSignalPart.sspImag:
+							case ComplexSignalPart.cspImaginary:
 								HiVec.ImagPart(DownSampleMax);
 								LoVec.ImagPart(DownSampleMin);
 								break;
-							case ComplexSignalPart.sspMag:
+							case ComplexSignalPart.cspMagnitude:
 								HiVec.Mag(DownSampleMax);
 								LoVec.Mag(DownSampleMin);
 								break;
@@ -287,7 +288,7 @@ namespace	Zalveria.Signal.Tee
 				// The low edge is a constant vector of the same size and complexity as High, so
 				// both edges pair up index by index.
 				DummyVec.Size(High);
-				DummyVec.SetVal(Low);
+				DummyVec.SetVal((float)Low);
 				
 				this.SeriesDataType = SignalSeriesDataType.ssdHighLow;
 				this.SeriesMode = SignalSeriesMode.ssmAuto;
@@ -300,15 +301,15 @@ namespace	Zalveria.Signal.Tee
 					{
 						switch(complexSignalPart)
 						{
-							case ComplexSignalPart.sspReal:
+							case ComplexSignalPart.cspReal:
 								HiVec.RealPart(High);
 								LoVec.RealPart(DummyVec);
 								break;
-							case ComplexSignalPart.sspImag:
+							case ComplexSignalPart.cspImaginary:
 								HiVec.ImagPart(High);
 								LoVec.ImagPart(DummyVec);
 								break;
-							case ComplexSignalPart.sspMag:
+							case ComplexSignalPart.cspMagnitude:
 								HiVec.Mag(High);
 								LoVec.Mag(DummyVec);
 								break;

@@ -1,8 +1,9 @@
 namespace Zalveria.Signal.Tee
 {
-    using Zalveria.Math;
+    using Zalveria.Math.Single;
     using Zalveria.Math.Tee;
-    using Zalveria.Math.Units;
+    using Zalveria.Math.Single.Units;
+    using Zalveria.Signal.Single;
     using Steema.TeeChart;
     using Steema.TeeChart.Drawing;
     using Steema.TeeChart.Styles;
@@ -145,8 +146,8 @@ namespace Zalveria.Signal.Tee
 
         private static void RegisterSeries()
         {
-            RegisterSeries(typeof(MtxFastLine), typeof(Zalveria.Math.Editors.MtxFastLineSeries), 0, 1);
-            RegisterSeries(typeof(MtxGridSeries), typeof(Zalveria.Math.Editors.MtxGridSeriesEditor), 0, 1);
+            RegisterSeries(typeof(MtxFastLine), typeof(Zalveria.Math.Single.Editors.MtxFastLineSeries), 0, 1);
+            RegisterSeries(typeof(MtxGridSeries), typeof(Zalveria.Math.Single.Editors.MtxGridSeriesEditor), 0, 1);
             RegisterSeries(typeof(SignalDiscreteSeries), typeof(Zalveria.Signal.Editors.SignalDiscreteSeriesEditorForm), 0, 1);
             RegisterSeries(typeof(SignalHighLowSeries), typeof(Steema.TeeChart.Editors.Series.HighLow), 0, 1);
         }
@@ -253,7 +254,7 @@ namespace Zalveria.Signal.Tee
                 // null and InputsItemIndex lies inside it.
                 if (this.Spectrums[Index].Input != null)
                 {
-                    Zalveria.Signal.TSpectrum fSpectrum = this.Spectrums[Index].Input;
+                    Zalveria.Signal.Single.TSpectrum fSpectrum = this.Spectrums[Index].Input;
                     switch (this.fSpectrumPart)
                     {
                         case SpectrumPart.sppAmplt:
@@ -294,7 +295,7 @@ namespace Zalveria.Signal.Tee
                 }
                 if ((this.Spectrums[Index].Inputs != null) && Math387.CheckRange(0, this.Spectrums[Index].InputsItemIndex, this.Spectrums[Index].Inputs.Count - 1))
                 {
-                    Zalveria.Signal.TSpectrum fSpectrum = this.Spectrums[Index].Inputs[this.Spectrums[Index].InputsItemIndex];
+                    Zalveria.Signal.Single.TSpectrum fSpectrum = this.Spectrums[Index].Inputs[this.Spectrums[Index].InputsItemIndex];
                     switch (this.fSpectrumPart)
                     {
                         case SpectrumPart.sppAmplt:
@@ -401,7 +402,7 @@ namespace Zalveria.Signal.Tee
 
                 if (this.Signals[Index].Input != null)
                 {
-                    Zalveria.Signal.TSignal fSignal = this.Signals[Index].Input;
+                    Zalveria.Signal.Single.TSignal fSignal = this.Signals[Index].Input;
 
 
                     // Time series: the X axis starts at MinX and steps by Dt for each sample.
@@ -415,7 +416,7 @@ namespace Zalveria.Signal.Tee
                 }
                 else if ((this.Signals[Index].Inputs != null) && Math387.CheckRange(0, this.Signals[Index].InputsItemIndex, this.Signals[Index].Inputs.Count - 1))
                 {
-                    Zalveria.Signal.TSignal fSignal = this.Signals[Index].Inputs[this.Signals[Index].InputsItemIndex];
+                    Zalveria.Signal.Single.TSignal fSignal = this.Signals[Index].Inputs[this.Signals[Index].InputsItemIndex];
                     TeeChart.DrawValues(fSignal.Data, this.Signals[Index].Series, fSignal.MinX, fSignal.Dt, FPixelDownSample);
                     if (this.Signals[Index].Caption != null)
                     {
@@ -499,8 +500,8 @@ namespace Zalveria.Signal.Tee
     public class DSPTeeItem : TMtxCollectionItem
     {
         private string fCaption;
-        private Zalveria.Signal.TAnalysis fInput;
-        private Zalveria.Signal.TAnalysisList fInputs;
+        private Zalveria.Signal.Single.TAnalysis fInput;
+        private Zalveria.Signal.Single.TAnalysisList fInputs;
         private int fInputsItemIndex;
         protected TNotifyEvent fOnInputUpdated;
         private TReferenceList fReference;
@@ -534,7 +535,7 @@ namespace Zalveria.Signal.Tee
             this.fReference = new TReferenceList(this);
         }
 
-        public override void Assign(TMtxCollectionItem Source)
+        public override void Assign(MarshalByRefObject Source)
         {
             if (Source is DSPTeeItem)
             {
@@ -780,9 +781,9 @@ namespace Zalveria.Signal.Tee
         }
 
         [Bindable(true), RefreshProperties(RefreshProperties.Repaint), Browsable(true)]
-        public new Zalveria.Signal.TSignal Input
+        public new Zalveria.Signal.Single.TSignal Input
         {
-            get { return (Zalveria.Signal.TSignal) base.Input; }
+            get { return (Zalveria.Signal.Single.TSignal) base.Input; }
             set
             {
                 // While the owning collection has BlockAssign set, assignments to the input are
@@ -795,9 +796,9 @@ namespace Zalveria.Signal.Tee
         }
 
         [RefreshProperties(RefreshProperties.Repaint), Browsable(true), Bindable(true)]
-        public new Zalveria.Signal.TSignalList Inputs
+        public new Zalveria.Signal.Single.TSignalList Inputs
         {
-            get { return (Zalveria.Signal.TSignalList) base.Inputs; }
+            get { return (Zalveria.Signal.Single.TSignalList) base.Inputs; }
             set
             {
                 if ((base.Collection == null) || !(base.Collection as SignalTeeCollection).BlockAssign)
@@ -939,9 +940,9 @@ namespace Zalveria.Signal.Tee
         }
 
         [RefreshProperties(RefreshProperties.Repaint), Browsable(true), Bindable(true)]
-        public new Zalveria.Signal.TSpectrum Input
+        public new Zalveria.Signal.Single.TSpectrum Input
         {
-            get { return (Zalveria.Signal.TSpectrum) base.Input; }
+            get { return (Zalveria.Signal.Single.TSpectrum) base.Input; }
             set
             {
                 // Assignments are ignored while the owning collection has BlockAssign set.
@@ -953,9 +954,9 @@ namespace Zalveria.Signal.Tee
         }
 
         [RefreshProperties(RefreshProperties.Repaint), Browsable(true), Bindable(true)]
-        public new Zalveria.Signal.TSpectrumList Inputs
+        public new Zalveria.Signal.Single.TSpectrumList Inputs
         {
-            get { return (Zalveria.Signal.TSpectrumList) base.Inputs; }
+            get { return (Zalveria.Signal.Single.TSpectrumList) base.Inputs; }
             set
             {
                 if ((base.Collection == null) || !(base.Collection as SpectrumTeeCollection).BlockAssign)

@@ -3,11 +3,10 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Steema.TeeChart.Tools;
-using Zalveria.Signal.Datatype;
-using Zalveria.Signal.Units;
-using Zalveria.Math;
-using Zalveria.Math.Units;
-using Zalveria.Signal;
+using Zalveria.Signal.Single.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
+using Zalveria.Signal.Single;
 using Steema.TeeChart.Styles;
 
 namespace Zalveria.Signal.Tee
@@ -316,26 +315,26 @@ namespace Zalveria.Signal.Tee
 			{
 				SpectrumChart MySpectrumChart;
 				MySpectrumChart = ParentChart as SpectrumChart;
-				MyMark.Freq = Freq;
+				MyMark.Freq = (float)Freq;
 				if (Math387.CheckRange(mSpectrum.BandWidthL, MyMark.Freq, mSpectrum.BandWidthH))
 				{
 					if (mSpectrum is TSpectrumAnalyzer)
 					{
 						TSpectrumAnalyzer m1 = (TSpectrumAnalyzer) mSpectrum;
 
-						MyMark.Amplt = m1.AmpltEst(Freq);
+						MyMark.Amplt = m1.AmpltEst((float)Freq);
 						if (m1.Logarithmic)
 						{
 							// With logarithmic output the linear estimate is converted in place,
 							// so AmpltEst has to run first.
-							m1.AmpltLogEst(ref MyMark.Amplt, Freq);
+							m1.AmpltLogEst(ref MyMark.Amplt, (float)Freq);
 						}
 					}
 					else
 					{
-						MyMark.Amplt = mSpectrum.AmpltEst(Freq);
+						MyMark.Amplt = mSpectrum.AmpltEst((float)Freq);
 					}
-					MyMark.Phase = mSpectrum.PhaseEst(Freq);
+					MyMark.Phase = mSpectrum.PhaseEst((float)Freq);
 					FExists = false;
 					// The duplicate check compares X values against the estimated amplitude or
 					// phase, depending on the chart's spectrum part.
@@ -474,8 +473,8 @@ namespace Zalveria.Signal.Tee
 				// so zooming narrows the search band.
 				if (PeakZoomBand)
 				{
-					mSpectrum.Peaks.BandwidthH = Series.GetHorizAxis.Maximum;
-					mSpectrum.Peaks.BandwidthL = Series.GetHorizAxis.Minimum;
+					mSpectrum.Peaks.BandwidthH = (float)Series.GetHorizAxis.Maximum;
+					mSpectrum.Peaks.BandwidthL = (float)Series.GetHorizAxis.Minimum;
 				}
 			}
 		}
@@ -580,17 +579,17 @@ namespace Zalveria.Signal.Tee
 						FirstMark = -1;
 						// Free style snaps to the start of the bin without looking for a peak: in
 						// the example above, 20 * 0.5 + 0 = 10.0.
-						CurrentMark.Freq = System.Math.Truncate((x - f1) / f2) * f2 + f1;
+						CurrentMark.Freq = (float)(System.Math.Truncate((x - f1) / f2) * f2 + f1);
 						AddMark(mSpectrum, CurrentMark.Freq);
 						break;
 					case SpectrumMarkMode.mmSingle:
 						FirstMark = -1;
-						CurrentMark.Freq = mSpectrum.PeakApproximate(Index * f2 + f1);
+						CurrentMark.Freq = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 						AddMark(mSpectrum, CurrentMark.Freq);
 						break;
 					case SpectrumMarkMode.mmHarmonic:
 						FirstMark = -1;
-  						f = mSpectrum.PeakApproximate(Index * f2 + f1);
+  						f = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 						// Previews the first Harmonics multiples of the peak. Example: peak 50
 						// with Harmonics 3 gives 50, 100 and 150.
 						for (j = mSpectrum.Harmonics, h = 0; h < j; h+=1)
@@ -598,17 +597,17 @@ namespace Zalveria.Signal.Tee
 							d = f * (h + 1);
 							AddMark(mSpectrum, d);
 						}
-						CurrentMark.Freq = f;
+						CurrentMark.Freq = (float)f;
 						break;
 					case SpectrumMarkMode.mmSideBand:
 						if (FirstMark == -1)
 						{
-							CurrentMark.Freq = mSpectrum.PeakApproximate(Index * f2 + f1);
+							CurrentMark.Freq = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 							AddMark(mSpectrum, CurrentMark.Freq);
 						}
 						else
 						{
-							CurrentMark.Freq = mSpectrum.PeakApproximate(Index * f2 + f1);
+							CurrentMark.Freq = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 							AddMark(mSpectrum, CurrentMark.Freq);
 							f = FirstMark;
 							// Sideband preview mirrors the cursor peak around the first mark and
@@ -618,18 +617,18 @@ namespace Zalveria.Signal.Tee
 							AddMark(mSpectrum, d);
 							d = System.Math.Abs(f - CurrentMark.Freq);
 							AddMark(mSpectrum, d);
-							CurrentMark.Freq = Index * f2 + f1;
+							CurrentMark.Freq = (float)(Index * f2 + f1);
 						}
 						break;
 					case SpectrumMarkMode.mmModes:
 						if (FirstMark == -1)
 						{
-							CurrentMark.Freq = mSpectrum.PeakApproximate(Index * f2 + f1);
+							CurrentMark.Freq = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 							AddMark(mSpectrum, CurrentMark.Freq);
 						}
 						else
 						{
-							CurrentMark.Freq = mSpectrum.PeakApproximate(Index * f2 + f1);
+							CurrentMark.Freq = mSpectrum.PeakApproximate((float)(Index * f2 + f1));
 							AddMark(mSpectrum, CurrentMark.Freq);
 							f = FirstMark;
 							p = mSpectrum.PeakApproximate(CurrentMark.Freq);
@@ -639,7 +638,7 @@ namespace Zalveria.Signal.Tee
 							AddMark(mSpectrum, dd);
 							ff = p + f;
 							AddMark(mSpectrum, ff);
-							CurrentMark.Freq = Index * f2 + f1;
+							CurrentMark.Freq = (float)(Index * f2 + f1);
 						}
 						break;
 				}
@@ -698,7 +697,7 @@ namespace Zalveria.Signal.Tee
 							for (i = mSpectrum.Harmonics, j = 0; j < i; j+=1)
 							{
 								d = p1 * (j + 1);
-								CurrentMark.Freq = d;
+								CurrentMark.Freq = (float)d;
 								AddPeak(mSpectrum, false, e.X, e.Y);
 							}
 							break;
@@ -718,10 +717,10 @@ namespace Zalveria.Signal.Tee
 								AddPeak(mSpectrum, false, e.X, e.Y);
 								d2 = FirstMark;
 								f1 = d2 + (d2 - CurrentMark.Freq);
-								CurrentMark.Freq = f1;
+								CurrentMark.Freq = (float)f1;
 								AddPeak(mSpectrum, false, e.X, e.Y);
 								d1 = System.Math.Abs(d2 - CurrentMark.Freq);
-								CurrentMark.Freq = d1;
+								CurrentMark.Freq = (float)d1;
 								AddPeak(mSpectrum, false, e.X, e.Y);
 								FirstMark = -1; 
 							}
@@ -740,10 +739,10 @@ namespace Zalveria.Signal.Tee
 								d2 = FirstMark;
 								d = mSpectrum.PeakApproximate(CurrentMark.Freq);
 								f2 = d - d2;
-								CurrentMark.Freq = f2;
+								CurrentMark.Freq = (float)f2;
 								AddPeak(mSpectrum, false, e.X, e.Y);
 								f1 = d + d2;
-								CurrentMark.Freq = f1;
+								CurrentMark.Freq = (float)f1;
 								AddPeak(mSpectrum, false, e.X, e.Y);
 								FirstMark = -1; 
 							}

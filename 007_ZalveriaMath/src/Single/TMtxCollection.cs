@@ -14,6 +14,9 @@ namespace Zalveria.Math.Single
     {
         public TMtxCollectionItem() { }
 
+        /// <summary>The owner a derived item records when it belongs to a list other than a TMtxCollection.</summary>
+        protected internal object FOwner;
+
         public TMtxCollectionItem(object Collection)
         {
             this.Collection = Collection as TMtxCollection;
