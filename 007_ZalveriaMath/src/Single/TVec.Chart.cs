@@ -152,8 +152,11 @@ namespace Zalveria.Math.Single
 
         /// <summary>
         /// Thins the pairs (X[i], Src[i]) for a plot Width pixels wide. The samples are split into
-        /// Width / 2 columns, and each column keeps its smallest and its largest sample in the order
-        /// they come, so a line through the result covers the same range per column as the full data.
+        /// Width / 2 columns, and each column keeps its smallest and its largest sample, so a line
+        /// through the result covers the same range per column as the full data. With XDst the two
+        /// are kept in the order they come (the X values ascend); without it the largest comes first,
+        /// so the even and odd values are the high and low edges of the data's band (as
+        /// SignalHighLowSeries reads them).
         /// This vector gets the kept values and XDst (when given) their X values, or their indexes when
         /// X is null. Columns hold equal numbers of samples when X is null or Mode is self, else equal
         /// spans of the (ascending) X values. Src is copied whole when it has no more than two samples
@@ -187,8 +190,9 @@ namespace Zalveria.Math.Single
                         if (Src.Values[i] < Src.Values[imin]) imin = i;
                         if (Src.Values[i] > Src.Values[imax]) imax = i;
                     }
-                    keep.Add(System.Math.Min(imin, imax));
-                    if (imin != imax) keep.Add(System.Math.Max(imin, imax));
+                    if (XDst != null && imin < imax) keep.Add(imin);
+                    keep.Add(imax);
+                    if (XDst == null || imin > imax) keep.Add(imin);
                     start = stop;
                 }
             }
