@@ -1049,8 +1049,6 @@ namespace Steema.TeeChart.Tools
     {
         private Chart chart;
 
-        public Tool() : this(null) { }
-
         public Tool(Chart c) { Chart = c; }
 
         public Chart Chart
@@ -1103,7 +1101,7 @@ namespace Steema.TeeChart.Tools
 
         public int Count { get { return list.Count; } }
         public Tool this[int index] { get { return list[index]; } }
-        public int IndexOf(Tool t) { return list.IndexOf(t); }
+        internal int IndexOf(Tool t) { return list.IndexOf(t); }
         internal Tool[] ToArray() { return list.ToArray(); }
 
         /// <summary>Adds the tool and makes the chart its chart.</summary>

@@ -227,6 +227,7 @@ public class SignalChartTests
         chart.Signals.Add().Input = gen;
         gen.Update();
         SignalMarkTool tool = new SignalMarkTool(chart.Chart) { Series = line, MarkSeries = marks };
+        chart.Axes.Bottom.Title.Caption = "Time [s]";
         int afterMark = 0;
         chart.OnAfterMarkPeak += s => afterMark++;
         Draw(chart);
@@ -237,6 +238,8 @@ public class SignalChartTests
         Near(10 / 64.0, gen.Marks[0].Time);
         Near(1, gen.Marks[0].Amplt);
         Assert.Equal(1, tool.MarkedPeakCount());
+        // While there are marks the axis title moves down a line, to make room for their labels.
+        Assert.Equal(new[] { "", "Time [s]" }, chart.Axes.Bottom.Title.Lines);
 
         tool.MarkMode = SignalMarkMode.tmMinimum;
         Click(chart, line.CalcXPosValue(12.6 / 64), 100);
@@ -272,6 +275,7 @@ public class SignalChartTests
         Mouse(chart, "Down", x, 100, 2);
         Assert.Equal(0, gen.Marks.Count);
         Assert.Equal(1, afterMark);
+        Assert.Equal(new[] { "Time [s]" }, chart.Axes.Bottom.Title.Lines);
     }
 
     [Fact]
