@@ -344,14 +344,14 @@ namespace Zalveria.Signal.Single
 			switch (Transform)
 			{
 				case TBiAnalysis.hoBicoherence:
-					if (BicoherenceType == TBicoherenceType.bctModified)
+					if (BicoherenceType == TBicoherenceType.bctDefault)
 					{
 						TVec B, N;
 
 						MtxVec.CreateIt(out B, out N);
 						try
 						{
-							// For the modified bicoherence, B holds the averaged power spectra
+							// For the default bicoherence, B holds the averaged power spectra
 							// stored in the ratio matrix. The ratio matrix is then rebuilt in
 							// place as the normalising denominator.
 							B.Copy(FBispectrumRatio);

@@ -389,7 +389,7 @@ namespace Zalveria.Signal.Single.Units
 
 				case TRunningPhase.rpIntegerLag:
 					// Add integer phase lag
-					if (Dst[Dst.Length - 1] >= 1)
+					if (System.Math.Abs(Dst[Dst.Length - 1]) >= 1)
 					{
 						// Result is the number of half turns, rounded up, needed to bring the last
 						// phase back to zero; for 400 degrees, Ceil(400/180) = 3.
