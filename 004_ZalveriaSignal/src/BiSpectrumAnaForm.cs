@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {
@@ -76,7 +77,7 @@ namespace Zalveria.Signal
         /// </summary>
         internal string BandToStr(TBandRecord a)
         {
-            return Zalveria.Math.Units.Math387.SampleToStr(a.StartHz) + "<->" + Zalveria.Math.Units.Math387.SampleToStr(a.EndHz);
+            return Zalveria.Math.Single.Units.Math387.SampleToStr(a.StartHz) + "<->" + Zalveria.Math.Single.Units.Math387.SampleToStr(a.EndHz);
         }
 
         internal void EnableBandEdits()
@@ -127,18 +128,18 @@ namespace Zalveria.Signal
         {
             averagesMadeLabel.Text
                 = "Averages made: "
-                + Zalveria.Math.Units.Math387.IntToStr((int) SG.Stats.Averaged);
+                + Zalveria.Math.Single.Units.Math387.IntToStr((int) SG.Stats.Averaged);
 
             FSLabel.Text
                 = "Sampling frequency: "
-                + Zalveria.Math.Units.Math387.SampleToStr(SG.Peaks.NormalizedFreq.DefaultFS,
+                + Zalveria.Math.Single.Units.Math387.SampleToStr(SG.Peaks.NormalizedFreq.DefaultFS,
                                                          0, 7)
                 + " [Hz]";
 
             // Shows half the sampling frequency. Example: DefaultFS 44100 is shown as 22050.
             nyquistLabel.Text
                 = "Bandwidth: "
-                + Zalveria.Math.Units.Math387.SampleToStr(SG.Peaks.NormalizedFreq.
+                + Zalveria.Math.Single.Units.Math387.SampleToStr(SG.Peaks.NormalizedFreq.
                                                          DefaultFS / 2, 0, 7)
                 + " [Hz]";
 
@@ -146,30 +147,30 @@ namespace Zalveria.Signal
             {
                 samplesAnaLabel.Text
                     = "Samples analyzed: "
-                    + Zalveria.Math.Units.Math387.IntToStr(SG.Input.Length);
+                    + Zalveria.Math.Single.Units.Math387.IntToStr(SG.Input.Length);
 
                 signalLenLabel.Text
                     = "Signal length: "
-                    + Zalveria.Math.Units.Math387.SampleToStr(SG.Input.SamplingTime,
+                    + Zalveria.Math.Single.Units.Math387.SampleToStr(SG.Input.SamplingTime,
                                                              0, 7) + " [s]";
 
                 freqResLabel.Text
                     = "Frequency resolution: "
-                    + Zalveria.Math.Units.Math387.SampleToStr(SG.Input.HzRes, 0, 7) + " [Hz]";
+                    + Zalveria.Math.Single.Units.Math387.SampleToStr(SG.Input.HzRes, 0, 7) + " [Hz]";
             }
 
             freqBinsLabel.Text
                 = "Frequency bins: "
-                + Zalveria.Math.Units.Math387.IntToStr(SG.Length);
+                + Zalveria.Math.Single.Units.Math387.IntToStr(SG.Length);
 
             freqBinSpaceLabel.Text
                 = "Frequency bin spacing: "
-                + Zalveria.Math.Units.Math387.SampleToStr(SG.
+                + Zalveria.Math.Single.Units.Math387.SampleToStr(SG.
                                                     Peaks.NormalizedFreq.
                                              DefaultHzRes, 0, 7) + " [Hz]";
             averagesMade.Text
                 = "Averages made: "
-                + Zalveria.Math.Units.Math387.IntToStr((int) SG.Stats.Averaged);
+                + Zalveria.Math.Single.Units.Math387.IntToStr((int) SG.Stats.Averaged);
 
             // While this flag is set, bandsBox_OnUpdateEdits rewrites only row headers, so a
             // display refresh does not overwrite values the user is typing.
@@ -249,27 +250,27 @@ namespace Zalveria.Signal
             // No case covers "All", index 5, so selecting it leaves these controls as they were.
             switch (peakTraceBox.SelectedIndex)
             {
-                case (int) TPeakTraceMethod.tmNone:
+                case (int) TPeakTraceMethod.ptNone:
                     traceIntervalLabel.Enabled = false;
                     traceIntervalEdit.Enabled = false;
                     break;
 
-                case (int) TPeakTraceMethod.tmCurrent:
+                case (int) TPeakTraceMethod.ptCurrent:
                     traceIntervalLabel.Enabled = true;
                     traceIntervalEdit.Enabled = true;
                     break;
 
-                case (int) TPeakTraceMethod.tmLargest:
+                case (int) TPeakTraceMethod.ptLargest:
                     traceIntervalLabel.Enabled = false;
                     traceIntervalEdit.Enabled = false;
                     break;
 
-                case (int) TPeakTraceMethod.tmHarmonicsAmplt:
+                case (int) TPeakTraceMethod.ptAmpltHarmonics:
                     traceIntervalLabel.Enabled = false;
                     traceIntervalEdit.Enabled = false;
                     break;
 
-                case (int) TPeakTraceMethod.tmHarmonicsFreq:
+                case (int) TPeakTraceMethod.ptFreqHarmonics:
                     traceIntervalLabel.Enabled = true;
                     traceIntervalEdit.Enabled = true;
                     break;
@@ -277,33 +278,33 @@ namespace Zalveria.Signal
 
             switch (peakTraceBox.SelectedIndex)
             {
-                case (int) TPeakTraceMethod.tmNone:
+                case (int) TPeakTraceMethod.ptNone:
                     harmonicsLabel.Enabled = false;
                     harmonicsEdit.Enabled = false;
                     break;
 
-                case (int) TPeakTraceMethod.tmCurrent:
+                case (int) TPeakTraceMethod.ptCurrent:
                     harmonicsLabel.Enabled = true;
                     harmonicsEdit.Enabled = true;
                     break;
 
-                case (int) TPeakTraceMethod.tmLargest:
+                case (int) TPeakTraceMethod.ptLargest:
                     harmonicsLabel.Enabled = false;
                     harmonicsEdit.Enabled = false;
                     break;
 
-                case (int) TPeakTraceMethod.tmHarmonicsAmplt:
+                case (int) TPeakTraceMethod.ptAmpltHarmonics:
                     harmonicsLabel.Enabled = true;
                     harmonicsEdit.Enabled = true;
                     break;
 
-                case (int) TPeakTraceMethod.tmHarmonicsFreq:
+                case (int) TPeakTraceMethod.ptFreqHarmonics:
                     harmonicsLabel.Enabled = true;
                     harmonicsEdit.Enabled = true;
                     break;
             }
 
-            if (peakTraceBox.SelectedIndex == (int) TPeakTraceMethod.tmLargest)
+            if (peakTraceBox.SelectedIndex == (int) TPeakTraceMethod.ptLargest)
             {
                 largestLabel.Enabled = true;
                 largestEdit.Enabled = true;
@@ -333,21 +334,21 @@ namespace Zalveria.Signal
             switch (averagingTypeBox.SelectedIndex)
             {
                 case 0:
-                    SG.Stats.Averaging = TAveraging.avLinInf;
+                    SG.Stats.Averaging = TAveraging.avLinearInf;
                     break;
 
                 case 1:
                     expDecayLabel.Enabled = true;
                     expDecayBox.Enabled = true;
 
-                    SG.Stats.Averaging = TAveraging.avExpInf;
+                    SG.Stats.Averaging = TAveraging.avExponentInf;
                     break;
 
                 case 2:
                     averagesLabel.Enabled = true;
                     averagesEdit.Enabled = true;
 
-                    SG.Stats.Averaging = TAveraging.avLinFin;
+                    SG.Stats.Averaging = TAveraging.avLinear;
                     break;
             }
 
@@ -414,7 +415,7 @@ namespace Zalveria.Signal
 
                 if (Sender == startTransEdit)
                 {
-                    Pointer.StartTransHz = Zalveria.Math.Units.Math387.StrToVal(startTransEdit.Text);
+                    Pointer.StartTransHz = Zalveria.Math.Single.Units.Math387.StrToVal(startTransEdit.Text);
                     
                     if (Pointer.StartHz < Pointer.StartTransHz )
                     {
@@ -436,7 +437,7 @@ namespace Zalveria.Signal
 
                 if (Sender == startEdit)
                 {
-                    Pointer.StartHz = Zalveria.Math.Units.Math387.StrToVal(startEdit.Text);
+                    Pointer.StartHz = Zalveria.Math.Single.Units.Math387.StrToVal(startEdit.Text);
                     
                     if (Pointer.StartTransHz > Pointer.StartHz)
                     {
@@ -458,7 +459,7 @@ namespace Zalveria.Signal
 
                 if (Sender == endEdit)
                 {
-                    Pointer.EndHz = Zalveria.Math.Units.Math387.StrToVal(endEdit.Text);
+                    Pointer.EndHz = Zalveria.Math.Single.Units.Math387.StrToVal(endEdit.Text);
         
                     if (Pointer.StartHz > Pointer.EndHz)
                     {
@@ -483,7 +484,7 @@ namespace Zalveria.Signal
                     // Lowering the end transition pulls the band down from the top. Example: with
                     // StartTrans 5, Start 10, End 20 and EndTrans 25, entering 8 gives End 8,
                     // Start 8 and StartTrans 5.
-                    Pointer.EndTransHz = Zalveria.Math.Units.Math387.StrToVal(endTransEdit.Text);
+                    Pointer.EndTransHz = Zalveria.Math.Single.Units.Math387.StrToVal(endTransEdit.Text);
         
                     if (Pointer.EndHz > Pointer.EndTransHz)
                     {
@@ -748,7 +749,7 @@ namespace Zalveria.Signal
 
         private void button9_Click(object sender, EventArgs e)
         {
-            Zalveria.Math.TStringList TextBuff = new Zalveria.Math.TStringList();
+            Zalveria.Math.Single.TStringList TextBuff = new Zalveria.Math.Single.TStringList();
 
             SG.Report.CreateReport(TextBuff);
 
@@ -784,7 +785,7 @@ namespace Zalveria.Signal
 
         private void frequencyLinesButton_Click(object sender, EventArgs e)
         {
-            Zalveria.Math.Editors.MtxVecEdit.ViewValues(SG.BiAnalyzer.Lines, "Define spectral lines", true, false, true);
+            Zalveria.Math.Single.Editors.MtxVecEdit.ViewValues(SG.BiAnalyzer.Lines, "Define spectral lines", true, false, true);
         }
 
         /// <summary>
@@ -851,7 +852,7 @@ namespace Zalveria.Signal
         {
             // The padding factor is parsed from the item text (1 to 64), not from the index.
             SG.ZeroPadding
-                = Zalveria.Math.Units.Math387.StrToInt(zeroPaddingBox.Text);
+                = Zalveria.Math.Single.Units.Math387.StrToInt(zeroPaddingBox.Text);
 
             UpdateComp();
         }
@@ -896,7 +897,7 @@ namespace Zalveria.Signal
             finally
             {
                 // The copy is destroyed even when loading throws.
-                TmpTempl.Destroy();
+                TmpTempl.Dispose();
             }
         }
     }

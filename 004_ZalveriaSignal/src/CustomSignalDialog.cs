@@ -1,5 +1,6 @@
 using System;
-using Zalveria.Math;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {
@@ -37,7 +38,7 @@ namespace Zalveria.Signal
         {
         // An index outside 0..Count-1, including any index when the list is empty, yields null
         // instead of throwing.
-        if (Zalveria.Math.Units.Math387.CheckRange(0, FSourceListIndex, SourceList.Count - 1))
+        if (Zalveria.Math.Single.Units.Math387.CheckRange(0, FSourceListIndex, SourceList.Count - 1))
           return (TMtxComponent)SourceList[FSourceListIndex];
         else
           return null;
@@ -163,7 +164,7 @@ namespace Zalveria.Signal
       {
       // ---
       if (SourceList != null)
-        FSourceListIndex = Zalveria.Math.Units.Math387.EnsureRange(0, Value, SourceList.Count - 1);
+        FSourceListIndex = Zalveria.Math.Single.Units.Math387.EnsureRange(0, Value, SourceList.Count - 1);
       else
         FSourceListIndex = 0;
       }

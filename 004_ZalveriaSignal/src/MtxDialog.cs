@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Zalveria.Math;
-using Zalveria.Math.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
 
 namespace Zalveria.Signal
 {
@@ -239,9 +239,9 @@ namespace Zalveria.Signal
 						// or group box gets no registry path and loads nothing.
 						for ( int i = 0; i < EditorForm.Controls.Count; i++ )
 						{
-							if ( EditorForm.Controls[i] is Math.Controls.FloatEdit )
+							if ( EditorForm.Controls[i] is Math.Single.Controls.FloatEdit )
 							{
-								Math.Controls.FloatEdit b = EditorForm.Controls[i] as Math.Controls.FloatEdit;
+								Math.Single.Controls.FloatEdit b = EditorForm.Controls[i] as Math.Single.Controls.FloatEdit;
 								// Each dialog keeps its values under its own subkey, for example
 								// "<RegistryPath>\dialog1".
 								b.RegistryPath = FRegistryPath + @"\" + Name;

@@ -1,7 +1,7 @@
 using System.IO;
 using System.Windows.Forms;
-using Zalveria.Math;
-using Zalveria.Math.Units;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
 
 namespace Zalveria.Signal
 {

@@ -1,4 +1,5 @@
 using System;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {
@@ -34,13 +35,13 @@ namespace Zalveria.Signal
         private CheckBox cplxCheckBox;
         private ComboBox opBox;
         private ComboBox signalTypeBox;
-        private Math.Controls.FloatEdit edit5x;
-        private Math.Controls.FloatEdit edit4x;
-        private Math.Controls.FloatEdit edit6x;
-        private Math.Controls.FloatEdit edit3x;
-        private Math.Controls.FloatEdit edit2x;
-        private Math.Controls.FloatEdit edit1x;
-        private Math.Controls.FloatEdit edit0x;
+        private Math.Single.Controls.FloatEdit edit5x;
+        private Math.Single.Controls.FloatEdit edit4x;
+        private Math.Single.Controls.FloatEdit edit6x;
+        private Math.Single.Controls.FloatEdit edit3x;
+        private Math.Single.Controls.FloatEdit edit2x;
+        private Math.Single.Controls.FloatEdit edit1x;
+        private Math.Single.Controls.FloatEdit edit0x;
         private Button deleteSignalButton;
         private Button addOpButton;
         private Button addSignalButton;
@@ -132,13 +133,13 @@ namespace Zalveria.Signal
             cplxCheckBox = new CheckBox();
             opBox = new ComboBox();
             signalTypeBox = new ComboBox();
-            edit5x = new Math.Controls.FloatEdit();
-            edit4x = new Math.Controls.FloatEdit();
-            edit6x = new Math.Controls.FloatEdit();
-            edit3x = new Math.Controls.FloatEdit();
-            edit2x = new Math.Controls.FloatEdit();
-            edit1x = new Math.Controls.FloatEdit();
-            edit0x = new Math.Controls.FloatEdit();
+            edit5x = new Math.Single.Controls.FloatEdit();
+            edit4x = new Math.Single.Controls.FloatEdit();
+            edit6x = new Math.Single.Controls.FloatEdit();
+            edit3x = new Math.Single.Controls.FloatEdit();
+            edit2x = new Math.Single.Controls.FloatEdit();
+            edit1x = new Math.Single.Controls.FloatEdit();
+            edit0x = new Math.Single.Controls.FloatEdit();
             deleteSignalButton = new Button();
             addOpButton = new Button();
             addSignalButton = new Button();
@@ -494,8 +495,8 @@ namespace Zalveria.Signal
             signalTypeBox.FormattingEnabled = true;
             signalTypeBox.Items.AddRange(new object[] {
     "Sine",
-    "Impulse",
     "Unit impulse",
+    "Impulse",
     "Triangle",
     "Square",
     "RandGauss",
@@ -774,7 +775,7 @@ namespace Zalveria.Signal
         internal TSignalGenerator Backup;
         internal bool CancelChanges;
         public TSignalGenerator SG;
-        internal Math.Controls.FloatEdit[] EditList = new Math.Controls.FloatEdit[7];
+        internal Math.Single.Controls.FloatEdit[] EditList = new Math.Single.Controls.FloatEdit[7];
         /// <summary>
         /// LabelList[i] labels EditList[i], which holds parameter P(i+1). Loops are bounded by
         /// EditList.Length.
@@ -791,11 +792,11 @@ namespace Zalveria.Signal
             var fSigRec = SG.Sounds.Template[signalBox.SelectedIndices[0]];
             switch (fSigRec.OpType)
             {
-                case TOpType.Signal:
+                case TOpType.optFunction:
                     SignalDefinition(fSigRec);
                     LabelEdits();
                     break;
-                case TOpType.Operator:
+                case TOpType.optOperator:
                     OpDefinition(fSigRec);
                     LabelEditsOp();
                     break;
@@ -822,14 +823,14 @@ namespace Zalveria.Signal
             // cast both ways here, in SignalDefinition and in OnUpdateEdits.
             switch (signalTypeBox.SelectedIndex)
             {
-                case (int)TFuncSignalType.Sin:
+                case (int)TFuncSignalType.funSine:
                     label0x.Text = "Freq:";
                     label1x.Text = "Phase:";
                     label2x.Text = "Amplt:";
                     cplxCheckBox.Visible = true;
                     SetEdits(2);
                     break;
-                case (int)TFuncSignalType.Imp:
+                case (int)TFuncSignalType.funImpulse:
                     label0x.Text = "High:";
                     label1x.Text = "Low:";
                     label2x.Text = "Raise:";
@@ -838,11 +839,11 @@ namespace Zalveria.Signal
                     cplxCheckBox.Visible = false;
                     SetEdits(4);
                     break;
-                case (int)TFuncSignalType.UnitImp:
+                case (int)TFuncSignalType.funUnitImpulse:
                     SetEdits(-1);
                     cplxCheckBox.Visible = false;
                     break;
-                case (int)TFuncSignalType.Tri:
+                case (int)TFuncSignalType.funTriangle:
                     label0x.Text = "Freq:";
                     label1x.Text = "Phase:";
                     label2x.Text = "Amplt:";
@@ -850,7 +851,7 @@ namespace Zalveria.Signal
                     cplxCheckBox.Visible = true;
                     SetEdits(3);
                     break;
-                case (int)TFuncSignalType.Sq:
+                case (int)TFuncSignalType.funSquare:
                     label0x.Text = "Freq:";
                     label1x.Text = "Phase:";
                     label2x.Text = "Amplt:";
@@ -858,19 +859,19 @@ namespace Zalveria.Signal
                     cplxCheckBox.Visible = false;
                     SetEdits(3);
                     break;
-                case (int)TFuncSignalType.RandGAmpl:
+                case (int)TFuncSignalType.funRandGauss:
                     label0x.Text = "Mean:";
                     label1x.Text = "StdDev:";
                     cplxCheckBox.Visible = true;
                     SetEdits(1);
                     break;
-                case (int)TFuncSignalType.RandUAmpl:
+                case (int)TFuncSignalType.funRandUniform:
                     label0x.Text = "Low:";
                     label1x.Text = "Hi:";
                     cplxCheckBox.Visible = true;
                     SetEdits(1);
                     break;
-                case (int)TFuncSignalType.Chirp:
+                case (int)TFuncSignalType.funChirp:
                     label0x.Text = "Freq:";
                     label1x.Text = "Phase:";
                     label2x.Text = "Amplt:";
@@ -881,20 +882,20 @@ namespace Zalveria.Signal
                     cplxCheckBox.Visible = false;
                     SetEdits(6);
                     break;
-                case (int)TFuncSignalType.Const:
+                case (int)TFuncSignalType.funConstant:
                     label0x.Text = "Re:";
                     label1x.Text = "Im:";
                     cplxCheckBox.Visible = true;
                     SetEdits(1);
                     break;
-                case (int)TFuncSignalType.Input0:
-                case (int)TFuncSignalType.Input1:
-                case (int)TFuncSignalType.Input2:
-                case (int)TFuncSignalType.Input3:
-                case (int)TFuncSignalType.Input4:
-                case (int)TFuncSignalType.Input5:
-                case (int)TFuncSignalType.Input6:
-                case (int)TFuncSignalType.Input7:
+                case (int)TFuncSignalType.funInput0:
+                case (int)TFuncSignalType.funInput1:
+                case (int)TFuncSignalType.funInput2:
+                case (int)TFuncSignalType.funInput3:
+                case (int)TFuncSignalType.funInput4:
+                case (int)TFuncSignalType.funInput5:
+                case (int)TFuncSignalType.funInput6:
+                case (int)TFuncSignalType.funInput7:
                     SetEdits(-1);
                     break;
             }
@@ -902,7 +903,7 @@ namespace Zalveria.Signal
 
         internal void SignalDefinition(TFuncSignalRecord a)
         {
-            a.OpType = TOpType.Signal;
+            a.OpType = TOpType.optFunction;
             a.Func = (TFuncSignalType)signalTypeBox.SelectedIndex;
             a.Cplx = cplxCheckBox.Checked;
             a.Continuous = continuousBox.Checked;
@@ -910,13 +911,13 @@ namespace Zalveria.Signal
             // it keep their new values, later ones keep their old values, and no error is shown.
             try
             {
-                a.P1 = Math.Units.Math387.StrToVal(edit0x.Text);
-                a.P2 = Math.Units.Math387.StrToVal(edit1x.Text);
-                a.P3 = Math.Units.Math387.StrToVal(edit2x.Text);
-                a.P4 = Math.Units.Math387.StrToVal(edit3x.Text);
-                a.P5 = Math.Units.Math387.StrToVal(edit4x.Text);
-                a.P6 = Math.Units.Math387.StrToVal(edit5x.Text);
-                a.P7 = Math.Units.Math387.StrToVal(edit6x.Text);
+                a.P1 = Math.Single.Units.Math387.StrToVal(edit0x.Text);
+                a.P2 = Math.Single.Units.Math387.StrToVal(edit1x.Text);
+                a.P3 = Math.Single.Units.Math387.StrToVal(edit2x.Text);
+                a.P4 = Math.Single.Units.Math387.StrToVal(edit3x.Text);
+                a.P5 = Math.Single.Units.Math387.StrToVal(edit4x.Text);
+                a.P6 = Math.Single.Units.Math387.StrToVal(edit5x.Text);
+                a.P7 = Math.Single.Units.Math387.StrToVal(edit6x.Text);
             }
             catch
             {
@@ -925,11 +926,11 @@ namespace Zalveria.Signal
 
         internal void OpDefinition(TFuncSignalRecord a)
         {
-            a.OpType = TOpType.Operator;
+            a.OpType = TOpType.optOperator;
             try
             {
-                a.P1 = Math.Units.Math387.StrToVal(edit0x.Text);
-                a.P2 = Math.Units.Math387.StrToVal(edit1x.Text);
+                a.P1 = Math.Single.Units.Math387.StrToVal(edit0x.Text);
+                a.P2 = Math.Single.Units.Math387.StrToVal(edit1x.Text);
             }
             catch
             {
@@ -972,7 +973,7 @@ namespace Zalveria.Signal
         {
             // The opBox item order must match TOperSignalType values. Only Limit takes parameters,
             // Upper and Lower in P1 and P2.
-            if (opBox.SelectedIndex == (int)TOperSignalType.Limit)
+            if (opBox.SelectedIndex == (int)TOperSignalType.opLimit)
             {
                 label0x.Text = "Upper:";
                 label1x.Text = "Lower:";
@@ -993,13 +994,13 @@ namespace Zalveria.Signal
             var t = new TFuncSignalRecord();
             if (sender == addSignalButton)
             {
-                t.OpType = TOpType.Signal;
-                t.Oper = TOperSignalType.None;
+                t.OpType = TOpType.optFunction;
+                t.Oper = TOperSignalType.opNon;
             }
             else
             {
-                t.OpType = TOpType.Operator;
-                t.Func = TFuncSignalType.None;
+                t.OpType = TOpType.optOperator;
+                t.Func = TFuncSignalType.funNone;
             }
             SG.Sounds.Template.AddPointer(t);
             signalBox.MtxAddNewLine();
@@ -1094,13 +1095,13 @@ namespace Zalveria.Signal
             var fSigRec = SG.Sounds.Template[signalBox.SelectedIndices[0]];
             switch (fSigRec.OpType)
             {
-                case TOpType.Signal:
+                case TOpType.optFunction:
                     SignalDefinition(fSigRec);
                     // Relabel after writing, because the type may have changed and so changed
                     // which fields are shown.
                     LabelEdits();
                     break;
-                case TOpType.Operator:
+                case TOpType.optOperator:
                     OpDefinition(fSigRec);
                     LabelEditsOp();
                     break;
@@ -1113,11 +1114,11 @@ namespace Zalveria.Signal
             // The row caption follows the record's possibly changed Func or Oper.
             switch (fSigRec.OpType)
             {
-                case TOpType.Signal:
-                    signalBox.MtxLineHeader(signalBox.SelectedItems[0], fSigRec.Checked, new[] { Units.SignalProcessing.FuncToString(fSigRec.Func) });
+                case TOpType.optFunction:
+                    signalBox.MtxLineHeader(signalBox.SelectedItems[0], fSigRec.Checked, new[] { Single.Units.SignalProcessing.FuncToString(fSigRec.Func) });
                     break;
-                case TOpType.Operator:
-                    signalBox.MtxLineHeader(signalBox.SelectedItems[0], fSigRec.Checked, new[] { Units.SignalProcessing.OpToString(fSigRec.Oper) });
+                case TOpType.optOperator:
+                    signalBox.MtxLineHeader(signalBox.SelectedItems[0], fSigRec.Checked, new[] { Single.Units.SignalProcessing.OpToString(fSigRec.Oper) });
                     break;
             }
         }
@@ -1155,7 +1156,7 @@ namespace Zalveria.Signal
             SG.EditorActive = false;
             OnParameterUpdate?.Invoke(SG, EventArgs.Empty);
             SG.ParamUpdate(this);
-            SG.OnDisplayUpdate = null;
+            SG.set_OnDisplayUpdate(null);
             SG.Sounds.Consolidate();
         }
 
@@ -1205,10 +1206,10 @@ namespace Zalveria.Signal
             var f = signalBox.ST.Template[LineIndex] as TFuncSignalRecord;
             switch (f.OpType)
             {
-                case TOpType.Signal:
+                case TOpType.optFunction:
                     SignalDefinition(f);
                     break;
-                case TOpType.Operator:
+                case TOpType.optOperator:
                     OpDefinition(f);
                     break;
             }
@@ -1231,9 +1232,9 @@ namespace Zalveria.Signal
             signalBox.MtxDisableUpdate(out var tmpUpdate);
             switch (f.OpType)
             {
-                case TOpType.Signal:
+                case TOpType.optFunction:
                     Item.Checked = f.Checked;
-                    str = Units.SignalProcessing.FuncToString(f.Func);
+                    str = Single.Units.SignalProcessing.FuncToString(f.Func);
                     signalTypeBox.SelectedIndex = (int)f.Func;
                     LabelEdits();
                     signalTypeBox.Enabled = true;
@@ -1241,9 +1242,9 @@ namespace Zalveria.Signal
                     cplxCheckBox.Checked = f.Cplx;
                     continuousBox.Checked = f.Continuous;
                     break;
-                case TOpType.Operator:
+                case TOpType.optOperator:
                     Item.Checked = f.Checked;
-                    str = Units.SignalProcessing.OpToString(f.Oper);
+                    str = Single.Units.SignalProcessing.OpToString(f.Oper);
                     signalTypeBox.Enabled = false;
                     opBox.Enabled = true;
                     opBox.SelectedIndex = (int)f.Oper;
@@ -1296,7 +1297,7 @@ namespace Zalveria.Signal
             }
             finally
             {
-                TmpList.Destroy();
+                TmpList.Dispose();
             }
         }
 

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Zalveria;
-using Zalveria.Math;
-using Zalveria.Signal;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
 
 
 namespace Zalveria.Signal

@@ -1,4 +1,4 @@
-using Zalveria.Signal;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {

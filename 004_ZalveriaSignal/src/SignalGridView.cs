@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Zalveria.Math.Controls;
-using Zalveria.Math;
-using Zalveria.Math.Units;
+using Zalveria.Math.Single.Controls;
+using Zalveria.Math.Single;
+using Zalveria.Math.Single.Units;
+using Zalveria.Signal.Single;
 
 namespace Zalveria.Signal
 {

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Zalveria;
-using Zalveria.Signal;
-using Zalveria.Math;
+using Zalveria.Signal.Single;
+using Zalveria.Math.Single;
 
 namespace Zalveria.Signal
 {

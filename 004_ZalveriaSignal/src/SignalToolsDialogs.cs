@@ -1,3 +1,4 @@
+using Zalveria.Signal.Single;
 namespace Zalveria.Signal
 {
 	/// <summary>
@@ -5,6 +6,7 @@ namespace Zalveria.Signal
 	/// </summary>
 	public sealed class SignalToolsDialogs
 	{
+#if ZALVERIA_AUDIO // the sound-card overloads join with 009's SignalIn/SignalOut and 004's SignalIn*/SignalOut* dialogs
     /// <summary>
 		/// Present a <see cref="SignalIn"/> editor.
     /// </summary>
@@ -41,6 +43,7 @@ namespace Zalveria.Signal
         }
       }
 
+#endif
     /// <summary>
     /// Present a <see cref="TSignalAnalyzer"/> editor.
     /// </summary>

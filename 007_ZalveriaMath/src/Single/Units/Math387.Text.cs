@@ -8,6 +8,9 @@ namespace Zalveria.Math.Single.Units
     {
         public const string MtxVecCopyright = "Copyright (c) Zalveria Research";
 
+        /// <summary>Registry key (under HKEY_CURRENT_USER) of the settings the editors and dialogs keep.</summary>
+        public const string MtxRegistryKey = "Software\\Zalveria Research\\MtxVec";
+
         /// <summary>Parses a real number; "inf", "-inf" and "nan" are accepted in any case.</summary>
         public static float StrToSample(string Value)
         {

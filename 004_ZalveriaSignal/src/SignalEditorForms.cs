@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
+
+namespace Zalveria.Signal
+{
+    /// <summary>
+    /// Editor form of a signal component: pages with a property grid each, on the component or on
+    /// one of its parts, with OK, Cancel, Update and an Options menu (Live, Continuous, Stay on top).
+    /// Changes go straight into the component; in Live mode each one raises OnParameterUpdate and
+    /// recomputes it, otherwise Update recomputes it. Cancel restores the settings the component
+    /// had when UpdateEditor made the backup. Closing ends the editor session (EditorActive) and
+    /// recomputes the component.
+    /// </summary>
+    public class SignalEditorForm : Form
+    {
+        protected TAnalysis SG;
+        internal TAnalysis Backup;
+        internal bool CancelChanges;
+        private readonly TabControl pages = new TabControl { Dock = DockStyle.Fill };
+        private readonly Button updateButton = new Button { Text = "Update" };
+        private readonly ToolStripMenuItem liveItem = new ToolStripMenuItem("Live") { CheckOnClick = true };
+        private readonly ToolStripMenuItem continuousItem = new ToolStripMenuItem("Continuous") { CheckOnClick = true };
+        private readonly ToolStripMenuItem stayOnTopItem = new ToolStripMenuItem("Stay on top") { CheckOnClick = true };
+
+        public event EventHandler OnParameterUpdate;
+
+        public SignalEditorForm()
+        {
+            ClientSize = new Size(420, 460);
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            Button ok = new Button { Text = "OK" }, cancel = new Button { Text = "Cancel" }, options = new Button { Text = "Options..." };
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.Items.AddRange(new ToolStripItem[] { liveItem, continuousItem, new ToolStripSeparator(), stayOnTopItem });
+            liveItem.Click += (s, e) => ToggleLive(liveItem.Checked);
+            continuousItem.Click += (s, e) => ToggleContinuous(continuousItem.Checked);
+            stayOnTopItem.Click += (s, e) => ToggleStayOnTop(stayOnTopItem.Checked);
+            ok.Click += (s, e) => Close();
+            cancel.Click += (s, e) => { CancelChanges = true; Close(); };
+            options.Click += (s, e) => menu.Show(options, 0, options.Height);
+            updateButton.Click += (s, e) => SG.ParamUpdate(this);
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+            buttons.Controls.AddRange(new Control[] { updateButton, options, cancel, ok });
+            Controls.Add(pages);
+            Controls.Add(buttons);
+            FormClosed += SignalEditorForm_FormClosed;
+        }
+
+        /// <summary>The pages to show: caption and the object its property grid edits.</summary>
+        protected virtual IEnumerable<KeyValuePair<string, object>> Pages()
+        {
+            yield return new KeyValuePair<string, object>("Settings", SG);
+        }
+
+        /// <summary>
+        /// Shows the pages of Source. With CreateBackup (when the editor opens) a copy of its
+        /// settings is kept for Cancel.
+        /// </summary>
+        public void UpdateEditor(TMtxComponent Source, bool CreateBackup)
+        {
+            SG = (TAnalysis)Source;
+            if (CreateBackup)
+            {
+                Backup = (TAnalysis)Source.GetType().GetConstructor(new[] { typeof(Component) }).Invoke(new object[] { this });
+                Backup.Assign(SG);
+            }
+            pages.TabPages.Clear();
+            foreach (KeyValuePair<string, object> p in Pages())
+            {
+                PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = p.Value };
+                grid.PropertyValueChanged += (s, e) => UpdateComp();
+                TabPage page = new TabPage(p.Key);
+                page.Controls.Add(grid);
+                pages.TabPages.Add(page);
+            }
+            continuousItem.Checked = SG.Continuous;
+        }
+
+        internal void UpdateComp()
+        {
+            if (liveItem.Checked)
+            {
+                OnParameterUpdate?.Invoke(SG, EventArgs.Empty);
+                SG.ParamUpdate(this);
+            }
+        }
+
+        public void ToggleContinuous(bool Value)
+        {
+            continuousItem.Checked = Value;
+            SG.Continuous = Value;
+        }
+
+        /// <summary>In Live mode every change recomputes, so the Update button is hidden.</summary>
+        public void ToggleLive(bool Value)
+        {
+            liveItem.Checked = Value;
+            updateButton.Visible = !Value;
+        }
+
+        public void ToggleStayOnTop(bool Value)
+        {
+            stayOnTopItem.Checked = Value;
+            TopMost = Value;
+        }
+
+        private void SignalEditorForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            DialogResult = CancelChanges ? DialogResult.Cancel : DialogResult.OK;
+            if (CancelChanges) SG.Assign(Backup);
+            SG.EditorActive = false;
+            OnParameterUpdate?.Invoke(SG, EventArgs.Empty);
+            SG.ParamUpdate(this);
+        }
+
+        /// <summary>Shows only the named properties of an object (a page with part of a component's settings).</summary>
+        protected class PropertySubset : CustomTypeDescriptor
+        {
+            private readonly object owner;
+            private readonly string[] names;
+
+            public PropertySubset(object Owner, params string[] Names) : base(TypeDescriptor.GetProvider(Owner).GetTypeDescriptor(Owner))
+            {
+                owner = Owner;
+                names = Names;
+            }
+
+            public override PropertyDescriptorCollection GetProperties()
+            {
+                return GetProperties(null);
+            }
+
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            {
+                return new PropertyDescriptorCollection(base.GetProperties(attributes).Cast<PropertyDescriptor>().Where(p => names.Contains(p.Name)).ToArray());
+            }
+
+            public override object GetPropertyOwner(PropertyDescriptor pd)
+            {
+                return owner;
+            }
+        }
+    }
+
+    /// <summary>Editor of a TSignalFilter (SignalFilterDialog).</summary>
+    public class FIRDesignForm : SignalEditorForm
+    {
+        public FIRDesignForm() { Text = "Filter design"; }
+    }
+
+    /// <summary>Editor of a TSignalAnalyzer (SignalAnalyzerDialog).</summary>
+    public class TimeAnaForm : SignalEditorForm
+    {
+        public TimeAnaForm() { Text = "Time signal analysis"; }
+    }
+
+    /// <summary>Editor of a TSignalRead (SignalReadDialog).</summary>
+    public class FileReadDialogForm : SignalEditorForm
+    {
+        public FileReadDialogForm() { Text = "Signal file reader"; }
+    }
+
+    /// <summary>
+    /// Editor of a spectrum analyzer (SpectrumAnalyzerDialog): the pages Basic, Averaging, Order,
+    /// Phase, Peaks, Info, Report and Bands, each shown when its *PageVisible is set before UpdateEditor.
+    /// </summary>
+    public class SpectrumAnaForm : SignalEditorForm
+    {
+        public SpectrumAnaForm() { Text = "Spectrum analysis"; }
+
+        public bool BasicPageVisible { get; set; } = true;
+        public bool AveragingPageVisible { get; set; } = true;
+        public bool OrderPageVisible { get; set; } = true;
+        public bool PhasePageVisible { get; set; } = true;
+        public bool PeaksPageVisible { get; set; } = true;
+        public bool InfoPageVisible { get; set; } = true;
+        public bool ReportPageVisible { get; set; } = true;
+        public bool BandsPageVisible { get; set; } = true;
+
+        protected override IEnumerable<KeyValuePair<string, object>> Pages()
+        {
+            TStaticSpectrumAnalyzer s = (TStaticSpectrumAnalyzer)SG;
+            TSpectrumAnalyzer a = SG as TSpectrumAnalyzer;
+            List<KeyValuePair<string, object>> list = new List<KeyValuePair<string, object>>();
+            if (BasicPageVisible) list.Add(new KeyValuePair<string, object>("Basic", s));
+            if (AveragingPageVisible && a != null) list.Add(new KeyValuePair<string, object>("Averaging", a.Stats));
+            if (OrderPageVisible) list.Add(new KeyValuePair<string, object>("Order", s.Peaks.NormalizedFreq));
+            if (PhasePageVisible) list.Add(new KeyValuePair<string, object>("Phase", new PropertySubset(s, "PhaseMode", "PhaseUnits", "PhaseRange", "UnwrapPhase", "RunningPhase")));
+            if (PeaksPageVisible) list.Add(new KeyValuePair<string, object>("Peaks", s.Peaks));
+            if (InfoPageVisible) list.Add(new KeyValuePair<string, object>("Info", s.Descriptor));
+            if (ReportPageVisible) list.Add(new KeyValuePair<string, object>("Report", s.Report));
+            if (BandsPageVisible) list.Add(new KeyValuePair<string, object>("Bands", s.Bands));
+            return list;
+        }
+    }
+
+    /// <summary>Editor of a TCrossSpectrumAnalyzer (CrossSpectrumAnalyzerDialog), with the pages of SpectrumAnaForm.</summary>
+    public class CrossSpectrumAnaForm : SpectrumAnaForm
+    {
+        public CrossSpectrumAnaForm() { Text = "Cross spectrum analysis"; }
+    }
+}
