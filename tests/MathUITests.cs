@@ -29,7 +29,7 @@ public class MathUITests
     // ---- helpers ----
 
     /// <summary>Runs open (which shows a modal window) while a timer runs the steps in turn, each until it returns true.</summary>
-    private static void Modal(Action open, params Func<bool>[] steps)
+    internal static void Modal(Action open, params Func<bool>[] steps)
     {
         int step = 0, ticks = 0;
         Exception error = null;
@@ -61,22 +61,22 @@ public class MathUITests
         Assert.Equal(steps.Length, step);
     }
 
-    private static T Open<T>(string text = null) where T : Form
+    internal static T Open<T>(string text = null) where T : Form
     {
         return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (text == null || f.Text == text));
     }
 
-    private static IEnumerable<Control> All(Control c)
+    internal static IEnumerable<Control> All(Control c)
     {
         foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
     }
 
-    private static T Find<T>(Control c, Func<T, bool> where = null) where T : Control
+    internal static T Find<T>(Control c, Func<T, bool> where = null) where T : Control
     {
         return All(c).OfType<T>().First(x => where == null || where(x));
     }
 
-    private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+    internal static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
     {
         foreach (ToolStripItem i in items)
         {
@@ -85,13 +85,13 @@ public class MathUITests
         }
     }
 
-    private static void Click(Control form, string item)
+    internal static void Click(Control form, string item)
     {
         All(form).OfType<ToolStrip>().SelectMany(s => Items(s.Items)).First(i => i.Text == item).PerformClick();
     }
 
     /// <summary>Answers the message box captioned text.</summary>
-    private static bool Answer(string text, DialogResult result)
+    internal static bool Answer(string text, DialogResult result)
     {
         Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == text);
         if (box == null) return false;
@@ -102,7 +102,7 @@ public class MathUITests
     private static object Cell(DataGridView g, int row, int col) { return g.Rows[row].Cells[col].Value; }
 
     /// <summary>A step that waits for the window of type T (captioned text, if given) and then acts on it.</summary>
-    private static Func<bool> On<T>(string text, Action<T> act) where T : Form
+    internal static Func<bool> On<T>(string text, Action<T> act) where T : Form
     {
         return () =>
         {
@@ -112,7 +112,7 @@ public class MathUITests
         };
     }
 
-    private static void Press(Control c, string button) { Find<Button>(c, b => b.Text == button).PerformClick(); }
+    internal static void Press(Control c, string button) { Find<Button>(c, b => b.Text == button).PerformClick(); }
 
     // ---- M1: MtxVecEdit ----
 
@@ -760,7 +760,7 @@ public class MathUITests
     }
 
     /// <summary>Types a file name into the open file dialog and presses its button.</summary>
-    private static bool FileDialog(string file, string button)
+    internal static bool FileDialog(string file, string button)
     {
         Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && All(x).OfType<Button>().Any(b => b.Text.Replace("&", "") == button));
         if (f == null) return false;

@@ -264,6 +264,7 @@ namespace Zalveria.Signal
 
 						if ( IParent != null )
 						{
+							EditorForm.TopLevel = false;
 							EditorForm.Parent = IParent;
 							EditorForm.Dock = DockStyle.Fill;
 							EditorForm.FormBorderStyle = FormBorderStyle.None;

@@ -12,7 +12,7 @@ using Zalveria.Math.Single;
 namespace Zalveria.Signal.Single
 {
 	[DesignerCategory("Component")]
-	[Designer("Zalveria.Signal.BiSpectrumAnalyzerListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.BiSpectrumAnalyzerListEditor,Zalveria")]
 	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TBiSpectrumAnalyzerList), "TBiSpectrumAnalyzerList.bmp")]
 	[DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
@@ -69,7 +69,7 @@ namespace Zalveria.Signal.Single
 		}
 	}
 
-	[Designer("Zalveria.Signal.CrossSpectrumAnalyzerListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.CrossSpectrumAnalyzerListEditor,Zalveria")]
 	[DesignerCategory("Component")]
 	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TCrossSpectrumAnalyzerList), "TCrossSpectrumAnalyzerList.bmp")]
 	[DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]

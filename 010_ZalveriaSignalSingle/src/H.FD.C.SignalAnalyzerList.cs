@@ -12,7 +12,7 @@ using Zalveria.Math.Single;
 namespace Zalveria.Signal.Single
 {
 	[DesignerCategory("Component")]
-	[Designer("Zalveria.Signal.SignalAnalyzerListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalAnalyzerListEditor,Zalveria")]
 	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalAnalyzerList), "TSignalAnalyzerList.bmp")]
 	[DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]

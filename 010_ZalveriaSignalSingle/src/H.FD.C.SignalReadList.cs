@@ -8,7 +8,7 @@ using Borland.Delphi;
 
 namespace Zalveria.Signal.Single
 {
-	[Designer("Zalveria.Signal.SignalReadListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalReadListEditor,Zalveria")]
 	[ToolboxItem(true)]
 	[DesignerCategory("Component")]
 	[ToolboxBitmap(typeof(TSignalReadList), "TSignalReadList.bmp")]

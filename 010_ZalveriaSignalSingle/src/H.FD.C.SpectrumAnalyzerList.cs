@@ -12,7 +12,7 @@ using Zalveria.Math.Single;
 namespace Zalveria.Signal.Single
 {
 	[DesignerCategory("Component")]
-	[Designer("Zalveria.Signal.SpectrumAnalyzerListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SpectrumAnalyzerListEditor,Zalveria")]
 	[ToolboxBitmap(typeof(Zalveria.Signal.Single.TSpectrumAnalyzerList), "TSpectrumAnalyzerList.bmp")]
 	[DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
 	[Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis")]

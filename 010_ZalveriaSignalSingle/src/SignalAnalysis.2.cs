@@ -12,7 +12,7 @@ namespace Zalveria.Signal.Single {
     [DesignerCategory("Component")]
     [ToolboxBitmap(typeof(TSignalAnalyzer), "TSignalAnalyzer.bmp")]
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-    [DesignerAttribute("Zalveria.Signal.SignalAnalyzerEditor,Zalveria.Signal.Editors.dll")]
+    [DesignerAttribute("Zalveria.Signal.SignalAnalyzerEditor,Zalveria")]
     public partial class TSignalAnalyzer : TSignal {
         
         internal bool fWindowInitialized;

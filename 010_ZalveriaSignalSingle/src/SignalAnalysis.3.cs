@@ -9,7 +9,7 @@ using MtxVec = Zalveria.Math.Single.Units.MtxVec;
 namespace Zalveria.Signal.Single
 {
 	
-	[DesignerCategory("Component"), Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis"), Designer("Zalveria.Signal.CrossSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
+	[DesignerCategory("Component"), Borland.Delphi.TUnitName("Zalveria.Signal.Single.SignalAnalysis"), Designer("Zalveria.Signal.CrossSpectrumAnalyzerEditor,Zalveria")]
 	[ToolboxBitmap(typeof(TCrossSpectrumAnalyzer), @"TCrossSpectrumAnalyzer.bmp")]
 	public partial class TCrossSpectrumAnalyzer : TSpectrumAnalyzer
 	{

@@ -15,7 +15,7 @@ namespace Zalveria.Signal.Single
     [TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
     [DesignerCategory("Component")]
     [ToolboxBitmap(typeof(TStaticSpectrumAnalyzer), "TStaticSpectrumAnalyzer.bmp")]
-    [Designer("Zalveria.Signal.StaticSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
+    [Designer("Zalveria.Signal.StaticSpectrumAnalyzerEditor,Zalveria")]
     public partial class TStaticSpectrumAnalyzer : TSpectrum
     {
         #region Fields Declarations

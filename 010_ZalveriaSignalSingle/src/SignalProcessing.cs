@@ -14,7 +14,7 @@ namespace Zalveria.Signal.Single
     [DesignerCategory("Component"),
     TUnitName("Zalveria.Signal.Single.SignalProcessing"),
     ToolboxBitmap(typeof(TSignalGenerator), "TSignalGenerator.bmp"),
-    Designer("Zalveria.Signal.SignalGeneratorEditor,Zalveria.Signal.Editors.dll")]
+    Designer("Zalveria.Signal.SignalGeneratorEditor,Zalveria")]
     public class TSignalGenerator : TSignal
     {
         internal TFuncSignalRecord[] records = new TFuncSignalRecord[21];
@@ -928,9 +928,10 @@ namespace Zalveria.Signal.Single
         public override void LoadFromStream(global::System.IO.Stream Stream)
         {
             // The template selection is cleared before base.LoadFromStream restores the saved
-            // state.
+            // state; the loaded template is prepared again at the next update.
             this.Sounds.TemplateIndex = -1;
             base.LoadFromStream(Stream);
+            this.Prepared = false;
         }
 
         [Category("Behavior"),

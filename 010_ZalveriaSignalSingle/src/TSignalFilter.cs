@@ -12,7 +12,7 @@ using Zalveria.Signal.Single.Units;
 
 namespace Zalveria.Signal.Single {
     [DesignerCategory("Component"), TUnitName("Zalveria.Signal.Single.SignalProcessing")]
-    [ToolboxBitmap(typeof(TSignalFilter), "TSignalFilter.bmp"), Designer("Zalveria.Signal.SignalFilterEditor,Zalveria.Signal.Editors.dll")]
+    [ToolboxBitmap(typeof(TSignalFilter), "TSignalFilter.bmp"), Designer("Zalveria.Signal.SignalFilterEditor,Zalveria")]
     public class TSignalFilter : TSignal {
         internal int FFirLength;
         internal float FStopBandAtt;

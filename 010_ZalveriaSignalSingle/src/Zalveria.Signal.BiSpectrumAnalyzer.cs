@@ -498,7 +498,7 @@ namespace Zalveria.Signal.Single
 	}
 
 	[TUnitName("Zalveria.Signal.Single.SignalAnalysis")]
-	[Designer("Zalveria.Signal.BiSpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.BiSpectrumAnalyzerEditor,Zalveria")]
 	[System.Drawing.ToolboxBitmap(typeof(TBiSpectrumAnalyzer), "TBiSpectrumAnalyzer.bmp")]
 	[DesignerCategory("Component")]
 	public partial class TBiSpectrumAnalyzer : TSpectrumAnalyzer

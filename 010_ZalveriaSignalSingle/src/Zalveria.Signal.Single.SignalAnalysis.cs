@@ -18,7 +18,7 @@ namespace Zalveria.Signal.Single
 	/// <summary>
 	///  Computes the power or amplitude spectrum of a signal. Peaks in the spectrum can be detected and analyzed.
 	/// </summary>
-	[Designer("Zalveria.Signal.SpectrumAnalyzerEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SpectrumAnalyzerEditor,Zalveria")]
 	public partial class TSpectrumAnalyzer : TCustomSpectrumAnalyzer
 	{
         /// <summary>

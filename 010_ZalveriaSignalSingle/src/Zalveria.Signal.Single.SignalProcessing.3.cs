@@ -133,7 +133,7 @@ namespace Zalveria.Signal.Single
     [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
     [ToolboxBitmap(typeof(TSignalFilterList), "TSignalFilterList.bmp")]
     [DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-    [Designer("Zalveria.Signal.SignalFilterListEditor,Zalveria.Signal.Editors.dll")]
+    [Designer("Zalveria.Signal.SignalFilterListEditor,Zalveria")]
     [DesignerCategory("Component")]
     [ToolboxItem(true)]
     public partial class TSignalFilterList : TSignalList
@@ -233,7 +233,7 @@ namespace Zalveria.Signal.Single
     [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
     [ToolboxBitmap(typeof(TSignalGeneratorList), "TSignalGeneratorList.bmp")]
     [DesignerSerializer(typeof(ZalveriaControlSerializer), typeof(CodeDomSerializer))]
-    [Designer("Zalveria.Signal.SignalGeneratorListEditor,Zalveria.Signal.Editors.dll")]
+    [Designer("Zalveria.Signal.SignalGeneratorListEditor,Zalveria")]
     [DesignerCategory("Component")]
     [ToolboxItem(true)]
     public partial class TSignalGeneratorList : TSignalList

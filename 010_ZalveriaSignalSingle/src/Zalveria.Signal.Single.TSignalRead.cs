@@ -11,7 +11,7 @@ using static Zalveria.Math.Single.Units.Math387;
 namespace Zalveria.Signal.Single;
 
 /// <summary>Reads a signal file into Data.</summary>
-[Designer("Zalveria.Signal.SignalReadEditor,Zalveria.Signal.Editors.dll"), DesignerCategory("Component"), ToolboxBitmap(typeof(TSignalRead), "TSignalRead.bmp"), ToolboxItem(true)]
+[Designer("Zalveria.Signal.SignalReadEditor,Zalveria"), DesignerCategory("Component"), ToolboxBitmap(typeof(TSignalRead), "TSignalRead.bmp"), ToolboxItem(true)]
 public partial class TSignalRead : TFileStorage {
   internal long fFileSize;
   internal int PrevRecordNumber, FNumberOfRecords;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Zalveria.Math.Single.Units;
 
@@ -11,7 +12,8 @@ namespace Zalveria.Math.Single
     /// The component's name, editor state, reference list and its settings in streams and template
     /// files. SaveToStream writes an int32 byte count and then UTF-8 text: the class name on the first
     /// line, then one "Name=Value" line (value escaped as in a URI) for every browsable, writable
-    /// property of a primitive, enum or string type. LoadFromStream sets the properties it knows back.
+    /// property of a primitive, enum or string type, also of the parts serialized by content (see
+    /// WriteSettings). LoadFromStream sets the properties it knows back.
     /// </summary>
     public partial class TMtxComponent
     {
@@ -57,13 +59,49 @@ namespace Zalveria.Math.Single
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string));
         }
 
+        /// <summary>
+        /// A part of the component streamed with it: a browsable property serialized by content
+        /// whose value is not a component of its own (e.g. a generator's templates, an analyzer's peak settings).
+        /// </summary>
+        private static bool Nested(PropertyDescriptor p)
+        {
+            return p.IsBrowsable && p.SerializationVisibility == DesignerSerializationVisibility.Content && !typeof(IComponent).IsAssignableFrom(p.PropertyType);
+        }
+
+        /// <summary>The part's own SaveToStream or LoadFromStream(Stream) method; null when it has none.</summary>
+        private static MethodInfo StreamMethod(object Part, string Name)
+        {
+            Type t = Part.GetType();
+            return t.GetMethod("SaveToStream", new[] { typeof(Stream) }) != null ? t.GetMethod(Name, new[] { typeof(Stream) }) : null;
+        }
+
+        /// <summary>
+        /// Appends the "Name=Value" lines of Obj's settings. A part that streams itself is written as
+        /// one line holding its stream in base 64; the settings of another part follow under "Part.".
+        /// </summary>
+        private static void WriteSettings(StringBuilder sb, object Obj, string Prefix, int Depth)
+        {
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(Obj))
+            {
+                object v = Streamed(p) || Nested(p) ? p.GetValue(Obj) : null;
+                if (Streamed(p))
+                    sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(v) ?? "")).Append('\n');
+                else if (v != null && StreamMethod(v, "SaveToStream") != null)
+                    using (MemoryStream m = new MemoryStream())
+                    {
+                        StreamMethod(v, "SaveToStream").Invoke(v, new object[] { m });
+                        sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(Convert.ToBase64String(m.ToArray()))).Append('\n');
+                    }
+                else if (v != null && Depth < 4)
+                    WriteSettings(sb, v, Prefix + p.Name + ".", Depth + 1);
+            }
+        }
+
         /// <summary>Writes the settings (see the class summary).</summary>
         public virtual void SaveToStream(Stream Stream)
         {
             StringBuilder sb = new StringBuilder(GetType().Name).Append('\n');
-            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this))
-                if (Streamed(p))
-                    sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(this)) ?? "")).Append('\n');
+            WriteSettings(sb, this, "", 0);
             byte[] b = Encoding.UTF8.GetBytes(sb.ToString());
             Stream.Write(BitConverter.GetBytes(b.Length), 0, 4);
             Stream.Write(b, 0, b.Length);
@@ -79,13 +117,22 @@ namespace Zalveria.Math.Single
             if (len < 0 || Stream.Read(b, 0, len) != len) Math387.ERaise("LoadFromStream: the settings are cut short");
             string[] lines = Encoding.UTF8.GetString(b).Split('\n');
             if (lines[0] != GetType().Name) Math387.ERaise("Data format type missmatch: " + lines[0] + " <> " + GetType().Name);
-            PropertyDescriptorCollection props = TypeDescriptor.GetProperties(this);
             for (int i = 1; i < lines.Length; i++)
             {
                 int k = lines[i].IndexOf('=');
                 if (k < 0) continue;
-                PropertyDescriptor p = props[lines[i].Substring(0, k)];
-                if (p != null && Streamed(p)) p.SetValue(this, p.Converter.ConvertFromInvariantString(Uri.UnescapeDataString(lines[i].Substring(k + 1))));
+                string[] path = lines[i].Substring(0, k).Split('.');
+                string value = Uri.UnescapeDataString(lines[i].Substring(k + 1));
+                object target = this;
+                PropertyDescriptor p = TypeDescriptor.GetProperties(this)[path[0]];
+                for (int j = 1; j < path.Length && p != null; j++)
+                {
+                    target = Nested(p) ? p.GetValue(target) : null;
+                    p = target != null ? TypeDescriptor.GetProperties(target)[path[j]] : null;
+                }
+                if (p != null && Streamed(p)) p.SetValue(target, p.Converter.ConvertFromInvariantString(value));
+                else if (p != null && Nested(p) && p.GetValue(target) != null && StreamMethod(p.GetValue(target), "LoadFromStream") != null)
+                    StreamMethod(p.GetValue(target), "LoadFromStream").Invoke(p.GetValue(target), new object[] { new MemoryStream(Convert.FromBase64String(value)) });
             }
         }
 
