@@ -196,7 +196,7 @@ namespace Zalveria.Signal
 		{
 			if ( !Disposed_ )
 			{
-				if ( EditorForm != null )
+				if ( disposing && EditorForm != null )
 				{
 					EditorForm.Dispose();
 				}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Zalveria.Math.Single;
 using Zalveria.Signal.Single;
@@ -119,34 +118,6 @@ namespace Zalveria.Signal
             OnParameterUpdate?.Invoke(SG, EventArgs.Empty);
             SG.ParamUpdate(this);
         }
-
-        /// <summary>Shows only the named properties of an object (a page with part of a component's settings).</summary>
-        protected class PropertySubset : CustomTypeDescriptor
-        {
-            private readonly object owner;
-            private readonly string[] names;
-
-            public PropertySubset(object Owner, params string[] Names) : base(TypeDescriptor.GetProvider(Owner).GetTypeDescriptor(Owner))
-            {
-                owner = Owner;
-                names = Names;
-            }
-
-            public override PropertyDescriptorCollection GetProperties()
-            {
-                return GetProperties(null);
-            }
-
-            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
-            {
-                return new PropertyDescriptorCollection(base.GetProperties(attributes).Cast<PropertyDescriptor>().Where(p => names.Contains(p.Name)).ToArray());
-            }
-
-            public override object GetPropertyOwner(PropertyDescriptor pd)
-            {
-                return owner;
-            }
-        }
     }
 
     /// <summary>Editor of a TSignalFilter (SignalFilterDialog).</summary>
@@ -192,12 +163,26 @@ namespace Zalveria.Signal
             if (BasicPageVisible) list.Add(new KeyValuePair<string, object>("Basic", s));
             if (AveragingPageVisible && a != null) list.Add(new KeyValuePair<string, object>("Averaging", a.Stats));
             if (OrderPageVisible) list.Add(new KeyValuePair<string, object>("Order", s.Peaks.NormalizedFreq));
-            if (PhasePageVisible) list.Add(new KeyValuePair<string, object>("Phase", new PropertySubset(s, "PhaseMode", "PhaseUnits", "PhaseRange", "UnwrapPhase", "RunningPhase")));
+            if (PhasePageVisible && a != null) list.Add(new KeyValuePair<string, object>("Phase", new PhaseSettings(a)));
             if (PeaksPageVisible) list.Add(new KeyValuePair<string, object>("Peaks", s.Peaks));
             if (InfoPageVisible) list.Add(new KeyValuePair<string, object>("Info", s.Descriptor));
             if (ReportPageVisible) list.Add(new KeyValuePair<string, object>("Report", s.Report));
             if (BandsPageVisible) list.Add(new KeyValuePair<string, object>("Bands", s.Bands));
             return list;
+        }
+
+        /// <summary>The phase settings of a spectrum analyzer (its Phase page).</summary>
+        internal class PhaseSettings
+        {
+            private readonly TSpectrumAnalyzer a;
+
+            public PhaseSettings(TSpectrumAnalyzer Analyzer) { a = Analyzer; }
+
+            public TPhaseMode PhaseMode { get { return a.PhaseMode; } set { a.PhaseMode = value; } }
+            public TPhaseUnits PhaseUnits { get { return a.PhaseUnits; } set { a.PhaseUnits = value; } }
+            public TPhaseRange PhaseRange { get { return a.PhaseRange; } set { a.PhaseRange = value; } }
+            public bool UnwrapPhase { get { return a.UnwrapPhase; } set { a.UnwrapPhase = value; } }
+            public TRunningPhase RunningPhase { get { return a.RunningPhase; } set { a.RunningPhase = value; } }
         }
     }
 
