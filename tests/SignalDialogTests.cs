@@ -243,10 +243,25 @@ public class SignalDialogTests
         Assert.Equal(TSignalWindowType.wtHanning, b.Window);
         Assert.Equal(TPeakTraceMethod.ptLargest, b.Peaks.TraceMethod);
 
-        // The editor opens again and OK keeps the edits.
-        Modal(d.ExecuteModal, On<BiSpectrumAnaForm>(null, x => { Named<ComboBox>(x, "windowBox").SelectedIndex = 2; Press(x, "OK"); }));
+        // The editor opens again and OK keeps the edits, here a new bands template with one band.
+        Modal(d.ExecuteModal,
+            On<BiSpectrumAnaForm>(null, x =>
+            {
+                Named<ComboBox>(x, "windowBox").SelectedIndex = 2;
+                Find<TabControl>(x).SelectedIndex = 2;
+                x.BeginInvoke((Action)(() => Press(x, "New")));
+            }),
+            On<Form>("New template:", f => { Find<TextBox>(f).Text = "Octaves"; Press(f, "OK"); }),
+            On<BiSpectrumAnaForm>(null, x =>
+            {
+                Press(x, "Add band");
+                Assert.Single(Find<SignalGridView>(x).Items);
+                Press(x, "OK");
+            }));
         Assert.Equal(TSignalWindowType.wtHamming, b.Window);
         Assert.False(b.EditorActive);
+        Assert.Equal("Octaves", b.Bands.Templates.get_Strings(0));
+        Assert.Equal(1, b.Bands.Template.Count);
     }
 
     // ---- D4: the template-line grid and the settings files ----
