@@ -12,9 +12,9 @@ namespace Zalveria.Signal
     /// Editor form of a signal component: pages with a property grid each, on the component or on
     /// one of its parts, with OK, Cancel, Update and an Options menu (Live, Continuous, Stay on top).
     /// Changes go straight into the component; in Live mode each one raises OnParameterUpdate and
-    /// recomputes it, otherwise Update recomputes it. Cancel restores the settings the component
-    /// had when UpdateEditor made the backup. Closing ends the editor session (EditorActive) and
-    /// recomputes the component.
+    /// the component's ParamUpdate, otherwise Update calls ParamUpdate. Cancel restores the settings
+    /// the component had when UpdateEditor made the backup. Closing ends the editor session
+    /// (EditorActive), raises OnParameterUpdate and calls ParamUpdate.
     /// </summary>
     public class SignalEditorForm : Form
     {
