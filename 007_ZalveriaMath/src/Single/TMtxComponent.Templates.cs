@@ -12,7 +12,8 @@ namespace Zalveria.Math.Single
     /// The component's name, editor state, reference list and its settings in streams and template
     /// files. SaveToStream writes an int32 byte count and then UTF-8 text: the class name on the first
     /// line, then one "Name=Value" line (value escaped as in a URI) for every browsable, writable
-    /// property of a primitive, enum or string type. LoadFromStream sets the properties it knows back.
+    /// property of a primitive, enum or string type, and of the content parts (see SaveToStream).
+    /// LoadFromStream sets the properties it knows back.
     /// </summary>
     public partial class TMtxComponent
     {
@@ -69,19 +70,40 @@ namespace Zalveria.Math.Single
                 ? p.PropertyType.GetMethod(Name, new[] { typeof(Stream) }) : null;
         }
 
-        /// <summary>Writes the settings (see the class summary); a streamed content object is written as its bytes in base 64.</summary>
+        /// <summary>
+        /// Another browsable content part, one that does not stream itself and is not a component of
+        /// its own (e.g. an analyzer's peak, report or averaging settings): its settings are written
+        /// under "Part.", as a part of the component.
+        /// </summary>
+        private static bool ContentPart(PropertyDescriptor p)
+        {
+            return p.IsBrowsable && p.SerializationVisibility == DesignerSerializationVisibility.Content
+                && ContentStream(p, "SaveToStream") == null && !typeof(IComponent).IsAssignableFrom(p.PropertyType);
+        }
+
+        private static void WriteSettings(StringBuilder sb, object Obj, string Prefix, int Depth)
+        {
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(Obj))
+                if (Streamed(p))
+                    sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(Obj)) ?? "")).Append('\n');
+                else if (ContentStream(p, "SaveToStream") != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(Obj) != null)
+                    using (MemoryStream m = new MemoryStream())
+                    {
+                        ContentStream(p, "SaveToStream").Invoke(p.GetValue(Obj), new object[] { m });
+                        sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(Convert.ToBase64String(m.ToArray()))).Append('\n');
+                    }
+                else if (ContentPart(p) && Depth < 4 && p.GetValue(Obj) != null)
+                    WriteSettings(sb, p.GetValue(Obj), Prefix + p.Name + ".", Depth + 1);
+        }
+
+        /// <summary>
+        /// Writes the settings (see the class summary); a streamed content object is written as its
+        /// bytes in base 64, the settings of another content part under "Part.".
+        /// </summary>
         public virtual void SaveToStream(Stream Stream)
         {
             StringBuilder sb = new StringBuilder(GetType().Name).Append('\n');
-            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this))
-                if (Streamed(p))
-                    sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(this)) ?? "")).Append('\n');
-                else if (ContentStream(p, "SaveToStream") != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(this) != null)
-                    using (MemoryStream m = new MemoryStream())
-                    {
-                        ContentStream(p, "SaveToStream").Invoke(p.GetValue(this), new object[] { m });
-                        sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(Convert.ToBase64String(m.ToArray()))).Append('\n');
-                    }
+            WriteSettings(sb, this, "", 0);
             byte[] b = Encoding.UTF8.GetBytes(sb.ToString());
             Stream.Write(BitConverter.GetBytes(b.Length), 0, 4);
             Stream.Write(b, 0, b.Length);
@@ -102,11 +124,18 @@ namespace Zalveria.Math.Single
             {
                 int k = lines[i].IndexOf('=');
                 if (k < 0) continue;
-                PropertyDescriptor p = props[lines[i].Substring(0, k)];
-                if (p != null && Streamed(p)) p.SetValue(this, p.Converter.ConvertFromInvariantString(Uri.UnescapeDataString(lines[i].Substring(k + 1))));
-                else if (p != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(this) != null)
+                string[] path = lines[i].Substring(0, k).Split('.');
+                object target = this;
+                PropertyDescriptor p = props[path[0]];
+                for (int j = 1; j < path.Length && p != null; j++)
+                {
+                    target = ContentPart(p) ? p.GetValue(target) : null;
+                    p = target != null ? TypeDescriptor.GetProperties(target)[path[j]] : null;
+                }
+                if (p != null && Streamed(p)) p.SetValue(target, p.Converter.ConvertFromInvariantString(Uri.UnescapeDataString(lines[i].Substring(k + 1))));
+                else if (p != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(target) != null)
                     using (MemoryStream m = new MemoryStream(Convert.FromBase64String(Uri.UnescapeDataString(lines[i].Substring(k + 1)))))
-                        ContentStream(p, "LoadFromStream").Invoke(p.GetValue(this), new object[] { m });
+                        ContentStream(p, "LoadFromStream").Invoke(p.GetValue(target), new object[] { m });
             }
         }
 
