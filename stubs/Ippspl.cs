@@ -1,5 +1,5 @@
 // Stand-in for the Ippspl import unit of the Intel Integrated Performance Primitives signal library
-// (ipps.dll), which no DllImport of the project declares: the one routine the project calls.
+// (ipps.dll), which no DllImport of the project declares: the routines the project calls.
 using System;
 using System.Runtime.InteropServices;
 
@@ -12,6 +12,14 @@ namespace Zalveria.Math.Single.Units
         {
             byte[] buffer = new byte[len];
             Marshal.Copy(pSrc + srcIndex, buffer, 0, len);
+            Marshal.Copy(buffer, 0, pDst + dstIndex, len);
+        }
+
+        /// <summary>Sets len bytes from pDst + dstIndex to val.</summary>
+        public static void ippsSet_8u_p(byte val, IntPtr pDst, int dstIndex, int len)
+        {
+            byte[] buffer = new byte[len];
+            if (val != 0) for (int i = 0; i < len; i++) buffer[i] = val;
             Marshal.Copy(buffer, 0, pDst + dstIndex, len);
         }
     }

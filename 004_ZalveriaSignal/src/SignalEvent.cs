@@ -1,4 +1,4 @@
-using Zalveria.Math;
+using Zalveria.Math.Single;
 
 namespace Zalveria.Signal
 {

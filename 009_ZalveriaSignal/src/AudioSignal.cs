@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Zalveria.Math;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Units = Zalveria.Math.Units;
+using Units = Zalveria.Math.Single.Units;
 
 namespace Zalveria.Signal
 {
@@ -151,7 +152,7 @@ namespace Zalveria.Signal
 			FRequestedBufferSize = 8192;
 			FWaveDevice = -1;
 			ErrorMessage = "";
-			ATimeSignal = new TSignal(null);
+			ATimeSignal = new TSignal((System.ComponentModel.Component)null);
 			GetAllowed = false;
 
 			FWaveFmtEx.Format.wFormatTag = AudioSignalFunctions.WAVE_FORMAT_PCM;
@@ -387,15 +388,15 @@ namespace Zalveria.Signal
 				throw new Exception("MultiplexedSignal.Length mod ChannelCount <> 0");
 			InternalMonitorData(MultiplexedSignal.Data);
 			MultiplexedSignal.SamplingFrequency = this.SamplingFrequency;
-			if (OnDisplayUpdate != null && EditorActive)
-				this.OnDisplayUpdate(this);
+			if (FOnDisplayUpdate != null && EditorActive)
+				this.FOnDisplayUpdate(this);
 		}
 
 		public virtual void MonitorData(TSignal SignalLeft, TSignal SignalRight)
 		{
 			Mark();
-			Zalveria.Math.TVec lData;
-			Zalveria.Math.Units.MtxVec.CreateIt(out lData);
+			Zalveria.Math.Single.TVec lData;
+			Zalveria.Math.Single.Units.MtxVec.CreateIt(out lData);
 			try
 			{
 				int lLen = 0;
@@ -420,10 +421,10 @@ namespace Zalveria.Signal
 			}
 			finally
 			{
-				Zalveria.Math.Units.MtxVec.FreeIt(ref lData);
+				Zalveria.Math.Single.Units.MtxVec.FreeIt(ref lData);
 			}
-			if (this.OnDisplayUpdate != null && EditorActive)
-                this.OnDisplayUpdate(this);
+			if (this.FOnDisplayUpdate != null && EditorActive)
+                this.FOnDisplayUpdate(this);
 		}
 
 		/// <summary>
@@ -599,7 +600,7 @@ namespace Zalveria.Signal
 			}
 		}
 
-		protected override void SetSamplingFrequency(double Value)
+		protected override void SetSamplingFrequency(float Value)
 		{
 			if (this.SamplingFrequency != Value)
 			{
@@ -616,7 +617,7 @@ namespace Zalveria.Signal
 
 		public abstract int ElapsedSamples();
 
-		protected abstract void InternalMonitorData(Zalveria.Math.TVec MData);
+		protected abstract void InternalMonitorData(Zalveria.Math.Single.TVec MData);
 
 		protected void FireOnStop(object sender)
 		{

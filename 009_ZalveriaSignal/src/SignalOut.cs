@@ -1,11 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Zalveria.Math;
+using Zalveria.Math.Single;
+using Zalveria.Signal.Single;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using Units = Zalveria.Math.Units;
+using Units = Zalveria.Math.Single.Units;
 
 
 namespace Zalveria.Signal
@@ -122,7 +123,7 @@ namespace Zalveria.Signal
             this.Input.Pull();
             // Pulls until the chain stops waiting, so the result is data, terminated or another
             // final state.
-            while (this.Input.PipeState == TPipeState.tpsWaiting)
+            while (this.Input.PipeState == TPipeState.pipeStream)
             {
                 this.Input.Pull();
             }
@@ -142,7 +143,7 @@ namespace Zalveria.Signal
 
 		internal TPipeState DoPull()
 		{
-			while(this.PipeState == TPipeState.tpsWaiting)
+			while(this.PipeState == TPipeState.pipeStream)
 			{
 				this.Pull();
 			}
@@ -193,14 +194,14 @@ namespace Zalveria.Signal
 			}
 			else
 				lRes = 0;
-            return Units.Math387.Max(lRes, 0.0);
+            return System.Math.Max(lRes, 0.0);
 		}
 
 		/// <summary>
 		/// Rebuilds what is now playing from the queued buffers, starting at the current position
 		/// within the oldest queued buffer.
 		/// </summary>
-		protected override void InternalMonitorData(Zalveria.Math.TVec MData)
+		protected override void InternalMonitorData(Zalveria.Math.Single.TVec MData)
         {
             // With fewer than two buffers queued, no complete played buffer is available to read
             // from.
@@ -270,7 +271,7 @@ namespace Zalveria.Signal
 
         protected override TPipeState InternalUpdate()
         {
-            TPipeState lRes = TPipeState.tpsData;
+            TPipeState lRes = TPipeState.pipeOK;
             if (!this.GetAllowed)
                 throw new Exception("Buffer not ready!");
             // Input length is in samples; GetSize is in bytes.
@@ -343,16 +344,16 @@ namespace Zalveria.Signal
 				{
 					// The first block is already in Input, so it is only converted, not pulled
 					// again.
-					if ((FirstPullResult == TPipeState.tpsTerminated) || (FirstPullResult == TPipeState.tpsData))
+					if ((FirstPullResult == TPipeState.pipeEnd) || (FirstPullResult == TPipeState.pipeOK))
 						base.Update();
-					lRes = (PipeState == TPipeState.tpsData) || (PipeState == TPipeState.tpsTerminated);
+					lRes = (PipeState == TPipeState.pipeOK) || (PipeState == TPipeState.pipeEnd);
 					FirstPull = false;
 				}
 				else
 				{
 					this.Pull();// Pull for not critical signals, such as LogSignal
 					this.DoPull();
-					lRes = (PipeState == TPipeState.tpsData) || (PipeState == TPipeState.tpsTerminated);
+					lRes = (PipeState == TPipeState.pipeOK) || (PipeState == TPipeState.pipeEnd);
 				}
 				FActive = lRes;
 				int lSmp = Input.Length / FWaveFmtEx.Format.nChannels;
@@ -389,9 +390,9 @@ namespace Zalveria.Signal
 			bool lRes;
 			try
 			{
-                // Device notifications go to FWindow as messages; the window handle is passed as a
-                // 32-bit value.
-                uint result = AudioSignalFunctions.waveOutOpen(ref this.WaveHandle, (uint)FWaveDevice, ref this.FWaveFmtEx, (uint)(int)FWindow.Handle, 0, 0x10002u /* CALLBACK_WINDOW | WAVE_ALLOWSYNC */);
+                // Device notifications go to FWindow's callback, which hands them to the window's
+                // thread.
+                uint result = AudioSignalFunctions.waveOutOpen(ref this.WaveHandle, (uint)FWaveDevice, ref this.FWaveFmtEx, FWindow.Callback, IntPtr.Zero, 0x30002u /* CALLBACK_FUNCTION | WAVE_ALLOWSYNC */);
 				if (result != AudioSignalFunctions.MMSYSERR_NOERROR)
                     Units.Math387.ERaise(AudioSignalFunctions.AWaveOutGetErrorText((int)result));
 
