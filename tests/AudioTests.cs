@@ -69,4 +69,159 @@ public class AudioTests
             o.Dispose();
         }
     }
+
+    [Fact]
+    public void D6_SignalInRecordsBlocksAndFeedsADownstreamPull()
+    {
+        SignalIn r = new SignalIn { ChannelCount = 2, SamplingFrequency = 11025, Length = 2048, AutoPull = false, MonitorAggressiveness = 0 };
+        TSignalDemux right = new TSignalDemux { Channel = 1, Input = r };
+        int starts = 0, stops = 0;
+        r.OnStart += delegate { starts++; };
+        r.OnStop += delegate { stops++; };
+        try
+        {
+            Assert.True(r.Start());
+            Assert.Equal(1, starts);
+            Assert.Equal(TPipeState.pipeStream, right.Pull());  // nothing recorded yet
+            Pump(() => r.ProcessedBuffers == 4);  // the stand-in records all four buffers at once
+            Assert.Equal(0, r.QueuedBuffers);
+
+            Assert.Equal(TPipeState.pipeOK, right.Pull());
+            Assert.Equal(2048, r.Length);
+            Assert.Equal(2, r.ChannelCount);
+            Assert.Equal(11025f, r.SamplingFrequency);
+            Assert.Equal(0f, r.Data.Max());  // silence
+            Assert.Equal(0f, r.Data.Min());
+            Assert.Equal(1024, right.Length);
+            Assert.Equal(11025f, right.SamplingFrequency);
+
+            // the block taken went back to the device, which recorded it again
+            Assert.Equal(5, r.FilledBuffers);
+            Pump(() => r.ProcessedBuffers == 5);
+            Assert.Equal(5 * 1024, r.ElapsedSamples());
+
+            r.StopGracefully();  // nothing is left at the device: it closes at once
+            Assert.Equal(1, stops);
+            Assert.False(r.Active);
+            Assert.Equal(TPipeState.pipeOK, r.Pull());  // an inactive component does no work
+        }
+        finally
+        {
+            r.Dispose();
+        }
+    }
+
+    [Fact]
+    public void SignalInWithAutoPullUpdatesOnEachBufferUntilItsHandlerStopsIt()
+    {
+        SignalIn r = new SignalIn { SamplingFrequency = 8000, Length = 512 };
+        int updates = 0, ready = 0, stops = 0;
+        r.OnAfterUpdate += delegate { updates++; };
+        r.OnBufferReady += delegate { return ++ready < 10; };
+        r.OnStop += delegate { stops++; };
+        try
+        {
+            r.Start();
+            Pump(() => stops == 1);
+            Assert.Equal(13, ready);  // the three buffers still at the device come back first
+            Assert.Equal(13, updates);
+            Assert.False(r.Active);
+            TSignal m = new TSignal((Component)null) { Length = 256 };
+            r.MonitorData(m);  // the newest samples taken
+            Near(8000, m.SamplingFrequency);
+            Assert.Equal(0f, m.Data.Max());
+        }
+        finally
+        {
+            r.Dispose();
+        }
+    }
+
+    /// <summary>A SignalIn whose recordings hold a sine of Period frames (phase half a frame on).</summary>
+    private class ToneIn : SignalIn
+    {
+        private long n;
+        protected override void DecodeBuffer(IntPtr BufferPointer, TVec Dst, int SrcIndex, int Index, int Len)
+        {
+            for (int i = 0; i < Len; i++, n++)
+                Dst.Values[Index + i] = (float)(1000 * Math.Sin(2 * Math.PI * (n + 0.5) / 100));
+        }
+    }
+
+    private static double Tone(int n) { return 1000 * Math.Sin(2 * Math.PI * (n + 0.5) / 100); }
+
+    [Fact]
+    public void SignalInTriggerPlacesTheBlockAroundTheEvent()
+    {
+        // Blocks of 1024 frames; the history is the block before (silence at first) and the newest.
+        ToneIn r = new ToneIn { SamplingFrequency = 8000, Length = 1024, AutoPull = false };
+        try
+        {
+            r.Trigger = TriggerType.trSingle;  // rising through 0, the block starting there
+            r.TriggerPosition = TriggerPosition.tpBefore;
+            r.Start();
+            Pump(() => r.ProcessedBuffers == 4);
+            Assert.Equal(TPipeState.pipeStream, r.Pull());  // the range searched is still silence
+            Assert.Equal(TPipeState.pipeOK, r.Pull());
+            for (int i = 0; i < 1024; i += 97) Near(Tone(100 + i), r.Data.Values[i], 1e-3);
+            Assert.Equal(TPipeState.pipeStream, r.Pull());  // fired once
+            r.Trigger = TriggerType.trSingle;  // armed again
+            Assert.Equal(TPipeState.pipeOK, r.Pull());
+            Near(Tone(2100), r.Data.Values[0], 1e-3);  // the next rising crossing after frame 2048
+            r.StopAtOnce();
+
+            r.TriggerPosition = TriggerPosition.tpAfter;  // the trigger point is the last frame
+            r.Start();
+            Pump(() => r.ProcessedBuffers == 4);
+            Assert.Equal(TPipeState.pipeOK, r.Pull());
+            Assert.True(r.Data.Values[1022] < 0 && r.Data.Values[1023] > 0);
+            Assert.Equal(0f, r.Data.Values[0]);  // silence before the first block
+            r.StopAtOnce();
+
+            r.Trigger = TriggerType.trAuto;  // a level never reached: the block as recorded
+            r.TriggerLevel = 2000;
+            r.TriggerMode = TriggerMode.trAboveBelow;
+            r.Start();
+            Pump(() => r.ProcessedBuffers == 4);
+            Assert.Equal(TPipeState.pipeOK, r.Pull());
+            Near(Tone(5 * 1024), r.Data.Values[0], 1e-3);  // the tone runs on: five blocks were taken before
+            r.StopAtOnce();
+
+            r.TriggerLevel = 500;  // the largest magnitude placed in the centre
+            r.TriggerMode = TriggerMode.trPeak;
+            r.TriggerPosition = TriggerPosition.tpCenter;
+            r.Start();
+            Pump(() => r.ProcessedBuffers == 4);
+            Assert.Equal(TPipeState.pipeOK, r.Pull());
+            Near(1000 * Math.Sin(2 * Math.PI * 24.5 / 100), Math.Abs(r.Data.Values[512]), 1e-3);
+            r.StopAtOnce();
+        }
+        finally
+        {
+            r.Dispose();
+        }
+    }
+
+    [Fact]
+    public void SoundComponentsReportADeviceTheyCannotOpen()
+    {
+        SignalOut o = new SignalOut { Input = Sine(512, 1, 1024, 8192), WaveDevice = 3 };
+        SignalIn r = new SignalIn { WaveDevice = 3 };
+        try
+        {
+            Assert.Equal("The device identifier is out of range.", Assert.ThrowsAny<Exception>(() => o.Start()).Message);
+            Assert.False(o.Active);
+            Assert.Equal("The device identifier is out of range.", Assert.ThrowsAny<Exception>(() => r.Start()).Message);
+            Assert.False(r.Active);
+            o.WaveDevice = -1;  // the mapper
+            Assert.True(o.Start());
+            o.StopAtOnce();
+            Assert.False(o.Active);
+        }
+        finally
+        {
+            o.Dispose();
+            r.Dispose();
+        }
+    }
 }
