@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Zalveria.Math.Single;
@@ -224,4 +225,78 @@ public class AudioTests
             r.Dispose();
         }
     }
+
+    [Fact]
+    public void SignalOutStopsWhenItsInputFailsOrOutgrowsTheBuffers()
+    {
+        TSignalGenerator g = Sine(512, 1000, 1024, 8192);
+        int pulls = 0, stops = 0;
+        g.OnBeforeUpdate += delegate { if (++pulls == 7) throw new InvalidOperationException("input failed"); };
+        SignalOut o = new SignalOut { Input = g };
+        o.OnStop += delegate { stops++; };
+        try
+        {
+            o.Start();
+            Pump(() => stops == 1);  // the failure closes the device instead of reaching the message loop
+            Assert.False(o.Active);
+            Assert.Equal(7, pulls);
+
+            Assert.True(o.Start());  // the device opens again
+            g.Length = 2048;  // blocks longer than the buffers sized at the start
+            Pump(() => stops == 2);
+            Assert.False(o.Active);
+        }
+        finally
+        {
+            o.Dispose();
+        }
+    }
+
+#if ZALVERIA_AUDIO // with 004's dialog classes (CustomSignalDialog, SignalEditorForm, WinformEditableEditor, SignalToolsDialogs), see README
+    [Fact]
+    public void SoundDialogsOpenTheirFormsAndClose()
+    {
+        SignalIn r = new SignalIn();
+        SignalOut o = new SignalOut();
+        SignalOutList list = new SignalOutList { Count = 2 };
+        Form shown = null;  // a form shown modally is only hidden by closing it: the test disposes it
+        try
+        {
+            // modal, from the designers' default action: Cancel restores a changed setting, OK keeps it
+            SignalInEditor ei = new SignalInEditor();
+            ei.Initialize(r);
+            MathUITests.Modal(() => ei.DoDefaultAction(), MathUITests.On<SignalInDialogForm>(null, f => { shown = f; r.NumBuffers = 6; MathUITests.Press(f, "Cancel"); }));
+            shown.Dispose();
+            Assert.Equal(4, r.NumBuffers);
+            Assert.False(r.EditorActive);
+            MathUITests.Modal(() => SignalToolsDialogs.ShowDialog(o), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; o.NumBuffers = 6; MathUITests.Press(f, "OK"); }));
+            shown.Dispose();
+            Assert.Equal(6, o.NumBuffers);
+            SignalOutListEditor el = new SignalOutListEditor { ItemIndex = 1 };
+            el.Initialize(list);
+            MathUITests.Modal(() => el.DoDefaultAction(), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; list[1].ScaleFactor = 2; MathUITests.Press(f, "OK"); }));
+            shown.Dispose();
+            Assert.Equal(2, list[1].ScaleFactor);
+
+            // modeless: an item of a list, on top; a docked input editor at the right of the screen
+            SignalOutDialog d = new SignalOutDialog { SourceList = list, SourceListIndex = 1, StayOnTop = true };
+            d.Execute();
+            SignalOutDialogForm fo = Application.OpenForms.OfType<SignalOutDialogForm>().Single();
+            Assert.True(fo.TopMost);
+            Assert.True(list[1].EditorActive);
+            fo.Close();
+            Assert.False(list[1].EditorActive);
+            SignalInDialog di = new SignalInDialog { Source = r, Docking = true };
+            di.Execute();
+            SignalInDialogForm fi = Application.OpenForms.OfType<SignalInDialogForm>().Single();
+            Assert.Equal(Screen.FromControl(fi).WorkingArea.Right, fi.Right);
+            fi.Close();
+        }
+        finally
+        {
+            r.Dispose();
+            o.Dispose();
+        }
+    }
+#endif
 }

@@ -9,6 +9,7 @@
      silence (zeros, dwBytesRecorded = its length) and marked done once the device is started.
      A CALLBACK_FUNCTION callback gets the OPEN/DONE/DATA/CLOSE messages; a window callback gets none
      (there is no window system here), so a caller sees the finished buffers by their WHDR_DONE flag.
+   A handle that is not open (never opened, or closed) is refused with MMSYSERR_INVALHANDLE.
    Strings are char* (CharSet.Ansi/Auto marshal as UTF-8 under Mono). */
 #include <fcntl.h>
 #include <stddef.h>
@@ -264,7 +265,7 @@ typedef struct {
 
 typedef void (*WAVECALLBACK)(void *h, uint32_t uMsg, uintptr_t dwInstance, uintptr_t dwParam1, uintptr_t dwParam2);
 
-typedef struct {
+typedef struct WAVEDEV {
     int input, paused, started;
     uint32_t blockAlign, rate;
     uint64_t bytes;
@@ -272,7 +273,18 @@ typedef struct {
     WAVECALLBACK callback;
     uintptr_t instance;
     WAVEHDR *queue;
+    struct WAVEDEV *nextOpen;
 } WAVEDEV;
+
+/* The open devices: a handle that is not (any more) one of them is refused, as winmm does. */
+static WAVEDEV *openDevices;
+
+static WAVEDEV *live(WAVEDEV *h)
+{
+    for (WAVEDEV *d = openDevices; d; d = d->nextOpen)
+        if (d == h) return d;
+    return NULL;
+}
 
 static void notify(WAVEDEV *d, uint32_t msg, uintptr_t p1)
 {
@@ -324,6 +336,8 @@ static uint32_t openDevice(void **ph, uint32_t uDeviceID, const WAVEFORMATEX *fm
     d->flags = fdwOpen;
     d->callback = (WAVECALLBACK)dwCallback;
     d->instance = dwInstance;
+    d->nextOpen = openDevices;
+    openDevices = d;
     *ph = d;
     notify(d, input ? WIM_OPEN : WOM_OPEN, 0);
     return MMSYSERR_NOERROR;
@@ -334,6 +348,9 @@ static uint32_t closeDevice(WAVEDEV *d)
     if (!d) return MMSYSERR_INVALHANDLE;
     if (d->queue) return WAVERR_STILLPLAYING;
     notify(d, d->input ? WIM_CLOSE : WOM_CLOSE, 0);
+    WAVEDEV **p = &openDevices;
+    while (*p != d) p = &(*p)->nextOpen;
+    *p = d->nextOpen;
     free(d);
     return MMSYSERR_NOERROR;
 }
@@ -428,14 +445,14 @@ uint32_t waveOutGetErrorText(uint32_t err, char *text, uint32_t cch) { return er
 uint32_t waveOutGetErrorTextA(uint32_t err, char *text, uint32_t cch) { return errorText(err, text, cch); }
 uint32_t waveOutOpen(void **ph, uint32_t id, const WAVEFORMATEX *fmt, uintptr_t cb, uintptr_t inst, uint32_t fl)
 { return openDevice(ph, id, fmt, cb, inst, fl, 0); }
-uint32_t waveOutClose(WAVEDEV *d) { return closeDevice(d); }
-uint32_t waveOutPrepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(d, hdr, 1); }
-uint32_t waveOutUnprepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(d, hdr, 0); }
-uint32_t waveOutWrite(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return enqueue(d, hdr); }
-uint32_t waveOutPause(WAVEDEV *d) { if (!d) return MMSYSERR_INVALHANDLE; d->paused = 1; return MMSYSERR_NOERROR; }
-uint32_t waveOutRestart(WAVEDEV *d) { if (!d) return MMSYSERR_INVALHANDLE; d->paused = 0; runQueue(d); return MMSYSERR_NOERROR; }
-uint32_t waveOutReset(WAVEDEV *d) { return resetDevice(d); }
-uint32_t waveOutGetPosition(WAVEDEV *d, MMTIME *t, uint32_t cb) { return position(d, t); }
+uint32_t waveOutClose(WAVEDEV *d) { return closeDevice(live(d)); }
+uint32_t waveOutPrepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(live(d), hdr, 1); }
+uint32_t waveOutUnprepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(live(d), hdr, 0); }
+uint32_t waveOutWrite(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return enqueue(live(d), hdr); }
+uint32_t waveOutPause(WAVEDEV *d) { d = live(d); if (!d) return MMSYSERR_INVALHANDLE; d->paused = 1; return MMSYSERR_NOERROR; }
+uint32_t waveOutRestart(WAVEDEV *d) { d = live(d); if (!d) return MMSYSERR_INVALHANDLE; d->paused = 0; runQueue(d); return MMSYSERR_NOERROR; }
+uint32_t waveOutReset(WAVEDEV *d) { return resetDevice(live(d)); }
+uint32_t waveOutGetPosition(WAVEDEV *d, MMTIME *t, uint32_t cb) { return position(live(d), t); }
 
 uint32_t waveInGetNumDevs(void) { return 1; }
 uint32_t waveInGetDevCaps(uintptr_t id, WAVECAPS *pc, uint32_t cb) { return caps(id, pc, cb, "Null wave input", 1); }
@@ -444,11 +461,11 @@ uint32_t waveInGetErrorText(uint32_t err, char *text, uint32_t cch) { return err
 uint32_t waveInGetErrorTextA(uint32_t err, char *text, uint32_t cch) { return errorText(err, text, cch); }
 uint32_t waveInOpen(void **ph, uint32_t id, const WAVEFORMATEX *fmt, uintptr_t cb, uintptr_t inst, uint32_t fl)
 { return openDevice(ph, id, fmt, cb, inst, fl, 1); }
-uint32_t waveInClose(WAVEDEV *d) { return closeDevice(d); }
-uint32_t waveInPrepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(d, hdr, 1); }
-uint32_t waveInUnprepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(d, hdr, 0); }
-uint32_t waveInAddBuffer(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return enqueue(d, hdr); }
-uint32_t waveInStart(WAVEDEV *d) { if (!d) return MMSYSERR_INVALHANDLE; d->started = 1; runQueue(d); return MMSYSERR_NOERROR; }
-uint32_t waveInStop(WAVEDEV *d) { if (!d) return MMSYSERR_INVALHANDLE; d->started = 0; return MMSYSERR_NOERROR; }
-uint32_t waveInReset(WAVEDEV *d) { return resetDevice(d); }
-uint32_t waveInGetPosition(WAVEDEV *d, MMTIME *t, uint32_t cb) { return position(d, t); }
+uint32_t waveInClose(WAVEDEV *d) { return closeDevice(live(d)); }
+uint32_t waveInPrepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(live(d), hdr, 1); }
+uint32_t waveInUnprepareHeader(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return prepare(live(d), hdr, 0); }
+uint32_t waveInAddBuffer(WAVEDEV *d, WAVEHDR *hdr, uint32_t cb) { return enqueue(live(d), hdr); }
+uint32_t waveInStart(WAVEDEV *d) { d = live(d); if (!d) return MMSYSERR_INVALHANDLE; d->started = 1; runQueue(d); return MMSYSERR_NOERROR; }
+uint32_t waveInStop(WAVEDEV *d) { d = live(d); if (!d) return MMSYSERR_INVALHANDLE; d->started = 0; return MMSYSERR_NOERROR; }
+uint32_t waveInReset(WAVEDEV *d) { return resetDevice(live(d)); }
+uint32_t waveInGetPosition(WAVEDEV *d, MMTIME *t, uint32_t cb) { return position(live(d), t); }
