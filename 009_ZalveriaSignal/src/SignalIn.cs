@@ -80,7 +80,6 @@ namespace Zalveria.Signal
 		public SignalIn(System.ComponentModel.Component AOwner)
 			: base(AOwner)
 		{
-			FTriggerLevel = 0;
 		}
 
 		public SignalIn(System.ComponentModel.IContainer Container)
