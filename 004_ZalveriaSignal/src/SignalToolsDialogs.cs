@@ -6,7 +6,6 @@ namespace Zalveria.Signal
 	/// </summary>
 	public sealed class SignalToolsDialogs
 	{
-#if ZALVERIA_AUDIO // the sound-card overloads join with 009's SignalIn/SignalOut and 004's SignalIn*/SignalOut* dialogs
     /// <summary>
 		/// Present a <see cref="SignalIn"/> editor.
     /// </summary>
@@ -43,7 +42,6 @@ namespace Zalveria.Signal
         }
       }
 
-#endif
     /// <summary>
     /// Present a <see cref="TSignalAnalyzer"/> editor.
     /// </summary>
