@@ -17,7 +17,7 @@ namespace Zalveria.Signal
 	/// recorded. With AutoPull every recorded buffer updates the component as it arrives.
 	/// With a Trigger, an update delivers a block only around a trigger event on TriggerChannel.
 	/// </summary>
-	[Designer("Zalveria.Signal.SignalInEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalInEditor,Zalveria")]
 	[ToolboxBitmap(typeof(SignalIn), "TSignalIn.bmp")]
 	[ToolboxItem(true)]
 	[DesignerCategory("Component")]

@@ -10,7 +10,7 @@ namespace Zalveria.Signal
 	/// A list of SignalIn components (one for each input device, say); a SignalInDialog can edit
 	/// its items.
 	/// </summary>
-	[Designer("Zalveria.Signal.SignalInListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalInListEditor,Zalveria")]
 	[ToolboxBitmap(typeof(SignalInList), "TSignalInList.bmp")]
 	[ToolboxItem(true)]
 	[DesignerCategory("Component")]

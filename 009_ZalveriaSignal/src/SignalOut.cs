@@ -15,7 +15,7 @@ namespace Zalveria.Signal
 	/// Output component that fills the buffer ring from Input or from OnBufferFill and plays it
 	/// through waveOut.
 	/// </summary>
-	[Designer("Zalveria.Signal.SignalOutEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalOutEditor,Zalveria")]
 	[ToolboxBitmap(typeof(SignalOut), "TSignalOut.bmp")]
 	[ToolboxItem(true)]
 	[DesignerCategory("Component")]

@@ -10,7 +10,7 @@ namespace Zalveria.Signal
 	/// A list of SignalOut components (one for each output device, say); a SignalOutDialog can edit
 	/// its items.
 	/// </summary>
-	[Designer("Zalveria.Signal.SignalOutListEditor,Zalveria.Signal.Editors.dll")]
+	[Designer("Zalveria.Signal.SignalOutListEditor,Zalveria")]
 	[ToolboxBitmap(typeof(SignalOutList), "TSignalOutList.bmp")]
 	[ToolboxItem(true)]
 	[DesignerCategory("Component")]
