@@ -242,7 +242,9 @@ namespace Zalveria.Signal.Single
 				Math387.ERaise( "Input.Length < FilterLength" );
 			}
 			// Keeps the last FilterLength samples as history for continuity across blocks. On the
-			// first block this is the zeroed buffer from PrepareFilter.
+			// first block this is the zeroed buffer from PrepareFilter; the history restarts at
+			// zero when the input turns complex or real, since it holds the input's samples.
+			if (Buffer.Complex != Input.Complex) Buffer.Size( FilterLength, Input.Complex ).SetZero();
 			Buffer.Shift( -Buffer.Length + FilterLength );
 			Buffer.Resize( FilterLength + Input.Length, false );
 			Buffer.Copy(Input.Data, 0, FilterLength, Input.Length);
@@ -279,9 +281,10 @@ namespace Zalveria.Signal.Single
 						Index = Buffer.Length - FilterLength;
 						Weight = 0f;
 					}
-					// Selects the nearest precomputed phase. Rest is then the leftover between
-					// that phase and Weight, used for linear blending.
-					ImpulseIndex = System.Convert.ToInt32( (double) this.ImpulseFactor * (double) Weight );
+					// Selects the nearest precomputed phase (0 .. ImpulseFactor-1; a weight next to 1
+					// takes the last one, whose slopes run to the next tap). Rest is then the
+					// leftover between that phase and Weight, used for linear blending.
+					ImpulseIndex = Math387.Min( System.Convert.ToInt32( (double) this.ImpulseFactor * (double) Weight ), this.ImpulseFactor - 1 );
 					Rest = (float) (Weight - Breaks.Values.get_Items( ImpulseIndex ));
 					ImpulseShift = ImpulseIndex * FilterLength;
 					// FractionalTaps = slope row * Rest, then the offset row is added below, so

@@ -10,9 +10,10 @@ namespace Zalveria.Signal.Single
     /// <summary>
     /// The counterpart of TSignalIncBuffer: it decreases the data block by Factor. Each input block
     /// is split into Factor consecutive blocks of Input.Length / Factor samples (a remainder is
-    /// dropped), and every update gives the next one. The first block of an input is reported as
-    /// pipeOK, the following ones as pipeBuffer (served from the held input), and while blocks of
-    /// the current input remain a pull does not fetch a new input block.
+    /// dropped), and every update gives the next one. As TSignalBuffer does, a block is reported as
+    /// pipeBuffer while further blocks of the held input remain (a consumer that needs more data
+    /// keeps pulling them) and the last one as pipeOK; while blocks of the current input remain a
+    /// pull does not fetch a new input block.
     /// </summary>
     [TUnitName("Zalveria.Signal.Single.SignalProcessing")]
     public partial class TSignalDecBuffer : TSignal
@@ -53,7 +54,7 @@ namespace Zalveria.Signal.Single
             int len = Input.Length / FFactor;
             Data.Size(len, Input.Complex);
             if (len > 0) Data.Copy(Input.Data, FBlockIndex * len, 0, len);
-            TPipeState result = FBlockIndex == 0 ? TPipeState.pipeOK : TPipeState.pipeBuffer;
+            TPipeState result = FBlockIndex < FFactor - 1 ? TPipeState.pipeBuffer : TPipeState.pipeOK;
             FBlockIndex++;
             if (FBlockIndex >= FFactor) FBlockIndex = 0;
             return result;

@@ -213,9 +213,9 @@ namespace Zalveria.Signal.Single {
                         wT = BLSample.ResampleFactor * 2f;
                         tP = FTransBW / 2f;
                         fC = 0.5f - tP;
-                        // A bandpass with edges 0.25 and 0.75 and gain 2 is used for the
-                        // intermediate UpSample stages.
-                        OptimalFir.RemezImpulse(UpSample.FirTaps, new float[] { 0.25f, 0.75f }, FRipple, TFilterType.ftBandPass, 1f, 2f, true);
+                        // The half-band lowpass (edges 0.25 and 0.75 at a rate of 2) is used for
+                        // the intermediate UpSample stages.
+                        OptimalFir.RemezImpulse(UpSample.FirTaps, new float[] { 0.25f, 0.75f }, FRipple, TFilterType.ftLowPass, 1f, 2f, true);
                         // When BLSample's ratio is above 1, the final stage reuses the same taps.
                         // Otherwise a Kaiser lowpass is designed with its transition capped at
                         // 0.08, to suppress images.
@@ -282,7 +282,7 @@ namespace Zalveria.Signal.Single {
                     DownSample.LastStageFilterOnly = true;
                     DownSample.ScaleFactor = 1f;
                     DownSample.Factor = Math387.SmallestExp2(k);
-                    OptimalFir.RemezImpulse(DownSample.FirTaps, new float[] { 0.25f, 0.75f }, FRipple, TFilterType.ftBandPass, 1f, 2f, true);
+                    OptimalFir.RemezImpulse(DownSample.FirTaps, new float[] { 0.25f, 0.75f }, FRipple, TFilterType.ftLowPass, 1f, 2f, true);
                     BLSample.ResampleFactor = DownSample.Factor * Factor * 0.5f;
                     BLSample.Ripple = FRipple;
                     BLSample.ScaleFactor = FScaleFactor;

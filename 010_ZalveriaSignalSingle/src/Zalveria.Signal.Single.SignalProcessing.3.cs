@@ -602,9 +602,8 @@ namespace Zalveria.Signal.Single
             __result = TPipeState.pipeOK;
             if (FMaxBufferSize > 0)
             {
-                // A block at least as long as MaxBufferLength replaces the whole buffer: only the
-                // range is reset to MaxBufferLength samples here, and Input data is not copied in
-                // this branch.
+                // A block at least as long as MaxBufferLength replaces the whole buffer with its
+                // newest MaxBufferLength samples.
                 if (Input.Length >= MaxBufferLength)
                 {
                     Data.EnableSubrange();
@@ -615,6 +614,7 @@ namespace Zalveria.Signal.Single
                     Data.Resize(FActualBufferSize, false);
                     Data.SetSubRange(0, MaxBufferLength);
                     Data.DisableSubrange();
+                    Data.Copy(Input.Data, Input.Length - MaxBufferLength, 0, MaxBufferLength);
                 }
                 else
                 {

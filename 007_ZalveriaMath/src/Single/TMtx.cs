@@ -122,6 +122,9 @@ namespace Zalveria.Math.Single
         public override TMtxVec Size(TMtxVecBase Src, bool AComplex)
         {
             if (Src is TMtx m) return Size(m.Rows, m.Cols, AComplex);
+            // A vector of as many elements keeps the shape set before (Size(r, c) then an
+            // element-wise operation or Copy of vectors), as the resampler and writers expect.
+            if (FRows * FCols == Src.Length) return Size(FRows, FCols, AComplex);
             return Size(Src.Length, 1, AComplex);
         }
 

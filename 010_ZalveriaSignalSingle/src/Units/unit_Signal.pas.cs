@@ -375,11 +375,8 @@ namespace Zalveria.Signal.Single.Units
         Dst.Copy(Buffer, State.ReadPosition, 0, SampPart);
         Dst.Copy(Buffer, 0, SampPart, Dst.Length - SampPart);
       }
-      // Monitoring passes 0 here, so DataLen stays unchanged. Reading consumes ForwardStep
-      // samples, and the count never drops below 0.
-      State.DataLen = Max(State.DataLen - ForwardStep, 0);
-      // Underrun is checked against the gap between the read position and the write position, and
-      // it stays set once raised.
+      // Underrun is checked against the gap between the read position and the write position
+      // before the read, and it stays set once raised.
       if (!State.BufferUnderrun)
       {
         var WrPos = WritePositionCircularBuffer(State);
@@ -393,6 +390,9 @@ namespace Zalveria.Signal.Single.Units
           State.BufferUnderrun = Dst.Length > SampPart;
         }
       }
+      // Monitoring passes 0 here, so DataLen stays unchanged. Reading consumes ForwardStep
+      // samples, and the count never drops below 0.
+      State.DataLen = Max(State.DataLen - ForwardStep, 0);
     }
 
     ///<summary> Monitors circular buffer. Read pointer remains unchanged. Mode = 0 Monitor from start, Mode =
