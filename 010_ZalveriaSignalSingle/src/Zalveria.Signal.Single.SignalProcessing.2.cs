@@ -92,7 +92,7 @@ namespace Zalveria.Signal.Single {
             if (Math387.Bigger(Factor, 1f, EpsR)) {
                 k = (int)Borland.Delphi.Units.System.Trunc(Factor);
                 // Power-of-two test: Factor 8.0 gives k = 8, LargestExp2(8) = 8, equal, so only
-                // UpSample runs. Factor 6.0 gives k = 6, LargestExp2(6) = 4, not equal, so the
+                // UpSample runs. Factor 6.0 gives k = 6, LargestExp2(6) = 8, not equal, so the
                 // three-stage chain runs.
                 if (Math387.Equal((float)Math387.LargestExp2(k), Factor, EpsR)) {
                     UpSample.Update();
