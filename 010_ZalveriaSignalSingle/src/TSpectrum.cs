@@ -1042,7 +1042,7 @@ public partial class TSpectrum : TAnalysis
                 {
                     noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
                 }
-                int noiseCount = firstIndex;
+                int noiseCount = firstIndex + 1;
                 int lastMark = Marks.Count - 2;
                 for (int m = 0; m <= lastMark; m++)
                 {
@@ -1052,7 +1052,7 @@ public partial class TSpectrum : TAnalysis
                     {
                         noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
                     }
-                    noiseCount += stopIndex - startIndex;
+                    noiseCount += stopIndex - startIndex + 1;
                 }
                 int lastIndex = (int)System.Math.Round((double)((double)Marks[Marks.Count - 1].Freq - (double)lowFreq + (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                 int endIndex = Length - 1;
@@ -1060,7 +1060,7 @@ public partial class TSpectrum : TAnalysis
                 {
                     noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
                 }
-                noiseCount += Length - 1 - lastIndex;
+                noiseCount += Length - lastIndex;
                 // Amplitude order puts the strongest mark last to serve as the reference.
                 Marks.SortType = TSortType.srtAmplt;
                 Marks.Sort();

@@ -310,12 +310,12 @@ namespace Zalveria.Signal.Single
                                 ((TDenseMtxVec)Work[0]).Add(Work[2]);
                                 ((TDenseMtxVec)Work[1]).Add(Work[3]);
                                 // StdDev is taken while AveragedSpectrum still holds the unscaled
-                                // sum, before the division below. FAveraged has not yet been
-                                // incremented for this spectrum.
-                                SignalUtils.StdDev(Work[0], AveragedSpectrum.Amplt, (int)FAveraged, StdDev[0]);
+                                // sum, before the division below. The sums hold FAveraged + 1
+                                // spectra: FAveraged is incremented for this spectrum only below.
+                                SignalUtils.StdDev(Work[0], AveragedSpectrum.Amplt, (int)FAveraged + 1, StdDev[0]);
                                 if (Spectrum.PhaseMode != TPhaseMode.pmIgnore)
                                 {
-                                    SignalUtils.StdDev(Work[1], AveragedSpectrum.Phase, (int)FAveraged, StdDev[1]);
+                                    SignalUtils.StdDev(Work[1], AveragedSpectrum.Phase, (int)FAveraged + 1, StdDev[1]);
                                 }
 
                                 // Dividing only after the deviation step keeps the sum and the sum

@@ -845,7 +845,7 @@ namespace Zalveria.Signal.Single
                         HigherAmplitude = Spectrum.Amplt.Values[DefaultResult + 1];
                         // Parabola vertex offset in bins. Equal neighbours give alfa = 0. A flat
                         // top, where 2·centre equals the sum of the neighbours, divides by zero.
-                        alfa = (float)((HigherAmplitude - LowerAmplitude) / (2.0 * FoundAmplitude - LowerAmplitude - HigherAmplitude));
+                        alfa = (float)(0.5 * (HigherAmplitude - LowerAmplitude) / (2.0 * FoundAmplitude - LowerAmplitude - HigherAmplitude));
                         Freq = (float)(Freq + alfa * d);
                         break;
                     }

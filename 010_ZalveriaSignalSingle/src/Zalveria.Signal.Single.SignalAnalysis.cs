@@ -848,6 +848,7 @@ namespace Zalveria.Signal.Single
                         SignalUtils.RemoveDC(TempData);
                     }
                     ApplyWindow(0, (uint)Input.Length);
+                    CheckPeaks();
                     // The number of CZT bins is the band divided by the step, limited to
                     // 0..1000000. For example, 0–500 Hz with a 0.5 Hz step gives 1000 bins.
                     // ActualZeroPadding compares twice that number with the input length.
@@ -1128,8 +1129,8 @@ namespace Zalveria.Signal.Single
 		protected override void ComputeGroupDelay()
 		{
 			this.ComputePhaseDelay();
-			// Group delay multiplies the phase delay by the peaks' default sampling frequency.
-			Phase.Scale(FPeaks.NormalizedFreq.DefaultFS);
+			// Group delay multiplies the phase delay by the sampling frequency (delay in samples).
+			Phase.Scale(SamplingFrequency);
 		}
 
 		protected override void ComputePhaseDelay()

@@ -238,8 +238,8 @@ namespace Zalveria.Math.Single
 
         public TMtxVec Scale(float Factor, int Index, int Len) { return Mul(Factor, Index, Len); }
 
-        /// <summary>Multiplies by a complex number (real data only by a real one).</summary>
-        public TMtxVec Scale(TCplx Factor) { return Mul(Factor); }
+        /// <summary>Multiplies by a complex number; real data becomes complex when the factor has an imaginary part.</summary>
+        public TMtxVec Scale(TCplx Factor) { if (!FComplex && Factor.Im != 0) ExtendToComplex(true); return Mul(Factor); }
 
         // ---- reductions ----
 

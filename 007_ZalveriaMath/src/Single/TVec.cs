@@ -177,10 +177,10 @@ namespace Zalveria.Math.Single
             return FindAndGather(Src, Op, Value, null);
         }
 
-        /// <summary>Replaces the elements within Tolerance of OldValue (or equal to it when it is infinite) with NewValue.</summary>
+        /// <summary>Replaces the elements within Tolerance of OldValue with NewValue; NaN replaces NaN, an infinity either infinity.</summary>
         public TVec Replace(float OldValue, float NewValue, float Tolerance)
         {
-            return (TVec)Apply(x => (x == OldValue || System.Math.Abs(x - OldValue) <= Tolerance) ? NewValue : x, "Replace");
+            return (TVec)Apply(x => (x == OldValue || System.Math.Abs(x - OldValue) <= Tolerance || (float.IsNaN(OldValue) && float.IsNaN(x)) || (float.IsInfinity(OldValue) && float.IsInfinity(x))) ? NewValue : x, "Replace");
         }
 
         // ---- running sums and differences ----
@@ -423,12 +423,17 @@ namespace Zalveria.Math.Single
             return this;
         }
 
-        /// <summary>Full convolution (polynomial product) of X and Y.</summary>
+        /// <summary>Full convolution (polynomial product) of X and Y; complex when either is complex.</summary>
         public TVec Convolve(TVec X, TVec Y)
         {
-            X.CheckReal("Convolve");
-            Y.CheckReal("Convolve");
             int n = X.Length + Y.Length - 1;
+            if (X.Complex || Y.Complex)
+            {
+                TCplx[] c = new TCplx[System.Math.Max(n, 0)];
+                for (int i = 0; i < X.Length; i++)
+                    for (int j = 0; j < Y.Length; j++) c[i + j] = CplxOps.Add(c[i + j], CplxOps.Mul(X.Complex ? X.CValues[i] : new TCplx(X.Values[i], 0), Y.Complex ? Y.CValues[j] : new TCplx(Y.Values[j], 0)));
+                return SetCplx(c);
+            }
             float[] r = new float[System.Math.Max(n, 0)];
             for (int i = 0; i < X.Length; i++)
                 for (int j = 0; j < Y.Length; j++) r[i + j] += X.Values[i] * Y.Values[j];

@@ -243,8 +243,8 @@ namespace Zalveria.Signal.Single.Units
                         Result = (float)(System.Math.Sqrt(PowerSum) * Math387.SQRT2DIV2);
                         break;
                     case TSpectrumType.spPeakPeak:
-                        // Peak-to-peak values are scaled by sqrt(2).
-                        Result = (float)(System.Math.Sqrt(System.Math.Pow(Amplt.RMS(Index, Len), 2d) * Len) * Math387.SQRT2);
+                        // Peak-to-peak values are twice the peak, so they are scaled by sqrt(2)/4.
+                        Result = (float)(System.Math.Sqrt(System.Math.Pow(Amplt.RMS(Index, Len), 2d) * Len) * Math387.SQRT2DIV2 / 2);
                         break;
                     case TSpectrumType.spComplex:
                     case TSpectrumType.spRealCepstrum:
