@@ -463,6 +463,15 @@ public class SpectrumTests
             Run(sa, Sig(128, i => 2 * Math.Sin(2 * Math.PI * 16 * i / 128) + 0.5 * Math.Sin(2 * Math.PI * 35 * i / 128)), 128);
             for (int i = 0; i < bands.Length; i++) Near(expected[i], sa.Bands[i].RMSValue, 1e-5);
         }
+        MemoryStream ms = new MemoryStream();  // the band definitions stream for the templates
+        sa.Bands.Template.SaveToStream(ms);
+        ms.Position = 0;
+        TSpectrumBands copy = new TSpectrumBands(null);
+        copy.LoadFromStream(ms);
+        Assert.Equal(6, copy.Count);
+        Near(new[] { 10, 14, 15, 20.0 }, Vec(copy[1].StartTransHz, copy[1].StartHz, copy[1].EndHz, copy[1].EndTransHz), 0);
+        Assert.Equal(TBandReference.fnNthPeak, copy[3].BandReference);
+        Assert.False(copy[4].Checked);
     }
 
     [Fact]
