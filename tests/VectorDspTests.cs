@@ -287,6 +287,6 @@ public class VectorDspTests
         Near(new double[] { 4, 9, 8 }, w.PixelDownSampleHigh(3, s, null, xi));
         Near(new double[] { 2, 5, 11 }, xi);
         Near(new double[] { 1, 2, 3 }, w.PixelDownSampleLow(3, s, null, null));
-        Near(new double[] { 3, 1, 2, 3 }, w.PixelDownSample(4, s, null, null, TEquidistantSample.csUseFirst));
+        Near(new double[] { 4, 1, 9, 1, 6, 2, 8, 3 }, w.PixelDownSample(4, s, null, null, TEquidistantSample.csUseFirst));
     }
 }

@@ -65,8 +65,8 @@ namespace Zalveria.Signal.Single
 
     /// <summary>
     /// Builds both peak levels from one block of Src, one channel at a time. W1 and W2 are scratch
-    /// vectors and are overwritten for every channel. Level one keeps every Increment-th sample;
-    /// level two is taken from level one, not from Src.
+    /// vectors and are overwritten for every channel. Level one keeps the largest and smallest
+    /// sample of every Increment samples; level two is taken from level one, not from Src.
     /// </summary>
     internal void DownSampleMultiChannel(TSignal Src, TSignal Dest1, TSignal Dest2, TVec HighW, TVec LowW, TVec W1, TVec W2) 
     {
@@ -74,13 +74,13 @@ namespace Zalveria.Signal.Single
       for (int channel = 0; channel <= lastChannel; channel++) 
       {
         SignalUtils.Demultiplex(Src.Data, W1, Src.ChannelCount, channel);
-        // Keeps the first sample of each group of Increment. Example: with 20 channels' worth of
-        // frames per channel, 8000 samples per channel and Increment 20 give 400 samples in W2.
+        // Keeps the largest and the smallest sample (a high/low pair) of each group of Increment.
+        // Example: 8000 samples per channel and Increment 20 give 400 pairs, 800 values in W2.
         W2.PixelDownSample(W1.Length / this.FIncrement, W1, null, null, TEquidistantSample.csUseFirst);
         SignalUtils.Multiplex(W2, Dest1.Data, Src.ChannelCount, channel);
-        // The count is divided by Increment*2 because every output pair holds a high and a low
-        // value. Example: 400 samples with Increment 20 give 10 highs and 10 lows, 20 values in
-        // all, so level two is about Increment squared shorter than the source.
+        // The count is divided by Increment*2 because W2 holds pairs: Increment pairs give one high
+        // and one low. Example: 800 values with Increment 20 give 20 highs and 20 lows, 40 values
+        // in all, one pair per Increment squared samples of the source.
         HighW.PixelDownSampleHigh(W2.Length / (this.FIncrement << 1), W2, null, null);
         LowW.PixelDownSampleLow(W2.Length / (this.FIncrement << 1), W2, null, null);
         // W1 is reused here to interleave high and low as pairs (high at even, low at odd), so the

@@ -318,7 +318,6 @@ namespace Zalveria.Signal.Single {
 							try {
 								TempData.CopyVec(Input.Data, 1);
 								TempData.ValuesToStrings(Strings, ";", ReFormat, ImFormat);
-								Strings.Add("");
 							} finally {
 								MtxVec.FreeIt(ref TempData);
 							}

@@ -95,9 +95,10 @@ namespace Zalveria.Signal.Single
             w.Flush();
         }
 
-        /// <summary>Replaces the bands with those SaveToStream wrote.</summary>
+        /// <summary>Replaces the bands with those SaveToStream wrote; an empty stream (a template added by name only) gives no bands.</summary>
         public override void LoadFromStream(Stream Src)
         {
+            if (Src.CanSeek && Src.Position >= Src.Length) { Clear(); return; }
             BinaryReader r = new BinaryReader(Src);
             int n = r.ReadInt32();
             if (n < 0 || (Src.CanSeek && (long)n * 23 > Src.Length - Src.Position))

@@ -72,8 +72,9 @@ public partial class TSignalRead : TFileStorage {
     if (I > 0)
       do {
         FNumberOfRecords++;
-        // Records in this format always hold 4-byte single-precision samples.
-        base.FileStream.Seek(S * 4, SeekOrigin.Current);
+        // Records in this format always hold 4-byte single-precision samples, after the record
+        // time (a single) that follows the sample count.
+        base.FileStream.Seek(S * 4 + 4, SeekOrigin.Current);
         S = StreamReadUInt32(base.FileStream, ref I);
       } while (!(I <= 0));
 
@@ -273,8 +274,9 @@ public partial class TSignalRead : TFileStorage {
     if (I > 0)
       do {
         FNumberOfRecords++;
-        // Records in this format always hold 8-byte double-precision samples.
-        base.FileStream.Seek(S * 8, SeekOrigin.Current);
+        // Records in this format always hold 8-byte double-precision samples, after the record
+        // time (a double) that follows the sample count.
+        base.FileStream.Seek(S * 8 + 8, SeekOrigin.Current);
         S = StreamReadUInt32(base.FileStream, ref I);
       } while (!(I <= 0));
 
@@ -688,11 +690,11 @@ public partial class TSignalRead : TFileStorage {
       int junk = 0;
       var I = 0;
       long S = StreamReadInt32(base.FileStream, ref junk);
-      // The file is scanned from the start, skipping each record's samples, until the wanted index
-      // is reached or the file ends.
+      // The file is scanned from the start, skipping each record's time value and samples (both
+      // of the sample size), until the wanted index is reached or the file ends.
       while (junk > 0 && I != RecordNumber) {
         I++;
-        base.FileStream.Seek(S * MtxVec.SizeOfPrecision(Precision, Complex), SeekOrigin.Current);
+        base.FileStream.Seek((S + 1) * MtxVec.SizeOfPrecision(Precision, Complex), SeekOrigin.Current);
         S = StreamReadInt32(base.FileStream, ref junk);
       }
 
@@ -1368,7 +1370,6 @@ public partial class TSignalRead : TFileStorage {
     // end, so a later advance or end check sees the file as finished.
     RecordPosition = FRecordLength - Length / ChannelCount;
     FRecordPosition = FRecordLength;
-    Update();
   } /* LastFrame */
 
   /// <summary>Opens and imports FileName.

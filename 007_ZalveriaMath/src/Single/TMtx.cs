@@ -125,10 +125,13 @@ namespace Zalveria.Math.Single
             return Size(Src.Length, 1, AComplex);
         }
 
-        /// <summary>Copies Src; a matrix source also gives its Rows and Cols.</summary>
+        /// <summary>Copies Src; a matrix source also gives its Rows and Cols. A vector of as many values
+        /// as the matrix holds fills it by rows and keeps its shape (the text writer sizes rows x
+        /// channels and copies the interleaved samples); other vectors give one column.</summary>
         public override TMtxVec Copy(TMtxVec Src)
         {
             if (ReferenceEquals(Src, this)) return this;
+            if (!(Src is TMtx) && Src.Length == Length && Src.Complex == Complex) return Copy(Src, 0, 0, Length);
             base.Copy(Src);
             return this;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Zalveria.Math.Single.Units;
@@ -12,7 +13,8 @@ namespace Zalveria.Math.Single
     /// The component's name, editor state, reference list and its settings in streams and template
     /// files. SaveToStream writes an int32 byte count and then UTF-8 text: the class name on the first
     /// line, then one "Name=Value" line (value escaped as in a URI) for every browsable, writable
-    /// property of a primitive, enum or string type. LoadFromStream sets the properties it knows back.
+    /// property of a primitive, enum or string type that is stored (see Stored). LoadFromStream sets
+    /// the properties it knows back.
     /// </summary>
     public partial class TMtxComponent
     {
@@ -58,6 +60,21 @@ namespace Zalveria.Math.Single
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string));
         }
 
+        /// <summary>Number of classes from System.Object down to T.</summary>
+        private static int Depth(Type T)
+        {
+            int d = 0;
+            for (; T != null; T = T.BaseType) d++;
+            return d;
+        }
+
+        /// <summary>False when the component declares stored_Name() and it returns false (the property is not stored).</summary>
+        private bool Stored(PropertyDescriptor p)
+        {
+            MethodInfo m = GetType().GetMethod("stored_" + p.Name, Type.EmptyTypes);
+            return m == null || m.ReturnType != typeof(bool) || (bool)m.Invoke(this, null);
+        }
+
         /// <summary>
         /// A browsable property whose content is serialized (DesignerSerializationVisibility.Content)
         /// and whose object streams itself (SaveToStream/LoadFromStream of a Stream), such as the
@@ -69,12 +86,16 @@ namespace Zalveria.Math.Single
                 ? p.PropertyType.GetMethod(Name, new[] { typeof(Stream) }) : null;
         }
 
-        /// <summary>Writes the settings (see the class summary); a streamed content object is written as its bytes in base 64.</summary>
+        /// <summary>
+        /// Writes the settings (see the class summary), those of the ancestor classes first as Delphi
+        /// streams them, so a property loads after those its setter reads (TSignalRead's overlap
+        /// after the Length of TSignal); a streamed content object is written as its bytes in base 64.
+        /// </summary>
         public virtual void SaveToStream(Stream Stream)
         {
             StringBuilder sb = new StringBuilder(GetType().Name).Append('\n');
-            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this))
-                if (Streamed(p))
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(this).Cast<PropertyDescriptor>().OrderBy(p => Depth(p.ComponentType)))
+                if (Streamed(p) && Stored(p))
                     sb.Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(this)) ?? "")).Append('\n');
                 else if (ContentStream(p, "SaveToStream") != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(this) != null)
                     using (MemoryStream m = new MemoryStream())

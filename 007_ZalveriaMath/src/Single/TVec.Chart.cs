@@ -14,7 +14,7 @@ namespace Zalveria.Math.Single
         own,
         /// <summary>The X values are equidistant: columns hold equal numbers of samples.</summary>
         self,
-        /// <summary>Width equal groups of samples, each giving its first sample (see PixelDownSampleGroups).</summary>
+        /// <summary>The samples are equidistant: Width equal groups of samples, each giving its largest and smallest sample.</summary>
         csUseFirst
     }
 
@@ -157,11 +157,26 @@ namespace Zalveria.Math.Single
         /// This vector gets the kept values and XDst (when given) their X values, or their indexes when
         /// X is null. Columns hold equal numbers of samples when X is null or Mode is self, else equal
         /// spans of the (ascending) X values. Src is copied whole when it has no more than two samples
-        /// per column.
+        /// per column. With csUseFirst (equidistant samples) Src is split into Width equal groups, each
+        /// giving its largest and then its smallest sample: the high/low pairs of TSignalBrowse's peak
+        /// files, which keep the extremes of the signal.
         /// </summary>
         public TVec PixelDownSample(int Width, TVec Src, TVec X, TVec XDst, TEquidistantSample Mode)
         {
-            if (Mode == TEquidistantSample.csUseFirst) return PixelDownSampleGroups(Width, Src, X, XDst, 0);
+            if (Mode == TEquidistantSample.csUseFirst)
+            {
+                TVec h = new TVec(), l = new TVec(), hx = new TVec(), lx = new TVec();
+                h.PixelDownSampleGroups(Width, Src, X, hx, 1);
+                l.PixelDownSampleGroups(Width, Src, X, lx, 2);
+                Size(2 * h.Length, false);
+                if (XDst != null) XDst.Size(2 * h.Length, false);
+                for (int i = 0; i < h.Length; i++)
+                {
+                    Values[2 * i] = h.Values[i]; Values[2 * i + 1] = l.Values[i];
+                    if (XDst != null) { XDst.Values[2 * i] = hx.Values[i]; XDst.Values[2 * i + 1] = lx.Values[i]; }
+                }
+                return this;
+            }
             Src.CheckReal("PixelDownSample");
             int n = Src.Length, columns = System.Math.Max(Width / 2, 1);
             List<int> keep = new List<int>(2 * columns);
