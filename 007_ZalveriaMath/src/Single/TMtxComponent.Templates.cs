@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Zalveria.Math.Single.Units;
@@ -12,8 +13,8 @@ namespace Zalveria.Math.Single
     /// The component's name, editor state, reference list and its settings in streams and template
     /// files. SaveToStream writes an int32 byte count and then UTF-8 text: the class name on the first
     /// line, then one "Name=Value" line (value escaped as in a URI) for every browsable, writable
-    /// property of a primitive, enum or string type, and of the content parts (see SaveToStream).
-    /// LoadFromStream sets the properties it knows back.
+    /// property of a primitive, enum or string type that is stored (see Stored), and of the content
+    /// parts (see SaveToStream). LoadFromStream sets the properties it knows back.
     /// </summary>
     public partial class TMtxComponent
     {
@@ -59,6 +60,21 @@ namespace Zalveria.Math.Single
                 && (t.IsPrimitive || t.IsEnum || t == typeof(string));
         }
 
+        /// <summary>Number of classes from System.Object down to T.</summary>
+        private static int Depth(Type T)
+        {
+            int d = 0;
+            for (; T != null; T = T.BaseType) d++;
+            return d;
+        }
+
+        /// <summary>False when the component declares stored_Name() and it returns false (the property is not stored).</summary>
+        private static bool Stored(object Obj, PropertyDescriptor p)
+        {
+            MethodInfo m = Obj.GetType().GetMethod("stored_" + p.Name, Type.EmptyTypes);
+            return m == null || m.ReturnType != typeof(bool) || (bool)m.Invoke(Obj, null);
+        }
+
         /// <summary>
         /// A browsable property whose content is serialized (DesignerSerializationVisibility.Content)
         /// and whose object streams itself (SaveToStream/LoadFromStream of a Stream), such as the
@@ -81,10 +97,10 @@ namespace Zalveria.Math.Single
                 && ContentStream(p, "SaveToStream") == null && !typeof(IComponent).IsAssignableFrom(p.PropertyType);
         }
 
-        private static void WriteSettings(StringBuilder sb, object Obj, string Prefix, int Depth)
+        private static void WriteSettings(StringBuilder sb, object Obj, string Prefix, int Level)
         {
-            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(Obj))
-                if (Streamed(p))
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(Obj).Cast<PropertyDescriptor>().OrderBy(p => Depth(p.ComponentType)))
+                if (Streamed(p) && Stored(Obj, p))
                     sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(p.Converter.ConvertToInvariantString(p.GetValue(Obj)) ?? "")).Append('\n');
                 else if (ContentStream(p, "SaveToStream") != null && ContentStream(p, "LoadFromStream") != null && p.GetValue(Obj) != null)
                     using (MemoryStream m = new MemoryStream())
@@ -92,13 +108,15 @@ namespace Zalveria.Math.Single
                         ContentStream(p, "SaveToStream").Invoke(p.GetValue(Obj), new object[] { m });
                         sb.Append(Prefix).Append(p.Name).Append('=').Append(Uri.EscapeDataString(Convert.ToBase64String(m.ToArray()))).Append('\n');
                     }
-                else if (ContentPart(p) && Depth < 4 && p.GetValue(Obj) != null)
-                    WriteSettings(sb, p.GetValue(Obj), Prefix + p.Name + ".", Depth + 1);
+                else if (ContentPart(p) && Level < 4 && p.GetValue(Obj) != null)
+                    WriteSettings(sb, p.GetValue(Obj), Prefix + p.Name + ".", Level + 1);
         }
 
         /// <summary>
-        /// Writes the settings (see the class summary); a streamed content object is written as its
-        /// bytes in base 64, the settings of another content part under "Part.".
+        /// Writes the settings (see the class summary), those of the ancestor classes first as Delphi
+        /// streams them, so a property loads after those its setter reads (TSignalRead's overlap
+        /// after the Length of TSignal); a streamed content object is written as its bytes in base 64,
+        /// the settings of another content part under "Part.".
         /// </summary>
         public virtual void SaveToStream(Stream Stream)
         {
