@@ -188,7 +188,7 @@ namespace Zalveria.Signal.Single {
             // windows keep the FirLength set by the user.
             if (AutoFilterOrder && Window == TSignalWindowType.wtKaiser) {
                 FFirLength = SignalUtils.KaiserFirLength(new float[] { W1, W2 }, r, FS);
-                if (FilterType == TFilterType.ftBandPass) {
+                if (FilterType == TFilterType.ftBandPass || FilterType == TFilterType.ftBandStop) {
                     // A two-transition response takes the longer of the two estimates, so the
                     // narrower transition decides the length.
                     FFirLength = Math387.Max(FFirLength, SignalUtils.KaiserFirLength(new float[] { W3, W4 }, r, FS));
@@ -791,7 +791,7 @@ namespace Zalveria.Signal.Single {
                     r = Math387.Min(Math387.Min(Math387.Exp10((float)(Filters.Template[0].AttRipple / -20)), (float)((1.0 - Math387.Exp10((float)(Filters.Template[1].AttRipple / -20))) / 2.0)), Math387.Exp10((float)(Filters.Template[2].AttRipple / -20)));
                     break;
                 case TFilterType.ftBandStop:
-                    r = Math387.Min(Math387.Min((float)((1.0 - Math387.Exp10((float)(Filters.Template[0].AttRipple / -20))) / 2.0), Math387.Exp10((float)(Filters.Template[1].AttRipple / -20))), (float)((1.0 - Math387.Exp10((float)(Filters.Template[1].AttRipple / -20))) / 2.0));
+                    r = Math387.Min(Math387.Min((float)((1.0 - Math387.Exp10((float)(Filters.Template[0].AttRipple / -20))) / 2.0), Math387.Exp10((float)(Filters.Template[1].AttRipple / -20))), (float)((1.0 - Math387.Exp10((float)(Filters.Template[2].AttRipple / -20))) / 2.0));
                     break;
             }
             W1 = 0;

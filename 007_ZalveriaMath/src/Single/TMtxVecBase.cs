@@ -120,7 +120,9 @@ namespace Zalveria.Math.Single
         }
     }
 
-    /// <summary>Element access of a real vector or matrix: [i] in the data, [row, col] in a matrix.</summary>
+    /// <summary>Element access of a real vector or matrix: [i] in the data, [row, col] in a matrix.
+    /// Of a complex vector, [i] reads the floats of the (re, im) pairs in turn: [0] is the real part of the
+    /// first element (the 010 callers read a complex vector's first real part so).</summary>
     public sealed class TFloatValues
     {
         private readonly TMtxVec owner;
@@ -129,7 +131,11 @@ namespace Zalveria.Math.Single
 
         public float this[int i]
         {
-            get { return owner.FSData[owner.ElementIndex(i)]; }
+            get
+            {
+                if (owner.FComplex && i >= 0) { TCplx c = owner.FCData[owner.ElementIndex(i >> 1)]; return (i & 1) == 0 ? c.Re : c.Im; }
+                return owner.FSData[owner.ElementIndex(i)];
+            }
             set { owner.FSData[owner.ElementIndex(i)] = value; }
         }
 

@@ -860,7 +860,7 @@ namespace Zalveria.Signal.Single.Units
             BEdgToBands(BEdges, ref BEdg, FilterType);
             if (!Analog) Prewarp(ref BEdg);
             LowPassBase2(ref WA, ref BEdg, PassRipple, StopRipple, FilterType, TIirFilterMethod.fimChebyshevII);
-            result = (int)System.Math.Round(Math387.Ceil(Math387.ArcCosh((float)System.Math.Sqrt((Math387.Exp10((float)(0.1 * System.Math.Abs(StopRipple))) - 1) / (Math387.Exp10((float)(0.1 * System.Math.Abs(PassRipple))) - 1)))) / Math387.ArcCosh(WA[0]));
+            result = (int)Math387.Ceil((float)(Math387.ArcCosh((float)System.Math.Sqrt((Math387.Exp10((float)(0.1 * System.Math.Abs(StopRipple))) - 1) / (Math387.Exp10((float)(0.1 * System.Math.Abs(PassRipple))) - 1))) / Math387.ArcCosh(WA[0])));
             // test = 1/cosh(acosh(ratio)/N) gives the prototype passband edge relative to the
             // stopband edge for the rounded order.
             test = (float)(1 / Math387.Cosh((float)(1d / result * Math387.ArcCosh((float)System.Math.Sqrt((Math387.Exp10((float)(0.1 * System.Math.Abs(StopRipple))) - 1) / (Math387.Exp10((float)(0.1 * System.Math.Abs(PassRipple))) - 1))))));

@@ -917,8 +917,6 @@ namespace Zalveria.Signal.Single.Units
         Alfa = (float)((Math.Sin((LPPrototypeFreq - Freq) * 0.5) / Math.Sin((LPPrototypeFreq + Freq) * 0.5)));
         Numerator.SetIt(false, new float[] { (float)(-(Double)Alfa), 1});
         Denominator.SetIt(false, new float[] { 1, (float)(-(Double) Alfa) });
-        Numerator.Reverse();
-        Denominator.Reverse();
         RationalSubstitution(num, den, Numerator, Denominator);
         }
         finally
@@ -942,8 +940,6 @@ namespace Zalveria.Signal.Single.Units
            ((LPPrototypeFreq - Freq) * 0.5)));
         Numerator.SetIt(false, new float[] { (float)(-(Double)Alfa), -1 });
         Denominator.SetIt(false, new float[] { 1, Alfa });
-        Numerator.Reverse();
-        Denominator.Reverse();
         RationalSubstitution(num, den, Numerator, Denominator);
         }
         finally
@@ -972,8 +968,6 @@ namespace Zalveria.Signal.Single.Units
         Delta0 = (float)((X - 1.0)/ (X + 1.0));
         Numerator.SetIt(false, new float[] { (float)(-(Double)Delta0), Y, -1 });
         Denominator.SetIt(false, new float[] { 1, (float)(-(Double)Y), Delta0 });
-        Numerator.Reverse();
-        Denominator.Reverse();
         RationalSubstitution(num, den, Numerator, Denominator);
         }
         finally
@@ -1002,8 +996,6 @@ namespace Zalveria.Signal.Single.Units
         Delta0 = (float)((1.0- X)/ (X + 1.0));
         Numerator.SetIt(false, new float[] { Delta0, (float)(-(Double)Y), 1});
         Denominator.SetIt(false, new float[] { 1, (float)(-(Double)Y), Delta0 });
-        Numerator.Reverse();
-        Denominator.Reverse();
         RationalSubstitution(num, den, Numerator, Denominator);
         }
         finally
@@ -1037,6 +1029,7 @@ namespace Zalveria.Signal.Single.Units
           NumResized.Scale((float)(1.0 / TP.Values.get_Items(0)));
           d = NumResized.Values.get_Items(0);
           TP.Scale((float)(1.0 / TP.Values.get_Items(0)), 1, TP.Length - 1);
+          DenTail.Size(TP.Length - 1, false);
           DenTail.Copy(TP, 1, 0, TP.Length - 1);
           TP.Copy(DenTail);
           a.Size(TP.Length, TP.Length, false, false);
@@ -1051,6 +1044,7 @@ namespace Zalveria.Signal.Single.Units
           };
           
           b.Size(DenTail.Length, false);
+          b.SetZero();
           b.Values.set_Items(0, 1);
           
           c.Size(DenTail.Length, false);

@@ -481,6 +481,13 @@ namespace Zalveria.Signal.Single.Units {
 
           if (J > 0)
             CQuickSortAscConj(ref VecCpl, 0, J - 1, Tol);
+          // A repeated pair sorts as conj(a), conj(a), a, a; each value is followed by its conjugate.
+          for (I = 0; I < J - 1; I += 2)
+            for (int K = I + 1; K < J; K++)
+              if (Math387.Equal(VecCpl[K].Re, VecCpl[I].Re, Tol) && Math387.Equal(VecCpl[K].Im, -VecCpl[I].Im, Tol)) {
+                TCplx T = VecCpl[I + 1]; VecCpl[I + 1] = VecCpl[K]; VecCpl[K] = T;
+                break;
+              }
           if (D > 0)
             QuickSortAsc(ref VecReal, 0, D - 1);
 
