@@ -121,10 +121,11 @@ public class MultivariateTests
     }
 
     [Theory]
-    // scipy.spatial.distance.squareform(pdist(P, 'euclidean' | 'cityblock')); p = 1 uses only the
+    // scipy.spatial.distance.squareform(pdist(P, 'euclidean' | 'cityblock' | 'chebyshev')); p = 1 uses only the
     // first column (pdist(P[:, :1])).
     [InlineData(TPWDistMethod.pwdistEuclidian, 2, new double[] { 3, 4, 1.41421356, 5.38516481, 5, 2.23606798, 5.09901951, 3.16227766, 2.23606798, 4.12310563 })]
     [InlineData(TPWDistMethod.pwdistCityBlock, 2, new double[] { 3, 4, 2, 7, 7, 3, 6, 4, 3, 5 })]
+    [InlineData(TPWDistMethod.pwdistChebychev, 2, new double[] { 3, 4, 1, 5, 4, 2, 5, 3, 2, 4 })]
     [InlineData(TPWDistMethod.pwdistEuclidian, 1, new double[] { 3, 0, 1, 2, 3, 2, 1, 1, 2, 1 })]
     public void PairwiseDistanceMatchesScipy(TPWDistMethod method, int p, double[] upper)
     {

@@ -97,6 +97,12 @@ public class TimeSeriesTests
         Near(new[] { 0.24088408 }, phi);
         Near(new[] { 0.5065458 }, theta);
         Near(0.83991975, sigma2);
+
+        // ARMA(3,1): the system for phi takes psi0 = 1 and psi(j<0) = 0 (numpy.linalg.solve).
+        phi.Size(3);
+        StatTimeSerAnalysis.ARMAInnovationsFit(Vec(X), phi, theta, out sigma2, phiSe, thetaSe, 10);
+        Near(new[] { 0.01532725, 0.16704022, -0.29241251 }, phi);
+        Near(new[] { 0.68750724 }, theta);
     }
 
     [Theory]
@@ -351,8 +357,7 @@ public class TimeSeriesTests
 
     // ---- T18 control charts ----
 
-    // z for the variables charts is the two-sided NormalCDFInv(0.5 + 0.5 * 0.997) = 2.96773793; the
-    // attribute and EWMA charts use NormalCDFInv(0.997) = 2.74778139. c4(5) = 0.93998560.
+    // z for all charts is the two-sided NormalCDFInv(0.5 + 0.5 * 0.997) = 2.96773793. c4(5) = 0.93998560.
     [Fact]
     public void VariablesControlCharts()
     {
@@ -378,12 +383,12 @@ public class TimeSeriesTests
         double[] ewma = { 10.05025, 9.969175, 10.0804225, 10.15229575, 9.83060702, 9.64142492, 9.81499744, 9.88249821 };
         StatControlCharts.EWMAChart(m, draw, out cl, out ucl, out lcl, 0.3f, 0.997f);
         Near(ewma, draw);
-        Near(new[] { 9.9175, 10.33144031, 9.50355969 }, Vec(cl, ucl, lcl));
+        Near(new[] { 9.9175, 10.36457573, 9.47042427 }, Vec(cl, ucl, lcl));
         TVec uclv = new TVec(), lclv = new TVec();
         StatControlCharts.EWMAChart(m, draw, out cl, uclv, lclv, 0.3f, 0.997f);
         Near(ewma, draw);
-        Near(new[] { 10.21311251, 10.27834106, 10.30632879, 10.3193318, 10.32555204, 10.3285656, 10.33003421, 10.33075192 }, uclv);
-        Near(9.9175 * 2 - 10.21311251, lclv.Values[0]);
+        Near(new[] { 10.23677593, 10.30722594, 10.33745406, 10.35149794, 10.35821611, 10.3614709, 10.36305707, 10.36383223 }, uclv);
+        Near(9.9175 * 2 - 10.23677593, lclv.Values[0]);
 
         // CUSUM of row means about 10, plotted in units of sigma = 0.5; tabular sums with k = 0.25.
         TVec high = new TVec(), low = new TVec();
@@ -401,28 +406,28 @@ public class TimeSeriesTests
         // p: p-bar +- z sqrt(p-bar (1 - p-bar) / n), no clipping at 0.
         StatControlCharts.QCPChart(counts, 100, draw, out float cl, out float ucl, out float lcl, 0.997f);
         Near(new[] { 0.04, 0.07, 0.03, 0.09, 0.05, 0.06, 0.02, 0.08 }, draw);
-        Near(new[] { 0.055, 0.11764399, -0.00764399 }, Vec(cl, ucl, lcl));
+        Near(new[] { 0.055, 0.12265857, -0.01265857 }, Vec(cl, ucl, lcl));
         StatControlCharts.QCPChart(counts, sizes, draw, out cl, uclv, lclv, 0.997f);
         Near(0.05, cl);  // pooled: sum of counts / sum of sizes
-        Near(new[] { 0.10988651, 0.10466865, 0.11312592, 0.09889713, 0.10988651, 0.10709954, 0.11695515, 0.10252394 }, uclv);
-        Near(new[] { -0.00988651, -0.00466865, -0.01312592, 0.00110287, -0.00988651, -0.00709954, -0.01695515, -0.00252394 }, lclv);
+        Near(new[] { 0.11468035, 0.10904481, 0.11817907, 0.10281128, 0.11468035, 0.11167029, 0.12231483, 0.10672842 }, uclv);
+        Near(new[] { -0.01468035, -0.00904481, -0.01817907, -0.00281128, -0.01468035, -0.01167029, -0.02231483, -0.00672842 }, lclv);
 
         StatControlCharts.QCNPChart(counts, 100, draw, out cl, out ucl, out lcl, 0.997f);
-        Near(new[] { 5.5, 11.76439921, -0.76439921 }, Vec(cl, ucl, lcl));
+        Near(new[] { 5.5, 12.26585671, -1.26585671 }, Vec(cl, ucl, lcl));
         StatControlCharts.QCNPChart(counts, sizes, draw, clv, uclv, lclv, 0.997f);
         Near(new[] { 5, 6, 4.5, 7.5, 5, 5.5, 4, 6.5 }, clv);
-        Near(new[] { 10.98865069, 12.56023814, 10.18133289, 14.83456922, 10.98865069, 11.78094983, 9.35641201, 13.32811235 }, uclv);
-        Near(-1.35641201, lclv.Values[6]);
+        Near(new[] { 11.46803485, 13.08537718, 10.63611664, 15.42169252, 11.46803485, 12.28373218, 9.78518625, 13.87469439 }, uclv);
+        Near(-1.78518625, lclv.Values[6]);
 
         // u: u-bar +- z sqrt(u-bar / n); c: c-bar +- z sqrt(c-bar).
         StatControlCharts.QCUChart(counts, 10, draw, out cl, out ucl, out lcl, 0.997f);
-        Near(new[] { 0.55, 1.19441186, -0.09441186 }, Vec(cl, ucl, lcl));
+        Near(new[] { 0.55, 1.24599624, -0.14599624 }, Vec(cl, ucl, lcl));
         StatControlCharts.QCUChart(counts, units, draw, out cl, uclv, lclv, 0.997f);
         Near(0.5, cl);
-        Near(new[] { 1.1144226, 1.06088853, 1.14765828, 1.00167395, 1.1144226, 1.08582896, 1.18694535, 1.03888427 }, uclv);
-        Near(-0.18694535, lclv.Values[6]);
+        Near(new[] { 1.16360637, 1.10578697, 1.19950254, 1.04183234, 1.16360637, 1.13272385, 1.24193448, 1.08202129 }, uclv);
+        Near(-0.24193448, lclv.Values[6]);
         StatControlCharts.QCCChart(counts, draw, out cl, out ucl, out lcl, 0.997f);
-        Near(new[] { 5.5, 11.94411856, -0.94411856 }, Vec(cl, ucl, lcl));
+        Near(new[] { 5.5, 12.45996237, -1.45996237 }, Vec(cl, ucl, lcl));
     }
 
     [Fact]
@@ -468,8 +473,8 @@ public class TimeSeriesTests
         Near(sorted, x);
         Near(normal, y);
         Near(new[] { 0.6, 5.9, -1.24803233, 2.45242736 }, Vec(minX, maxX, minY, maxY));
-        // slope * sqrt(p (1 - p) / n) / phi(z), scipy.stats.norm.pdf.
-        Near(new[] { 0.4665711, 0.33812955, 0.30085592, 0.2843156, 0.27751487, 0.27751487, 0.2843156, 0.30085592, 0.33812955, 0.4665711 }, se);
+        // In data units: sigma sqrt(p (1 - p) / n) / phi(z), sigma = 1 / slope, scipy.stats.norm.pdf.
+        Near(new[] { 0.95710204, 0.69362308, 0.6171617, 0.58323167, 0.56928097, 0.56928097, 0.58323167, 0.6171617, 0.69362308, 0.95710204 }, se);
 
         StatProbPlots.StatQQPlot(data, x, y, out minX, out maxX, out minY, out maxY, false);
         Near(sorted, x);

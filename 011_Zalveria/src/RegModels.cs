@@ -490,8 +490,6 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
                 vW.Sqr(vY);
                 if (Weights != null) {
                     vW.GatherByIndex(Weights, vIdx);
-                    vW.Mul(vY);
-                    vW.Mul(vY);
                     if (lnX.Length > 0) {
                         Regress.LinRegress(lnX, vY, B, true, vW, default, default);
                     }

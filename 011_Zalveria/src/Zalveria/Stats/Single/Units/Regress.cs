@@ -67,6 +67,7 @@ public sealed class Regress {
       MulLinRegressInt(Y, P, EigVals, YCalc, null, TRegSolveMethod.regSolveLQR);
       // The coefficients of the last NumOmmit components are zeroed before the back-transform.
       EigVals.SetZero(EigVals.Length - NumOmmit, NumOmmit);
+      MYD.SetZero(MYD.Length - NumOmmit, NumOmmit);
       b.TensorProd(fT, EigVals, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
       b.Resize(b.Length + 1, false);
       b.Shift(1);
@@ -92,11 +93,11 @@ public sealed class Regress {
         b.SetSubRange();
         YCalc.Add(b.Values[0]);
         EigVals.Sub(Y, YCalc);
-        SSE = EigVals.SumOfSquares() / EigVals.Length;
+        SSE = EigVals.SumOfSquares() / (EigVals.Length - 1 - A.Cols + NumOmmit);
       }
       if (bse != null) {
         fT.Sqr();
-        MYD.Mul(SSE);
+        MYD.Mul(SSE / (Y.Length - 1));
         bse.TensorProd(fT, MYD, Zalveria.Math.Single.TMtxType.mtGeneral, Zalveria.Math.Single.TMtxOperation.opNone);
         bse.Sqrt();
         {

@@ -123,7 +123,7 @@ namespace Zalveria.Stats.Single.Units
         {
             float TempZ, TempUCL;
 
-            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
             // Counts are divided by the common sample size to give proportions.
             DrawVec.Normalize(Data, 0, SampleSize);
             CL = ((TDenseMtxVec)DrawVec).Mean();
@@ -144,7 +144,7 @@ namespace Zalveria.Stats.Single.Units
             try
             {
                 float TempZ;
-                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
                 ((TDenseMtxVec)DrawVec).Divide(Data, SampleSize);
                 UCL.Size(DrawVec);
@@ -170,7 +170,7 @@ namespace Zalveria.Stats.Single.Units
         public static  void  QCNPChart(TVec Data, int SampleSize, TVec DrawVec, out float CL, out float UCL, out float LCL, [DefaultParameterValue(0.997f)] float Confidence)
         {
             float TempZ, TempStat, TempUCL;
-            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
             DrawVec.Copy(Data);
             CL = ((TDenseMtxVec)DrawVec).Mean();
@@ -192,7 +192,7 @@ namespace Zalveria.Stats.Single.Units
             {
                 float TempZ, TempStat;
 
-                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
                 DrawVec.Copy(Data);
                 TempStat = (float)(Data.Sum() / SampleSize.Sum());
@@ -216,7 +216,7 @@ namespace Zalveria.Stats.Single.Units
         public static  void  QCUChart(TVec Data, int SampleSize, TVec DrawVec, out float CL, out float UCL, out float LCL, [DefaultParameterValue(0.997f)] float Confidence)
         {
             float sp, TempZ;
-            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
             DrawVec.Normalize(Data, 0, SampleSize);
             CL = ((TDenseMtxVec)DrawVec).Mean();
@@ -237,7 +237,7 @@ namespace Zalveria.Stats.Single.Units
             {
                 float TempZ;
 
-                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+                TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
                 ((TDenseMtxVec)DrawVec).Divide(Data, SampleSize);
                 UCL.Size(DrawVec);
@@ -260,7 +260,7 @@ namespace Zalveria.Stats.Single.Units
         public static  void  QCCChart(TVec Data, TVec DrawVec, out float CL, out float UCL, out float LCL, float Confidence )
         {
             float TempZ, UCLC;
-            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+            TempZ = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
 
             DrawVec.Copy(Data);
             CL = ((TDenseMtxVec)DrawVec).Mean();
@@ -315,7 +315,7 @@ namespace Zalveria.Stats.Single.Units
                     if (Cols > 1)
                     {
                        Data.StdDevRows(TempVec);
-                       Z = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+                       Z = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
                        Expected = (float)(System.Math.Sqrt(2.0 / (Cols - 1)) * Math387.Gamma(0.5 * Cols) / Math387.Gamma((Cols - 1) * 0.5));
                        // Steady-state EWMA half-width: z * sigma / sqrt(n) * sqrt(r / (2 - r)).
                        UCLE = (float)(Z * ((TDenseMtxVec)TempVec).Mean() / Expected * System.Math.Sqrt(r / ((2 - r) * Cols)));
@@ -377,7 +377,7 @@ namespace Zalveria.Stats.Single.Units
                     }
                     if (Cols > 1)
                     {
-                       Z = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(Confidence, 0, 1);
+                       Z = Zalveria.Math.Single.Units.Probabilities.NormalCDFInv((float)(0.5 + 0.5 * Confidence), 0, 1);
                        Expected = (float)(System.Math.Sqrt(2.0 / (Cols - 1)) * Math387.Gamma(0.5 * Cols) / Math387.Gamma((Cols - 1) * 0.5));
                        Data.StdDevRows(TempVec);
                        UCLE =(float)(Z * ((TDenseMtxVec)TempVec).Mean() * System.Math.Sqrt(1.0 / Cols) / Expected);

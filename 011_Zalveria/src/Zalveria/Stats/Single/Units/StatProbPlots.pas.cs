@@ -124,14 +124,14 @@ namespace Zalveria.Stats.Single.Units {
 					MinY = (float)(yMid + slope * (MinX - xMid));
 					MaxY = (float)(yMid + slope * (MaxX - xMid));
 					// probs is reused here as scratch to build a factor per point from YDrawVec.
-					// The base errors are then scaled by the line slope and by that factor.
+					// The base errors are then divided by the line slope and scaled by that factor.
 					if (StdErrs != null) {
 						((Zalveria.Math.Single.TMtxVec)probs).Sqr((Zalveria.Math.Single.TMtxVec)YDrawVec);
 						((Zalveria.Math.Single.TMtxVec)probs).Mul(-0.5f);
 						((Zalveria.Math.Single.TMtxVec)probs).Exp();
 						((Zalveria.Math.Single.TMtxVec)probs).Inv();
 						((Zalveria.Math.Single.TMtxVec)probs).Mul(Zalveria.Math.Single.Units.Math387.SQRT2PI);
-						((Zalveria.Math.Single.TMtxVec)StdErrs).Mul(slope);
+						((Zalveria.Math.Single.TMtxVec)StdErrs).Mul(1 / slope);
 						((Zalveria.Math.Single.TDenseMtxVec)StdErrs).Mul((Zalveria.Math.Single.TMtxVec)probs);
 					}
 				} finally {

@@ -584,6 +584,7 @@ namespace Zalveria.Stats.Single.Units
 					break;
 
 				case TPWDistMethod.pwdistCityBlock:
+				case TPWDistMethod.pwdistChebychev:
 					{
 						for (k = 0; k <= D.Rows - 1; k++)
 						{
@@ -593,7 +594,7 @@ namespace Zalveria.Stats.Single.Units
 								num = 0.0f;
 								for (p1 = 0; p1 <= p - 1; p1++)
 								{
-									num = (float)(num + System.Math.Abs((double)(X.Values[k, p1] - X.Values[j, p1])));
+									num = (float)(Method == TPWDistMethod.pwdistChebychev ? System.Math.Max(num, System.Math.Abs((double)(X.Values[k, p1] - X.Values[j, p1]))) : num + System.Math.Abs((double)(X.Values[k, p1] - X.Values[j, p1])));
 								}
 								D.Values[k, j] = num;
 								D.Values[j, k] = D.Values[k, j];
