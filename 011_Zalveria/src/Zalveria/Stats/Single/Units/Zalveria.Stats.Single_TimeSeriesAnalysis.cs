@@ -1926,7 +1926,8 @@ namespace Zalveria.Stats.Single.Units {
         Innovations(Acf, vp, out Sigma2, MaxLags, null, null);
         M.Size(p, p);
         for (var i = 0; i <= p - 1; i++) {
-          // Column i of M holds psi(q-i..q-i+p-1), psi0 = 1 and psi(j<0) = 0. Solving M * phi = psi(q+1..q+p) gives the AR part.
+          // Column i of M holds psi(q-i..q-i+p-1), psi0 = 1 and psi(j<0) = 0. Solving M * phi =
+          // psi(q+1..q+p) gives the AR part.
           for (var r = 0; r <= p - 1; r++) M.Values[r, i] = q + r - i > 0 ? vp.Values[q + r - i - 1] : (q + r - i == 0 ? 1 : 0);
         }  // for i
         vp.SetSubRange(q, p);
