@@ -68,12 +68,14 @@ public class HypothesisTests
         Statistics.CorrCoef(m, r);
         NearM(new double[] { 1, 0.94065043, 0.85849057, 0.94065043, 1, 0.703796, 0.85849057, 0.703796, 1 }, r);
 
-        // The interval is tanh(atanh(rs) -/+ z_(1-Alpha)/sqrt(n-3)): the one-sided quantile, as documented.
+        // The interval is the Fisher one, tanh(atanh(rs) -/+ z_(1-Alpha/2)/sqrt(n-3)); right: alternative='greater'.
         Statistics.SpearmanRankCorr(x, y, out float rs, out THypothesisResult h, out float p, out float[] ci);
         Near(0.9544117036, rs);
         P(1.78826747e-05, p);
         Assert.Equal(Reject, h);
-        Ci(0.8503458683, 0.9866353686, ci);
+        Ci(0.8138408557, 0.9894531411, ci);
+        Statistics.SpearmanRankCorr(x, y, out rs, out h, out p, out ci, Right);
+        P(8.9413373765e-06, p, 1e-2);
     }
 
     // T4, two-tailed. ttest_1samp(x, 3), ttest_ind(x, b), ttest_rel(x, y2); z = (mean-3)/(1.2/sqrt(n));
@@ -112,13 +114,13 @@ public class HypothesisTests
         Ci(0.12665131169, 2.5638363241, ci);
     }
 
-    // One-sided p-values as scipy's alternative='less' (left) and 'greater' (right). The intervals follow
-    // the library's convention: a left-tailed test gives [lower bound, +INF), a right-tailed one
-    // (-INF, upper bound], with the one-sided quantile (t(0.95; 9), t(0.95; 16), z(0.95)).
+    // One-sided p-values as scipy's alternative='less' (left) and 'greater' (right), with its intervals:
+    // left (-INF, upper bound], right [lower bound, +INF), one-sided quantile (t(0.95; 9), t(0.95; 16),
+    // z(0.95)); for sigma sqrt(9 s^2/chi2(0.05 | 0.95; 9)) and for var(b)/var(x) a/F(0.05 | 0.95; 7, 9).
     [Theory]
-    [InlineData(Left, 0.90004562961, 2.8439335852, Inf, 0.0091204546, -2.0302503942, Inf, 0.89704839, 2.8558219345, Inf)]
-    [InlineData(Right, 0.09995437039, -Inf, 4.1160664149, 0.9908795454, -Inf, -0.40974960583, 0.10295160537, -Inf, 4.1041780655)]
-    public void OneSidedTails(THypothesisType tail, double p1, double lo1, double hi1, double p2, double lo2, double hi2, double pz, double loz, double hiz)
+    [InlineData(Left, 0.90004562961, -Inf, 4.1160664149, 0.0091204546, -Inf, -0.40974960583, 0.89704839, -Inf, 4.1041780655, 0, 1.8052248662, 0, 1.9543784829)]
+    [InlineData(Right, 0.09995437039, 2.8439335852, Inf, 0.9908795454, -2.0302503942, Inf, 0.10295160537, 2.8558219345, Inf, 0.8002900982, Inf, 0.1614340924, Inf)]
+    public void OneSidedTails(THypothesisType tail, double p1, double lo1, double hi1, double p2, double lo2, double hi2, double pz, double loz, double hiz, double loc, double hic, double lof, double hif)
     {
         TVec x = X(), b = Vec(4.2f, 5.1f, 3.9f, 6.0f, 4.8f, 5.5f, 4.4f, 3.7f);
         Statistics.tTest(x, 3f, out THypothesisResult h, out float p, out float[] ci, tail);
@@ -130,6 +132,10 @@ public class HypothesisTests
         Statistics.ZTest(x, 3f, 1.2f, out h, out p, out ci, tail);
         P(pz, p);
         Ci(loz, hiz, ci);
+        Statistics.ChiSquareTest(x, 0.8f, out h, out p, out ci, tail);
+        Ci(loc, hic, ci);
+        Statistics.FTest(x, b, out h, out p, out ci, tail);
+        Ci(lof, hif, ci);
     }
 
     // An Alpha outside (0,1) gives NaN outputs in tTest; FTest raises for a sample of one.
@@ -179,6 +185,23 @@ public class HypothesisTests
         Statistics.MannWhitneyTest(s, t, out h, out p, out ci, Two, 0.05f, false);
         P(0.030303030303, p);
         Assert.Equal(Reject, h);
+
+        // One-tailed, with and against the data's direction: wilcoxon(w - 1.2 | a - c, alternative='less' |
+        // 'greater') exact (the tied pair by enumeration); mannwhitneyu(s, t, alternative='greater') exact, asymptotic.
+        Statistics.WilcoxonSign(w, 1.2f, out h, out p, out ci, Left);
+        P(0.98388671875, p);
+        Assert.Equal(Keep, h);
+        Statistics.WilcoxonSign(w, 1.2f, out h, out p, out ci, Right);
+        P(0.02099609375, p);
+        Statistics.WilcoxonSign(a, c, out h, out p, out ci, Left);
+        P(0.994140625, p);
+        Statistics.WilcoxonSign(a, c, out h, out p, out ci, Right);
+        P(0.0078125, p);
+        Statistics.MannWhitneyTest(s, t, out h, out p, out ci, Right, 0.05f, false);
+        P(0.99134199134, p);
+        Assert.Equal(Keep, h);
+        Statistics.MannWhitneyTest(s, t, out h, out p, out ci, Right);
+        P(0.98577013154, p);
     }
 
     // Exact Mann-Whitney above 7 values per sample uses the recurrence; scipy mannwhitneyu exact and

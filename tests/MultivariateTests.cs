@@ -286,6 +286,12 @@ public class MultivariateTests
         Near(0.53384664, h.Signif);
         Assert.Equal(THypothesisResult.hrNotReject, h.Result);
         Assert.False(h.Dirty);
+        Near(5.21852153, h.ConfInt[0]);
+        Assert.Equal(float.PositiveInfinity, h.ConfInt[1]);
+        // wilcoxon(d - 5, alternative='greater'), exact (tied |d - 5| = 0.1).
+        h.Mean = 5;
+        h.Method = THypothesisMethod.hmWilcoxonSign;
+        Near(0.01171875, h.Signif);
 
         // The normality tests get the data sorted: scipy.stats.shapiro(d) and anderson(d).statistic
         // times the documented factor 1 + 0.75/n + 2.25/n^2.

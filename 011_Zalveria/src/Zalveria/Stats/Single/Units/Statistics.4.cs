@@ -458,9 +458,10 @@ namespace Zalveria.Stats.Single.Units
 							tempr = (float)(tempr + Ranks[j]);
 					}
 					// S1 is nx*ny + nx(nx+1)/2 minus Data1's rank sum. Taking the smaller of S1
-					// and nx*ny-S1 makes v the lower-tail U statistic.
+					// and nx*ny-S1 makes v the lower-tail U statistic; a one-tailed test takes
+					// Data1's U (left) or S1, Data2's U (right), whose lower tail is its p.
 					S1 = (float)(nx * ny + 0.5 * (nx + 1) * nx - tempr);
-					v = Math387.Min(S1, (float)((double)(nx * ny) - (double)S1));
+					v = hType == THypothesisType.htLeftTailed ? (float)((double)(nx * ny) - (double)S1) : hType == THypothesisType.htRightTailed ? S1 : Math387.Min(S1, (float)((double)(nx * ny) - (double)S1));
 				}
 				finally
 				{
@@ -486,9 +487,6 @@ namespace Zalveria.Stats.Single.Units
 				}
 				switch (hType)
 				{
-					case THypothesisType.htRightTailed:
-						Signif = (float)(1.0 - Signif);
-						break;
 					case THypothesisType.htTwoTailed:
 						// The two-tailed p-value doubles the lower tail, so it can exceed 1.
 						Signif = (float)(2.0 * Signif);

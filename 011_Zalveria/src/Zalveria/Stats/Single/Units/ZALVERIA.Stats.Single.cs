@@ -87,9 +87,9 @@ namespace Zalveria.Stats.Single.Units
                     Signif = (float)(1.0 - StudentCDF(t, n + n1 - 2));
                     if(hType == THypothesisType.htLeftTailed) {
                         Signif = (float)(1.0 - Signif);
-                        ConfInt[1] = INF;
+                        ConfInt[0] = -INF;
                     }
-                else if(hType == THypothesisType.htRightTailed) ConfInt[0] = -INF;
+                else if(hType == THypothesisType.htRightTailed) ConfInt[1] = INF;
                 else Signif = (float)(2.0 * Min(Signif, (float)(1.0 - Signif)));
                     hRes = THypothesisResult.hrNotReject;
                     // A NaN or infinite statistic or significance gives hrNan rather than a reject
@@ -147,13 +147,13 @@ namespace Zalveria.Stats.Single.Units
                 if (hType == THypothesisType.htTwoTailed) z = (float)(NormalCDFInv((float)(1.0 - 0.5 * Alpha), 0.0f, 1.0f) * sigma);
             else z = (float)(NormalCDFInv((float)(1.0 - Alpha), 0.0f, 1.0f) * sigma);
                 if(hType == THypothesisType.htLeftTailed) {
-                    ConfInt[0] = (float)(m - z);
-                    ConfInt[1] = INF;
+                    ConfInt[0] = -INF;
+                    ConfInt[1] = (float)(m + z);
                 }
              else if(hType == THypothesisType.htRightTailed) {
                     Signif = (float)(1.0 - Signif);
-                    ConfInt[0] = -INF;
-                    ConfInt[1] = (float)(m + z);
+                    ConfInt[0] = (float)(m - z);
+                    ConfInt[1] = INF;
                 }
              else {
                     Signif = (float)(2.0 * Min(Signif, (float)(1.0 - Signif)));
@@ -238,7 +238,9 @@ namespace Zalveria.Stats.Single.Units
                     // whether ties were present; larger samples use the normal approximation.
                     if(n1 < 15) {
                         Signif = WilcoxonSignCDF(r, result, !(z == 0.0f));
-                        if(hType == THypothesisType.htRightTailed) Signif = (float)(1.0 - Signif);
+                        // A one-tailed test whose own sum (w left, w1 right) is the larger one gets
+                        // 1 - P(W < result), the step below result being 1, or 0.5 with ties.
+                        if(hType != THypothesisType.htTwoTailed && (hType == THypothesisType.htLeftTailed ? w : w1) > result) Signif = (float)(1.0 - (result > 0.0f ? WilcoxonSignCDF(r, result - (z == 0.0f ? 1.0f : 0.5f), !(z == 0.0f)) : 0.0f));
               else if (hType == THypothesisType.htTwoTailed) Signif = (float)(2.0 * Signif);
                     }
                  else if (hType != THypothesisType.htTwoTailed) {
@@ -357,14 +359,14 @@ namespace Zalveria.Stats.Single.Units
                     Signif = ChiSquareCDF(c2, n - 1);
                     if(hType == THypothesisType.htRightTailed) {
                         Signif = (float)(1.0 - Signif);
-                        ConfInt[0] = 0.0f;
+                        ConfInt[1] = INF;
                         // The interval is for the standard deviation, not the variance, hence the
                         // square root of (n - 1) s² divided by the chi-square quantile.
-                        ConfInt[1] = (float)System.Math.Sqrt((n - 1) * (double)s2 / ChiSquareCDFInv((float)(1.0 - Alpha), n - 1));
+                        ConfInt[0] = (float)System.Math.Sqrt((n - 1) * (double)s2 / ChiSquareCDFInv((float)(1.0 - Alpha), n - 1));
                     }
                  else if(hType == THypothesisType.htLeftTailed) {
-                        ConfInt[0] = (float)System.Math.Sqrt((n - 1) * (double)s2 / ChiSquareCDFInv(Alpha, n - 1));
-                        ConfInt[1] = INF;
+                        ConfInt[1] = (float)System.Math.Sqrt((n - 1) * (double)s2 / ChiSquareCDFInv(Alpha, n - 1));
+                        ConfInt[0] = 0.0f;
                     }
                  else {
                         Signif = (float)(2.0 * Min(Signif, (float)(1.0 - Signif)));
@@ -426,13 +428,13 @@ namespace Zalveria.Stats.Single.Units
                     result = a;
                     if(hType == THypothesisType.htLeftTailed) {
                         Signif = FCDF(a, n1 - 1, n - 1);
-                        ConfInt[0] = (float)(a * FCDFInv((float)(1.0 - Alpha), n - 1, n1 - 1));
-                        ConfInt[1] = INF;
+                        ConfInt[1] = (float)(a * FCDFInv((float)(1.0 - Alpha), n - 1, n1 - 1));
+                        ConfInt[0] = 0.0f;
                     }
                  else if(hType == THypothesisType.htRightTailed) {
                         Signif = (float)(1.0 - FCDF(a, n1 - 1, n - 1));
-                        ConfInt[0] = 0.0f;
-                        ConfInt[1] = (float)(a * FCDFInv(Alpha, n - 1, n1 - 1));
+                        ConfInt[1] = INF;
+                        ConfInt[0] = (float)(a * FCDFInv(Alpha, n - 1, n1 - 1));
                     }
                  else {
                         // FCDF is evaluated twice with the same arguments; the two-tailed value is

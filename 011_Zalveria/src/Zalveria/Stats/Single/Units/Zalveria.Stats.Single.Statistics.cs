@@ -712,13 +712,14 @@ namespace Zalveria.Stats.Single.Units
                 Signif = Probab.StudentCDF((float)Z, N - 2);
                 if (hType == THypothesisType.htTwoTailed)
                     Signif = (float)(2 * Math.Min(Signif, 1 - Signif));
+                else if (hType == THypothesisType.htRightTailed)
+                    Signif = 1 - Signif;
 
                 // This is the Fisher z transform, atanh(Rs). It is undefined at Rs = ±1.
                 rxy = (float)(Borland.Delphi.Units.System.Ln((1 + Rs) / (1 - Rs)) / 2.0);
-                // ry is reused here as the half-width in z space, z_{1-alpha}/sqrt(N-3). Because
-                // ErfInv(1-2·Alpha)·√2 is the normal quantile at 1-Alpha, this is a one-sided
-                // quantile even for the two-tailed test. N must be greater than 3.
-                ry = (float)(Math.SQRT2 * Probab.ErfInv((float)(1 - 2 * Alpha)) / Borland.Delphi.Units.System.Sqrt(N - 3));
+                // ry is reused here as the half-width in z space, z_{1-alpha/2}/sqrt(N-3), because
+                // ErfInv(1-Alpha)·√2 is the normal quantile at 1-Alpha/2. N must be greater than 3.
+                ry = (float)(Math.SQRT2 * Probab.ErfInv((float)(1 - Alpha)) / Borland.Delphi.Units.System.Sqrt(N - 3));
 
                 ConfInt = new float[2];
                 // Transforming back with tanh keeps both bounds inside (-1, 1).
@@ -1015,18 +1016,18 @@ namespace Zalveria.Stats.Single.Units
                         cinv = (float)(Probab.StudentCDFInv((float)(1 - 0.5 * Alpha), n - 1) * t);
                     else
                         cinv = (float)(Probab.StudentCDFInv((float)(1 - Alpha), n - 1) * t);
-                    // A left-tailed test gives an interval bounded on one side only, from tmean -
-                    // cinv up to +INF, using the one-sided quantile at 1-Alpha.
+                    // A left-tailed test gives an interval bounded on one side only, from -INF up
+                    // to tmean + cinv, using the one-sided quantile at 1-Alpha.
                     if (hType == THypothesisType.htLeftTailed)
                     {
-                        ConfInt[0] = tmean - cinv;
-                        ConfInt[1] = Math.INF;
+                        ConfInt[0] = -Math.INF;
+                        ConfInt[1] = tmean + cinv;
                     }
                     else if (hType == THypothesisType.htRightTailed)
                     {
                         Signif = 1 - Signif;
-                        ConfInt[0] = -Math.INF;
-                        ConfInt[1] = tmean + cinv;
+                        ConfInt[0] = tmean - cinv;
+                        ConfInt[1] = Math.INF;
                     }
                     else
                     {
