@@ -135,6 +135,18 @@ public class SignalAnalysisTests
         Near(firstBlock1, an.Data.Values[1], 1e-4);
     }
 
+    [Fact]  // numpy: the recurrence above on each part of exp(0.3j n) + 0.05 n, n = 0..15, in blocks of 8: the second block
+    public void S8_IntegrationOfComplexInput()
+    {
+        float[] reIm = new float[32];
+        for (int n = 0; n < 16; n++) { reIm[2 * n] = (float)(Math.Cos(0.3 * n) + 0.05 * n); reIm[2 * n + 1] = (float)Math.Sin(0.3 * n); }
+        TSignal s = new TSignal { SamplingFrequency = 10 };
+        TSignalAnalyzer an = new TSignalAnalyzer { Input = s, Integration = TIntegration.inOnce };
+        for (int b = 0; b < 2; b++) { s.Data.SetIt(true, Part(reIm, 16 * b, 16)); an.Update(); }
+        NearAt(new[] { 0.44729043, 0.53787897, 0.41464888, 0.60441967, 0.37058763, 0.64652138, 0.32306226, 0.66042328,
+            0.28078443, 0.64488356, 0.25244367, 0.60129034, 0.2459312, 0.53353766, 0.26763501, 0.44767767 }, an.Data);
+    }
+
     [Fact]
     public void S8_RemoveDCThenRotateThenScale()
     {
@@ -195,14 +207,14 @@ public class SignalAnalysisTests
         return cs;
     }
 
-    // scipy.signal (fs=16, nperseg=16, noverlap=0, detrend='constant', boxcar unless named), bins 1..8 or 1..7:
+    // scipy.signal (fs=16, nperseg=16, noverlap=0, detrend='constant', boxcar unless named), bins 1..7:
     // coherence; H = csd(x, y) / welch(x); amplitude spectra sqrt(2 |csd|), sqrt(2 welch) (scaling='spectrum').
     [Theory]
-    [InlineData(TCrossTransform.ctCoherence, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.6993703, 0.6777454, 0.9195981, 0.7020914, 0.9482577, 0.8003467, 0.8520737, 0.3417869 }, null)]
-    [InlineData(TCrossTransform.ctCoherence, TSpectrumType.spAmplt, TSignalWindowType.wtHanning, new[] { 0.8088586, 0.8634207, 0.9356528, 0.8927881, 0.8960782, 0.8568787, 0.8685478, 0.02987102 }, null)]
-    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 1.561691, 1.007034, 0.8503371, 0.7777393, 0.7083103, 0.5722567, 0.507297, 0.2752092 }, new[] { -17.39714, -3.22989, -31.63145, -25.43923, -44.68358, -24.56044, -38.81623, 180 })]
-    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spPower, TSignalWindowType.wtRectangular, new[] { 2.438879, 1.014117, 0.7230732, 0.6048785, 0.5017035, 0.3274777, 0.2573503, 0.07574011 }, new[] { -0.3036374, -0.05637222, -0.5520729, -0.4439983, -0.7798756, -0.4286605, -0.677471, 3.141593 })]
-    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spComplex, TSignalWindowType.wtRectangular, new[] { 1.490252, 1.005434, 0.7240104, 0.7023308, 0.5036094, 0.5204808, 0.3952658, -0.2752092 }, new[] { -0.466935, -0.05673867, -0.4459621, -0.3340807, -0.4980774, -0.2378601, -0.3179862, 0 })]
+    [InlineData(TCrossTransform.ctCoherence, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.6993703, 0.6777454, 0.9195981, 0.7020914, 0.9482577, 0.8003467, 0.8520737 }, null)]
+    [InlineData(TCrossTransform.ctCoherence, TSpectrumType.spAmplt, TSignalWindowType.wtHanning, new[] { 0.8088586, 0.8634207, 0.9356528, 0.8927881, 0.8960782, 0.8568787, 0.8685478 }, null)]
+    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 1.561691, 1.007034, 0.8503371, 0.7777393, 0.7083103, 0.5722567, 0.507297 }, new[] { -17.39714, -3.22989, -31.63145, -25.43923, -44.68358, -24.56044, -38.81623 })]
+    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spPower, TSignalWindowType.wtRectangular, new[] { 2.438879, 1.014117, 0.7230732, 0.6048785, 0.5017035, 0.3274777, 0.2573503 }, new[] { -0.3036374, -0.05637222, -0.5520729, -0.4439983, -0.7798756, -0.4286605, -0.677471 })]
+    [InlineData(TCrossTransform.ctTransferFunction, TSpectrumType.spComplex, TSignalWindowType.wtRectangular, new[] { 1.490252, 1.005434, 0.7240104, 0.7023308, 0.5036094, 0.5204808, 0.3952658 }, new[] { -0.466935, -0.05673867, -0.4459621, -0.3340807, -0.4980774, -0.2378601, -0.3179862 })]
     [InlineData(TCrossTransform.ctCrossSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.1819139, 0.2377507, 0.3481175, 0.2395861, 0.3142805, 0.3076452, 0.3641445 }, new[] { -17.39714, -3.22989, -31.63145, -25.43923, -44.68358, -24.56044, -38.81623 })]
     [InlineData(TCrossTransform.ctInputSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.1455688, 0.2369189, 0.3775116, 0.2716718, 0.373427, 0.4066818, 0.511261 }, null)]
     [InlineData(TCrossTransform.ctOutputSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.2718378, 0.2898081, 0.3347514, 0.2521633, 0.2716227, 0.2601396, 0.2809742 }, null)]
@@ -214,17 +226,31 @@ public class SignalAnalysisTests
             if (type == TSpectrumType.spPower) c.PhaseUnits = TPhaseUnits.puRad;  // radians for the power case
         });
         Assert.Equal(3u, cs.Stats.Averaged);
-        Assert.Equal(9, cs.Amplt.Length);
+        Assert.Equal(8, cs.Amplt.Length);
         NearAt(amplt, cs.Amplt, 1);
         if (phase == null) Assert.Equal(0, cs.Phase.Length);
         else NearAt(phase, cs.Phase, 1);
     }
 
+    [Theory]  // 20 log10 |H| of the lines 1, 2 above; relative to the largest, |H| at 1 Hz (the mark: lines at k Fs / N)
+    [InlineData(TLogType.ltAbsolute, 3.871904, 0.06088219)]
+    [InlineData(TLogType.ltRelative, 0, -3.8110218)]
+    public void S9_DecibelsAndLineSpacing(TLogType lt, double db1, double db2)
+    {
+        TCrossSpectrumAnalyzer cs = Cross(c =>
+        {
+            c.CrossAnalyzer.Transform = TCrossTransform.ctTransferFunction; c.Logarithmic = true; c.LogType = lt;
+            c.Peaks.TraceMethod = TPeakTraceMethod.ptLargest; c.Peaks.LargestCount = 1; c.Peaks.Interpolation.Method = TInterpolationMethod.imNone;
+        });
+        NearAt(new[] { db1, db2 }, cs.Amplt, 1);
+        Near(1, cs.Marks[0].Freq);
+    }
+
     [Theory]  // scipy.signal.coherence on the first two blocks; |H| of the last block alone; numpy running
     // average of conj(X) Y and |X|^2 with weight 1/4 for each new block
-    [InlineData(TAveraging.avLinear, TCrossTransform.ctCoherence, 2u, new[] { 0.7620561, 0.7135122, 0.9747726, 0.7683795, 0.9749207, 0.8268246, 0.8175936, 0.1342089 })]
-    [InlineData(TAveraging.avNone, TCrossTransform.ctTransferFunction, 0u, new[] { 3.850778, 4.5438, 3.284432, 1.820993, 1.233395, 0.584062, 0.490078, 0.2936458 })]
-    [InlineData(TAveraging.avExponentInf, TCrossTransform.ctTransferFunction, 3u, new[] { 1.8156, 1.119289, 0.8604089, 0.7766474, 0.6571651, 0.6299569, 0.4944335, 0.4079846 })]
+    [InlineData(TAveraging.avLinear, TCrossTransform.ctCoherence, 2u, new[] { 0.7620561, 0.7135122, 0.9747726, 0.7683795, 0.9749207, 0.8268246, 0.8175936 })]
+    [InlineData(TAveraging.avNone, TCrossTransform.ctTransferFunction, 0u, new[] { 3.850778, 4.5438, 3.284432, 1.820993, 1.233395, 0.584062, 0.490078 })]
+    [InlineData(TAveraging.avExponentInf, TCrossTransform.ctTransferFunction, 3u, new[] { 1.8156, 1.119289, 0.8604089, 0.7766474, 0.6571651, 0.6299569, 0.4944335 })]
     public void S9_AveragingModes(TAveraging averaging, TCrossTransform t, uint averaged, double[] expected)
     {
         TCrossSpectrumAnalyzer cs = Cross(c =>
@@ -243,7 +269,7 @@ public class SignalAnalysisTests
         Assert.Equal(3u, cs.Stats.Averaged);
         cs.CrossAnalyzer.Update();         // sums to means
         cs.UpdateSpectrum();
-        NearAt(new[] { 1.561691, 1.007034, 0.8503371, 0.7777393, 0.7083103, 0.5722567, 0.507297, 0.2752092 }, cs.Amplt, 1);
+        NearAt(new[] { 1.561691, 1.007034, 0.8503371, 0.7777393, 0.7083103, 0.5722567, 0.507297 }, cs.Amplt, 1);
         NearAt(new[] { -17.39714, -3.22989, -31.63145 }, cs.Phase, 1);
     }
 
@@ -291,7 +317,8 @@ public class SignalAnalysisTests
     [InlineData(TBiAnalysis.hoBispectrum, TBicoherenceType.bctModified, false)]
     [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctModified, true)]  // |B|^2 / mean |X1 X2 X3*|^2
     [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctModified, false)]
-    [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctDefault, false)]  // |B|^2 / (P(f1) P(f2) P(f1 + f2)), P = mean |X|^2
+    [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctDefault, true)]   // |B|^2 / (P(f1) P(f2) P(f1 + f2)), P = mean |X|^2
+    [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctDefault, false)]
     public void S10_BispectrumAndBicoherence(TBiAnalysis t, TBicoherenceType type, bool recursive)
     {
         TBiSpectrumAnalyzer bs = Bi(b => { b.BiAnalyzer.Transform = t; b.BiAnalyzer.BicoherenceType = type; b.BiAnalyzer.Recursive = recursive; });

@@ -277,6 +277,31 @@ public class SpectrumTests
         Near(2, sa.Amplt.Values[8], 1e-5);
     }
 
+    // Frames A_k sin(8 Hz + p_k) + 0.1 sin(0.37 (k+1) n^2 / 64), A = 1, 3, 2, 5, p = 0, 1, 2.5, -1: numpy
+    // |mean fft| * 2 / 64 and angle (degrees) at line 8 of the complex mean (avCplxLinear stops after
+    // Averages = 3), or of the running (4 * avg + X) / 5; the same whether recursive or finished by the caller.
+    [Theory]
+    [InlineData(TAveraging.avCplxLinear, 3u, 1.28169334, -15.89173605)]
+    [InlineData(TAveraging.avCplxLinearInf, 4u, 0.95113906, -97.59731979)]
+    [InlineData(TAveraging.avCplxExponentInf, 4u, 1.06882277, -108.04822927)]
+    public void S6_ComplexAveraging(TAveraging av, uint averaged, double amplt, double phase)
+    {
+        foreach (bool recursive in new[] { true, false })
+        {
+            TSpectrumAnalyzer sa = new TSpectrumAnalyzer();
+            sa.Stats.Averaging = av;
+            sa.Stats.Recursive = recursive;
+            sa.Stats.Averages = 3;
+            double[] amps = { 1, 3, 2, 5 }, ph = { 0, 1, 2.5, -1 };
+            for (int k = 0; k < 4; k++)
+                Run(sa, Sig(64, i => amps[k] * Math.Sin(2 * Math.PI * 8 * i / 64 + ph[k]) + 0.1 * Math.Sin(0.37 * (k + 1) * i * i / 64)), 64);
+            if (!recursive) sa.UpdateSpectrumStats();
+            Assert.Equal(averaged, sa.Stats.Averaged);
+            Near(amplt, sa.Amplt.Values[8], 1e-5);
+            Near(phase, sa.Phase.Values[8], 1e-4);
+        }
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]

@@ -117,6 +117,8 @@ namespace Zalveria.Signal.Single
 							xVec.Scale(FSpectrumScale);
 							Input = OldInput;
 						}
+						// A real FFT gives N/2 + 1 lines; the even cut keeps N/2, at k Fs/N as in TSpectrumAnalyzer.
+						if (Method == TSpectrumMethod.smFFT) { pVec.Resize(pVec.Length / 2 * 2, false); xVec.Resize(xVec.Length / 2 * 2, false); }
 						// The cross spectrum is taken here, before pVec and xVec are overwritten
 						// with their power spectra below; moving it after them would multiply
 						// power spectra instead of complex spectra.
@@ -268,7 +270,7 @@ namespace Zalveria.Signal.Single
                 {
                     LogMaxAmplt = Amplt.Max();
 					
-					LogAmplt(10f, (float)LDbSpan, LogMaxAmplt, (LogType == 0));
+					LogAmplt(10f, (float)LDbSpan, LogMaxAmplt, (LogType == TLogType.ltRelative));
 					
 					Peaks.LogAmplt();
                 }

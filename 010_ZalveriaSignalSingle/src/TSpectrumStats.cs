@@ -137,19 +137,19 @@ namespace Zalveria.Signal.Single
         }
 
         /// <summary>
-        /// Sums spectra without normalising them. Only the linear modes accumulate; every other
-        /// mode keeps the counter at zero.
+        /// Sums spectra without normalising them. Only the linear modes accumulate; the complex
+        /// modes take the analyzer's mean and count; every other mode keeps the counter at zero.
         /// </summary>
         internal void UpdateNonRecursive()
         {
             // A change of length or sampling frequency makes earlier spectra incompatible, so
-            // averaging restarts.
-            if (AveragedSpectrum.Length != Spectrum.Length)
+            // averaging restarts (the analyzer restarts the complex modes).
+            if (AveragedSpectrum.Length != Spectrum.Length && Averaging < TAveraging.avCplxLinear)
             {
                 Averaged = 0u;
             }
 
-            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency)
+            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && Averaging < TAveraging.avCplxLinear)
             {
                 AveragedSpectrum.SamplingFrequency = Spectrum.SamplingFrequency;
                 Averaged = 0u;
@@ -171,6 +171,11 @@ namespace Zalveria.Signal.Single
                 case TAveraging.avPeakHoldInf:
                 case TAveraging.avPeakAndDecay:
                     FAveraged = 0u;
+                    break;
+                case TAveraging.avCplxLinear:
+                case TAveraging.avCplxLinearInf:
+                case TAveraging.avCplxExponentInf:
+                    AveragedSpectrum.Copy(Spectrum);
                     break;
                 case TAveraging.avLinearInf:
                 case TAveraging.avLinear:
@@ -242,12 +247,12 @@ namespace Zalveria.Signal.Single
         /// </summary>
         internal void UpdateRecursive()
         {
-            if (AveragedSpectrum.Length != Spectrum.Length)
+            if (AveragedSpectrum.Length != Spectrum.Length && Averaging < TAveraging.avCplxLinear)
             {
                 Averaged = 0u;
             }
 
-            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency)
+            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && Averaging < TAveraging.avCplxLinear)
             {
                 AveragedSpectrum.SamplingFrequency = Spectrum.SamplingFrequency;
                 Averaged = 0u;
@@ -264,6 +269,11 @@ namespace Zalveria.Signal.Single
             {
                 case TAveraging.avNone:
                     FAveraged = 0u;
+                    break;
+                case TAveraging.avCplxLinear:
+                case TAveraging.avCplxLinearInf:
+                case TAveraging.avCplxExponentInf:
+                    AveragedSpectrum.Copy(Spectrum);
                     break;
                 case TAveraging.avLinearInf:
                 case TAveraging.avLinear:
@@ -616,9 +626,9 @@ namespace Zalveria.Signal.Single
 
         public virtual void UpdateStats()
         {
-            // Only non-recursive sums need normalising here. Each call divides by the count again,
-            // so it should run once per accumulated batch.
-            if (FAveraged > 0 && !FRecursive)
+            // Only non-recursive sums need normalising here (the complex modes hold a mean). Each
+            // call divides by the count again, so it should run once per accumulated batch.
+            if (FAveraged > 0 && !FRecursive && Averaging < TAveraging.avCplxLinear)
             {
                 if (FCalcStdDev)
                 {

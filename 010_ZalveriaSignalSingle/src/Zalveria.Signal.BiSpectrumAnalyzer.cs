@@ -344,6 +344,7 @@ namespace Zalveria.Signal.Single
 			switch (Transform)
 			{
 				case TBiAnalysis.hoBicoherence:
+					TMtx D = FBispectrumRatio;
 					if (BicoherenceType == TBicoherenceType.bctDefault)
 					{
 						TVec B, N;
@@ -352,8 +353,8 @@ namespace Zalveria.Signal.Single
 						try
 						{
 							// For the default bicoherence, B holds the averaged power spectra
-							// stored in the ratio matrix. The ratio matrix is then rebuilt in
-							// place as the normalising denominator.
+							// stored in the ratio matrix. The normalising denominator is built in
+							// D, so the running average in the ratio matrix is kept.
 							B.Copy(FBispectrumRatio);
 
 							if (Recursive == false)
@@ -372,16 +373,16 @@ namespace Zalveria.Signal.Single
 								}
 							}
 
-							// Resizes the ratio matrix to match the bispectrum so that the
-							// element-wise division below lines up. The existing values are not
-							// preserved.
-							FBispectrumRatio.Size(FBispectrumB.Rows, FBispectrumB.Cols, false, false);
+							// D matches the bispectrum so that the element-wise division below
+							// lines up.
+							MtxVec.CreateIt(out D);
+							D.Size(FBispectrumB.Rows, FBispectrumB.Cols, false, false);
 
 							if (SingleLinesOnly)
 							{
 								for (int k = 0,loopTo = Lines.Length - 1; k <= loopTo; k++)
 								{
-									N.SetSubRange(FBispectrumRatio, k * FBispectrumRatio.Cols, FBispectrumRatio.Cols);
+									N.SetSubRange(D, k * D.Cols, D.Cols);
 									// The line index is clamped to the last bin below Nyquist, so
 									// a line above the band reuses the top bin.
 									int Index = (int)System.Math.Round((double)Math387.Min((int)System.Math.Round(Lines[k] / this.Spectrum.HzRes), Spectrum.Length / 2 - 1));
@@ -392,7 +393,7 @@ namespace Zalveria.Signal.Single
 							{
 								for (int k = 0,loopTo1 = Spectrum.Length / 2; k <= loopTo1; k++)
 								{
-									N.SetSubRange(FBispectrumRatio, k * FBispectrumRatio.Cols, FBispectrumRatio.Cols);
+									N.SetSubRange(D, k * D.Cols, D.Cols);
 									SignalUtils.BiSpectrumVert(N, B, k, true);
 								}
 							}
@@ -421,7 +422,8 @@ namespace Zalveria.Signal.Single
 					// Bicoherence is |B|^2 divided by the normalising matrix. Both must have the
 					// same shape, or the division fails.
 					Bispectrum.PowerSpectrum(FBispectrumB);
-					Bispectrum.Divide(FBispectrumRatio);
+					Bispectrum.Divide(D);
+					if (D != FBispectrumRatio) MtxVec.FreeIt(ref D);
 
 					break;
 

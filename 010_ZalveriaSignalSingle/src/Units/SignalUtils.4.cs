@@ -34,7 +34,7 @@ namespace Zalveria.Signal.Single.Units
                     Dst.CValues[0] = Math387.Cplx((float)((State.StartR2 + (4d * State.StartR1) + Src.CValues[0].Re) * FT + State.SumR1), (float)((State.StartI2 + (4d * State.StartI1) + Src.CValues[0].Im) * FT + State.SumI1));
                     // Dst[1] needs one sample from the previous block (StartR1/StartI1) and
                     // Src[0], Src[1].
-                    Dst.CValues[1] = Math387.Cplx((float)((State.StartR1 + (4d * Src.Values[0]) + Src.Values[1]) * FT + Dst.CValues[0].Re), (float)((State.StartR1 + (4d * Src.Values[0]) + Src.Values[1]) * FT + Dst.CValues[0].Im));
+                    Dst.CValues[1] = Math387.Cplx((float)((State.StartR1 + (4d * Src.CValues[0].Re) + Src.CValues[1].Re) * FT + Dst.CValues[0].Re), (float)((State.StartI1 + (4d * Src.CValues[0].Im) + Src.CValues[1].Im) * FT + Dst.CValues[0].Im));
                     I = 2;
                     TheStop = Src.Length - 1;
 
