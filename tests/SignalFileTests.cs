@@ -295,8 +295,8 @@ public class SignalFileTests
         finally { r.CloseFile(); Clean(b); }
     }
 
-    // Samples 2..7 of the ramp: the frames stop at SelectionStop; with Loop the stream starts over at
-    // SelectionStart instead of ending.
+    // Samples 2..7 of the ramp: the frames start at SelectionStart (the first pull after opening as
+    // well) and stop at SelectionStop; with Loop the stream starts over at SelectionStart instead of ending.
     [Fact]
     public void SelectionLimitsTheFramesAndLoopRepeatsThem()
     {
@@ -307,8 +307,9 @@ public class SignalFileTests
             r.SelectionStart = 2;
             r.SelectionStop = 8;
             Assert.Equal(3, r.MaxFrames);
-            r.FirstFrame();
+            r.Pull();
             Assert.Equal(new float[] { 2, 3 }, Values(r.Data));
+            Assert.Equal(0, r.FrameNumber);
             Assert.Equal("4,5|6,7", Text(Frames(r)));
             r.Loop = true;
             Assert.Equal("2,3|4,5|6,7|2,3", Text(Frames(r, 4)));
@@ -651,6 +652,71 @@ public class SignalFileTests
             Assert.Equal(new float[] { 97, -128, 103, -119 }, new ArraySegment<float>(Values(b.Data), 0, 4));
         }
         finally { b.CloseFile(); Clean(fn); }
+    }
+
+    // A writer that has not streamed yet writes its input's rate and channels (SaveDataToFile,
+    // SaveRecord, AppendRecord: the .wav fmt chunk, the .header file), and SaveRecord writes the text
+    // of .txt and .asc (time and value): frames (1.5, -2) (3, 4) at 1024 Hz read back as written.
+    [Theory]
+    [InlineData(".wav")]
+    [InlineData(".raw")]
+    [InlineData(".pcm")]
+    [InlineData(".dbl")]
+    [InlineData(".txt")]
+    [InlineData(".asc")]
+    public void WritersThatHaveNotStreamedTakeTheInputsRateAndChannels(string ext)
+    {
+        string fn = Temp(ext);
+        int channels = ext == ".asc" ? 1 : 2;
+        TSignalRead r = new TSignalRead { FileName = fn };
+        try
+        {
+            for (int way = 0; way < 3; way++)
+            {
+                TSignalWrite w = new TSignalWrite { Input = Source(1024, channels, 1.5f, -2, 3, 4), FileName = fn };
+                if (way == 0) w.SaveDataToFile(fn);
+                else if (way == 1) { w.SaveRecord(); w.CloseFile(); }
+                else { Clean(fn); w.AppendRecord(); }
+                r.OpenFile();
+                Near(1024, r.SamplingFrequency, 1e-3);
+                Assert.Equal(channels, r.ChannelCount);
+                r.Length = 4;
+                r.RecordPosition = 0;
+                Assert.Equal(new float[] { 1.5f, -2, 3, 4 }, Values(r.Data));
+                r.CloseFile();
+            }
+        }
+        finally { r.CloseFile(); Clean(fn); }
+    }
+
+    // 10000 frames, channel c = 500 (c + 1) + (37 i) mod 1097, Increment 4: the build reads its last,
+    // short block without zeros, and three channels stay apart. numpy: 2 * 10000 / 4 level-one values
+    // a channel; x.min(0), x.max(0); the last level-two group column_stack([pk(x[:, c], 16) for c in
+    // range(ch)]).ravel()[-2 * ch:].
+    [Theory]
+    [InlineData(1, new float[] { 500 }, new float[] { 1596 }, new float[] { 1575, 515 })]
+    [InlineData(3, new float[] { 500, 1000, 1500 }, new float[] { 1596, 2096, 2596 }, new float[] { 1575, 2075, 2575, 515, 1015, 1515 })]
+    public void PeakFilesHoldTheRecordInEachChannel(int channels, float[] min, float[] max, float[] last)
+    {
+        string fn = Temp(".dat");
+        float[] v = new float[10000 * channels];
+        for (int i = 0; i < v.Length; i++) v[i] = 500 * (i % channels + 1) + 37 * (i / channels) % 1097;
+        TSignalWrite w = new TSignalWrite { Input = Source(1024, channels, v), FileName = fn, Precision = TPrecision.prSmallInt };
+        w.Update();
+        w.CloseFile();
+        TSignalBrowse b = new TSignalBrowse { Threaded = false, Increment = 4, SpanLimit = 8 };
+        TSignalRead p = new TSignalRead { FileName = Path.ChangeExtension(fn, ".peak") };
+        try
+        {
+            b.OpenBrowseFile(fn);
+            Assert.Equal(min, Values(b.ChannelMin));
+            Assert.Equal(max, Values(b.ChannelMax));
+            p.OpenFile();
+            Assert.Equal(5000, p.RecordLength);
+            b.LoadFullRecord();
+            Assert.Equal(last, new ArraySegment<float>(Values(b.Data), 1250 * channels - last.Length, last.Length));
+        }
+        finally { p.CloseFile(); b.CloseFile(); Clean(fn); }
     }
 
     private static string Settings(TMtxComponent c)

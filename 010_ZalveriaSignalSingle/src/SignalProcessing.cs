@@ -301,7 +301,7 @@ namespace Zalveria.Signal.Single
                     case TFuncSignalType.funRandGauss:
                         if (!rec.Continuous)
                         {
-                            ((TMtxVec) Result).RandGauss();
+                            ((TMtxVec) Result).RandGauss(999, (float) rec.P1, (float) global::System.Math.Abs(rec.P2));
                         }
                         else
                         {
@@ -311,7 +311,7 @@ namespace Zalveria.Signal.Single
                     case TFuncSignalType.funRandUniform:
                         if (!rec.Continuous)
                         {
-                            ((TMtxVec) Result).RandUniform();
+                            ((TMtxVec) Result).RandUniform(999, (float) rec.P1, (float) rec.P2);
                         }
                         else
                         {

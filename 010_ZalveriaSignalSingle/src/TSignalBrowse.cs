@@ -552,10 +552,11 @@ namespace Zalveria.Signal.Single
         this.SR.RecordNumber = record;
         this.ProgressThread.DefineLoop(0, (int) this.SR.MaxFrames);
         /// <summary>
-        /// A block holds Increment² frames times at least 16, so each block divides evenly into
-        /// both peak levels.
+        /// A block holds Increment² frames times 16, so each block divides evenly into both peak
+        /// levels; the last block is read as long as the samples left, not zero padded.
         /// </summary>
-        this.SR.Length = Math387.Max(this.SR.ChannelCount, 0x10) * (this.FIncrement * this.FIncrement);
+        this.SR.Length = this.SR.ChannelCount * 0x10 * (this.FIncrement * this.FIncrement);
+        this.SR.LastFrameCheck = TLastFrameCheck.lfcAdjustLength;
         this.SR.FirstFrame();
         this.SW.Precision = this.SR.Precision;
         this.SW.ChannelCount = this.SR.ChannelCount;

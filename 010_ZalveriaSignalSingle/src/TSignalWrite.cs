@@ -221,6 +221,8 @@ namespace Zalveria.Signal.Single {
 			// setting is left unchanged.
 			bool SaveAppendFile = AppendFile;
 			AppendFile = true;
+			ChannelCount = Input.ChannelCount;
+			SamplingFrequency = Input.SamplingFrequency;
 			SaveFile();
 			SaveRecord();
 			CloseFile();
@@ -303,6 +305,8 @@ namespace Zalveria.Signal.Single {
 			}
 			if (Active) {
 				if (!FileReady) {
+					ChannelCount = Input.ChannelCount;
+					SamplingFrequency = Input.SamplingFrequency;
 					SaveFile();
 				}
 				// This flag is set before the format switch, so SaveBlock will not start another
@@ -406,6 +410,8 @@ namespace Zalveria.Signal.Single {
 						if (!DoInitRecord) {
 							SaveTxtBlock();
 							FTotalRecordLength = Input.Length;
+							TempAData = Borland.Delphi.Units.System.BytesOf(Strings.Text);
+							FileStream.Write(TempAData, 0, TempAData.Length);
 						}
 						break;
 					case TFileFormat.ffAsc:
@@ -413,6 +419,8 @@ namespace Zalveria.Signal.Single {
 						if (!DoInitRecord) {
 							SaveAscBlock();
 							FTotalRecordLength = Input.Length;
+							TempAData = Borland.Delphi.Units.System.BytesOf(Strings.Text);
+							FileStream.Write(TempAData, 0, TempAData.Length);
 						}
 						break;
 					case TFileFormat.ffWav:
@@ -615,6 +623,8 @@ namespace Zalveria.Signal.Single {
 		/// <param name="aFileName">The file name.</param>
 		public void SaveDataToFile(/*[In]*/ string aFileName) {
 			FileName = aFileName;
+			ChannelCount = Input.ChannelCount;
+			SamplingFrequency = Input.SamplingFrequency;
 			SaveFile();
 			SaveBlock();
 			CloseFile();

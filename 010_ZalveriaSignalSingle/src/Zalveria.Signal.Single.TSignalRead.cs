@@ -1190,9 +1190,9 @@ public partial class TSignalRead : TFileStorage {
   /// </summary>
   protected virtual void AdvanceFrame() {
     // A negative position means no frame has been read since the file was opened or closed. The
-    // first advance therefore starts at zero instead of stepping past the first frame.
+    // first advance therefore starts at SelectionStart instead of stepping past the first frame.
     if (FRecordPosition < 0) {
-      FRecordPosition = 0;
+      FRecordPosition = FSelectionStart;
     } else {
       // Each step moves by the samples per channel in one frame minus the overlap. For example,
       // Length 2048 with 2 channels and 256 overlapping samples moves 1024 - 256 = 768 samples.
