@@ -146,18 +146,19 @@ public class FittingTests
         Assert.ThrowsAny<Exception>(() => Statistics.BinomFit(Vec(1, 2), 0f, p));
     }
 
-    // The integer and triangular fits return their moment starts: FFit and StudentFit take the simplex result
-    // only when it stops on too many iterations (as documented), and TriangularFit's likelihood is +INF
-    // everywhere inside its bounds [min, max] (an end point of the data has density 0), so the search stays at
-    // a = min, b = max, c = 3*mean - a - b. F: nu2 = round(2m/(m-1)), nu1 from the variance; t: trunc(2v/(v-1)).
+    // FFit and StudentFit take the simplex result over the likelihood with rounded degrees of freedom (moment
+    // starts 28,11 and 22): scipy.stats.f.fit(x, floc=0, fscale=1) = 16.71, 10.89, whose rounded likelihood is
+    // best at 17, 11; t.fit(x, floc=0, fscale=1) = 29.54, the likelihood flat to float resolution over 28..31.
+    // TriangularFit's likelihood is +INF everywhere inside its bounds [min, max] (an end point of the data has
+    // density 0), so the search stays at a = min, b = max, c = 3*mean - a - b.
     [Fact]
-    public void IntegerAndTriangularFitsKeepMomentStarts()
+    public void IntegerAndTriangularFits()
     {
-        Statistics.FFit(Vec(0.3f, 0.5f, 0.7f, 0.8f, 0.9f, 1.0f, 1.2f, 1.4f, 1.7f, 2.6f), out int nu1, out int nu2, 500, 1e-8f);
-        Assert.Equal(10, nu1);
-        Assert.Equal(20, nu2);
-        Statistics.StudentFit(Vec(-2.1f, -1.3f, -0.8f, -0.4f, -0.1f, 0.2f, 0.5f, 0.9f, 1.4f, 2.4f), out int nu, 500, 1e-8f);
-        Assert.Equal(4, nu);
+        Statistics.FFit(Vec(0.37f, 0.52f, 0.64f, 0.74f, 0.85f, 0.96f, 1.09f, 1.24f, 1.42f, 1.67f, 2.06f, 3.02f), out int nu1, out int nu2, 500, 1e-8f);
+        Assert.Equal(17, nu1);
+        Assert.Equal(11, nu2);
+        Statistics.StudentFit(Vec(-2.32f, -1.18f, -0.75f, -0.45f, -0.21f, 0.02f, 0.25f, 0.51f, 0.82f, 1.31f), out int nu, 500, 1e-8f);
+        Assert.InRange(nu, 28, 31);
         Statistics.TriangularFit(Vec(Y), out float a, out float b, out float c, 500, 1e-8f);
         Near(0.5, a);
         Near(11, b);
@@ -207,7 +208,7 @@ public class FittingTests
     // 10000 draws with seed 1234: mean and variance within 4 standard errors of scipy.stats.<dist>(...).stats('mvk')
     // (var of s^2 ~ var^2 (kurt + 2)/n), and the same seed repeats the sequence. scipy: beta(2,5), binom(20,.3),
     // chi2(5), gamma(3, scale=1/2), expon(scale=2.5), f(5,12), gamma(2.5, scale=1.5), genpareto(.1, 1, 2),
-    // geom(.3, loc=-1), gumbel_r(1,2), hypergeom(50, 30, 10), laplace(1,2), logistic(1,2), lognorm(.5, scale=e^.5),
+    // geom(.3, loc=-1), gumbel_r(1,2), hypergeom(50, 30, 10), laplace(1,2), logistic(-2,.5), lognorm(.5, scale=e^.5),
     // maxwell(scale=2), nbinom(3,.4), norm(1,2), poisson(4), poisson(30), rayleigh(scale=2), t(5),
     // triang(.25, 0, 4), uniform(-1, 4), randint(1, 7), weibull_min(1.5, scale=2).
     [Theory]
@@ -223,7 +224,7 @@ public class FittingTests
     [InlineData("Gumbel", 1, 2, 0, 2.15443, 6.57974, 2.4)]
     [InlineData("HypGeometric", 30, 20, 10, 6, 1.95918, -0.131621)]
     [InlineData("Laplace", 1, 2, 0, 1, 8, 3)]
-    [InlineData("Logistic", 1, 2, 0, 1, 13.1595, 1.2)]
+    [InlineData("Logistic", -2, 0.5, 0, -2, 0.822467, 1.2)]
     [InlineData("LogNormal", 0.5, 0.5, 0, 1.86825, 0.991346, 5.89845)]
     [InlineData("Maxwell", 2, 0, 0, 3.19154, 1.81408, 0.108164)]
     [InlineData("NegBinom", 3, 0.4, 0, 4.5, 11.25, 2.08889)]

@@ -236,6 +236,12 @@ public class HypothesisTests
         TVec cdfY = Vec(0.941703f, 0.024463f, 0.626682f, 0.330526f, 0.364614f, 0.432808f, 0.060111f, 0.429784f, 0.251674f, 0.994673f, 0.570216f, 0.393876f);
         Near(0.23385867, Statistics.GOFKolmogorov(g12, out h, out p, G12(), cdfY));
         P(0.47202912753, p);
+        // The logistic CDF (scale 0.7) tabulated on a 241-point grid over -6..6:
+        // kstest(g12, lambda t: np.interp(t, gx, gy)).
+        float[] gx = new float[241], gy = new float[241];
+        for (int i = 0; i < 241; i++) { gx[i] = -6 + 0.05f * i; gy[i] = (float)(1 / (1 + Math.Exp(-gx[i] / 0.7))); }
+        Near(0.17380649, Statistics.GOFKolmogorov(g12, out h, out p, Vec(gx), Vec(gy)));
+        P(0.82451092389, p);
 
         Near(0.30666667, Statistics.GOFKolmogorov(g12, g25, out h, out p));
         P(0.36324819241, p);
@@ -309,7 +315,7 @@ public class HypothesisTests
     // A2 (1 + 0.2/sqrt(n)) for the exponential fitted by the mean; the normal p-value is the documented
     // Lugannani-Rice saddlepoint of the asymptotic law sum chi2_1/(j(j+1)), upper tail.
     // Grubbs by hand: G = max|z|, critical (n-1)/sqrt(n) sqrt(t^2/(n-2+t^2)) with t(1-Alpha/(2n); n-2),
-    // Signif n * t-density at the back-transformed G, and mean -/+ the critical value.
+    // Signif 2n (one-tailed n) * t.sf at the back-transformed G, and mean -/+ the critical value * s.
     [Fact]
     public void NormalityAndOutliers()
     {
@@ -328,12 +334,13 @@ public class HypothesisTests
         Near(0.31998, Statistics.AndersonDarling(g8, TDistribution.dsWeibull, out h, out p), 2e-3);
 
         Near(2.06630467, Statistics.GrubbsTest(g8, out h, out p, out float[] ci));
-        P(0.04684178867, p);
+        P(0.07921085592, p);
         Assert.Equal(Keep, h);
-        Ci(1.18585491, 5.43914509, ci);
+        Ci(-0.99728380, 7.62228380, ci);
         Statistics.GrubbsTest(g8, out h, out p, out ci, Right);
+        P(0.03960542796, p);
         Assert.Equal(Reject, h);
-        Ci(1.28084800, 5.34415200, ci);
+        Ci(-0.80477417, 7.42977417, ci);
     }
 
     // T7 by hand in numpy. One sample: T2 = n (xbar-mu)' S^-1 (xbar-mu), F = (n-p)/((n-1)p) T2 ~ F(p, n-p);

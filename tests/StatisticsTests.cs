@@ -76,8 +76,9 @@ public class StatisticsTests
         Near(new double[] { 3, 3, 3, 1 }, counts);
         Near(new double[] { 1.9, 2.825, 3.75, 4.675, 5.6 }, bins);
 
-        Statistics.CumulativeHist(x, 4, counts, bins);
+        Statistics.CumulativeHist(x, 4, counts, bins, true);
         Near(new double[] { 0.3, 0.6, 0.9, 1.0 }, counts);
+        Near(new double[] { 2.3625, 3.2875, 4.2125, 5.1375 }, bins);
 
         TVec xCdf = new TVec(), yCdf = new TVec();
         Statistics.EmpiricalCDF(Vec(1, 2, 2, 3), xCdf, yCdf);
@@ -85,13 +86,15 @@ public class StatisticsTests
         Near(new double[] { 0, 0.25, 0.75, 1 }, yCdf);
     }
 
+    // EDFAve: np.percentile(x, 100 p, method='averaged_inverted_cdf').
     [Theory]
     [InlineData(TPercentileMethod.pctMethodNPlus, 0.25f, 27.5)]
     [InlineData(TPercentileMethod.pctMethodNMinus, 0.25f, 32.5)]
     [InlineData(TPercentileMethod.pctMethodClosestN, 0.25f, 20)]
     [InlineData(TPercentileMethod.pctMethodEDF, 0.25f, 30)]
-    [InlineData(TPercentileMethod.pctMethodEDFAve, 0.25f, 35)]
-    [InlineData(TPercentileMethod.pctMethodEDFAve, 0.5f, 50)]
+    [InlineData(TPercentileMethod.pctMethodEDFAve, 0.25f, 30)]
+    [InlineData(TPercentileMethod.pctMethodEDFAve, 0.5f, 55)]
+    [InlineData(TPercentileMethod.pctMethodEDFAve, 1f, 100)]
     [InlineData(TPercentileMethod.pctMethodNPlus, 0.01f, 10)]
     [InlineData(TPercentileMethod.pctMethodNPlus, 1f, 100)]
     public void PercentileMethodsFollowTheirRankRules(TPercentileMethod method, float p, double expected)

@@ -539,10 +539,6 @@ namespace Zalveria.Stats.Single.Units
             {
                 Math387.ERaise("RandomLogistic: b<=0");
             }
-            if (m <= 0f)
-            {
-                Math387.ERaise("RandomLogistic: m<=0");
-            }
             if (Results.Complex)
             {
                 Math387.ERaise("RandomLogistic : Results.Complex=true");

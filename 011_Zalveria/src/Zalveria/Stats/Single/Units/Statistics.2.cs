@@ -205,9 +205,9 @@ namespace Zalveria.Stats.Single.Units
 										 gparam5, ref S, ref Reason,
 										 MaxIter, Tolerance, null);
 
-					// Nu1 and Nu2 are overwritten from the simplex result only when the stop
-					// reason is too many iterations.
-					if (Reason == TOptStopReason.orTooManyIterations)
+					// Nu1 and Nu2 are taken from the simplex result unless it stopped on too many
+					// iterations.
+					if (Reason != TOptStopReason.orTooManyIterations)
 					{
 						Nu1 = (int) System.Math.Round(Nu[0]);
 						Nu2 = (int) System.Math.Round(Nu[1]);
@@ -885,9 +885,9 @@ namespace Zalveria.Stats.Single.Units
 					Optimization.Simplex(gparam0, ref Nu1, gparam2, gparam3, gparam4,
 										 gparam5, ref S, ref Reason,
 										 MaxIter, Tolerance, null);
-					// Nu is replaced by the rounded simplex value only when the stop reason is too
-					// many iterations.
-					if (Reason == TOptStopReason.orTooManyIterations)
+					// Nu is replaced by the rounded simplex value unless it stopped on too many
+					// iterations.
+					if (Reason != TOptStopReason.orTooManyIterations)
 						Nu = (int) System.Math.Round(Nu1[0]);
 				}
 				finally

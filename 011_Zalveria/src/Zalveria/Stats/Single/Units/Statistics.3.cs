@@ -420,13 +420,13 @@ namespace Zalveria.Stats.Single.Units
                     // taken from Student's t with n-2 degrees of freedom; this needs n > 2.
                     stdh = (float)((n - 1) * Borland.Delphi.Units.System.Sqrt(tCrit * tCrit / (n * (n - 2 + tCrit * tCrit))));
                     float ratio = (float)(Borland.Delphi.Units.System.Sqrt(stat * stat * n * (n - 2) / ((n - 1) * (n - 1) - stat * stat * n)));
-                    // Significance is the t density at the back-transformed statistic times n,
-                    // clipped to 1.
-                    Signif = Math387.Min(1.000000f, (float)(Probabilities.StudentPDF(ratio, n - 2) * n));
-                    // The "interval" is the mean plus or minus the critical value G in
-                    // standard-deviation units, not in data units.
-                    ConfInt[0] = (float)(meanHome - stdh);
-                    ConfInt[1] = (float)(meanHome + stdh);
+                    // Significance is the t upper tail at the back-transformed statistic times n
+                    // (2n two-tailed), clipped to 1.
+                    Signif = Math387.Min(1.000000f, (float)((1.0 - Probabilities.StudentCDF(ratio, n - 2)) * (hType == THypothesisType.htTwoTailed ? 2 * n : n)));
+                    // The interval is the mean plus or minus the critical value G times the
+                    // standard deviation.
+                    ConfInt[0] = (float)(meanHome - stdh * Data.StdDev(meanHome));
+                    ConfInt[1] = (float)(meanHome + stdh * Data.StdDev(meanHome));
                     hRes = THypothesisResult.hrNotReject;
                     if (Math387.IsNanInf(stat))
                     {

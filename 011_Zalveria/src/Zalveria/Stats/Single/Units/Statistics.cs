@@ -126,9 +126,8 @@ namespace Zalveria.Stats.Single.Units
 
                     break;
 
-                // Like the EDF method, but the two ranks are swapped in meaning: a fractional rank
-                // takes the upper rank alone, while an exact whole rank keeps the single value at
-                // that rank.
+                // Like the EDF method, but an exact whole rank averages the values at that rank
+                // and the next one up, while a fractional rank takes the upper rank alone.
                 case TPercentileMethod.pctMethodEDFAve:
                     state.Delta = (float)(state.ItemCount * P);
                     isWhole = System.Frac(state.Delta) == 0.0f;
@@ -147,23 +146,23 @@ namespace Zalveria.Stats.Single.Units
                     }
                     else
                     {
-                        // A fractional rank reads SortIndex and SortIndex+1, so it must stop one
-                        // element earlier than a whole rank to stay in bounds.
-                        if (((isWhole && state.SortIndex > state.ItemCount)) || ((!isWhole && state.SortIndex > state.ItemCount - 1)))
+                        // A whole rank reads SortIndex and SortIndex+1, so it must stop one
+                        // element earlier than a fractional rank to stay in bounds.
+                        if (((!isWhole && state.SortIndex > state.ItemCount)) || ((isWhole && state.SortIndex > state.ItemCount - 1)))
                         {
                             result = ((TMtxVec)state.XSort).Values[state.ItemCount - 1];
                         }
                         else
                         {
-                            if (isWhole)
+                            if (!isWhole)
                             {
                                 result = ((TMtxVec)state.XSort).Values[state.SortIndex - 1];
                             }
                             else
                             {
                                 // Averages the values at 1-based ranks SortIndex and SortIndex+1.
-                                // Example: n = 10, P = 0.25 gives rank 3, the mean of the 3rd and
-                                // 4th values.
+                                // Example: n = 10, P = 0.5 gives rank 5, the mean of the 5th and
+                                // 6th values.
                                 result = (float)(0.5 * (((TMtxVec)state.XSort).Values[state.SortIndex - 1] + ((TMtxVec)state.XSort).Values[state.SortIndex]));
                             }
                         }

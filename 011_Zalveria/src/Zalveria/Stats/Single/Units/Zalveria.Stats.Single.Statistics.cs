@@ -394,9 +394,7 @@ namespace Zalveria.Stats.Single.Units
         /// </param>
         public static void CumulativeHist(TVec Data, [In] int NumBins, TVec Results, TVec Bins, [Optional, DefaultParameterValue(false)] bool CenterBins)
         {
-            // CenterBins is not passed on. The histogram is always built with false, whatever the
-            // caller supplies.
-            Histogram(Data, NumBins, Results, Bins, false);
+            Histogram(Data, NumBins, Results, Bins, CenterBins);
             float Sum = Results.Sum();
             Results.CumSum(0, -1);
             // Counts are cumulated and then scaled by the total, so the last bin reaches 1. For

@@ -62,15 +62,15 @@ namespace Zalveria.Stats.Single.Units
                   // The sort also returns the permutation in Vec3, so CDFy can be reordered to
                   // match the sorted CDFx.
                   CDF.SortAscend(Vec3);
-                  EmpCDF.GatherByIndex(CDFy, Vec3);
+                  ModelCDF.GatherByIndex(CDFy, Vec3);
                   TPiecePoly polyDesc = new TPiecePoly();
                   try
                   {
                      // Builds a linear interpolant of the user CDF. It is evaluated at the sorted
-                     // CDFx points to give the model values there.
-                     Zalveria.Math.Single.Units.Polynoms.Linear1D(CDF, EmpCDF, polyDesc);
+                     // data values to give the model values there.
+                     Zalveria.Math.Single.Units.Polynoms.Linear1D(CDF, ModelCDF, polyDesc);
                      polyDesc.ValuesSorted = true;
-                     polyDesc.Evaluate(CDF, ModelCDF);
+                     polyDesc.Evaluate(EmpCDF, ModelCDF);
                   }
                   finally
                   {
