@@ -422,7 +422,7 @@ namespace Zalveria.Stats.Single.Units
                     float ratio = (float)(Borland.Delphi.Units.System.Sqrt(stat * stat * n * (n - 2) / ((n - 1) * (n - 1) - stat * stat * n)));
                     // Significance is the t upper tail at the back-transformed statistic times n
                     // (2n two-tailed), clipped to 1.
-                    Signif = Math387.Min(1.000000f, (float)((1.0 - Probabilities.StudentCDF(ratio, n - 2)) * (hType == THypothesisType.htTwoTailed ? 2 * n : n)));
+                    Signif = Math387.Min(1.000000f, (float)(Probabilities.StudentCDF(-ratio, n - 2) * (hType == THypothesisType.htTwoTailed ? 2 * n : n)));
                     // The interval is the mean plus or minus the critical value G times the
                     // standard deviation.
                     ConfInt[0] = (float)(meanHome - stdh * Data.StdDev(meanHome));
