@@ -232,6 +232,10 @@ public class SignalDialogTests
             Assert.False(Named<FloatEdit>(x, "sidelobeAttBox").Enabled);
             Assert.Equal("Largest", Named<ComboBox>(x, "peakTraceBox").Text);
             Assert.True(Named<FloatEdit>(x, "largestEdit").Enabled);
+            // Clearing a number field keeps the last number.
+            var averages = b.Stats.Averages;
+            Named<FloatEdit>(x, "averagesEdit").Text = "";
+            Assert.Equal(averages, b.Stats.Averages);
             Named<ComboBox>(x, "windowBox").SelectedIndex = 9;
             Assert.True(Named<FloatEdit>(x, "sidelobeAttBox").Enabled);
             Named<ComboBox>(x, "peakTraceBox").SelectedIndex = 0;

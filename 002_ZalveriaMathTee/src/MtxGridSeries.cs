@@ -472,7 +472,7 @@ namespace Zalveria.Math.Tee{
 		  break;
 		case GridPaletteStyle.palCustom:
 		  // Get this entire row
-		  i=flipvertical?(bitmap.Rows-1-(h-hret.Top)):h-hret.Top;
+		  int bmprow=flipvertical?(bitmap.Rows-1-(h-hret.Top)):h-hret.Top;
 		  data.SetSubRange(data.Cols*h,data.Cols);
 		  data.CopyToArray(ref piso);
 		  data.SetSubRange();
@@ -497,7 +497,7 @@ namespace Zalveria.Math.Tee{
 		    pixelsvertical[i+1]=(double)colorpixel.G;
 		    pixelsvertical[i+2]=(double)colorpixel.R;
 		  }
-		  ((TMtxVec)bitmap).CopyFromArray(pixelsvertical,0,h*data.Cols,bitmap.Cols);
+		  ((TMtxVec)bitmap).CopyFromArray(pixelsvertical,0,bmprow*bitmap.Cols,bitmap.Cols);
 
 		  break;
 	      }

@@ -316,11 +316,10 @@ namespace Zalveria.Math.Single
 				tmp.Size(len,iscomplex);
 				if (vertical)
 				{
-					// A complex vector reads 2*len cells in a row, filling Values in Re, Im order;
-					// for vertical layout it reads down one column, not the two columns the size
-					// check allows.
+					// A complex vector reads 2*len cells, filling Values in Re, Im order from the
+					// Re and Im columns of each row.
 					for (int x=0;x< len*(Convert.ToByte(iscomplex)+1);x++)
-						tmp.Values[x] = Units.Math387.StrToSample(tbl.Rows[gridrow+x][gridcol].ToString());
+						tmp.Values[x] = Units.Math387.StrToSample(tbl.Rows[gridrow+(x>>Convert.ToByte(iscomplex))][gridcol+(x&Convert.ToByte(iscomplex))].ToString());
 				}
 				else
 				{
@@ -384,12 +383,12 @@ namespace Zalveria.Math.Single
 			{
 				if (headers)
 				{
-					dst.Size(tbl.Columns.Count-1,iscomplex);
+					dst.Size((tbl.Columns.Count-1)/(Convert.ToByte(iscomplex)+1),iscomplex);
 					return GridToValues(grid,dst,1,1,0,dst.Length,dst.Complex,vertical);
 				}
 				else
 				{
-					dst.Size(tbl.Columns.Count,iscomplex);
+					dst.Size(tbl.Columns.Count/(Convert.ToByte(iscomplex)+1),iscomplex);
 					return GridToValues(grid,dst,0,0,0,dst.Length,dst.Complex,vertical);
 				}
 			}

@@ -121,8 +121,9 @@ namespace Zalveria.Math.Single
     }
 
     /// <summary>Element access of a real vector or matrix: [i] in the data, [row, col] in a matrix.
-    /// Of a complex vector, [i] reads the floats of the (re, im) pairs in turn: [0] is the real part of the
-    /// first element (the 010 callers read a complex vector's first real part so).</summary>
+    /// Of complex data, [i] (and [row, col] along a row) reads and writes the floats of the (re, im) pairs in turn:
+    /// [0] is the real part of the first element (the 010 callers read a complex vector's first real part so,
+    /// and GridServices fills complex data so).</summary>
     public sealed class TFloatValues
     {
         private readonly TMtxVec owner;
@@ -136,13 +137,17 @@ namespace Zalveria.Math.Single
                 if (owner.FComplex && i >= 0) { TCplx c = owner.FCData[owner.ElementIndex(i >> 1)]; return (i & 1) == 0 ? c.Re : c.Im; }
                 return owner.FSData[owner.ElementIndex(i)];
             }
-            set { owner.FSData[owner.ElementIndex(i)] = value; }
+            set
+            {
+                if (owner.FComplex && i >= 0) { int k = owner.ElementIndex(i >> 1); if ((i & 1) == 0) owner.FCData[k].Re = value; else owner.FCData[k].Im = value; }
+                else owner.FSData[owner.ElementIndex(i)] = value;
+            }
         }
 
         public float this[int row, int col]
         {
-            get { return owner.FSData[owner.ElementIndex(row, col)]; }
-            set { owner.FSData[owner.ElementIndex(row, col)] = value; }
+            get { if (owner.FComplex) { TCplx c = owner.FCData[owner.ElementIndex(row, col >> 1)]; return (col & 1) == 0 ? c.Re : c.Im; } return owner.FSData[owner.ElementIndex(row, col)]; }
+            set { if (!owner.FComplex) owner.FSData[owner.ElementIndex(row, col)] = value; else if ((col & 1) == 0) owner.FCData[owner.ElementIndex(row, col >> 1)].Re = value; else owner.FCData[owner.ElementIndex(row, col >> 1)].Im = value; }
         }
 
         public float get_Items(int i) { return this[i]; }

@@ -9,7 +9,8 @@ namespace Zalveria.Math.Single.Controls
 {
     /// <summary>
     /// Text box for a real or complex number. Value is the number as text, shown with ReFormat (and
-    /// ImFormat for the imaginary part) or in scientific notation; Position is its real part, kept
+    /// ImFormat for the imaginary part) or in scientific notation but given back in full while the
+    /// shown text is not edited; Position is its real part (the last number while the text is none), kept
     /// within MinValue..MaxValue. The Up and Down keys step it by Increment (to whole numbers with
     /// IntegerIncrement). With EditorEnabled the context menu opens FloatEditEditor on the formats and
     /// the step; with StoreInRegistry these settings are kept under HKCU\RegistryPath\Name.
@@ -21,6 +22,7 @@ namespace Zalveria.Math.Single.Controls
         private const string SciReFormat = "0.######E+00", SciImFormat = "+0.######E+00i;-0.######E+00i";
         private string reFormat = "0.00#;-0.00#", imFormat = "+0.00#i;-0.00#i";
         private bool scientific;
+        private string exact = "0", shown = "0";
 
         public FloatEdit()
         {
@@ -77,15 +79,19 @@ namespace Zalveria.Math.Single.Controls
         /// <summary>The number as text. Text that is not a number is kept as it is.</summary>
         public string Value
         {
-            get { return Text; }
+            get { return Text == shown ? exact : Text; }
             set
             {
+                if (value == shown) value = exact;
                 TCplx c;
                 try { c = Math387.StrToCplx(value); }
                 catch (FormatException) { Text = value; return; }
+                float r = c.Re;
                 c.Re = Math387.EnsureRange(Math387.StrToSample(MinValue), c.Re, Math387.StrToSample(MaxValue));
                 string re = scientific ? SciReFormat : reFormat, im = scientific ? SciImFormat : imFormat;
-                Text = c.Im == 0 ? Math387.FormatSample(re, c.Re) : Math387.FormatCplx(c, re, im);
+                shown = c.Im == 0 ? Math387.FormatSample(re, c.Re) : Math387.FormatCplx(c, re, im);
+                exact = c.Re == r ? value : c.Im == 0 ? Math387.FormatSample("", c.Re) : Math387.FormatCplx(c, "", "");
+                Text = shown;
             }
         }
 
@@ -93,7 +99,7 @@ namespace Zalveria.Math.Single.Controls
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public float Position
         {
-            get { return Math387.StrToCplx(Text).Re; }
+            get { try { return Math387.StrToCplx(Value).Re; } catch (FormatException) { return Math387.StrToCplx(exact).Re; } }
             set { Value = value.ToString("R", CultureInfo.InvariantCulture); }
         }
 

@@ -21,12 +21,13 @@ namespace Zalveria.Math.Single.Controls {
     private EventHandler BeforeUpdateEvent;
 
     /// <summary>
-    /// Drops the reference once the form is disposed, so a later Execute does not call Show on a
-    /// dead form.
+    /// Drops the reference once the form is disposed and frees the source's editor, so a later
+    /// Execute opens a new form instead of calling Show on a dead one.
     /// </summary>
     private void editorForm_Disposed(object sender, EventArgs e) {
       if (editorForm != null)
         editorForm = null;
+      if (source != null) source.EditorActive = false;
     }
     
     protected Form EditorForm {
@@ -87,7 +88,7 @@ namespace Zalveria.Math.Single.Controls {
         if (!s.EditorActive) {                    
           Type t = Type.GetType(s.EditorClass());
           if (t != null) { 
-            editorForm = Activator.CreateInstance(t) as Form;
+            EditorForm = Activator.CreateInstance(t) as Form;
             FloatEdit fe;
             foreach (Control c in editorForm.Controls) {
               if (c is FloatEdit) {                                  
@@ -107,6 +108,7 @@ namespace Zalveria.Math.Single.Controls {
             editorForm.AllowDrop=docking;                       
             // With a parent the form is embedded to fill it, without caption buttons or border.
             if (Parent != null) { 
+              editorForm.TopLevel = false;
               editorForm.Parent = Parent;
               editorForm.Dock = DockStyle.Fill;
               editorForm.ControlBox=false;

@@ -48,6 +48,7 @@ namespace Zalveria.Math.Single.Controls {
     /// </summary>
     private void CleanPD() {                  
       pdialog.timer.Enabled = false;
+      pdialog.timer.Tick -= new EventHandler(timer_Tick);
       if (pdialog.ShowDialog)
         pdialog.Form.Hide();
       pdialog.DoProgressUpdate(MtxProgressEvent.peCleanUp);

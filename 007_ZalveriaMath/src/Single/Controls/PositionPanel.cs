@@ -112,7 +112,7 @@ namespace Zalveria.Math.Single.Controls {
       // nothing.
       if(!cancelmouse) if(ModifierKeys == Keys.Shift) {
           // e.X is mapped to value units the same way OnPaint maps values to pixels.
-          double Position = sliderRange * e.X / ClientRectangle.Right;
+          double Position = sliderMin + sliderRange * e.X / ClientRectangle.Right;
           // A negative saved position marks a press outside the slider, set in OnMouseDown, so the
           // move does nothing.
           if(savedMousePosition >= 0) SliderPosition = savedSliderPosition + Position - savedMousePosition;
@@ -128,7 +128,7 @@ namespace Zalveria.Math.Single.Controls {
       base.OnMouseDown(e);
       if(!cancelmouse) {
         savedMousePosition = -1;
-        double Position = sliderRange * e.X / ClientRectangle.Right;
+        double Position = sliderMin + sliderRange * e.X / ClientRectangle.Right;
         // One pixel in value units, scaled up to SliderSpanMin pixels so the hit test matches the
         // widened slider drawn in OnPaint.
         double PixelPosition = sliderRange / ClientRectangle.Right;
