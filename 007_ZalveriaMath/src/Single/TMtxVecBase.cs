@@ -121,9 +121,9 @@ namespace Zalveria.Math.Single
     }
 
     /// <summary>Element access of a real vector or matrix: [i] in the data, [row, col] in a matrix.
-    /// Of complex data, [i] (and [row, col] along a row) reads and writes the floats of the (re, im) pairs in turn:
-    /// [0] is the real part of the first element (the 010 callers read a complex vector's first real part so,
-    /// and GridServices fills complex data so).</summary>
+    /// Of complex data, [i] reads and writes (and [row, col] writes along a row) the floats of the (re, im) pairs
+    /// in turn: [0] is the real part of the first element (the 010 callers read a complex vector's first real
+    /// part so, and GridServices fills complex data so).</summary>
     public sealed class TFloatValues
     {
         private readonly TMtxVec owner;
@@ -146,7 +146,7 @@ namespace Zalveria.Math.Single
 
         public float this[int row, int col]
         {
-            get { if (owner.FComplex) { TCplx c = owner.FCData[owner.ElementIndex(row, col >> 1)]; return (col & 1) == 0 ? c.Re : c.Im; } return owner.FSData[owner.ElementIndex(row, col)]; }
+            get { return owner.FSData[owner.ElementIndex(row, col)]; }
             set { if (!owner.FComplex) owner.FSData[owner.ElementIndex(row, col)] = value; else if ((col & 1) == 0) owner.FCData[owner.ElementIndex(row, col >> 1)].Re = value; else owner.FCData[owner.ElementIndex(row, col >> 1)].Im = value; }
         }
 
