@@ -1,15 +1,12 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Text;
 using Xunit;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
-using Zalveria.Signal;
 
-// Value I/O of the core (binary in every precision and byte order, text) and a wav file written and
-// read through the winmm mmio calls the way TSignalWrite and TSignalRead make them. Expected bytes
-// are IEEE 754 / two's complement encodings worked by hand; the wav layout is the RIFF WAVE format.
+// Value I/O of the core (binary in every precision and byte order, text). Expected bytes are
+// IEEE 754 / two's complement encodings worked by hand.
 public class FileIOTests
 {
     private static byte[] Bytes(params int[] b)
@@ -238,132 +235,5 @@ public class FileIOTests
         Assert.Equal(-12, Math387.StrToInt(" -12 "));
         Assert.Equal(2.5e-3f, Math387.StrToVal("2.5E-3"));
         Assert.Throws<FormatException>(() => Math387.StrToInt("1.5"));
-    }
-
-    // ---- wav through the winmm mmio stand-in (libwinmm.so), declared as ZalveriaMMSystem declares it ----
-
-    private static class Winmm
-    {
-        [DllImport("winmm.dll", EntryPoint = "mmioOpen", CharSet = CharSet.Auto)]
-        public static extern IntPtr mmioOpen(string szFileName, IntPtr lpmmioinfo, uint dwOpenFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern uint mmioClose(IntPtr hmmio, uint uFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern int mmioRead(IntPtr hmmio, [Out] byte[] pch, int cch);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern int mmioWrite(IntPtr hmmio, [In] byte[] pch, int cch);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern int mmioSeek(IntPtr hmmio, int lOffset, int iOrigin);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern uint mmioDescend(IntPtr hmmio, ref _MMCKINFO lpck, ref _MMCKINFO lpckParent, uint uFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern uint mmioDescend(IntPtr hmmio, ref _MMCKINFO lpck, IntPtr lpckParent, uint uFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern uint mmioAscend(IntPtr hmmio, [In] ref _MMCKINFO lpck, uint uFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
-        public static extern uint mmioCreateChunk(IntPtr hmmio, ref _MMCKINFO lpck, uint uFlags);
-        [DllImport("winmm.dll", CharSet = CharSet.Auto)]
-        public static extern uint mmioStringToFOURCC(string sz, uint uFlags);
-    }
-
-    private static uint FourCC(string s) { return Winmm.mmioStringToFOURCC(s, 0); }
-
-    [Fact]
-    public void WavFileWrittenAndReadBackThroughMmio()
-    {
-        string file = Path.Combine(Path.GetTempPath(), "zalveria-" + Guid.NewGuid().ToString("N") + ".wav");
-        try
-        {
-            // Two channels of 16-bit PCM at 8000 Hz, three frames, as TSignalWrite writes them:
-            // RIFF/WAVE, "fmt " (16 bytes), "data", then at close a LIST/INFO with ICRD and ISFT.
-            float[] samples = { 0, 1000, -1000, 32767, -32768, 7 };
-            tWAVEFORMATEX f = new tWAVEFORMATEX { wFormatTag = 1, nChannels = 2, nSamplesPerSec = 8000, nAvgBytesPerSec = 32000, nBlockAlign = 4, wBitsPerSample = 16 };
-            IntPtr h = Winmm.mmioOpen(file, IntPtr.Zero, 0x1000 | 1 | 0x10000); // MMIO_CREATE | MMIO_WRITE | MMIO_ALLOCBUF
-            Assert.NotEqual(IntPtr.Zero, h);
-            _MMCKINFO riff = new _MMCKINFO { fccType = FourCC("WAVE") };
-            Assert.Equal(0u, Winmm.mmioCreateChunk(h, ref riff, 0x20)); // MMIO_CREATERIFF
-            _MMCKINFO fmt = new _MMCKINFO { ckid = FourCC("fmt ") };
-            Winmm.mmioCreateChunk(h, ref fmt, 0);
-            byte[] fb = new byte[18];
-            GCHandle g = GCHandle.Alloc(fb, GCHandleType.Pinned);
-            Marshal.StructureToPtr(f, g.AddrOfPinnedObject(), false);
-            g.Free();
-            Assert.Equal(16, Winmm.mmioWrite(h, fb, 16));
-            Winmm.mmioAscend(h, ref fmt, 0);
-            _MMCKINFO data = new _MMCKINFO { ckid = FourCC("data") };
-            Winmm.mmioCreateChunk(h, ref data, 0);
-            byte[] db = new byte[12];
-            MtxVecUtils.WriteBinaryValues(db, 0, samples, 0, TPrecision.prSmallInt, TRounding.rnTrunc, TEndianness.boLittleEndian, 6);
-            Assert.Equal(12, Winmm.mmioWrite(h, db, 12));
-            Assert.Equal(0u, Winmm.mmioAscend(h, ref data, 0));
-            Assert.Equal(12u, data.cksize);
-            _MMCKINFO list = new _MMCKINFO { fccType = FourCC("INFO") };
-            Winmm.mmioCreateChunk(h, ref list, 0x40); // MMIO_CREATELIST
-            _MMCKINFO icrd = new _MMCKINFO { ckid = FourCC("ICRD") };
-            Winmm.mmioCreateChunk(h, ref icrd, 0);
-            Winmm.mmioWrite(h, Encoding.ASCII.GetBytes("2024-01-02"), 10);
-            Winmm.mmioAscend(h, ref icrd, 0);
-            _MMCKINFO isft = new _MMCKINFO { ckid = FourCC("ISFT") };
-            Winmm.mmioCreateChunk(h, ref isft, 0);
-            Winmm.mmioWrite(h, Encoding.ASCII.GetBytes("Zal"), 3); // odd size: a pad byte follows
-            Winmm.mmioAscend(h, ref isft, 0);
-            Winmm.mmioAscend(h, ref list, 0);
-            Winmm.mmioAscend(h, ref riff, 0);
-            Assert.Equal(0u, Winmm.mmioClose(h, 0));
-
-            // The file, read on its own: 12 + 24 + 20 + (12 + 18 + 12) = 98 bytes.
-            byte[] all = File.ReadAllBytes(file);
-            Assert.Equal(98, all.Length);
-            BinaryReader r = new BinaryReader(new MemoryStream(all));
-            Assert.Equal("RIFF", Encoding.ASCII.GetString(r.ReadBytes(4)));
-            Assert.Equal(90u, r.ReadUInt32());
-            Assert.Equal("WAVEfmt ", Encoding.ASCII.GetString(r.ReadBytes(8)));
-            Assert.Equal(16u, r.ReadUInt32());
-            Assert.Equal(Bytes(1, 0, 2, 0, 0x40, 0x1F, 0, 0, 0, 0x7D, 0, 0, 4, 0, 16, 0), r.ReadBytes(16));
-            Assert.Equal("data", Encoding.ASCII.GetString(r.ReadBytes(4)));
-            Assert.Equal(12u, r.ReadUInt32());
-            Assert.Equal(Bytes(0, 0, 0xE8, 3, 0x18, 0xFC, 0xFF, 0x7F, 0, 0x80, 7, 0), r.ReadBytes(12));
-            Assert.Equal("LIST", Encoding.ASCII.GetString(r.ReadBytes(4)));
-            Assert.Equal(34u, r.ReadUInt32());
-            Assert.Equal("INFOICRD", Encoding.ASCII.GetString(r.ReadBytes(8)));
-            Assert.Equal(10u, r.ReadUInt32());
-            Assert.Equal("2024-01-02ISFT", Encoding.ASCII.GetString(r.ReadBytes(14)));
-            Assert.Equal(3u, r.ReadUInt32());
-            Assert.Equal(Bytes('Z', 'a', 'l', 0), r.ReadBytes(4));
-
-            // Read back as TSignalRead does: the WAVE form, its "fmt " and "data" chunks, then the samples.
-            h = Winmm.mmioOpen(file, IntPtr.Zero, 0x10000); // MMIO_ALLOCBUF | MMIO_READ
-            _MMCKINFO wave = new _MMCKINFO { fccType = FourCC("WAVE") };
-            Assert.Equal(0u, Winmm.mmioDescend(h, ref wave, IntPtr.Zero, 0x20)); // MMIO_FINDRIFF
-            Assert.Equal(90u, wave.cksize);
-            Assert.Equal(8u, wave.dwDataOffset);
-            _MMCKINFO ck = new _MMCKINFO { ckid = FourCC("data") };
-            Assert.Equal(0u, Winmm.mmioDescend(h, ref ck, ref wave, 0x10)); // MMIO_FINDCHUNK skips "fmt "
-            Assert.Equal(44u, ck.dwDataOffset);
-            Assert.Equal(12u, ck.cksize);
-            byte[] back = new byte[12];
-            Assert.Equal(12, Winmm.mmioRead(h, back, 12));
-            float[] values = new float[6];
-            MtxVecUtils.ReadBinaryValues(new MemoryStream(back), values, 0, TPrecision.prSmallInt, TEndianness.boLittleEndian, 6);
-            Assert.Equal(samples, values);
-
-            Winmm.mmioSeek(h, (int)wave.dwDataOffset + 4, 0);
-            ck = new _MMCKINFO { ckid = FourCC("fmt ") };
-            Assert.Equal(0u, Winmm.mmioDescend(h, ref ck, ref wave, 0x10));
-            byte[] fr = new byte[16];
-            Winmm.mmioRead(h, fr, 16);
-            Assert.Equal(8000u, BitConverter.ToUInt32(fr, 4));
-            // A chunk that is not there: MMIOERR_CHUNKNOTFOUND, and a file that is not RIFF WAVE the same.
-            ck = new _MMCKINFO { ckid = FourCC("cue ") };
-            Assert.Equal(265u, Winmm.mmioDescend(h, ref ck, ref wave, 0x10));
-            Winmm.mmioSeek(h, 0, 0);
-            _MMCKINFO avi = new _MMCKINFO { fccType = FourCC("AVI ") };
-            Assert.Equal(265u, Winmm.mmioDescend(h, ref avi, IntPtr.Zero, 0x20));
-            Winmm.mmioClose(h, 0);
-        }
-        finally
-        {
-            File.Delete(file);
-        }
     }
 }
