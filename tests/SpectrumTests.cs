@@ -228,6 +228,15 @@ public class SpectrumTests
         Near(-1.0346792, cs.CValues[1].Im, 1e-4);
         sa.AmpltEst(f, cs, a);
         Near(new[] { 0.86268796, 0.45424772 }, a, 1e-5);
+        // Complex data x + j cos(2 pi 5 n / 64): the same sums (numpy) over the whole band.
+        Run(sa, new TVec().RealToCplx(x, Sig(64, i => Math.Cos(2 * Math.PI * 5 * i / 64))), 64);
+        c = sa.ComplexEst(10.3f);
+        Near(-20.8377354, c.Re, 1e-4);
+        Near(-14.9497567, c.Im, 1e-4);
+        sa.ComplexEst(Vec(10.3f, 20.5f), cs);
+        Near(-20.8377354, cs.CValues[0].Re, 1e-4);
+        Near(15.1893995, cs.CValues[1].Re, 1e-4);
+        Near(-0.0346792, cs.CValues[1].Im, 1e-4);
         sa.Peaks.Interpolation.Method = TInterpolationMethod.imNone;  // no frame is kept: no estimate
         Run(sa, x, 64);
         Near(0, Math387Abs(sa.ComplexEst(10.3f)), 0);
