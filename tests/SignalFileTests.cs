@@ -429,12 +429,27 @@ public class SignalFileTests
             Array.Copy(b, 4, py, 4, 4);
             Assert.Equal(py, new ArraySegment<byte>(b, 0, py.Length));
             Assert.Equal("LISTINFO", Encoding.ASCII.GetString(b, py.Length, 4) + Encoding.ASCII.GetString(b, py.Length + 8, 4));
+            // The LIST size counts the rest; its last chunk, ISFT, holds the AuthorInfo "Unknown", of odd size: a pad byte.
+            Assert.Equal(b.Length - py.Length - 8, BitConverter.ToInt32(b, py.Length + 4));
+            Assert.Equal("ISFT\u0007\0\0\0Unknown\0", Encoding.ASCII.GetString(b, b.Length - 16, 16));
             r.OpenFile();
             r.Length = 8;
             r.RecordPosition = 0;
             Assert.Equal(readBack, Values(r.Data));
         }
         finally { r.CloseFile(); Clean(fn); }
+    }
+
+    // A .wav whose RIFF form is not WAVE ("AVI "), or without a "data" chunk, is refused (RIFF layout by hand).
+    [Theory]
+    [InlineData("524946460400000041564920", "Not a RIFF WAVE file")]
+    [InlineData("524946461c00000057415645666d74201000000001000100401f0000803e000002001000", "Chunk \"data\" not found")]
+    public void WavWithoutItsChunksIsRefused(string hex, string message)
+    {
+        string b = Files(".wav", Hex(hex));
+        TSignalRead r = new TSignalRead { FileName = b + ".wav" };
+        try { Assert.Contains(message, Assert.ThrowsAny<Exception>(() => r.OpenFile()).Message); }
+        finally { r.CloseFile(); Clean(b); }
     }
 
     [Fact]
