@@ -165,6 +165,12 @@ public class SignalAnalysisTests
         s.Data.SetIt(false, Part(Xs(16), 0, 8));
         an.Update();
         Near(new[] { 0, 0.10898816, 0.59272486, 0.99286126, 0.73498815, 0.12736448, -0.13578789, -0.04136423 }, an.Data);  // x[:8] * get_window('hann', 8)
+        float[] reIm = new float[16];
+        for (int n = 0; n < 8; n++) { reIm[2 * n] = (float)Math.Cos(0.3 * n); reIm[2 * n + 1] = (float)Math.Sin(0.3 * n); }
+        s.Data.SetIt(true, reIm);
+        an.Update();  // complex data: exp(0.3j n) * get_window('hann', 8)
+        NearAt(new[] { 0, 0, 0.13990579, 0.04327793, 0.41266781, 0.28232124, 0.53057731, 0.66861135, 0.36235777, 0.93203908,
+            0.06037798, 0.85141524, -0.11360104, 0.48692381, -0.073933, 0.12641408 }, an.Data);
     }
 
     [Fact]

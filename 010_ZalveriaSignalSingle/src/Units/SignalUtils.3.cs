@@ -191,7 +191,7 @@ namespace Zalveria.Signal.Single.Units
 						{
 							// A real input with a complex impulse is widened to complex (zero
 							// imaginary part) so the complex state can be used.
-							Temp.ExtendToComplex(Src, false);
+							Temp.ExtendToComplex(Src, true);
 							SignalUtils.ippsFirManyC(Temp.CData, Temp.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), (int)System.Math.Round((double)Src.Length / FirState.DownSample), FirState.Statec);
 						}
 						finally

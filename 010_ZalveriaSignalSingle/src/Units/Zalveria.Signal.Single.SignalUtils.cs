@@ -674,7 +674,7 @@ namespace Zalveria.Signal.Single.Units
 						try {
 							// A symmetric window over Len + 1 points, whose first Len values
 							// multiply the data, gives the periodic form.
-							Temp.Size(Len + 1);
+							Temp.Size(Len + 1, Src.Complex);
 							Temp.SetVal(1);
 							if (!Src.Complex) {
 								g.fhdll.__Indirect_ippsWinBlackman_32f_I(Temp.SData, Temp.SDataIndex(0), Temp.Length, alfa);

@@ -247,7 +247,7 @@ namespace Zalveria.Signal.Single.Units
 						{
 							// The periodic window is the symmetric window of length Len+1, built
 							// on a vector of ones. The first Len values are then applied to Src.
-							wvec.Size(Len + 1);
+							wvec.Size(Len + 1, Src.Complex);
 							wvec.SetVal(1f);
 							if (!Src.Complex)
 								g.fh.mp(wvec.SData, wvec.SDataIndex(0), wvec.Length);
@@ -288,7 +288,7 @@ namespace Zalveria.Signal.Single.Units
 						Zalveria.Math.Single.Units.MtxVec.CreateIt(out wv);
 						try
 						{
-							wv.Size(Len + 1);
+							wv.Size(Len + 1, Src.Complex);
 							wv.SetVal(1f);
 							if (!Src.Complex)
 								g.fh.mr(wv.SData, wv.SDataIndex(0), wv.Length);
