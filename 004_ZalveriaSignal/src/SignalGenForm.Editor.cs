@@ -34,5 +34,16 @@ namespace Zalveria.Signal
             continuousToolStripMenuItem.Checked = SG.Continuous;
             UpdateDisplay(SG);
         }
+
+        /// <summary>
+        /// UpdateEditor fills and selects the rows before the form has its window, and Mono's
+        /// ListView then keeps every row selected; with the window made they are built again, so
+        /// one row is selected.
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            signalBox.DoComboChange(null, e);
+        }
     }
 }
