@@ -199,6 +199,8 @@ public class SignalDialogTests
             Named<FloatEdit>(x, "edit0x").Text = "0.5";
             Named<FloatEdit>(x, "edit1x").Text = "0";
             Press(x, "Add &op");
+            // The new line (+) counts at once: 3 cos + 0.5.
+            Output(Cos16(3, 0.5), g);
             Named<ComboBox>(x, "opBox").SelectedIndex = (int)TOperSignalType.opMul;
             Assert.Equal(new[] { "Sine", "Constant", "*" }, lines.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
             Output(Cos16(1.5), g);

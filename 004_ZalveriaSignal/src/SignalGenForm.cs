@@ -1004,6 +1004,7 @@ namespace Zalveria.Signal
             }
             SG.Sounds.Template.AddPointer(t);
             signalBox.MtxAddNewLine();
+            signalBox_OnMtxDataIsDirty(sender, e);
         }
 
         private void cancelButton_Click(object sender, EventArgs e)
