@@ -264,13 +264,14 @@ public class AudioTests
             // modal, from the designers' default action: Cancel restores a changed setting, OK keeps it
             SignalInEditor ei = new SignalInEditor();
             ei.Initialize(r);
-            MathUITests.Modal(() => ei.DoDefaultAction(), MathUITests.On<SignalInDialogForm>(null, f => { shown = f; r.NumBuffers = 6; MathUITests.Press(f, "Cancel"); }));
+            MathUITests.Modal(() => ei.DoDefaultAction(), MathUITests.On<SignalInDialogForm>(null, f => { shown = f; r.NumBuffers = 6; Assert.Equal(r.Length, SignalDialogTests.Row(f, "Length").Value); MathUITests.Press(f, "Cancel"); }));
             shown.Dispose();
             Assert.Equal(4, r.NumBuffers);
             Assert.False(r.EditorActive);
-            MathUITests.Modal(() => SignalToolsDialogs.ShowDialog(o), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; o.NumBuffers = 6; MathUITests.Press(f, "OK"); }));
+            MathUITests.Modal(() => SignalToolsDialogs.ShowDialog(o), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; o.NumBuffers = 6; SignalDialogTests.Row(f, "Length").PropertyDescriptor.SetValue(o, 2048); MathUITests.Press(f, "OK"); }));
             shown.Dispose();
             Assert.Equal(6, o.NumBuffers);
+            Assert.Equal(2048, o.Length);  // the block length is a row of the grid
             SignalOutListEditor el = new SignalOutListEditor { ItemIndex = 1 };
             el.Initialize(list);
             MathUITests.Modal(() => el.DoDefaultAction(), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; list[1].ScaleFactor = 2; MathUITests.Press(f, "OK"); }));

@@ -73,7 +73,9 @@ namespace Zalveria.Signal
             pages.TabPages.Clear();
             foreach (KeyValuePair<string, object> p in Pages())
             {
-                PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = p.Value };
+                // Alphabetical, set before the object: Mono's categorized grid puts a property whose
+                // category is also a property's name (Length, of category Data) under that property.
+                PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, PropertySort = PropertySort.Alphabetical, SelectedObject = p.Value };
                 grid.PropertyValueChanged += (s, e) => UpdateComp();
                 TabPage page = new TabPage(p.Key);
                 page.Controls.Add(grid);
