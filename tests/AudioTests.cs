@@ -64,6 +64,13 @@ public class AudioTests
             Pump(() => stops == 1);
             Assert.False(o.Active);
             Assert.Equal(o.FilledBuffers, o.ProcessedBuffers);
+
+            // StopAtOnce: the buffers the reset hands back come back, and the last one reports the stop
+            Assert.True(o.Start());
+            o.StopAtOnce();
+            Assert.False(o.Active);
+            Pump(() => stops == 2);
+            Assert.Equal(o.FilledBuffers, o.ProcessedBuffers);
         }
         finally
         {
@@ -105,6 +112,12 @@ public class AudioTests
             Assert.Equal(1, stops);
             Assert.False(r.Active);
             Assert.Equal(TPipeState.pipeOK, r.Pull());  // an inactive component does no work
+
+            Assert.True(r.Start());
+            r.StopAtOnce();  // reports the stop at once, and only once
+            r.StopAtOnce();
+            Assert.Equal(2, stops);
+            Assert.False(r.Active);
         }
         finally
         {

@@ -19,7 +19,7 @@ namespace Zalveria.Signal
         public static readonly Guid KSDATAFORMAT_SUBTYPE_PCM = new Guid("00000001-0000-0010-8000-00aa00389b71");
 
         /// <summary>The device messages a wave callback gets (as window messages they are MM_WOM_* and MM_WIM_*).</summary>
-        public const uint WOM_CLOSE = 0x3BC, WOM_DONE = 0x3BD, WIM_CLOSE = 0x3BF, WIM_DATA = 0x3C0;
+        public const uint WOM_OPEN = 0x3BB, WOM_CLOSE = 0x3BC, WOM_DONE = 0x3BD, WIM_OPEN = 0x3BE, WIM_CLOSE = 0x3BF, WIM_DATA = 0x3C0;
 
         /// <summary>A CALLBACK_FUNCTION wave callback; the device may call it on its own thread.</summary>
         public delegate void WaveCallback(IntPtr hDevice, uint uMsg, IntPtr dwInstance, IntPtr dwParam1, IntPtr dwParam2);

@@ -12,7 +12,10 @@ namespace Zalveria.Signal
     /// buffer); the reports are counted and handed on by a timer of the window's thread, so the
     /// component refills and queues buffers only there and never from inside a device call.
     /// The window messages MM_WOM_DONE and MM_WIM_DATA (a device opened with a window callback)
-    /// raise BufferDone as well. A closed device's reports still waiting are dropped.
+    /// raise BufferDone as well. The reports still waiting when the device closes reach BufferDone
+    /// (those of the buffers StopAtOnce's reset hands back, the last of which raises OnStop), unless
+    /// the component closed it while handling a report (it has then reported its stop); a device
+    /// opened again starts without them.
     /// </summary>
     public class AudioSignalWindow : NativeWindow
     {
@@ -20,6 +23,7 @@ namespace Zalveria.Signal
         private const int MM_WIM_DATA = 0x3C0;
 
         private int FPending;
+        private bool FHanding;
         private readonly System.Windows.Forms.Timer FTimer;
 
         /// <summary>Kept here while the device may call it.</summary>
@@ -39,7 +43,7 @@ namespace Zalveria.Signal
         {
             if (uMsg == AudioSignalFunctions.WOM_DONE || uMsg == AudioSignalFunctions.WIM_DATA)
                 Interlocked.Increment(ref FPending);
-            else if (uMsg == AudioSignalFunctions.WOM_CLOSE || uMsg == AudioSignalFunctions.WIM_CLOSE)
+            else if (FHanding && (uMsg == AudioSignalFunctions.WOM_CLOSE || uMsg == AudioSignalFunctions.WIM_CLOSE) || uMsg == AudioSignalFunctions.WOM_OPEN || uMsg == AudioSignalFunctions.WIM_OPEN)
                 Interlocked.Exchange(ref FPending, 0);
         }
 
@@ -49,8 +53,10 @@ namespace Zalveria.Signal
         /// </summary>
         private void TimerTick(object sender, EventArgs e)
         {
+            FHanding = true;
             for (int n = FPending; n > 0 && TakeOne(); n--)
                 OnBufferDone();
+            FHanding = false;
         }
 
         private bool TakeOne()
