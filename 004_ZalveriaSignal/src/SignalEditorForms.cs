@@ -73,13 +73,15 @@ namespace Zalveria.Signal
             pages.TabPages.Clear();
             foreach (KeyValuePair<string, object> p in Pages())
             {
+                TabPage page = new TabPage(p.Key);
+                pages.TabPages.Add(page);
+                // A page given as a control (FIRDesignForm's band table) is shown as it is.
+                if (p.Value is Control) { page.Controls.Add((Control)p.Value); continue; }
                 // Alphabetical, set before the object: Mono's categorized grid puts a property whose
                 // category is also a property's name (Length, of category Data) under that property.
                 PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, PropertySort = PropertySort.Alphabetical, SelectedObject = p.Value };
                 grid.PropertyValueChanged += (s, e) => UpdateComp();
-                TabPage page = new TabPage(p.Key);
                 page.Controls.Add(grid);
-                pages.TabPages.Add(page);
             }
             continuousItem.Checked = SG.Continuous;
         }
@@ -122,10 +124,47 @@ namespace Zalveria.Signal
         }
     }
 
-    /// <summary>Editor of a TSignalFilter (SignalFilterDialog).</summary>
+    /// <summary>
+    /// Editor of a TSignalFilter (SignalFilterDialog): its settings, and on the page Bands the bands
+    /// of the current template (Filters.Template), one row each, read again when the page is shown.
+    /// An edited band goes into the template, and the filter is designed again from it (Live, Update
+    /// or OK).
+    /// </summary>
     public class FIRDesignForm : SignalEditorForm
     {
-        public FIRDesignForm() { Text = "Filter design"; }
+        private readonly DataGridView bands = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
+
+        public FIRDesignForm()
+        {
+            Text = "Filter design";
+            bands.CellValueChanged += (s, e) => UpdateComp();
+            bands.VisibleChanged += (s, e) => ShowBands();
+        }
+
+        protected override IEnumerable<KeyValuePair<string, object>> Pages()
+        {
+            ShowBands();
+            return new[] { new KeyValuePair<string, object>("Settings", SG), new KeyValuePair<string, object>("Bands", bands) };
+        }
+
+        private void ShowBands()
+        {
+            TBandFilterList t = ((TSignalFilter)SG).Filters.Template;
+            List<Band> rows = new List<Band>();
+            for (int i = 0; i < t.Count; i++) rows.Add(new Band { B = t[i] });
+            bands.DataSource = rows;
+        }
+
+        /// <summary>A band of the template as a row of the table: edges, gain (0 = stop band), attenuation or ripple (dB).</summary>
+        internal class Band
+        {
+            internal TBandFilterRecord B;
+
+            public float BandStart { get { return B.BandStart; } set { B.BandStart = value; } }
+            public float BandEnd { get { return B.BandEnd; } set { B.BandEnd = value; } }
+            public float Gain { get { return B.Gain; } set { B.Gain = value; } }
+            public float AttRipple { get { return B.AttRipple; } set { B.AttRipple = value; } }
+        }
     }
 
     /// <summary>Editor of a TSignalAnalyzer (SignalAnalyzerDialog).</summary>
