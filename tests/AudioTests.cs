@@ -144,6 +144,11 @@ public class AudioTests
             r.MonitorData(m);  // the newest samples taken
             Near(8000, m.SamplingFrequency);
             Assert.Equal(0f, m.Data.Max());
+
+            r.OnAfterUpdate += delegate { throw new InvalidOperationException("update failed"); };
+            r.Start();
+            Pump(() => stops == 2);  // a failing update stops the device and reports it once
+            Assert.False(r.Active);
         }
         finally
         {
