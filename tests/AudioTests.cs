@@ -64,6 +64,13 @@ public class AudioTests
             Pump(() => stops == 1);
             Assert.False(o.Active);
             Assert.Equal(o.FilledBuffers, o.ProcessedBuffers);
+
+            // StopAtOnce: the buffers the reset hands back come back, and the last one reports the stop
+            Assert.True(o.Start());
+            o.StopAtOnce();
+            Assert.False(o.Active);
+            Pump(() => stops == 2);
+            Assert.Equal(o.FilledBuffers, o.ProcessedBuffers);
         }
         finally
         {
@@ -105,6 +112,12 @@ public class AudioTests
             Assert.Equal(1, stops);
             Assert.False(r.Active);
             Assert.Equal(TPipeState.pipeOK, r.Pull());  // an inactive component does no work
+
+            Assert.True(r.Start());
+            r.StopAtOnce();  // reports the stop at once, and only once
+            r.StopAtOnce();
+            Assert.Equal(2, stops);
+            Assert.False(r.Active);
         }
         finally
         {
@@ -131,6 +144,11 @@ public class AudioTests
             r.MonitorData(m);  // the newest samples taken
             Near(8000, m.SamplingFrequency);
             Assert.Equal(0f, m.Data.Max());
+
+            r.OnAfterUpdate += delegate { throw new InvalidOperationException("update failed"); };
+            r.Start();
+            Pump(() => stops == 2);  // a failing update stops the device and reports it once
+            Assert.False(r.Active);
         }
         finally
         {
@@ -264,13 +282,14 @@ public class AudioTests
             // modal, from the designers' default action: Cancel restores a changed setting, OK keeps it
             SignalInEditor ei = new SignalInEditor();
             ei.Initialize(r);
-            MathUITests.Modal(() => ei.DoDefaultAction(), MathUITests.On<SignalInDialogForm>(null, f => { shown = f; r.NumBuffers = 6; MathUITests.Press(f, "Cancel"); }));
+            MathUITests.Modal(() => ei.DoDefaultAction(), MathUITests.On<SignalInDialogForm>(null, f => { shown = f; r.NumBuffers = 6; Assert.Equal(r.Length, SignalDialogTests.Row(f, "Length").Value); MathUITests.Press(f, "Cancel"); }));
             shown.Dispose();
             Assert.Equal(4, r.NumBuffers);
             Assert.False(r.EditorActive);
-            MathUITests.Modal(() => SignalToolsDialogs.ShowDialog(o), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; o.NumBuffers = 6; MathUITests.Press(f, "OK"); }));
+            MathUITests.Modal(() => SignalToolsDialogs.ShowDialog(o), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; o.NumBuffers = 6; SignalDialogTests.Row(f, "Length").PropertyDescriptor.SetValue(o, 2048); MathUITests.Press(f, "OK"); }));
             shown.Dispose();
             Assert.Equal(6, o.NumBuffers);
+            Assert.Equal(2048, o.Length);  // the block length is a row of the grid
             SignalOutListEditor el = new SignalOutListEditor { ItemIndex = 1 };
             el.Initialize(list);
             MathUITests.Modal(() => el.DoDefaultAction(), MathUITests.On<SignalOutDialogForm>(null, f => { shown = f; list[1].ScaleFactor = 2; MathUITests.Press(f, "OK"); }));
