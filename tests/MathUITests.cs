@@ -7,6 +7,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -567,6 +568,17 @@ public class MathUITests
     {
         FloatEdit fe = new FloatEdit { ReFormat = "0.0", Value = "2.25" };
         Assert.Equal("2.3", fe.Text);
+        // Typed text is the number, also the shown 2.3 typed again; while the text is no number (or
+        // none a float holds), Position is the last number read.
+        fe.Text = "";
+        fe.Text = "2.3";
+        Assert.Equal("2.3", fe.Value);
+        fe.Text = "5";
+        Assert.Equal(5f, fe.Position);
+        fe.Text = "";
+        Assert.Equal(5f, fe.Position);
+        fe.Text = "1e99";
+        Assert.Equal(5f, fe.Position);
         fe.IntPosition = 7;
         Assert.Equal("7.0", fe.Text);
         fe.MaxValue = "10";
@@ -649,6 +661,9 @@ public class MathUITests
         dlg.Execute(false);
         f = Open<VariableEditor>("Source editor");
         f.Close();
+        Assert.False(src.EditorActive);
+        // A modal editor closed with Cancel frees the source too.
+        Modal(() => dlg.Execute(true), On<VariableEditor>("Source editor", x => Press(x, "Cancel")));
         Assert.False(src.EditorActive);
         using (Form host = new Form())
         {
@@ -759,11 +774,31 @@ public class MathUITests
         p.SliderSpan = 10;
         p.Down(40);
         Assert.Equal(120, p.SliderPosition, 4);
+        // Over -100..0 a Shift drag of 20 pixels from inside the slider moves it by 10.
+        p.SliderMin = -100;
+        p.SliderMax = 0;
+        p.SliderPosition = -50;
+        p.Down(102);
+        Shift(true);
+        try { p.Move(122); } finally { Shift(false); }
+        Assert.Equal(-40, p.SliderPosition, 4);
+    }
+
+    /// <summary>Holds or releases Shift in Mono's X11 keyboard state, which Control.ModifierKeys reads.</summary>
+    private static void Shift(bool down)
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+        object driver = xplat.GetField("driver", all).GetValue(null);
+        object keyboard = driver.GetType().GetField("Keyboard", all).GetValue(null);
+        byte[] state = (byte[])keyboard.GetType().GetField("key_state_table", all).GetValue(keyboard);
+        state[(int)Keys.ShiftKey] = (byte)(down ? 0x80 : 0);
     }
 
     private class ClickPanel : PositionPanel
     {
         public void Down(int x) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, 10, 0)); }
+        public void Move(int x) { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, 10, 0)); }
     }
 
     [Fact]

@@ -10,7 +10,7 @@ namespace Zalveria.Math.Single.Controls
     /// <summary>
     /// Text box for a real or complex number. Value is the number as text, shown with ReFormat (and
     /// ImFormat for the imaginary part) or in scientific notation but given back in full while the
-    /// shown text is not edited; Position is its real part (the last number while the text is none), kept
+    /// shown text is not edited; Position is its real part (the last number read while the text is none), kept
     /// within MinValue..MaxValue. The Up and Down keys step it by Increment (to whole numbers with
     /// IntegerIncrement). With EditorEnabled the context menu opens FloatEditEditor on the formats and
     /// the step; with StoreInRegistry these settings are kept under HKCU\RegistryPath\Name.
@@ -23,6 +23,7 @@ namespace Zalveria.Math.Single.Controls
         private string reFormat = "0.00#;-0.00#", imFormat = "+0.00#i;-0.00#i";
         private bool scientific;
         private string exact = "0", shown = "0";
+        private float last;
 
         public FloatEdit()
         {
@@ -59,21 +60,21 @@ namespace Zalveria.Math.Single.Controls
         public string ReFormat
         {
             get { return reFormat; }
-            set { reFormat = value; Value = Text; }
+            set { reFormat = value; Value = Value; }
         }
 
         [DefaultValue("+0.00#i;-0.00#i")]
         public string ImFormat
         {
             get { return imFormat; }
-            set { imFormat = value; Value = Text; }
+            set { imFormat = value; Value = Value; }
         }
 
         [DefaultValue(false)]
         public bool Scientific
         {
             get { return scientific; }
-            set { scientific = value; Value = Text; }
+            set { scientific = value; Value = Value; }
         }
 
         /// <summary>The number as text. Text that is not a number is kept as it is.</summary>
@@ -82,15 +83,15 @@ namespace Zalveria.Math.Single.Controls
             get { return Text == shown ? exact : Text; }
             set
             {
-                if (value == shown) value = exact;
                 TCplx c;
                 try { c = Math387.StrToCplx(value); }
-                catch (FormatException) { Text = value; return; }
+                catch (Exception e) when (e is FormatException || e is OverflowException) { Text = value; return; }
                 float r = c.Re;
                 c.Re = Math387.EnsureRange(Math387.StrToSample(MinValue), c.Re, Math387.StrToSample(MaxValue));
                 string re = scientific ? SciReFormat : reFormat, im = scientific ? SciImFormat : imFormat;
                 shown = c.Im == 0 ? Math387.FormatSample(re, c.Re) : Math387.FormatCplx(c, re, im);
                 exact = c.Re == r ? value : c.Im == 0 ? Math387.FormatSample("", c.Re) : Math387.FormatCplx(c, "", "");
+                last = c.Re;
                 Text = shown;
             }
         }
@@ -99,7 +100,7 @@ namespace Zalveria.Math.Single.Controls
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public float Position
         {
-            get { try { return Math387.StrToCplx(Value).Re; } catch (FormatException) { return Math387.StrToCplx(exact).Re; } }
+            get { try { return last = Math387.StrToCplx(Value).Re; } catch (Exception e) when (e is FormatException || e is OverflowException) { return last; } }
             set { Value = value.ToString("R", CultureInfo.InvariantCulture); }
         }
 
@@ -124,8 +125,15 @@ namespace Zalveria.Math.Single.Controls
 
         protected override void OnLeave(EventArgs e)
         {
-            Value = Text;
+            Value = Value;
             base.OnLeave(e);
+        }
+
+        /// <summary>An edit of the shown text ends its stand for the full number.</summary>
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (Text != shown) shown = null;
+            base.OnTextChanged(e);
         }
 
         private RegistryKey Key(bool write)

@@ -118,8 +118,11 @@ namespace Zalveria.Math.Single.Controls {
             if (BeforeUpdateEvent != null)
               BeforeUpdateEvent(this,new EventArgs());
             InternalExecute(modal);
-            if (modal) 
-              editorForm.ShowDialog();                          
+            if (modal) {
+              editorForm.ShowDialog();
+              // A closed modal form is hidden, not disposed: disposing it frees the source's editor.
+              editorForm.Dispose();
+            }
             else
               editorForm.Show();
           }          

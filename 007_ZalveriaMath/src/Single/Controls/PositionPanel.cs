@@ -111,8 +111,8 @@ namespace Zalveria.Math.Single.Controls {
       // Dragging only happens while Shift is held alone; any other modifier combination does
       // nothing.
       if(!cancelmouse) if(ModifierKeys == Keys.Shift) {
-          // e.X is mapped to value units the same way OnPaint maps values to pixels.
-          double Position = sliderMin + sliderRange * e.X / ClientRectangle.Right;
+          // e.X is mapped to value units from the left end; only the distance moved counts.
+          double Position = sliderRange * e.X / ClientRectangle.Right;
           // A negative saved position marks a press outside the slider, set in OnMouseDown, so the
           // move does nothing.
           if(savedMousePosition >= 0) SliderPosition = savedSliderPosition + Position - savedMousePosition;
@@ -137,7 +137,7 @@ namespace Zalveria.Math.Single.Controls {
         // drag offset is kept.
         if(!Math387.CheckRange((float) sliderPosition, (float) Position, (float) (sliderPosition + System.Math.Max(sliderSpan, PixelPosition)))) SliderPosition = Position;
         else {
-          savedMousePosition = Position;
+          savedMousePosition = Position - sliderMin;
           savedSliderPosition = sliderPosition;
         }
       }
