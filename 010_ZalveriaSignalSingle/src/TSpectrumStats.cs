@@ -137,6 +137,11 @@ namespace Zalveria.Signal.Single
         }
 
         /// <summary>
+        /// The complex modes (avCplxLinear and after), whose mean and frame count the analyzer keeps.
+        /// </summary>
+        private bool AnalyzerAverages { get { return Averaging >= TAveraging.avCplxLinear; } }
+
+        /// <summary>
         /// Sums spectra without normalising them. Only the linear modes accumulate; the complex
         /// modes take the analyzer's mean and count; every other mode keeps the counter at zero.
         /// </summary>
@@ -144,12 +149,12 @@ namespace Zalveria.Signal.Single
         {
             // A change of length or sampling frequency makes earlier spectra incompatible, so
             // averaging restarts (the analyzer restarts the complex modes).
-            if (AveragedSpectrum.Length != Spectrum.Length && Averaging < TAveraging.avCplxLinear)
+            if (AveragedSpectrum.Length != Spectrum.Length && !AnalyzerAverages)
             {
                 Averaged = 0u;
             }
 
-            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && Averaging < TAveraging.avCplxLinear)
+            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && !AnalyzerAverages)
             {
                 AveragedSpectrum.SamplingFrequency = Spectrum.SamplingFrequency;
                 Averaged = 0u;
@@ -247,12 +252,12 @@ namespace Zalveria.Signal.Single
         /// </summary>
         internal void UpdateRecursive()
         {
-            if (AveragedSpectrum.Length != Spectrum.Length && Averaging < TAveraging.avCplxLinear)
+            if (AveragedSpectrum.Length != Spectrum.Length && !AnalyzerAverages)
             {
                 Averaged = 0u;
             }
 
-            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && Averaging < TAveraging.avCplxLinear)
+            if (AveragedSpectrum.SamplingFrequency != Spectrum.SamplingFrequency && !AnalyzerAverages)
             {
                 AveragedSpectrum.SamplingFrequency = Spectrum.SamplingFrequency;
                 Averaged = 0u;
@@ -628,7 +633,7 @@ namespace Zalveria.Signal.Single
         {
             // Only non-recursive sums need normalising here (the complex modes hold a mean). Each
             // call divides by the count again, so it should run once per accumulated batch.
-            if (FAveraged > 0 && !FRecursive && Averaging < TAveraging.avCplxLinear)
+            if (FAveraged > 0 && !FRecursive && !AnalyzerAverages)
             {
                 if (FCalcStdDev)
                 {
