@@ -74,6 +74,43 @@ public class RegressionTests
         reg.Destroy();
     }
 
+    // 20 rows, y = 2 + 3 x1 - 2 x2 + 0.3 x3 + noise, x4 unused. B and BStdDev: numpy.linalg.lstsq on
+    // [1, x1, x2] (and [1, x1, x2, x3]), se = sqrt(s2 * diag(inv(X'X))), s2 = SSE/dfE; p-values
+    // 2 * scipy.stats.t.sf(|b/se|, dfE): x3 gets p = 0.125 added to x1, x2; 80 % limits b -+ t.ppf(0.9, 16) se.
+    [Fact]
+    public void StepwiseRegSelectsColumns()
+    {
+        var reg = new TMtxStepwiseReg();
+        reg.A = Mtx(20, 4, 2.1f, 1.5f, 6.6f, 6.8f, 9.3f, 7.5f, 9.3f, 9.5f, 8.7f, 0.1f, 4.1f, 8.2f, 0.2f, 1.4f, 9.9f, 9.9f, 8.2f, 8.4f, 4, 6.7f,
+            8.4f, 9.8f, 2, 3.5f, 4.3f, 1.8f, 10, 9.1f, 2.5f, 0.9f, 8.4f, 1.8f, 1.7f, 7.9f, 7.8f, 4.4f, 9.7f, 8.2f, 6, 0.1f, 5.4f, 4.3f,
+            4.6f, 4.7f, 2.6f, 1.4f, 4.6f, 8, 7.6f, 3.6f, 6.9f, 7.6f, 7.3f, 8.2f, 9.6f, 4.9f, 6.5f, 6.8f, 2.3f, 0.4f, 3.4f, 7, 7, 9.2f,
+            2.3f, 9.2f, 6.5f, 7.7f, 0, 0.6f, 7.1f, 3.4f, 5.8f, 7.1f, 4.4f, 5.5f, 7.1f, 3.1f, 2.9f, 5);
+        reg.Y = Vec(11.5f, 17.6f, 28.9f, 0.8f, 9.5f, 7.1f, 12.2f, 12.3f, -5.4f, 16, 10.2f, 11.5f, 18.9f, 13.4f, 7.3f, -0.2f, -5, 2.7f, 8.4f, 17.4f);
+        foreach (TStepwiseModel m in new[] { TStepwiseModel.swForward, TStepwiseModel.swBackward, TStepwiseModel.swStepwise })
+        {
+            reg.Model = m;
+            reg.Recalc();
+            Near(new[] { 5.402154731, 2.7074186056, -1.9441088346, 0, 0 }, reg.RegressResult.B);
+            Near(new[] { 0.9689311943, 0.1640702974, 0.1526018693, 0, 0 }, reg.RegressResult.BStdDev);
+        }
+        // swMSE also keeps x3: SSE/dfE falls from 4.05686196 to 3.70511428 (3.92914959 with x4).
+        reg.Model = TStepwiseModel.swMSE;
+        reg.Recalc();
+        double[] b3 = { 2.990207717, 2.7989733184, -1.9370247311, 0.3072559674, 0 };
+        Near(b3, reg.RegressResult.B);
+        Near(3.70511428, reg.RegressStatistics.ResidualVar);
+        // A base setter recalculates the stepwise fit: with Alpha 0.2 forward selection takes x3 too.
+        reg.Model = TStepwiseModel.swForward;
+        reg.AutoUpdate = true;
+        reg.Alpha = 0.2f;
+        Near(b3, reg.RegressResult.B);
+        Near(new[] { 0.6430592158, 2.5761240014, -2.1320603785, 0.0532126551, 0 }, reg.RegressResult.BConfLow);
+        Near(new[] { 5.3373562182, 3.0218226354, -1.7419890837, 0.5612992797, 0 }, reg.RegressResult.BConfHigh);
+        reg.Y = Vec(1, 2, 3);
+        Assert.ThrowsAny<Exception>(() => reg.Recalc());
+        reg.Destroy();
+    }
+
     // LQR and SVD give the least squares solution of numpy.linalg.lstsq; LU needs a square system
     // (three observations, intercept and two slopes), where numpy.linalg.solve gives b.
     [Fact]

@@ -949,7 +949,7 @@ public partial class TMtxMulLinReg : TMtxComponent
         return result;
     }
 
-    public void Recalc()
+    public virtual void Recalc()
     {
         try
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -448,9 +449,94 @@ namespace Zalveria.Stats.Single
 				}
 			}
 		}
-		//public decls
-		public void Recalc()
+		// Fits the base regression on the columns Cols of A (in that order) and returns its
+		// residual variance.
+		private float Fit(List<int> Cols)
 		{
+			TMtx all = FA;
+			FA = new TMtx();
+			FA.Size(all.Rows, Cols.Count);
+			for (int k = 0; k < Cols.Count; k++) FA.Copy(all, 0, Cols[k], 0, k, all.Rows, 1);
+			try
+			{
+				base.Recalc();
+			}
+			finally
+			{
+				FA.Destroy();
+				FA = all;
+			}
+			return FRegressStatistics.ResidualVar;
+		}
+		// Two-sided t-test p-value of the coefficient B[i] of the last fit.
+		private float PValue(int i)
+		{
+			float t = FRegressResult.B.Values[i] / FRegressResult.BStdDev.Values[i];
+			return 2 * (1 - Probabilities.StudentCDF(System.Math.Abs(t), FRegressStatistics.dfE));
+		}
+		//public decls
+		public override void Recalc()
+		{
+			int off = FConstant ? 1 : 0;
+			bool mse = FModel == TStepwiseModel.swMSE;
+			List<int> cols = new List<int>();
+			for (int j = 0; FModel == TStepwiseModel.swBackward && j < FA.Cols; j++) cols.Add(j);
+			float variance = mse ? Fit(cols) : 0;
+			TStepwiseAction action;
+			do
+			{
+				action = TStepwiseAction.swaUnchanged;
+				int best = -1;
+				float score = FAlpha;
+				// Backward, and stepwise after an addition: the column with the largest p above
+				// Alpha goes out.
+				if ((FModel == TStepwiseModel.swBackward || FModel == TStepwiseModel.swStepwise) && cols.Count > 0)
+				{
+					Fit(cols);
+					for (int k = 0; k < cols.Count; k++)
+						if (PValue(off + k) > score) { score = PValue(off + k); best = cols[k]; }
+				}
+				if (best >= 0)
+				{
+					cols.Remove(best);
+					action = TStepwiseAction.swaRemoved;
+				}
+				else if (FModel != TStepwiseModel.swBackward)
+				{
+					// Forward and stepwise: the left-out column with the smallest p below Alpha in
+					// the enlarged fit comes in. swMSE: the column whose addition or removal gives
+					// the lowest residual variance below the current one changes.
+					score = mse ? variance : FAlpha;
+					for (int j = 0; j < FA.Cols; j++)
+					{
+						List<int> trial = new List<int>(cols);
+						if (trial.Remove(j) && !mse) continue;
+						if (trial.Count == cols.Count) trial.Add(j);
+						float s = Fit(trial);
+						if (!mse) s = PValue(off + trial.Count - 1);
+						if (s < score) { score = s; best = j; }
+					}
+					if (best >= 0)
+					{
+						action = cols.Remove(best) ? TStepwiseAction.swaRemoved : TStepwiseAction.swaAdded;
+						if (action == TStepwiseAction.swaAdded) cols.Add(best);
+						variance = score;
+					}
+				}
+			} while (action != TStepwiseAction.swaUnchanged);
+			// The result is the fit on the chosen columns, with B, its standard errors and limits
+			// widened to one entry per column of A (after the intercept), 0 for a column left out.
+			Fit(cols);
+			TVec t = new TVec();
+			foreach (TVec v in new[] { FRegressResult.B, FRegressResult.BStdDev, FRegressResult.BConfLow, FRegressResult.BConfHigh })
+			{
+				t.Copy(v);
+				v.Size(off + FA.Cols);
+				v.SetZero();
+				v.Copy(t, 0, 0, off);
+				for (int k = 0; k < cols.Count; k++) v.Values[off + cols[k]] = t.Values[off + k];
+			}
+			t.Destroy();
 		}
 		//constructors/destructors
 		public TMtxStepwiseReg(Component AOwner) : base( AOwner)
