@@ -196,6 +196,40 @@ public class MultivariateTests
         Near(0.29087169, mds.Stress);
     }
 
+    // Eight points in the plane, their squared distances as dissimilarities. Worst(h): the largest
+    // h(p) - h(q) over pairs with D(p) < D(q); 14.1552 for the metric configuration (numpy.linalg.eigh
+    // of -J D^2 J / 2, which also gives the eigenvalues). Non-metric scaling keeps the order in 2
+    // dimensions; 1 dimension leaves a stress-1 of 0.26893 (a numpy SMACOF with isotonic disparities).
+    [Fact]
+    public void NonMetricScalingFollowsTheOrder()
+    {
+        TMtx D = new TMtx();
+        Statistics.PairwiseDistance(Mtx(8, 2, 6.3f, 9, 7.8f, 2.3f, 3, 8.7f, 0.1f, 8.2f, 8, 4.7f, 3, 2.8f, 2.5f, 4.5f, 5, 5.5f), D, 2);
+        D.Sqr();
+        Func<TMtx, double> Worst = h =>
+        {
+            double w = 0;
+            for (int p = 0; p < 64; p++) for (int q = 0; q < 64; q++)
+                if (D.Values[p / 8, p % 8] < D.Values[q / 8, q % 8]) w = Math.Max(w, h.Values[p / 8, p % 8] - h.Values[q / 8, q % 8]);
+            return w;
+        };
+        var mds = new TMtxMDScaling();
+        mds.Data = D;
+        mds.Dimensions = 2;
+        mds.Recalc();
+        Near(14.1551942, Worst(mds.DHat), 1e-3);
+        mds.ScalingMethod = TMDScalingMethod.mdScalingNonMetric;
+        mds.Recalc();
+        Near(new[] { 5706.57609113, 1605.1309262 }, mds.EigenValues);
+        Assert.True(mds.Stress < 1e-3);
+        Assert.True(Worst(mds.DHat) < 0.05);
+        mds.Dimensions = 1;
+        mds.Recalc();
+        Near(0.26893466, mds.Stress, 1e-3);
+        mds.Dimensions = 9;
+        Assert.ThrowsAny<Exception>(() => mds.Recalc());
+    }
+
     [Fact]
     public void BinaryTestTablesFollowTheHandFormulas()
     {

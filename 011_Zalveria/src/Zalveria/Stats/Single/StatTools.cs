@@ -156,6 +156,68 @@ namespace Zalveria.Stats.Single
 				FDHat.Assign( Value);
 			}
 		}
+		// Kruskal's non-metric scaling from the metric configuration in FY. The disparities are the
+		// monotone (pool-adjacent-violators) regression of the configuration distances taken in
+		// the order of the dissimilarities, scaled to the sum of squares of the starting
+		// distances; the Guttman transform (SMACOF) then moves FY. Stops when stress-1 of the
+		// distances against the disparities changes by less than 1e-6, or after 500 iterations,
+		// and returns that stress.
+		private float ScaleNonMetric()
+		{
+			int n = FY.Rows, m = n * (n - 1) / 2, k = 0;
+			int[] ord = new int[m], pi = new int[m], pj = new int[m];
+			float[] key = new float[m];
+			for (int i = 0; i < n; i++)
+				for (int j = i + 1; j < n; j++, k++)
+				{
+					pi[k] = i; pj[k] = j; ord[k] = k; key[k] = internalD.Values[i, j];
+				}
+			Array.Sort(key, ord);
+			double[] sum = new double[m];
+			int[] cnt = new int[m];
+			TMtx d = new TMtx(), dh = new TMtx(), b = new TMtx(), y = new TMtx();
+			Statistics.PairwiseDistance(FY, d, FDimensions);
+			float scale = d.SumOfSquares(), stress, prev = float.MaxValue;
+			for (int it = 0; ; it++)
+			{
+				Statistics.PairwiseDistance(FY, d, FDimensions);
+				int nb = 0;
+				foreach (int p in ord)
+				{
+					sum[nb] = d.Values[pi[p], pj[p]];
+					cnt[nb++] = 1;
+					while (nb > 1 && sum[nb - 2] / cnt[nb - 2] > sum[nb - 1] / cnt[nb - 1])
+					{
+						sum[nb - 2] += sum[nb - 1];
+						cnt[nb - 2] += cnt[nb - 1];
+						nb--;
+					}
+				}
+				dh.Size(n, n, false, true);
+				k = 0;
+				for (int q = 0; q < nb; q++)
+					for (int c = 0; c < cnt[q]; c++, k++)
+						dh.Values[pi[ord[k]], pj[ord[k]]] = dh.Values[pj[ord[k]], pi[ord[k]]] = (float) (sum[q] / cnt[q]);
+				dh.Mul((float) System.Math.Sqrt(scale / dh.SumOfSquares()));
+				stress = Statistics.MDScaleStress(d, dh);
+				if (System.Math.Abs(prev - stress) < 1e-6 || it == 500) break;
+				prev = stress;
+				// Guttman transform Y = B Y / n, b(i,j) = -dh(i,j)/d(i,j), b(i,i) = -sum of the others.
+				b.Size(n, n, false, true);
+				for (int i = 0; i < n; i++)
+					for (int j = 0; j < n; j++)
+						if (j != i && d.Values[i, j] > 0)
+						{
+							b.Values[i, j] = -dh.Values[i, j] / d.Values[i, j];
+							b.Values[i, i] -= b.Values[i, j];
+						}
+				y.Mul(b, FY);
+				FY.Copy(y);
+				FY.Mul(1f / n);
+			}
+			d.Destroy(); dh.Destroy(); b.Destroy(); y.Destroy();
+			return stress;
+		}
 		//public decls
 		public void Recalc()
 		{
@@ -176,8 +238,6 @@ namespace Zalveria.Stats.Single
 					Statistics.PairwiseDistance(FData, internalD, FData.Cols, FDistanceMethod);
 					break;
 			}
-			// Only metric scaling is computed; any other method leaves the configuration,
-			// eigenvalues and stress from the last run.
 			if (FScalingMethod == TMDScalingMethod.mdScalingMetric)
 			{
 				Statistics.MDScaleMetric(internalD, FY, FEigenValues, FDimensions);
@@ -195,6 +255,17 @@ namespace Zalveria.Stats.Single
 				else
 				{
 					FStress = Math387.NAN;
+				}
+			}
+			else
+			{
+				// Kruskal's non-metric scaling starts from the metric configuration; DHat holds
+				// the distances of the configuration it ends with.
+				Statistics.MDScaleMetric(internalD, FY, FEigenValues, FDimensions);
+				FStress = ScaleNonMetric();
+				if (FDistanceMethod != TPWDistMethod.pwdistCustom)
+				{
+					Statistics.PairwiseDistance(FY, FDHat, FDimensions, FDistanceMethod);
 				}
 			}
 			
