@@ -366,6 +366,39 @@ public class HypothesisTests
         Ci(-0.80477417, 7.42977417, ci);
     }
 
+    // Anderson-Darling p for exponential and Weibull data. e, w: sorted numpy draws (exponential(2), 3 weibull(2))
+    // with anderson(e, 'expon') and anderson(log(w), 'gumbel_l') statistics 0.33127, 0.25725; their largest
+    // value set (scipy brentq) so that these equal, in turn, scipy's critical values for n = 20 (listed below
+    // with their levels). The code returns A2 (1 + 0.2/sqrt n). Then a normal(5, 0.7) and a two-peaked draw.
+    [Fact]
+    public void AndersonDarlingExpWeibull()
+    {
+        TVec e = Vec(0.02f, 0.04f, 0.12f, 0.15f, 0.5f, 0.59f, 0.71f, 0.95f, 1.04f, 1.05f, 1.27f, 1.55f, 1.81f, 2.03f, 2.36f, 2.45f, 2.79f, 2.81f, 4.39f, 6.15f);
+        TVec w = Vec(0.36f, 0.42f, 0.47f, 0.91f, 1.15f, 1.29f, 1.98f, 2.06f, 2.1f, 2.47f, 2.75f, 2.78f, 2.96f, 3.46f, 3.78f, 4.32f, 4.88f, 4.97f, 5.15f, 6.96f);
+        Statistics.AndersonDarling(e, TDistribution.dsExp, out THypothesisResult h, out float p);
+        Assert.Equal(Keep, h);
+        Statistics.AndersonDarling(w, TDistribution.dsWeibull, out h, out p);
+        Assert.Equal(Keep, h);
+        double[] le = { 0.15, 0.1, 0.05, 0.025, 0.01 }, ce = { 0.895, 1.047, 1.302, 1.559, 1.9 }, ve = { 16.17, 17.72, 20.14, 22.43, 25.31 };
+        double[] lw = { 0.25, 0.1, 0.05, 0.025, 0.01 }, cw = { 0.454, 0.61, 0.725, 0.839, 0.994 }, vw = { 16.1, 20.03, 23.21, 26.7, 32.18 };
+        for (int i = 0; i < 5; i++)
+        {
+            e.Values[19] = (float)ve[i];
+            Near(ce[i] * (1 + 0.2 / Math.Sqrt(20)), Statistics.AndersonDarling(e, TDistribution.dsExp, out h, out p), 1e-3);
+            Assert.InRange(p, le[i] - 0.005, le[i] + 0.005);
+            w.Values[19] = (float)vw[i];
+            Near(cw[i] * (1 + 0.2 / Math.Sqrt(20)), Statistics.AndersonDarling(w, TDistribution.dsWeibull, out h, out p), 1e-3);
+            Assert.InRange(p, lw[i] - 0.005, lw[i] + 0.005);
+        }
+
+        Statistics.AndersonDarling(Vec(3.21f, 3.59f, 4.26f, 4.39f, 4.53f, 4.6f, 4.68f, 4.75f, 4.8f, 4.84f, 4.85f, 5.16f, 5.29f, 6.43f, 7.33f), TDistribution.dsExp, out h, out p);
+        Assert.Equal(Reject, h);
+        Statistics.AndersonDarling(Vec(1.38f, 1.43f, 1.44f, 1.51f, 1.64f, 1.66f, 1.79f, 1.96f, 5.75f, 5.87f, 5.88f, 5.91f, 6.27f, 6.5f, 6.97f), TDistribution.dsWeibull, out h, out p);
+        Assert.Equal(Reject, h);
+        e.Size(20, true);
+        Assert.Throws<EMtxVecException>(() => Statistics.AndersonDarling(e, TDistribution.dsExp, out h, out p));
+    }
+
     // T7 by hand in numpy. One sample: T2 = n (xbar-mu)' S^-1 (xbar-mu), F = (n-p)/((n-1)p) T2 ~ F(p, n-p);
     // without Means the p-1 difference contrasts C (rows e_i - e_(i+1)): n (C xbar)'(C S C')^-1 (C xbar)
     // with F(p-1, n-p+1). Two samples, pooled S: F = (N-p-1)/((N-2)p) T2 ~ F(p, N-p-1); unequal: T2 with
@@ -393,12 +426,23 @@ public class HypothesisTests
         P(0.55815711797, p);
         Assert.Equal(6, df1);
         Assert.Equal(2613, df2);
+    }
 
-        // Documented: the counts m down to 2 come back reversed, and NumDim stays 0.
+    // Bartlett in numpy from the eigenvalues l (descending) of np.cov, with the code's formula and its n-1
+    // factor: test k = 14 (q ln mean(l[k:]) - sum ln l[k:]), q = 4-k, gives 50.03375, 20.46588, 1.385626;
+    // p = chi2.sf(stat, (q-1)(q+2)/2). Data: 15 x 4, two strong components (l = 14.53, 3.94, 0.729, 0.386).
+    [Fact]
+    public void BarlettDimensions()
+    {
         TVec signif = new TVec();
-        Statistics.BarlettTest(x1, out int numDim, signif);
-        Assert.Equal(0, numDim);
-        Near(new double[] { 2, 3 }, signif);
+        Statistics.BarlettTest(Mtx(15, 4, -0.1f, 0.6f, -2.1f, -2.7f, 7.6f, 6.8f, 4f, 2.3f, 2.1f, 0.6f, 0.2f, 0.1f, 0.1f, 0.4f, 0.1f, 1.3f, 0.9f, 1.5f, -1.5f, 0.3f, 1.9f, 1.7f, 1.1f, 0.8f, -0.5f, -0.8f, -1.3f, -0.1f, -4.4f, -1.9f, -2.7f, -2.8f, 1.2f, 1.3f, -1.6f, -2.6f, 1.8f, 4.2f, -1.2f, -0.3f, 0.9f, 2.6f, 1f, 0.4f, -1.4f, -3.3f, 1.1f, 0.8f, 1.6f, -1.3f, 2.2f, 0.8f, 2.5f, 3.2f, 2.9f, 1.7f, 0f, -2.3f, 0.4f, 0.3f), out int numDim, signif);
+        Assert.Equal(2, numDim);
+        P(1.0616102e-07, signif.Values[0], 0.5);
+        P(0.0010215288, signif.Values[1], 2e-3);
+        P(0.50016715, signif.Values[2]);
+        TMtx c = new TMtx();
+        c.Size(3, 2, true);
+        Assert.Throws<EMtxVecException>(() => Statistics.BarlettTest(c, out numDim, signif));
     }
 
     // Large samples: Box's M from more than 20 rows is M(1-c1) ~ chi2(p(p+1)/2); Hotelling from 50

@@ -713,11 +713,12 @@ namespace Zalveria.Stats.Single.Units
         }
         /// <summary>
         /// Anderson–Darling statistic against Weibull with scale a and shape b, modified by (1 +
-        /// 0.2/√n). Data must be sorted ascending.
+        /// 0.2/√n). Data must be sorted ascending. Signif is the upper-tail p of Stephens' table for
+        /// the extreme-value (Weibull) case with both parameters estimated, through the logistic
+        /// approximation 1/(1 + exp(-0.1 + 1.24 ln A + 4.48 A)) of the modified statistic A.
         /// </summary>
         static internal float ADWeibull(TVec Data, float a, float b, out float Signif, float Alpha)
         {
-            Signif = 0;
             float Z2 = 0;
             int j;
             int n = ((TMtxVecBase)Data).Length;
@@ -737,12 +738,27 @@ namespace Zalveria.Stats.Single.Units
 
                 Z2 = (float)(Z2 / n - n);
                 SZt = (float)((1.0f + 0.2f / System.Sqrt(n)) * Z2);
+                Signif = (float)(1.0 / (1.0 + System.Exp(-0.1 + 1.24 * System.Ln(SZt) + 4.48 * SZt)));
             } finally {
                 MtxVec.FreeIt(ref Z);
             }
 
             Result = SZt;
             return Result;
+        }
+        /// <summary>
+        /// Upper-tail p of the exponential Anderson–Darling test (scale estimated by the mean) for AD,
+        /// the statistic ADWeibull returns with shape 1. Stephens' exponential table is for A2 (1 +
+        /// 0.6/n); its piecewise approximation in A is used, held at A = 10, where the last quadratic
+        /// turns back up.
+        /// </summary>
+        static internal float ADExpPValue(float AD, int n)
+        {
+            double A = global::System.Math.Min(10, AD / (1 + 0.2 / System.Sqrt(n)) * (1 + 0.6 / n));
+            if (A < 0.26) return (float)(1 - System.Exp(-12.2204 + 67.459 * A - 110.3 * A * A));
+            if (A < 0.51) return (float)(1 - System.Exp(-6.1327 + 20.218 * A - 18.663 * A * A));
+            if (A < 0.95) return (float)System.Exp(0.9209 - 3.353 * A + 0.3 * A * A);
+            return (float)System.Exp(0.731 - 3.009 * A + 0.15 * A * A);
         }
     }
 }
