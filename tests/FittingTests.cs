@@ -132,15 +132,15 @@ public class FittingTests
     }
 
     // Clopper-Pearson through the F distribution; expected beta.ppf(.025, x, n-x+1) and beta.ppf(.975, x+1, n-x)
-    // (the lower limit of x = 0 is 0).
+    // (the lower limit of x = 0 is 0, the upper of x = n is 1: binomtest(10, 10).proportion_ci()).
     [Fact]
     public void BinomialFitsWithClopperPearsonIntervals()
     {
         TVec p = new TVec(), low = new TVec(), high = new TVec();
-        Statistics.BinomFit(Vec(0, 3, 7), 10f, p, low, high, 0.05f);
-        StatisticsTests.Near(new double[] { 0, 0.3, 0.7 }, p);
-        StatisticsTests.Near(new double[] { 0, 0.066740, 0.347547 }, low);
-        StatisticsTests.Near(new double[] { 0.308497, 0.652453, 0.933260 }, high);
+        Statistics.BinomFit(Vec(0, 3, 7, 10), 10f, p, low, high, 0.05f);
+        StatisticsTests.Near(new double[] { 0, 0.3, 0.7, 1 }, p);
+        StatisticsTests.Near(new double[] { 0, 0.066740, 0.347547, 0.691503 }, low);
+        StatisticsTests.Near(new double[] { 0.308497, 0.652453, 0.933260, 1 }, high);
         Statistics.BinomFit(Vec(1, 4, 6), Vec(4, 8, 10), p);
         StatisticsTests.Near(new double[] { 0.25, 0.5, 0.6 }, p);
         Assert.ThrowsAny<Exception>(() => Statistics.BinomFit(Vec(1, 2), 0f, p));

@@ -290,7 +290,8 @@ public class HypothesisTests
 
     // chisquare([18,25,22,15,20], 20) (right tail; two-tailed doubles the smaller tail as documented).
     // Against a fitted normal (mean, sample sigma): np.histogram(g25, 5) counts against 25 times the
-    // normal CDF differences over the bin edges, chi2 with 5 - 2 - 1 degrees of freedom.
+    // normal CDF differences over the bin edges, the outer cells reaching -inf and +inf (CDF 0 and 1):
+    // chisquare(counts, expected, ddof=2), i.e. 5 - 2 - 1 degrees of freedom.
     [Fact]
     public void ChiSquareGoodnessOfFit()
     {
@@ -300,7 +301,7 @@ public class HypothesisTests
         Statistics.GOFChi2Test(o, e, 100, 4, out h, out p);
         P(0.85060558834, p);
         Statistics.GOFChi2Test(G25(), TDistribution.dsNormal, 5, out h, out p, Right);
-        P(0.16031491212, p);
+        P(0.15046168242, p);
         Assert.Equal(Keep, h);
     }
 
@@ -333,7 +334,20 @@ public class HypothesisTests
         Assert.Equal(pf <= 0.05 ? Reject : Keep, h);
     }
 
-    // Bera-Jarque with the moments of ZScore (sample sigma, n-1), as documented; chi2(2) upper tail.
+    // The default two-tailed tests take the same upper tail: shapiro(d).pvalue, and Royston's
+    // Shapiro-Francia as above (the smaller tail was 0.30 and 0.094).
+    [Fact]
+    public void ShapiroWilkAndFranciaTwoTailedIsTheUpperTail()
+    {
+        TVec d = Vec(4.9f, 5.1f, 5.2f, 5.4f, 5.6f, 5.8f, 5.9f, 6.0f);
+        Statistics.ShapiroWilks(d, out THypothesisResult h, out float p);
+        P(0.70099312, p, 2e-3);
+        Statistics.ShapiroFrancia(d, out h, out p);
+        P(0.90629270, p, 2e-3);
+        Assert.Equal(Keep, h);
+    }
+
+    // Bera-Jarque: scipy.stats.jarque_bera (population moments; chi2(2) upper tail).
     // Anderson-Darling by hand: A2 (1 + 0.75/n + 2.25/n^2) for the normal and lognormal (ln data),
     // A2 (1 + 0.2/sqrt(n)) for the exponential fitted by the mean; the normal p-value is the documented
     // Lugannani-Rice saddlepoint of the asymptotic law sum chi2_1/(j(j+1)), upper tail.
@@ -343,8 +357,8 @@ public class HypothesisTests
     public void NormalityAndOutliers()
     {
         TVec g12 = G12(), g8 = G8();
-        Near(0.71229595, Statistics.GOFBeraJarqueTest(g12, out THypothesisResult h, out float p));
-        P(0.70036897458, p);
+        Near(0.95590472, Statistics.GOFBeraJarqueTest(g12, out THypothesisResult h, out float p));
+        P(0.62005173584, p);
 
         g12.SortAscend();
         Near(0.57098368, Statistics.AndersonDarling(g12, TDistribution.dsNormal, out h, out p));

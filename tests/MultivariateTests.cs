@@ -299,6 +299,7 @@ public class MultivariateTests
         h.HypothesisType = THypothesisType.htTwoTailed;
         h.Method = THypothesisMethod.hmShapiroWilks;
         Near(0.94898498, h.Statistic);
+        Near(0.70099312, h.Signif, 2e-3);
         h.Method = THypothesisMethod.hmAndersonDarling;
         Near(0.23940459, h.Statistic);
         Assert.Equal(5.1f, h.Data1.Values[0]);

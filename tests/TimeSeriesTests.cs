@@ -162,13 +162,16 @@ public class TimeSeriesTests
 
         // d > 0: the centred differences are predicted and integrated from the end of the data; the
         // standard deviations are those of L * V * L' (L the unit lower triangle of 1s for d = 1 and
-        // of 1, 2, 3 for d = 2) on the unit-variance scale.
+        // of 1, 2, 3 for d = 2) times the RMS of the centred differences, so 10 x gives 10 sd.
         StatTimeSerAnalysis.ARIMAForecast(x, Vec(0.5f), Vec(0.3f), 1, 3, fc, sd);
         Near(new[] { 5.22882483, 5.02323725, 4.92044345 }, fc);
-        Near(new[] { 0.73455316, 1.51253753, 2.21343185 }, sd);
+        Near(new[] { 0.78108228, 1.60834685, 2.35363822 }, sd);
         StatTimeSerAnalysis.ARIMAForecast(x, Vec(0.5f), Vec(0.3f), 2, 3, fc, sd);
         Near(new[] { 3.47644247, 0.06610616, -3.96761952 }, fc, 1e-3);
-        Near(new[] { 0.73455316, 2.18398356, 4.27305427 }, sd);
+        Near(new[] { 1.06181113, 3.15699145, 6.17678451 }, sd);
+        x.Mul(10);
+        StatTimeSerAnalysis.ARIMAForecast(x, Vec(0.5f), Vec(0.3f), 1, 3, fc, sd);
+        Near(new[] { 7.81082278, 16.08346848, 23.53638222 }, sd);
     }
 
     [Fact]
@@ -210,7 +213,8 @@ public class TimeSeriesTests
     [Fact]
     public void ExponentialSmoothingWithFixedParameters()
     {
-        // S[0] = x[0], S[t] = S[t-1] + a (x[t] - S[t-1]); MSE of x[t+1] - S[t].
+        // S[0] = x[0], S[t] = S[t-1] + a (x[t] - S[t-1]); MSE of x[t+1] - S[t]. Forecasts past the last
+        // observation x_n come from the level (trend, season) after x_n: S_n, L_n + h T_n, (L_n + h T_n) I.
         TVec x = Vec(X), s = new TVec(), b = new TVec(), l = new TVec(), yhat = new TVec();
         StatTimeSerAnalysis.SingleExpSmooth(x, s, 0.3f, out float mse, 0);
         Near(1.52754606, mse);
@@ -219,16 +223,16 @@ public class TimeSeriesTests
         StatTimeSerAnalysis.SingleExpForecast(x, yhat, 0.3f, 63, 0);
         Assert.Equal(62, yhat.Length);
         Near(2.317, yhat.Values[1]);
-        Near(4.14739612, yhat.Values[61]);
+        Near(4.59517723, yhat.Values[61]);
 
-        // Holt: B[0] = x[1] - x[0]; forecasts S + k B beyond the data.
+        // Holt: B[0] = x[1] - x[0].
         StatTimeSerAnalysis.DoubleExpSmooth(x, s, b, 0.3f, 0.2f, out mse, 0);
         Near(2.06020818, mse);
         Near(4.37619262, s.Values[59]);
         Near(0.0362405, b.Values[59]);
         StatTimeSerAnalysis.DoubleExpForecast(x, yhat, 0.3f, 0.2f, 63, 0);
-        Near(3.76247504, yhat.Values[59]);
-        Near(3.61830335, yhat.Values[61]);
+        Near(4.41243306, yhat.Values[59]);
+        Near(4.48491405, yhat.Values[61]);
 
         // Multiplicative Holt-Winters, period 4, started from the season means.
         StatTimeSerAnalysis.TripleExpSmooth(x, s, b, l, 0.3f, 0.2f, 0.1f, out mse, 4);
@@ -238,7 +242,7 @@ public class TimeSeriesTests
         Near(0.97356043, l.Values[58]);
         StatTimeSerAnalysis.TripleExpForecast(x, yhat, 0.3f, 0.2f, 0.1f, 66, 4);
         Near(4.24120302, yhat.Values[0]);
-        Near(new[] { 4.09084972, 4.06122107, 3.81507205, 3.89417504, 3.96347739, 3.89262132, 3.65503004 }, Part(yhat, 55, 7));
+        Near(new[] { 4.09084967, 4.34565211, 4.11573229, 4.72576993, 4.78930897, 4.36096635, 4.13022351 }, Part(yhat, 55, 7));
     }
 
     private static TVec Part(TVec v, int index, int len)
@@ -252,7 +256,8 @@ public class TimeSeriesTests
     [Fact]
     public void ExponentialSmoothingOptimisesItsParameters()
     {
-        // x with +1/-1 alternating, so that every optimum lies inside [0, 1] (scipy.optimize on the same MSE).
+        // x with +1/-1 alternating, so that every optimum lies inside [0, 1] (scipy.optimize on the same MSE);
+        // forecasts by the recursions above with scipy's parameters.
         TVec y = new TVec(), yhat = new TVec();
         y.Size(X.Length);
         for (int t = 0; t < X.Length; t++) y.Values[t] = X[t] + (t % 2 == 0 ? 1 : -1);
@@ -261,14 +266,14 @@ public class TimeSeriesTests
         StatTimeSerAnalysis.SingleExpForecast(y, yhat, ref a, 62, out float mse, 0);
         Near(2.74145379, mse);
         Near(0.15400879, a, 2e-3);
-        Near(4.35502728, yhat.Values[60], 1e-3);
+        Near(4.39891556, yhat.Values[60], 1e-3);
 
         a = 0.5f;
         StatTimeSerAnalysis.DoubleExpForecast(y, yhat, ref a, ref g, 62, out mse, 0);
         Near(3.80073219, mse);
         Near(0.43576067, a, 2e-3);
         Near(0.16230199, g, 2e-3);
-        Near(4.31677567, yhat.Values[59], 1e-3);
+        Near(4.48570636, yhat.Values[59], 1e-3);
 
         a = 0.5f;
         g = 0.5f;
@@ -277,12 +282,12 @@ public class TimeSeriesTests
         Near(0.70164306, a, 2e-3);
         Near(0.09275882, bt, 2e-3);
         Near(0.02350773, g, 2e-3);
-        Near(5.6274291, yhat.Values[56], 1e-3);
+        Near(6.52355278, yhat.Values[56], 1e-3);
     }
 
     [Theory]
     [InlineData(3, true, 0.23218008, 1, 3.05, 58)]
-    [InlineData(4, true, 0.13060129, 1, 3.0225, 58)]  // two passes of width 2: weights 1/4, 1/2, 1/4
+    [InlineData(4, true, 0.40501020, 2, 4.65625, 56)]  // 2x4 average (np.convolve): weights 1/8, 1/4, 1/4, 1/4, 1/8
     [InlineData(4, false, 0.96694601, 3, 4.0925, 57)]
     public void MovingAverageAlignsCentredOrTrailing(int n, bool centred, double mse, int index, double first, int length)
     {
@@ -433,11 +438,11 @@ public class TimeSeriesTests
     [Fact]
     public void WestgardRulesFlagEachBrokenRuleByItsBit()
     {
-        // 1: beyond 3s; 2: beyond 2s; 4: two in a row beyond 2s on one side; 8: two in a row beyond 2s
-        // on any side; 16: four in a row beyond 1s on one side; 32: ten in a row on one side.
+        // 1: beyond 3s; 2: beyond 2s; 4: two in a row beyond 2s on one side; 8 (R_4s): one beyond +2s and
+        // the next beyond -2s, or the other way round; 16: four in a row beyond 1s on one side; 32: ten in a row on one side.
         TVec data = Vec(0, 3.5f, 2.5f, -2.5f, 1.5f, 1.2f, 1.1f, 1.3f, 0.5f, 0.2f, 0.4f, 0.3f, 0.1f, 0.1f), flags = new TVec();
         StatControlCharts.QCWestgardRules(data, flags, 0, 1);
-        Near(new double[] { 0, 3, 2 + 4 + 8, 2 + 8, 0, 0, 0, 16, 0, 0, 0, 0, 0, 32 }, flags);
+        Near(new double[] { 0, 3, 2 + 4, 2 + 8, 0, 0, 0, 16, 0, 0, 0, 0, 0, 32 }, flags);
     }
 
     [Fact]
@@ -450,8 +455,13 @@ public class TimeSeriesTests
         Near(1.07386305, cp);
         Near(1.00845502, cpk);
         Near(new[] { 0.83631882, 1.31093036 }, Vec(cpInt));
-        // Cpk +- z sqrt((N-1)/(9N^2-1) + Cpk^2/(2N-6) (1 + 6/(N-1))) as coded.
-        Near(new[] { 0.74139728, 1.27551277 }, Vec(cpkInt));
+        // Cpk +- z sqrt((N-1)/(9N(N-3)) + Cpk^2/(2N-6) (1 + 6/(N-1))) (Heavlin), also for N = 20000.
+        Near(new[] { 0.73982396, 1.27708625 }, Vec(cpkInt));
+        TVec big = new TVec();
+        big.Size(20000);
+        for (int i = 0; i < 20000; i++) big.Values[i] = i % 5;
+        StatControlCharts.QCCapIndexes(big, -4, 10, out p, out cp, out cpk, out cpInt, out cpkInt, 0.05f);
+        Near(new[] { 1.39956679, 1.42878962 }, Vec(cpkInt));
 
         StatControlCharts.QCCapIndexes(Vec(M), float.NegativeInfinity, 12.5f, out p, out cp, out cpk, out cpInt, out cpkInt, 0.05f);
         Near(0.00124166, p);

@@ -635,6 +635,8 @@ namespace Zalveria.Stats.Single.Units
                     v4.Mul(v1, v3);
                     v3.Add(v2, v4);
                     High.Divide(v4, v3);
+                    // At x = n the F quantile has 0 degrees of freedom (NaN); the limit there is 1.
+                    for (int i = 0; i < X.Length; i++) if (X.Values[i] == n) High.Values[i] = 1;
                 }
                 finally
                 {

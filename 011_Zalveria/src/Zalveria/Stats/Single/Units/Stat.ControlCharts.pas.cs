@@ -113,7 +113,7 @@ namespace Zalveria.Stats.Single.Units
                 CPConfInt[1] = CP * (float)System.Math.Sqrt(Zalveria.Math.Single.Units.Probabilities.ChiSquareCDFInv(1 - 0.5f * Alpha, N - 1) / (N - 1));
                 // CPKConfInt[0] briefly holds the half-width. It has to be read for the upper end
                 // before being replaced by the lower end.
-                CPKConfInt[0] = (float)(Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(1 - Alpha * 0.5f, 0, 1) * System.Math.Sqrt((N - 1.0f) / (9 * N * N - 1) + (CPK * CPK) / (2 * N - 6) * (1 + 6.0f / (N - 1))));
+                CPKConfInt[0] = (float)(Zalveria.Math.Single.Units.Probabilities.NormalCDFInv(1 - Alpha * 0.5f, 0, 1) * System.Math.Sqrt((N - 1.0) / (9.0 * N * (N - 3)) + (CPK * CPK) / (2 * N - 6) * (1 + 6.0f / (N - 1))));
                 CPKConfInt[1] = CPK + CPKConfInt[0];
                 CPKConfInt[0] = CPK - CPKConfInt[0];
             }
@@ -458,9 +458,9 @@ namespace Zalveria.Stats.Single.Units
                             if (valid)
                                 valor += 4;
                         }
-                        // Bit 8 differs from bit 4: the two points may be on opposite sides of the
-                        // mean.
-                        if (System.Math.Abs(Data.Values[I] - mean) > 2 * sigma && System.Math.Abs(Data.Values[I - 1] - mean) > 2 * sigma)
+                        // Bit 8 (R_4s) differs from bit 4: the two points lie beyond 2 sigma on
+                        // opposite sides of the mean.
+                        if ((Data.Values[I] - mean > 2 * sigma && mean - Data.Values[I - 1] > 2 * sigma) || (mean - Data.Values[I] > 2 * sigma && Data.Values[I - 1] - mean > 2 * sigma))
                             valor += 8;
                     }
 

@@ -188,14 +188,10 @@ namespace Zalveria.Stats.Single.Units
                     }
                     float z = (float)((transW - mmu) / ssig);
                     Signif = Probabilities.NormalCDF(z, 0.000000f, 1.000000f);
-                    if (hType == THypothesisType.htRightTailed)
+                    // Two-tailed significance is the upper tail of Royston's z, as right-tailed.
+                    if (hType == THypothesisType.htRightTailed || hType == THypothesisType.htTwoTailed)
                     {
                         Signif = (float)(1.0 - Signif);
-                    }
-                    else if (hType == THypothesisType.htTwoTailed)
-                    {
-                        // Two-tailed significance takes the smaller tail, not twice it.
-                        Signif = Math387.Min(Signif, (float)(1.0 - Signif));
                     }
                     hRes = THypothesisResult.hrNotReject;
                     if (Math387.IsNanInf(Signif) || Math387.IsNanInf(W))
@@ -264,13 +260,9 @@ namespace Zalveria.Stats.Single.Units
                     float transW = (float)Borland.Delphi.Units.System.Ln(1.0 - statw);
                     float z = (float)((transW - mmu) / ssig);
                     Signif = Probabilities.NormalCDF(z, 0.000000f, 1.000000f);
-                    if (hType == THypothesisType.htRightTailed)
+                    if (hType == THypothesisType.htRightTailed || hType == THypothesisType.htTwoTailed)
                     {
                         Signif = (float)(1.0 - Signif);
-                    }
-                    else if (hType == THypothesisType.htTwoTailed)
-                    {
-                        Signif = Math387.Min(Signif, (float)(1.0 - Signif));
                     }
                     hRes = THypothesisResult.hrNotReject;
                     if (Math387.IsNanInf(Signif) || Math387.IsNanInf(statw))
@@ -326,9 +318,10 @@ namespace Zalveria.Stats.Single.Units
                 try
                 {
                     n = Data.Length;
-                    // Skewness and excess kurtosis are taken as moments of the z-scores, so they
-                    // depend on the standard deviation convention that ZScore uses.
+                    // Skewness and excess kurtosis are the population moments: the z-scores
+                    // (sample sigma, n - 1) are rescaled to the population sigma.
                     zData.ZScore(Data);
+                    zData.Mul((float)Borland.Delphi.Units.System.Sqrt(n / (n - 1.0)));
 
                     ranks1.IntPower(zData, 3);
                     skewness = (float)(ranks1.Sum() / n);

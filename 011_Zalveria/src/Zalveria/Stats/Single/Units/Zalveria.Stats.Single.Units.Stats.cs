@@ -487,6 +487,9 @@ namespace Zalveria.Stats.Single.Units
                   Zalveria.Math.Single.Units.Probabilities.UniformCDF(BinEdges, DistParams[1 - 1], DistParams[2 - 1], CDF);
                   break;
             }
+            // The first and last cells reach the ends of the support, so the expected counts sum to n.
+            CDF.Values[0] = 0;
+            CDF.Values[CDF.Length - 1] = 1;
             CDF.Difference(1);
             // Bin probabilities times the sample size give the expected counts, one per bin,
             // aligned with Observed.

@@ -656,9 +656,9 @@ namespace Zalveria.Stats.Single.Units {
       YHat.Size(T, false);
       i = Math387.Min(((TMtxVecBase)YHat).Length, ((TMtxVecBase)SS).Length);
       ((TMtxVec)YHat).Copy((TMtxVec)SS, 0, 0, i);
-      // Beyond the fitted range the forecast stays flat at the last smoothed level.
+      // Beyond the fitted range the forecast stays flat at the level after the last observation.
       if (T > i) {
-        ((TMtxVec)YHat).SetVal(((TMtxVec)YHat).Values.get_Items(i - 1), i, T - i);
+        ((TMtxVec)YHat).SetVal(((float)(((TMtxVec)SS).Values.get_Items(i - 1) + Alpha * (((TMtxVec)Y).Values.get_Items(i) - ((TMtxVec)SS).Values.get_Items(i - 1)))), i, T - i);
       }
     } finally {
       MtxVec.FreeIt(ref SS, ref e, ref Scratch);
@@ -772,7 +772,7 @@ namespace Zalveria.Stats.Single.Units {
     }
     MtxVec.CreateIt(out SS, out BB, out e, out Scratch);
     try {
-      SS.Size(((TMtxVecBase)Y).Length - 1);
+      SS.Size(((TMtxVecBase)Y).Length);
       Scratch.Size(2);
       ((TMtxVec)BB).Size((TMtxVecBase)SS);
       ((TMtxVec)e).Size((TMtxVecBase)SS);
@@ -907,6 +907,7 @@ namespace Zalveria.Stats.Single.Units {
 
   public static void TripleExpForecast(Zalveria.Math.Single.TVec Y, Zalveria.Math.Single.TVec YHat, [In] float Alpha, [In] float Beta, [In] float Gamma, int T, int Period) {
     int i, modj, j, k;
+    float s, b;
     TVec SS, BB, LL, e, Scratch;
 
     if (Alpha > 1 || Alpha < 0) {
@@ -945,12 +946,17 @@ namespace Zalveria.Stats.Single.Units {
       ((TDenseMtxVec)YHat).Add((TMtxVec)SS, (TMtxVec)BB, 0, 0, 0, i);
       ((TDenseMtxVec)YHat).Mul((TMtxVec)LL, 0, 0, i);
       if (T > i) {
+        // One more step of TripleExpLike's recursion gives the level s, trend b and seasonal index
+        // after the last observation Y[i + Period - 1].
+        s = ((float)(Alpha * ((TMtxVec)Y).Values.get_Items(i + Period - 1) / ((TMtxVec)LL).Values.get_Items(i - 1) + (1.0d - Alpha) * (((TMtxVec)SS).Values.get_Items(i - 1) + ((TMtxVec)BB).Values.get_Items(i - 1))));
+        b = ((float)(Gamma * (s - ((TMtxVec)SS).Values.get_Items(i - 1)) + (1.0d - Gamma) * ((TMtxVec)BB).Values.get_Items(i - 1)));
+        ((TMtxVec)LL).Values.set_Items(i + Period - 1, ((float)(Beta * ((TMtxVec)Y).Values.get_Items(i + Period - 1) / s + (1.0d - Beta) * ((TMtxVec)LL).Values.get_Items(i - 1))));
         for (j = i; j <= T - 1; j++) {
           k = j - i + 1;
-          // Beyond the fitted range, the last level and trend are extrapolated k steps. The result
-          // is multiplied by the seasonal index from the last fitted season, cycling with Period.
+          // Beyond the fitted range, that level and trend are extrapolated k steps. The result is
+          // multiplied by the seasonal index of the same phase in the last season, cycling with Period.
           modj = (j - i) % Period;
-          ((TMtxVec)YHat).Values.set_Items(j, ((float)((((TMtxVec)SS).Values.get_Items(i - 1) + (double)(k) * (double)(((TMtxVec)BB).Values.get_Items(i - 1))) * ((TMtxVec)LL).Values.get_Items(i - Period + modj))));
+          ((TMtxVec)YHat).Values.set_Items(j, ((float)((s + (double)(k) * (double)b) * ((TMtxVec)LL).Values.get_Items(i + modj))));
         }  // j
       }
     } finally {
@@ -1007,15 +1013,15 @@ namespace Zalveria.Stats.Single.Units {
           Index = N - 1;
         } else {
           // A centred average is aligned to the middle of the window: N = 5 gives Index 2, and N =
-          // 4 gives Index 1.
-          Index = (int)((N - 1) / 2);
+          // 4 (a window of 5 values) gives Index 2.
+          Index = (int)(N / 2);
           if ((N & 1) != 0) {
             MovAve(Y, N, M);
           } else {
-            // For even N, two passes of width N/2 are used. With N = 4, two width-2 passes give
-            // weights 1/4, 1/2, 1/4 over three values.
-            MovAve(Y, (int)(N / 2), Temp);
-            MovAve(Temp, (int)(N / 2), M);
+            // For even N, the 2xN average: a pass of width N and one of width 2 give weights
+            // 1/(2N), 1/N, ..., 1/N, 1/(2N) over N + 1 values.
+            MovAve(Y, N, Temp);
+            MovAve(Temp, 2, M);
           }
         }
         ((TMtxVec)Temp).Size((TMtxVecBase)M);
@@ -1444,7 +1450,7 @@ namespace Zalveria.Stats.Single.Units {
       _stdevx = ((TDenseMtxVec)src).Mean();
       ((TDenseMtxVec)src).Add((float)-(double)_stdevx);
       // _rfx is the RMS of the centred differenced data. It rescales the normalised prediction
-      // variance only in the d = 0 branch.
+      // standard deviations to data units.
       _rfx = ((TMtxVec)src).RMS();
       float _aver = ((float)0);
       ARMAAcf(p, t, n - d + ACFLag, Acf, true);
@@ -1495,6 +1501,7 @@ namespace Zalveria.Stats.Single.Units {
         c.Mul(cz, ni, TMtxType.mtGeneral, TMtxType.mtTriangle, TMtxOperation.opNone, TMtxOperation.opTran);
         ResultStdDev.Diag(c, 0);
         ((TMtxVec)ResultStdDev).Sqrt();
+        ((TMtxVec)ResultStdDev).Scale(_rfx);
         Init = iz;
         // iz is reused as the integration start values: the last d observations of Data, each
         // differenced further, so that the forecast continues from the end of the sample.
