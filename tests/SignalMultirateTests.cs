@@ -199,6 +199,36 @@ public class SignalMultirateTests
         Assert.True(f.Res < 1.5e-4, "residual " + f.Res);  // numpy model of the 13-tap, 100-phase table: 6e-5
     }
 
+    [Fact]  // a block of rates r gives sum(r) samples at 1000 * mean(r) Hz, the 45 Hz sine at each sample's rate
+    public void VariableRateConverterFollowsTheRateOfEachSample()
+    {
+        TVec rates = new TVec();
+        TSignalVariableRateConverter c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 1000, 45, 1) };
+        foreach (float r in new[] { 1.5f, 0.7f, 2f, 0.5f })
+        {
+            rates.Size(1000).SetVal(r);
+            List<float> y = Stream(c, 1);
+            Assert.Equal((int)Math.Round(1000 * r), y.Count);
+            Assert.Equal(1000 * r, c.SamplingFrequency, 3);
+            var f = Fit(y, 2 * Math.PI * 45 / (1000 * r), 100);  // past the filters' start and the last rate
+            Near(1, f.Amp, 1e-2);
+            Assert.True(f.Res < 1e-2, "residual " + f.Res);
+        }
+        rates.SetVal(0.75f, 0, 500).SetVal(1.5f, 500, 500);
+        List<float> z = Stream(c, 1);
+        Assert.Equal(375 + 750, z.Count);
+        Assert.Equal(1125, c.SamplingFrequency, 3);
+        var f1 = Fit(z.GetRange(100, 275), 2 * Math.PI * 45 / 750, 0);
+        var f2 = Fit(z.GetRange(475, 650), 2 * Math.PI * 45 / 1500, 0);
+        Near(1, f1.Amp, 1e-2);
+        Near(1, f2.Amp, 1e-2);
+        Assert.True(Math.Max(f1.Res, f2.Res) < 1e-3, "residual " + f1.Res + " " + f2.Res);
+        // each output reads a window of 11 samples (Ripple 1e-3) at 4 times the input rate
+        rates.Size(2).SetVal(1);
+        c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 2, 45, 1) };
+        Assert.Contains("Input.Length < FilterLength", Assert.ThrowsAny<Exception>(() => c.Pull()).Message);
+    }
+
     [Theory]  // band [SubBandFrequency, +SubBandWidth] * 1000 Hz moved to [0, SubBandWidth * 1000] at 2 * width
     [InlineData(0f, 0.1f, 31.25f, 1)]
     [InlineData(0.2f, 0.1f, 231.25f, 1)]
