@@ -72,8 +72,8 @@ namespace Zalveria.Signal.Single
         }
 
         /// <summary>
-        /// Only the field is stored. InternalUpdate compares it against SpectrumType to decide
-        /// whether to process at all.
+        /// Only the field is stored. InternalUpdate converts the input from this type back to
+        /// amplitudes.
         /// </summary>
         internal void SetStoredSpectrumType([In] TSpectrumType Value)
         {
@@ -107,49 +107,74 @@ namespace Zalveria.Signal.Single
         protected override TPipeState InternalUpdate()
         {
             TPipeState Result;
-            // The whole conversion and integration step runs only when the stored spectrum type
-            // differs from the analyzer's own SpectrumType; when they match, nothing is changed
-            // here and the method still reports pipeOK.
-            if (StoredSpectrumType != SpectrumType)
+            // The input's lines, rate, band and resolution (Complex and the conjugate layout
+            // first, because the rate setter and the integration read them).
+            Complex = Input.Complex;
+            ConjExtend = Input.ConjExtend;
+            ConjFlip = Input.ConjFlip;
+            Copy(Input);
+            // Undo what the input holds, in the reverse order of TSpectrumAnalyzer: its dB are
+            // 20·log10 (of the square root for power), so 10^(x/20) gives the linear values.
+            if (StoredLogarithmic && StoredSpectrumType != TSpectrumType.spComplex)
             {
-                // The log-to-linear step comes before the switch, so the integration below always
-                // sees linear values when StoredLogarithmic is true.
-                if (StoredLogarithmic)
-                {
-                    // Scales each input amplitude by -0.05 into StoredAmplt. For example, an input
-                    // value of 20 becomes -1.
-                    StoredAmplt.Mul(Input.Amplt, -0.05f);
-                    // Raises 10 to the power of each scaled element in place. Continuing the
-                    // example, -1 becomes 0.1, and an input of 0 becomes 1.
-                    StoredAmplt.Exp10();
-                }
-
-                // Amplitude, RMS, power, peak-to-peak and complex stored spectra are all
-                // integrated. Complex-magnitude and phase spectra fall through without
-                // integration, and so does any value that no case lists.
-                switch (StoredSpectrumType)
-                {
-                    case TSpectrumType.spAmplt:
-                        IntegrateSpectrum();
-                        break;
-                    case TSpectrumType.spRMS:
-                        IntegrateSpectrum();
-                        break;
-                    case TSpectrumType.spPower:
-                        IntegrateSpectrum();
-                        break;
-                    case TSpectrumType.spPeakPeak:
-                        IntegrateSpectrum();
-                        break;
-                    case TSpectrumType.spComplex:
-                        IntegrateSpectrum();
-                        break;
-                    case TSpectrumType.spComplexMagn:
-                    case TSpectrumType.spPhase:
-                        break;
-                }
+                Amplt.Scale(0.05f);
+                Amplt.Exp10();
             }
-            // This is always pipeOK: no path in this method reports another pipe state.
+            switch (StoredSpectrumType)
+            {
+                case TSpectrumType.spRMS:
+                    Amplt.Scale(Zalveria.Math.Single.Units.Math387.SQRT2);
+                    break;
+                case TSpectrumType.spPeakPeak:
+                    Amplt.Scale(0.5f);
+                    break;
+                case TSpectrumType.spPower:
+                    if (!StoredLogarithmic)
+                    {
+                        Amplt.Sqrt();
+                    }
+                    break;
+            }
+            switch (StoredIntegration)
+            {
+                case TIntegration.inOnce:
+                    Differentiate();
+                    break;
+                case TIntegration.inTwice:
+                    Differentiate();
+                    Differentiate();
+                    break;
+                case TIntegration.diffOnce:
+                    Integrate();
+                    break;
+                case TIntegration.diffTwice:
+                    Integrate();
+                    Integrate();
+                    break;
+            }
+            StoredAmplt.Copy(Amplt);
+            StoredPhase.Copy(Phase);
+            // The analyzer's own spectrum type, integration and dB scale, as TSpectrumAnalyzer
+            // gives them. A complex spectrum (real and imaginary parts) is only integrated.
+            switch (SpectrumType)
+            {
+                case TSpectrumType.spPeakPeak:
+                    Amplt.Scale(2);
+                    break;
+                case TSpectrumType.spRMS:
+                    Amplt.Scale(Zalveria.Math.Single.Units.Math387.SQRT2DIV2);
+                    break;
+            }
+            IntegrateSpectrum();
+            if (SpectrumType == TSpectrumType.spPower && !Logarithmic)
+            {
+                Amplt.Sqr();
+            }
+            if (Logarithmic && SpectrumType != TSpectrumType.spComplex)
+            {
+                LogAmplt(10.0f, (float)LDbSpan, Amplt.Max(), LogType == TLogType.ltRelative);
+            }
+            MinMax();
             Result = TPipeState.pipeOK;
             return Result;
         }
