@@ -453,7 +453,7 @@ public class SpectrumTests
     {
         // 64 lines at 1 Hz: a floor of 0.01 with 1, 0.1 and 0.05 at 10, 20 and 30 Hz, marked. The main
         // lobe (8 lines) around each mark is left out of the noise: lines 0-5 (0-6 for NF), 14-16, 24-26
-        // and 34-63 (the ends of the middle gaps one line shorter for SINAD and the sums of squares).
+        // and 34-63, 42 lines of noise power 0.0042.
         TSpectrum s = new TSpectrum { Length = 64, SamplingFrequency = 128 };
         s.Amplt.SetVal(0.01f);
         s.Amplt.Values[10] = 1; s.Amplt.Values[20] = 0.1f; s.Amplt.Values[30] = 0.05f;
@@ -461,8 +461,8 @@ public class SpectrumTests
         Near(100 * Math.Sqrt(0.01 + 0.0025), s.THD());                       // 11.1803 %
         Near(20, s.SFDR());
         Near(-40, s.NF(1), 1e-4);                                              // mean floor 0.01 under 1
-        Near(20 * Math.Log10(1.15 / 0.42), s.SNR(1), 1e-4);                    // mark amplitudes over the noise sum
-        Near(20 * Math.Log10(1 / (0.40 + 0.15)), s.SINAD(1), 1e-4);
+        Near(10 * Math.Log10(1.0125 / 0.0042), s.SNR(1), 1e-4);                // mark power over noise power
+        Near(10 * Math.Log10(1 / (0.0042 + 0.0125)), s.SINAD(1), 1e-4);        // = -20 log10(THDN / 100)
         Near(100 * Math.Sqrt(0.0042 + 0.0125), s.THDN(1), 1e-4);               // noise power + harmonics
         Near(Math.Sqrt(0.0042 + 1.0125) * Math.Sqrt(0.5), s.RMS(1), 1e-5);
         Near(new[] { 10, 20, 30.0 }, Vec(s.Marks[0].Freq, s.Marks[1].Freq, s.Marks[2].Freq), 0);

@@ -1271,8 +1271,8 @@ public partial class TSpectrum : TAnalysis
     }
 
     /// <summary>
-    /// SNR in dB: sum of all mark amplitudes over the padding-scaled absolute noise sum from the
-    /// gaps between lobes. Returns 0 with no marks or on any error.
+    /// SNR in dB: power of all marks over the padding-scaled noise power from the gaps between
+    /// lobes. Returns 0 with no marks or on any error.
     /// </summary>
     public float SNR([DefaultParameterValue(1f)] float ActualZeroPadding)
     {
@@ -1293,7 +1293,7 @@ public partial class TSpectrum : TAnalysis
                 float noiseSum = 0f;
                 for (int i = 0; i <= firstIndex - 1; i++)
                 {
-                    noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                    noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                 }
                 int lastMark = Marks.Count - 2;
                 for (int m = 0; m <= lastMark; m++)
@@ -1302,23 +1302,23 @@ public partial class TSpectrum : TAnalysis
                     int stopIndex = (int)System.Math.Round((double)((double)Marks[m + 1].Freq - (double)lowFreq - (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                     for (int i = startIndex; i <= stopIndex; i++)
                     {
-                        noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                        noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                     }
                 }
                 int lastIndex = (int)System.Math.Round((double)((double)Marks[Marks.Count - 1].Freq - (double)lowFreq + (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                 int endIndex = Length - 1;
                 for (int i = lastIndex; i <= endIndex; i++)
                 {
-                    noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                    noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                 }
                 noiseSum = (float)((double)noiseSum / (double)ActualZeroPadding);
                 float signalSum = 0f;
                 int markCount = Marks.Count - 1;
                 for (int m = 0; m <= markCount; m++)
                 {
-                    signalSum = (float)(System.Math.Abs((double)Marks[m].Amplt) + (double)signalSum);
+                    signalSum = (float)((double)Marks[m].Amplt * (double)Marks[m].Amplt + (double)signalSum);
                 }
-                result = (float)(20.0 * Zalveria.Math.Single.Units.Math387.Log10((float)((double)signalSum / (double)noiseSum)));
+                result = (float)(10.0 * Zalveria.Math.Single.Units.Math387.Log10((float)((double)signalSum / (double)noiseSum)));
             }
             catch (Exception)
             {
@@ -1329,7 +1329,7 @@ public partial class TSpectrum : TAnalysis
     }
 
     /// <summary>
-    /// SINAD in dB: the strongest mark over noise plus all other marks. Marks are left sorted by
+    /// SINAD in dB: power of the strongest mark over noise plus all other marks' power. Marks are left sorted by
     /// frequency afterwards.
     /// </summary>
     public float SINAD([DefaultParameterValue(1f)] float ActualZeroPadding)
@@ -1351,23 +1351,23 @@ public partial class TSpectrum : TAnalysis
                 int firstIndex = (int)System.Math.Round((double)((double)Marks[0].Freq - (double)lowFreq - (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                 for (int i = 0; i <= firstIndex - 1; i++)
                 {
-                    noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                    noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                 }
                 int lastMark = Marks.Count - 2;
                 for (int m = 0; m <= lastMark; m++)
                 {
                     int startIndex = (int)System.Math.Round((double)((double)Marks[m].Freq - (double)lowFreq + (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                     int stopIndex = (int)System.Math.Round((double)((double)Marks[m + 1].Freq - (double)lowFreq - (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
-                    for (int i = startIndex; i <= stopIndex - 1; i++)
+                    for (int i = startIndex; i <= stopIndex; i++)
                     {
-                        noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                        noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                     }
                 }
                 int lastIndex = (int)System.Math.Round((double)((double)Marks[Marks.Count - 1].Freq - (double)lowFreq + (double)FHzRes * (double)lobeWidth / 2.0) / (double)FHzRes);
                 int endIndex = Length - 1;
                 for (int i = lastIndex; i <= endIndex; i++)
                 {
-                    noiseSum = (float)((double)noiseSum + System.Math.Abs((double)FAmplt.Values[i]));
+                    noiseSum = (float)((double)noiseSum + (double)FAmplt.Values[i] * (double)FAmplt.Values[i]);
                 }
                 noiseSum = (float)((double)noiseSum / (double)ActualZeroPadding);
                 // After sorting by amplitude, every mark but the last (strongest) counts as
@@ -1377,9 +1377,9 @@ public partial class TSpectrum : TAnalysis
                 int lastHarmonic = Marks.Count - 2;
                 for (int m = 0; m <= lastHarmonic; m++)
                 {
-                    noiseSum = (float)((double)noiseSum + System.Math.Abs((double)Marks[m].Amplt));
+                    noiseSum = (float)((double)noiseSum + (double)Marks[m].Amplt * (double)Marks[m].Amplt);
                 }
-                result = (float)(20.0 * Zalveria.Math.Single.Units.Math387.Log10((float)((double)Marks[Marks.Count - 1].Amplt / (double)noiseSum)));
+                result = (float)(10.0 * Zalveria.Math.Single.Units.Math387.Log10((float)((double)Marks[Marks.Count - 1].Amplt * (double)Marks[Marks.Count - 1].Amplt / (double)noiseSum)));
             }
             catch (Exception)
             {
