@@ -331,11 +331,11 @@ namespace Zalveria.Signal.Single.Units
 					for (I = 0; I <= Len - 1; I++)
 					{
 						// xi = 1 - ((I - sc)/sc)^2, which runs from 0 at the ends to 1 at the
-						// centre. The ends can round slightly below zero, so values <= 0 are
-						// clamped to a zero coefficient.
+						// centre. The ends can round to zero or slightly below, so values <= 0 are
+						// clamped to 0, the end coefficient I0(0)/I0(Beta).
 						xi = 1.0 - (I - sc) * delta * ((I - sc) * delta);
 						if (xi <= 0f)
-							coef[I] = 0f;
+							coef[I] = (float)izb;
 						else
 							coef[I] = (float)(BesselI0(Beta * System.Math.Sqrt(xi)) * izb);
 					}
@@ -385,10 +385,11 @@ namespace Zalveria.Signal.Single.Units
 					{
 						// The sample positions are Offset + Step*I, which places the window at
 						// fractional positions. Positions outside [0, Len-1] fall outside the
-						// support and get zero.
+						// support and get zero; arg = 1 - ((xi - sc)/sc)^2 is written as a product
+						// so that it is exactly 0 at the ends, where the coefficient is I0(0)/I0(Beta).
 						xi = (float)(Offset + (double)Step * I);
-						arg = 1.0 - (xi - sc) * delta * ((xi - sc) * delta);
-						if (arg <= 0f)
+						arg = xi * (2 * sc - xi) * delta * delta;
+						if (arg < 0f)
 							coef[I] = 0f;
 						else
 							coef[I] = (float)(BesselI0(Beta * System.Math.Sqrt(arg)) * izb);
