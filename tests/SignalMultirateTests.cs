@@ -533,12 +533,16 @@ public class SignalMultirateTests
         mean.Data.Values[0] = 0;  // the linked buffer's latest value is taken as the mean
         std.Update();
         Near(Math.Sqrt(114 / 4.0), std.Data.Values[0], 1e-6);
+        Assert.Equal(200f, std.SamplingFrequency);  // no stride: one value per block of 5 at 1000 Hz
 
         TSignalBuffer buf = new TSignalBuffer { Length = 5, StrideLength = 10, Input = new Fixed(1000, 0, 1, 2, 3, 10) };
         TSignalStatsBuffer mx = new TSignalStatsBuffer { Input = buf, Statistics = TSignalStatistics.ssMax, Length = 2 };
         mx.Pull(); mx.Pull();
         Assert.Equal(10, mx.StrideLength);
         Assert.Equal(100f, mx.SamplingFrequency);  // one value per stride of 10 samples
+        buf.StrideLength = 0;
+        mx.Pull();
+        Assert.Equal(200f, mx.SamplingFrequency);  // stride 0: the buffer advances by its length 5
     }
 
     /// <summary>64 Hz tone with harmonics 0.1 and 0.05 (THD 11.1803 %), analysed with 3 marked harmonics.</summary>
@@ -561,10 +565,9 @@ public class SignalMultirateTests
     {
         TSpectrumAnalyzer sa = Harmonics();
         TSpectrumStatsBuffer b = new TSpectrumStatsBuffer { Input = sa.Input, SpectrumAnalyzer = sa, Statistics = Stat, MarkedPeak = Peak, Length = 3 };
-        b.StrideLength = 1024;
         Assert.Equal(TPipeState.pipeStream, b.Update());
         Near(Expected, b.Data.Values[0], 1e-3);
-        Assert.Equal(1f, b.SamplingFrequency);
+        Assert.Equal(1f, b.SamplingFrequency);  // no stride: one value per block of 1024 at 1024 Hz
     }
 
     [Fact]

@@ -564,9 +564,8 @@ namespace Zalveria.Signal.Single
 		
 		internal void SetStrideLength([In] int Value)
 		{
-			// The stride is kept at one or more, because it divides the sampling frequency of the
-			// statistics buffer.
-			FStrideLength = Math387.Max(Value, 1);
+			// The stride is kept at zero or more; 0 means none: one value per input block.
+			FStrideLength = Math387.Max(Value, 0);
 		}
 		
 		[Browsable(false)]
@@ -751,8 +750,9 @@ namespace Zalveria.Signal.Single
 				StrideLength = (Input as TSignalBuffer).StrideLength;
 			}
 			// One value is produced per stride, so the output rate is the input rate divided by
-			// the stride: 1000 Hz with a stride of 100 gives 10 Hz.
-			SamplingFrequency = (float)(Input.SamplingFrequency / (double) StrideLength);
+			// the stride: 1000 Hz with a stride of 100 gives 10 Hz; with no stride (0) it is one
+			// value per input block: 40-sample blocks at 100 Hz give 2.5 Hz.
+			SamplingFrequency = (float)(Input.SamplingFrequency / (double) (StrideLength > 0 ? StrideLength : Input.Length));
 			float mV = 0f, dV = 0f, Minv = 0f, Maxv = 0f, Result = default(float);
 			TPipeState Ret;
 			TVec Temp;

@@ -77,12 +77,13 @@ namespace Zalveria.Signal.Single
 				Zalveria.Math.Single.Units.Math387.ERaise("TSpectrumStatsBuffer.SpectrumAnalyzer = nil");
 			}
 			// The stored rate is the input rate divided by the stride. For example, 44100 Hz with
-			// stride 441 gives one statistic every 10 ms, or 100 Hz.
+			// stride 441 gives one statistic every 10 ms, or 100 Hz; with no stride (0) the input's
+			// length takes its place, one statistic per input block.
 			if (Input is TSignalBuffer)
 			{
 				StrideLength = ((TSignalBuffer) Input).StrideLength;
 			}
-			SamplingFrequency = (float) ((double) Input.SamplingFrequency / StrideLength);
+			SamplingFrequency = (float) ((double) Input.SamplingFrequency / (StrideLength > 0 ? StrideLength : Input.Length));
 			switch (FStatistics)
 			{
 				case PA36.ssPeakAmplt:
