@@ -397,9 +397,10 @@ namespace Zalveria.Signal.Single.Units
             NearestDCCrossing(Data, ref Pos, out Y, 0, LinInterpolate);
         }
         /// <summary>
-        /// Climbs to a local maximum: it first walks left while the left neighbour is higher, then
-        /// right while the right neighbour is higher. Returns false when the peak sits on an edge
-        /// sample.
+        /// Climbs to a local maximum: it walks left while the left neighbour is higher and right
+        /// while the right neighbour is higher, and takes the nearer of the two peaks in samples (the
+        /// left one on a tie; a walk that does not move counts only when neither moves). Returns false
+        /// when the peak sits on an edge sample.
         /// </summary>
         public static bool NearestMaximum(TVec Data, ref int Index)
         {
@@ -413,20 +414,22 @@ namespace Zalveria.Signal.Single.Units
             {
                 I = Data.Length - 1;
             }
-            while ((I > 0) && (Data.Values[I - 1] > Data.Values[I]))
+            int S = I, L = I;
+            while ((L > 0) && (Data.Values[L - 1] > Data.Values[L]))
             {
-                I += -1;
+                L += -1;
             }
             while ((I < (Data.Length - 1)) && (Data.Values[I + 1] > Data.Values[I]))
             {
                 I += 1;
             }
+            if ((L < S) && ((I == S) || (S - L <= I - S))) I = L;
             Index = I;
             bool Result = (I > 0) && (I < (Data.Length - 1));
             return Result;
         }
         /// <summary>
-        /// Mirror of NearestMaximum for a local minimum.
+        /// Mirror of NearestMaximum for a local minimum, the nearer of the left and right descents.
         /// </summary>
         public static bool NearestMinimum(TVec Data, ref int Index)
         {
@@ -440,14 +443,16 @@ namespace Zalveria.Signal.Single.Units
             {
                 I = Data.Length - 1;
             }
-            while ((I > 0) && (Data.Values[I - 1] < Data.Values[I]))
+            int S = I, L = I;
+            while ((L > 0) && (Data.Values[L - 1] < Data.Values[L]))
             {
-                I += -1;
+                L += -1;
             }
             while ((I < (Data.Length - 1)) && (Data.Values[I + 1] < Data.Values[I]))
             {
                 I += 1;
             }
+            if ((L < S) && ((I == S) || (S - L <= I - S))) I = L;
             Index = I;
             bool Result = (I > 0) && (I < (Data.Length - 1));
             return Result;
