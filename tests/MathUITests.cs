@@ -189,22 +189,41 @@ public class MathUITests
                 Click(f, "Mag(A)");
                 Assert.Equal(5.0, Cell(g, 0, 0));
                 Assert.Equal(Math.Sqrt(2), (double)Cell(g, 1, 0), 6);
-                f.Close();
-            }));
-        // Without an edit in the grid, closing does not offer the result back.
-        Assert.True(m.Complex);
-        Assert.Equal(2, m.Cols);
+                f.BeginInvoke((Action)f.Close);
+            }),
+            () => Answer("Confirmation", DialogResult.Yes));
+        // A command changes the data as an edit does: closing offers the result back, |3-4i| = 5 and |1+i| = sqrt 2.
+        Assert.False(m.Complex);
+        Assert.Equal(2, m.Rows);
+        Near(new double[] { 5, Math.Sqrt(2) }, new TVec().Copy(m));
+    }
+
+    [Fact]
+    public void MtxVecEditOffersAResizedMatrixBack()
+    {
+        // Resize keeps the values and pads with zeros: 2 x 2 to 3 x 2.
+        TMtx m = Mtx(2, 2, 1, 2, 3, 4);
+        MtxVecEdit f = null;
+        Modal(() => MtxVecEdit.ViewValues(m, "R", true, false, true),
+            On<MtxVecEdit>("R", e => { f = e; e.BeginInvoke((Action)(() => Click(e, "Resize"))); }),
+            On<Form>("Matrix rows", b => { Find<TextBox>(b).Text = "3"; Press(b, "OK"); }),
+            On<Form>("Matrix columns", b => Press(b, "OK")),
+            () => { Assert.Equal(3, Find<MtxGridView>(f).RowCount); f.BeginInvoke((Action)f.Close); return true; },
+            () => Answer("Confirmation", DialogResult.Yes));
+        Assert.Equal(3, m.Rows);
+        Near(new double[] { 1, 2, 3, 4, 0, 0 }, new TVec().Copy(m));
     }
 
     [Fact]
     public void MtxVecEditSavesOpensAndPastesValues()
     {
         string file = Path.Combine(Path.GetTempPath(), "zalveria-ui-" + Guid.NewGuid().ToString("N") + ".mtx");
+        TMtx m = Mtx(2, 2, 1, 2, 3, 4);
         MtxVecEdit f = null;
         MtxGridView g = null;
         try
         {
-            Modal(() => MtxVecEdit.ViewValues(Mtx(2, 2, 1, 2, 3, 4), "F", true, false, true),
+            Modal(() => MtxVecEdit.ViewValues(m, "F", true, false, true),
                 () => { f = Open<MtxVecEdit>("F"); if (f == null) return false; g = Find<MtxGridView>(f); f.BeginInvoke((Action)(() => Click(f, "&Save"))); return true; },
                 () => FileDialog(file, "Save"),
                 () =>
@@ -224,9 +243,12 @@ public class MathUITests
                     Click(f, "Paste As Complex");
                     Assert.Equal(1, g.ColumnCount);
                     Assert.Equal("3+4i", Cell(g, 1, 0));
-                    f.Close();
+                    f.BeginInvoke((Action)f.Close);
                     return true;
-                });
+                },
+                // The changed data are offered back on closing; No keeps the caller's.
+                () => Answer("Confirmation", DialogResult.No));
+            Near(new double[] { 1, 2, 3, 4 }, new TVec().Copy(m));
         }
         finally { File.Delete(file); }
     }

@@ -47,10 +47,7 @@ namespace Zalveria.Math.Tee {
     /// Clears the palette.
     /// </summary>
     public void Clear() {
-      // Afterwards the list is null, so every member that uses palette throws until a new list is
-      // assigned.
       palette.Clear();
-      palette = null;
     }
 
     /// <summary>

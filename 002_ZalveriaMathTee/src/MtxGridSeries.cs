@@ -632,9 +632,9 @@ namespace Zalveria.Math.Tee{
 	    int r=0;
 	    switch(colorpalette.PaletteStyle){
 	      // The legend shows one more item than there are palette entries, capped by
-	      // LegendItemsCount (1 to 200). Custom palettes are not capped.
+	      // LegendItemsCount (1 to 200); a custom palette shows one item an entry, not capped.
 	      case GridPaletteStyle.palRange:		r=System.Math.Min(colorpalette.palette.Count+1, legenditemscount); break;
-	      case GridPaletteStyle.palCustom:		r=colorpalette.palette.Count+1;break;
+	      case GridPaletteStyle.palCustom:		r=colorpalette.palette.Count;break;
 	      default:	r=System.Math.Min(colorpalette.palette.Count+1, legenditemscount); break;
 	    }
 	    return r;

@@ -179,7 +179,7 @@ namespace Zalveria.Signal.Editors
 
         private void labelHeadersBox_CheckedChanged(object sender, EventArgs e)
         {
-
+            tool.LabelHeaders = labelHeadersBox.Checked;
         }
 
         private void coordinatesBox_CheckedChanged(object sender, EventArgs e)

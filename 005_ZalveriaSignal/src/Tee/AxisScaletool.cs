@@ -104,27 +104,24 @@ namespace Zalveria.Signal.Tee
 								Reset();
 								break;
 							case AxisScaleMode.amPeakHold:
-								if (DataIsSpectrum)
+								// Switching a spectrum between linear and logarithmic data discards
+								// the held range, because the two scales cannot be compared.
+								if (DataIsSpectrum && DataIsLog != Logarithmic)
 								{
-									// Switching between linear and logarithmic data discards the
-									// held range, because the two scales cannot be compared.
-									if (DataIsLog != Logarithmic)
-									{
-										Logarithmic = DataIsLog;
-										Reset();
-									}
-									if ( Min < OldMin
-										&& !Axis.AutomaticMinimum)
-									{
-										OldMin = Min;
-										Axis.Minimum = Min;
-									}
-									if ( Max > OldMax
-										&& !Axis.AutomaticMaximum)
-									{
-										OldMax = Max;
-										Axis.Maximum = Max;
-									}
+									Logarithmic = DataIsLog;
+									Reset();
+								}
+								if ( Min < OldMin
+									&& !Axis.AutomaticMinimum)
+								{
+									OldMin = Min;
+									Axis.Minimum = Min;
+								}
+								if ( Max > OldMax
+									&& !Axis.AutomaticMaximum)
+								{
+									OldMax = Max;
+									Axis.Maximum = Max;
 								}
 								break;
 							case AxisScaleMode.amAuto:

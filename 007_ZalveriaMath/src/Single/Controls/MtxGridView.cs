@@ -291,6 +291,8 @@ namespace Zalveria.Math.Single.Controls
 			}
 			Columns.AddRange(cols);
 			RowCount = GetRowsCount();
+			// The grid is rebuilt after a change of the shown data, which counts as an edit.
+			isDirty = true;
 		}
 
 		private int GetRowsCount()
@@ -325,7 +327,10 @@ namespace Zalveria.Math.Single.Controls
 				if (splitCplx != value)
 				{
 					splitCplx = value;
+					// Only the view changes: the changed flag keeps its value.
+					bool changed = isDirty;
 					UpdateGrid();
+					isDirty = changed;
 				}
 			}
 		}
