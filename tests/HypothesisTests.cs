@@ -347,6 +347,17 @@ public class HypothesisTests
         Assert.Equal(Keep, h);
     }
 
+    // Royston's small samples (AS R94) as scipy.stats.shapiro: n = 3 (a = sqrt(1/2), exact p) and n = 5
+    // (one corrected coefficient at each end).
+    [Fact]
+    public void ShapiroWilkSmallSamples()
+    {
+        Near(0.94462663, Statistics.ShapiroWilks(Vec(2.1f, 3.0f, 5.2f), out THypothesisResult h, out float p));
+        P(0.54632509, p, 1e-4);
+        Near(0.91648048, Statistics.ShapiroWilks(Vec(1.2f, 1.9f, 2.3f, 3.8f, 4.1f), out h, out p), 1e-5);
+        P(0.50749451, p, 1e-4);
+    }
+
     // Bera-Jarque: scipy.stats.jarque_bera (population moments; chi2(2) upper tail).
     // Anderson-Darling by hand: A2 (1 + 0.75/n + 2.25/n^2) for the normal and lognormal (ln data),
     // A2 (1 + 0.2/sqrt(n)) for the exponential fitted by the mean; the normal p-value is the documented

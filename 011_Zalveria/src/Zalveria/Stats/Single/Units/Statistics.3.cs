@@ -132,14 +132,15 @@ namespace Zalveria.Stats.Single.Units
                     expectedMean.Normalize(ranks, 0f, (float)Borland.Delphi.Units.System.Sqrt(denom));
                     coefs.Size(i, false);
                     // The -999 fill only marks slots; every entry is overwritten below, the ends
-                    // by the correction polynomials and the middle n - 4 by scaled expected
-                    // values.
+                    // by the correction polynomials and the middle ones by scaled expected values.
                     coefs.SetVal(-999f);
-                    // The two outermost coefficients at each end are polynomial corrections in
-                    // 1/sqrt(n) added to the normalized expected values, and they are mirrored
-                    // with opposite sign at the low end.
+                    // The two outermost coefficients at each end (one for n <= 5) are polynomial
+                    // corrections in 1/sqrt(n) added to the normalized expected values, and they
+                    // are mirrored with opposite sign at the low end.
                     coefs.Values[i - 1] = (float)(expectedMean.Values[i - 1] + 0.221157 * rtRN - 0.147981 * rtRN * rtRN - 2.071190 * Math387.IntPower(rtRN, 3) + 4.434685 * Math387.IntPower(rtRN, 4) - 2.706056 * Math387.IntPower(rtRN, 5));
                     coefs.Values[i - 2] = (float)(expectedMean.Values[i - 2] + 0.042981 * rtRN - 0.293762 * rtRN * rtRN - 1.752461 * Math387.IntPower(rtRN, 3) + 5.682633 * Math387.IntPower(rtRN, 4) - 3.582633 * Math387.IntPower(rtRN, 5));
+                    // Royston's AS R94 (scipy): for n = 3 the end coefficient is sqrt(1/2) exactly.
+                    if (i == 3) coefs.Values[2] = (float)Borland.Delphi.Units.System.Sqrt(0.5);
                     coefs.Values[1] = -coefs.Values[i - 2];
                     coefs.Values[0] = -coefs.Values[i - 1];
                     float minPhi = 1.192093E-07f;
@@ -147,18 +148,17 @@ namespace Zalveria.Stats.Single.Units
                     double rankPrev = ranks.Values[i - 2];
                     double coefLast = coefs.Values[i - 1];
                     double coefPrev = coefs.Values[i - 2];
-                    // Removes the four corrected end terms from both the total of squares and the
-                    // unit norm, so the middle coefficients can be rescaled until the whole vector
-                    // has unit length again.
-                    double numerator = denom - 2.0 * (rankLast * rankLast) - 2.0 * (rankPrev * rankPrev);
-                    double denominator = 1.0 - 2.0 * (coefLast * coefLast) - 2.0 * (coefPrev * coefPrev);
+                    // Removes the corrected end terms (two at each end, one for n <= 5) from both
+                    // the total of squares and the unit norm, so the middle coefficients can be
+                    // rescaled until the whole vector has unit length again.
+                    int ends = i > 5 ? 2 : 1;
+                    double numerator = denom - 2.0 * (rankLast * rankLast) - 2.0 * (ends - 1) * (rankPrev * rankPrev);
+                    double denominator = 1.0 - 2.0 * (coefLast * coefLast) - 2.0 * (ends - 1) * (coefPrev * coefPrev);
                     // The ratio is floored at single-precision epsilon so the negative half-power
                     // below never divides by zero or by a negative value.
                     float Phi2 = Math387.Max(minPhi, (float)(numerator / denominator));
-                    // With n = 3 the count of middle entries is negative; only the four end slots
-                    // are defined in that case.
-                    coefs.Copy(ranks, 2, 2, i - 4);
-                    coefs.Mul(Math387.Power(Phi2, -0.5f), 2, i - 4);
+                    coefs.Copy(ranks, ends, ends, i - 2 * ends);
+                    coefs.Mul(Math387.Power(Phi2, -0.5f), ends, i - 2 * ends);
                     ranks.Copy(Data);
                     ranks.Add(-ranks.Mean());
                     double weighted = coefs.Mul(Data).Sum();
@@ -188,6 +188,8 @@ namespace Zalveria.Stats.Single.Units
                     }
                     float z = (float)((transW - mmu) / ssig);
                     Signif = Probabilities.NormalCDF(z, 0.000000f, 1.000000f);
+                    // n = 3 has the exact law P(W <= w) = 6/pi (asin(sqrt(w)) - pi/3).
+                    if (i == 3) Signif = (float)(1.0 - global::System.Math.Max(0, 6 / global::System.Math.PI * (global::System.Math.Asin(Borland.Delphi.Units.System.Sqrt(W)) - global::System.Math.PI / 3)));
                     // Two-tailed significance is the upper tail of Royston's z, as right-tailed.
                     if (hType == THypothesisType.htRightTailed || hType == THypothesisType.htTwoTailed)
                     {
