@@ -223,6 +223,23 @@ public class SignalMultirateTests
         Near(1, f1.Amp, 1e-2);
         Near(1, f2.Amp, 1e-2);
         Assert.True(Math.Max(f1.Res, f2.Res) < 1e-3, "residual " + f1.Res + " " + f2.Res);
+        // a complex input, the analytic tone sin - j cos: both parts at the output rate
+        TSignalGenerator gc = new TSignalGenerator { Length = 1000, SamplingFrequency = 1000 };
+        TFuncSignalRecord l = Line(TFuncSignalType.funSine, 45);
+        l.Cplx = true;
+        gc.Sounds.Template.AddPointer(l);
+        rates.SetVal(0.7f);
+        c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = gc };
+        c.Pull();
+        Assert.True(c.Data.Complex);
+        Assert.Equal(700, c.Length);
+        List<float> re = new List<float>(), im = new List<float>();
+        for (int i = 0; i < 700; i++) { re.Add(c.Data.CValues[i].Re); im.Add(-c.Data.CValues[i].Im); }
+        var fr = Fit(re, 2 * Math.PI * 45 / 700, 100);
+        var fi = Fit(im, 2 * Math.PI * 45 / 700, 100);
+        Near(1, fr.Amp, 1e-2);
+        Near(1, fi.Amp, 1e-2);
+        Near(700 / 180.0, (fr.Delay - fi.Delay + 700 / 45.0) % (700 / 45.0), 1e-3);  // cos leads sin by a quarter period
         // each output reads a window of 11 samples (Ripple 1e-3) at 4 times the input rate
         rates.Size(2).SetVal(1);
         c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 2, 45, 1) };

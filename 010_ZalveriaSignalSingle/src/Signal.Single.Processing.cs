@@ -178,7 +178,8 @@ namespace Zalveria.Signal.Single {
         BLSample2.ResampleVector.Values[i] = RateVector.Values[i / UpSample.Factor] / FMaxFactor;
       BLSample2.Update();
       // DownSample takes whole groups of its factor; the rest waits in FSampleVector for the next
-      // block.
+      // block (real or complex, as the input).
+      FSampleVector.Complex = BLSample2.Data.Complex;
       FSampleVector.Concat(FSampleVector, BLSample2.Data);
       int Rest = FSampleVector.Length % DownSample.Factor;
       BLSample2.Data.Copy(FSampleVector);
