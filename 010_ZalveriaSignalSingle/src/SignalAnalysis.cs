@@ -138,11 +138,12 @@ namespace Zalveria.Signal.Single
             switch (StoredIntegration)
             {
                 case TIntegration.inOnce:
-                    Differentiate();
-                    break;
                 case TIntegration.inTwice:
+                    // Integrate leaves the 0 Hz line of a band from 0 Hz as it is, so it is kept.
+                    float Dc = (Length > 0) ? Amplt.Values[0] : 0;
                     Differentiate();
-                    Differentiate();
+                    if (StoredIntegration == TIntegration.inTwice) Differentiate();
+                    if (Length > 0 && BandWidthL == 0) Amplt.Values[0] = Dc;
                     break;
                 case TIntegration.diffOnce:
                     Integrate();
