@@ -497,8 +497,8 @@ public class SignalFileTests
     }
 
     // Records 1,2,3 | 11,12,13 | 21,22,23 appended to a .bin file, frames of 2: across all records a
-    // frame is the start of each record, numbered by the record; Loop starts again at record 0. A
-    // single record is framed within itself (1,2 | 3 zero padded).
+    // frame is the start of each record, numbered by the record (FrameNumber set reads that record);
+    // Loop starts again at record 0. A single record is framed within itself (1,2 | 3 zero padded).
     [Fact]
     public void FramingAcrossAllRecordsReadsARecordAFrame()
     {
@@ -523,6 +523,8 @@ public class SignalFileTests
             r.Loop = true;
             Assert.Equal("0:1,2|1:11,12|2:21,22|0:1,2|1:11,12|", pulls(5));
             r.Loop = false;
+            r.FrameNumber = 2;
+            Assert.Equal("2:21,22|", r.FrameNumber + ":" + string.Join(",", Values(r.Data)) + "|");
             r.Framing = TFraming.frSingleRecord;
             r.OpenFile();
             Assert.Equal("0:1,2|1:3,0|", pulls(10));
