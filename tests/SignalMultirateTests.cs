@@ -573,6 +573,13 @@ public class SignalMultirateTests
         buf.StrideLength = 0;
         mx.Pull();
         Assert.Equal(200f, mx.SamplingFrequency);  // stride 0: the buffer advances by its length 5
+        // 60 % overlap: the buffer advances by round(0.4 * 5) = 2 samples, a value every 2 ms.
+        buf.Overlapping = 60;
+        mx.Pull();
+        Assert.Equal(500f, mx.SamplingFrequency);
+        TSpectrumStatsBuffer sb = new TSpectrumStatsBuffer { Input = buf, SpectrumAnalyzer = new TSpectrumAnalyzer { Input = buf }, Length = 2 };
+        sb.Update();
+        Assert.Equal(500f, sb.SamplingFrequency);
     }
 
     /// <summary>64 Hz tone with harmonics 0.1 and 0.05 (THD 11.1803 %), analysed with 3 marked harmonics.</summary>

@@ -748,6 +748,8 @@ namespace Zalveria.Signal.Single
 			if (Input is TSignalBuffer)
 			{
 				StrideLength = (Input as TSignalBuffer).StrideLength;
+				// An overlapping buffer advances by the part of its block that is not overlapped.
+				if ((Input as TSignalBuffer).Overlapping > 0) StrideLength = System.Math.Max((int)System.Math.Round((1 - (Input as TSignalBuffer).Overlapping / 100d) * Input.Length), 1);
 			}
 			// One value is produced per stride, so the output rate is the input rate divided by
 			// the stride: 1000 Hz with a stride of 100 gives 10 Hz; with no stride (0) it is one

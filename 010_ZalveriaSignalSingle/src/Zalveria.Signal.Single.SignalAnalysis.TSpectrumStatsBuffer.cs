@@ -82,6 +82,8 @@ namespace Zalveria.Signal.Single
 			if (Input is TSignalBuffer)
 			{
 				StrideLength = ((TSignalBuffer) Input).StrideLength;
+				// An overlapping buffer advances by the part of its block that is not overlapped.
+				if (((TSignalBuffer) Input).Overlapping > 0) StrideLength = System.Math.Max((int)System.Math.Round((1 - ((TSignalBuffer) Input).Overlapping / 100d) * Input.Length), 1);
 			}
 			SamplingFrequency = (float) ((double) Input.SamplingFrequency / (StrideLength > 0 ? StrideLength : Input.Length));
 			switch (FStatistics)
