@@ -568,6 +568,22 @@ namespace Zalveria.Signal.Single
 			FStrideLength = Math387.Max(Value, 0);
 		}
 		
+		/// <summary>
+		/// One value is produced per stride, so the output rate is the input rate divided by the
+		/// stride: 1000 Hz with a stride of 100 gives 10 Hz; with no stride (0) it is one value per
+		/// input block: 40-sample blocks at 100 Hz give 2.5 Hz. A TSignalBuffer input gives its
+		/// stride; an overlapping one advances by the part of its block that is not overlapped.
+		/// </summary>
+		internal void SetRateFromInput()
+		{
+			if (Input is TSignalBuffer)
+			{
+				StrideLength = (Input as TSignalBuffer).StrideLength;
+				if ((Input as TSignalBuffer).Overlapping > 0) StrideLength = System.Math.Max((int)System.Math.Round((1 - (Input as TSignalBuffer).Overlapping / 100d) * Input.Length), 1);
+			}
+			SamplingFrequency = (float)(Input.SamplingFrequency / (double) (StrideLength > 0 ? StrideLength : Input.Length));
+		}
+		
 		[Browsable(false)]
 		public TMtxExpression Expression
 		{
@@ -745,16 +761,7 @@ namespace Zalveria.Signal.Single
 		/// </summary>
 		protected override TPipeState InternalUpdate()
 		{
-			if (Input is TSignalBuffer)
-			{
-				StrideLength = (Input as TSignalBuffer).StrideLength;
-				// An overlapping buffer advances by the part of its block that is not overlapped.
-				if ((Input as TSignalBuffer).Overlapping > 0) StrideLength = System.Math.Max((int)System.Math.Round((1 - (Input as TSignalBuffer).Overlapping / 100d) * Input.Length), 1);
-			}
-			// One value is produced per stride, so the output rate is the input rate divided by
-			// the stride: 1000 Hz with a stride of 100 gives 10 Hz; with no stride (0) it is one
-			// value per input block: 40-sample blocks at 100 Hz give 2.5 Hz.
-			SamplingFrequency = (float)(Input.SamplingFrequency / (double) (StrideLength > 0 ? StrideLength : Input.Length));
+			SetRateFromInput();
 			float mV = 0f, dV = 0f, Minv = 0f, Maxv = 0f, Result = default(float);
 			TPipeState Ret;
 			TVec Temp;

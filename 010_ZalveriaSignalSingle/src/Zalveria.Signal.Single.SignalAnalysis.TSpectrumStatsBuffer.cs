@@ -77,15 +77,8 @@ namespace Zalveria.Signal.Single
 				Zalveria.Math.Single.Units.Math387.ERaise("TSpectrumStatsBuffer.SpectrumAnalyzer = nil");
 			}
 			// The stored rate is the input rate divided by the stride. For example, 44100 Hz with
-			// stride 441 gives one statistic every 10 ms, or 100 Hz; with no stride (0) the input's
-			// length takes its place, one statistic per input block.
-			if (Input is TSignalBuffer)
-			{
-				StrideLength = ((TSignalBuffer) Input).StrideLength;
-				// An overlapping buffer advances by the part of its block that is not overlapped.
-				if (((TSignalBuffer) Input).Overlapping > 0) StrideLength = System.Math.Max((int)System.Math.Round((1 - ((TSignalBuffer) Input).Overlapping / 100d) * Input.Length), 1);
-			}
-			SamplingFrequency = (float) ((double) Input.SamplingFrequency / (StrideLength > 0 ? StrideLength : Input.Length));
+			// stride 441 gives one statistic every 10 ms, or 100 Hz.
+			SetRateFromInput();
 			switch (FStatistics)
 			{
 				case PA36.ssPeakAmplt:
