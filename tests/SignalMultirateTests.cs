@@ -199,30 +199,46 @@ public class SignalMultirateTests
         Assert.True(f.Res < 1.5e-4, "residual " + f.Res);  // numpy model of the 13-tap, 100-phase table: 6e-5
     }
 
-    [Fact]  // a block of rates r gives sum(r) samples at 1000 * mean(r) Hz, the 45 Hz sine at each sample's rate
+    [Fact]  // a block at rate r gives 1000 r samples at 1000 r Hz, the 45 Hz sine at each sample's rate
     public void VariableRateConverterFollowsTheRateOfEachSample()
     {
         TVec rates = new TVec();
-        TSignalVariableRateConverter c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 1000, 45, 1) };
+        TSignalVariableRateConverter c;
         foreach (float r in new[] { 1.5f, 0.7f, 2f, 0.5f })
         {
             rates.Size(1000).SetVal(r);
-            List<float> y = Stream(c, 1);
-            Assert.Equal((int)Math.Round(1000 * r), y.Count);
+            c = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 1000, 45, 1) };
+            List<int> lens = new List<int>();
+            List<float> y = Stream(c, 2, lens);
+            Assert.All(lens, l => Assert.Equal((int)Math.Round(1000 * r), l));
             Assert.Equal(1000 * r, c.SamplingFrequency, 3);
-            var f = Fit(y, 2 * Math.PI * 45 / (1000 * r), 100);  // past the filters' start and the last rate
+            var f = Fit(y, 2 * Math.PI * 45 / (1000 * r), lens[0]);  // the second block, past the filters' start
             Near(1, f.Amp, 1e-2);
             Assert.True(f.Res < 1e-2, "residual " + f.Res);
         }
+        // rate 0.75 for samples 0-499 of each block, 1.5 for 500-999: the content time of an output,
+        // tau = atan2(sin, cos) of a 1 Hz tone in input samples, advances 1/0.75 or 1/1.5 a sample,
+        // and the step changes where tau = 500 and 0 (mod 1000), past the filters' delay (the rates
+        // were applied 38.5 input samples of content early, the step changing at 461.2 and 961.3)
         rates.SetVal(0.75f, 0, 500).SetVal(1.5f, 500, 500);
-        List<float> z = Stream(c, 1);
-        Assert.Equal(375 + 750, z.Count);
-        Assert.Equal(1125, c.SamplingFrequency, 3);
-        var f1 = Fit(z.GetRange(100, 275), 2 * Math.PI * 45 / 750, 0);
-        var f2 = Fit(z.GetRange(475, 650), 2 * Math.PI * 45 / 1500, 0);
-        Near(1, f1.Amp, 1e-2);
-        Near(1, f2.Amp, 1e-2);
-        Assert.True(Math.Max(f1.Res, f2.Res) < 1e-3, "residual " + f1.Res + " " + f2.Res);
+        TSignalVariableRateConverter cs = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = Sines(1000, 1000, 1, 1) };
+        TSignalGenerator gcos = Sines(1000, 1000, 1, 1);
+        gcos.Sounds.Template[0].P2 = 90;
+        TSignalVariableRateConverter cc = new TSignalVariableRateConverter { MaxFactor = 2, MinFactor = 0.5f, RateVector = rates, Input = gcos };
+        List<float> ys = Stream(cs, 3), yc = Stream(cc, 3);
+        Assert.Equal(1125, cs.SamplingFrequency, 3);
+        List<double> changes = new List<double>();
+        double last = 0;
+        for (int k = 1125; k + 1 < ys.Count; k++)
+        {
+            double t0 = Math.Atan2(ys[k], yc[k]) * 1000 / (2 * Math.PI), t1 = Math.Atan2(ys[k + 1], yc[k + 1]) * 1000 / (2 * Math.PI);
+            double step = ((t1 - t0) % 1000 + 1000) % 1000, tau = (t0 % 1000 + 1000) % 1000;
+            if (k > 1125 && (step > 1) != (last > 1)) changes.Add(tau);
+            last = step;
+            if (Math.Min(Math.Abs(tau - 500), Math.Min(tau, 1000 - tau)) > 3) Near(tau < 500 ? 1 / 0.75 : 1 / 1.5, step, 2e-2);  // the filters ring near a change
+        }
+        Assert.Equal(4, changes.Count);
+        Assert.All(changes, t => Assert.True(Math.Min(Math.Abs(t - 500), Math.Min(t, 1000 - t)) < 1, "step changes at " + t));
         // a complex input, the analytic tone sin - j cos: both parts at the output rate
         TSignalGenerator gc = new TSignalGenerator { Length = 1000, SamplingFrequency = 1000 };
         TFuncSignalRecord l = Line(TFuncSignalType.funSine, 45);
