@@ -81,6 +81,7 @@ namespace Zalveria.Signal.Editors
             peakZoomBandBox.Checked = tool.PeakZoomBand;
             doubleClickClear.Checked = tool.DoubleClickClear;
             confidenceBox.Checked = tool.ConfMarksOnly;
+            coordinatesBox.Checked = tool.DisplayCoordinates;
         }
 
         /// <summary>
@@ -184,7 +185,7 @@ namespace Zalveria.Signal.Editors
 
         private void coordinatesBox_CheckedChanged(object sender, EventArgs e)
         {
-
+            tool.DisplayCoordinates = coordinatesBox.Checked;
         }
     }
 }

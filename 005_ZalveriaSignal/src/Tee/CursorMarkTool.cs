@@ -115,7 +115,7 @@ namespace Zalveria.Signal.Tee
 			return result;
 		}
 
-		protected bool DisplayCoordinates
+		protected internal bool DisplayCoordinates
 		{
 			get
 			{
@@ -279,6 +279,15 @@ namespace Zalveria.Signal.Tee
 			if (DisplayCoordinates)
 			{
 				Graphics3D graphics = Chart.Graphics3D;
+				// The bottom axis labels are drawn 4 pixels below ChartRect in their own font; the
+				// text goes under them.
+				graphics.Font = Chart.Axes.Bottom.Labels.Font;
+				int top = Chart.ChartRect.Bottom + 4 + graphics.TextHeight("0");
+				// Font, brush and pen of their own, so that the settings below don't change the chart
+				// part whose tools are current after the drawing.
+				graphics.Font = new ChartFont();
+				graphics.Brush = new ChartBrush();
+				graphics.Pen = new ChartPen(Chart) { Visible = false };
 				graphics.Font.Color = Chart.Axes.Bottom.Labels.Font.Color;
 				graphics.Font.Size = Chart.Axes.Bottom.Labels.Font.Size - 1;
 				graphics.Font.Name = Chart.Axes.Bottom.Labels.Font.Name;
@@ -289,6 +298,19 @@ namespace Zalveria.Signal.Tee
 				st = "X: " + st + " Y: ";
 				st += (IYValue).ToString(Chart.Axes.Left.Labels.ValueFormat);
 				OldLength = st.Length;
+				graphics.Rectangle(new Rectangle(Chart.ChartRect.Left, top, graphics.TextWidth(st), graphics.TextHeight(st)));
+				graphics.TextOut(Chart.ChartRect.Left, top, st);
+			}
+		}
+
+		protected override void ChartEvent(EventArgs e)
+		{
+			base.ChartEvent(e);
+			// After the drawing, an active cursor shows the values at the last mouse position.
+			if (e is AfterDrawEventArgs && CursorActive)
+			{
+				CalcValuePositions(LastMouseX, LastMouseY);
+				DrawCoordinates();
 			}
 		}
         
