@@ -146,6 +146,8 @@ public class ChartTests
         Assert.Throws<ArithmeticException>(() => TeeChart.DrawValues(new TVec().Size(2, true), Vec(1, 2), line, false));
         Assert.Throws<ArgumentOutOfRangeException>(() => TeeChart.DrawValues(Vec(1), Vec(1, 2), line, false));
         Assert.Throws<ArgumentException>(() => TeeChart.DrawValues(new[] { Vec(1), Vec(2) }, line, 0, 1));
+        // A vector that cannot be copied (complex) is reported, not dropped half way.
+        Assert.Throws<Exception>(() => TeeChart.DrawValues(new[] { Vec(1, 2), new TVec().Size(2, true) }, line));
         Assert.Throws<ArithmeticException>(() => TeeChart.DrawValues(new TMtx().Size(1, 1, true), new MtxGridSeries()));
         using (chart.Bitmap(400, 250)) { }
     }

@@ -186,7 +186,7 @@ namespace Zalveria.Math.Tee {
 			// Downsampling only happens when there are more samples than three per chart pixel.
 			// The target is 3 * width points; for example, a width of 400 with 1500 samples gives
 			// 1200 points.
-			if (chart != null && pixeldownsample && chartwidth < 3*X.Length)
+			if (chart != null && pixeldownsample && X.Length > 3*chartwidth)
 			{
 				TVec Xpds, Ypds;
 				MtxVec.CreateIt(out Xpds, out Ypds);
@@ -221,7 +221,7 @@ namespace Zalveria.Math.Tee {
 				{
 					// Same rule as the XY overload: thin only when there are more than three
 					// samples per pixel of chart width.
-					if (pixeldownsample && chartwidth < 3*Y.Length)
+					if (pixeldownsample && Y.Length > 3*chartwidth)
 					{
 						TVec Xpds, Ypds, xvec;
 						MtxVec.CreateIt(out Xpds, out Ypds, out xvec);
@@ -250,7 +250,7 @@ namespace Zalveria.Math.Tee {
 			}
 			catch (Exception e)
 			{
-				new Exception("DrawValues: "+e.Message);
+				throw new Exception("DrawValues: "+e.Message);
 			}
 		}
 		
@@ -348,7 +348,7 @@ namespace Zalveria.Math.Tee {
 			}
 			catch (Exception e)
 			{
-				new Exception("DrawValues: "+e.Message);
+				throw new Exception("DrawValues: "+e.Message);
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace Zalveria.Math.Tee {
 			}
 			catch (Exception e)
 			{
-				new Exception("DrawValues: "+e.Message);
+				throw new Exception("DrawValues: "+e.Message);
 			}
 		}
 		#endregion
@@ -391,7 +391,7 @@ namespace Zalveria.Math.Tee {
 			}
 			catch (Exception e)
 			{
-				new Exception("DrawValues: "+e.Message);
+				throw new Exception("DrawValues: "+e.Message);
 			}
 		}
 

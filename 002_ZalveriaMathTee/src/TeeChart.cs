@@ -160,10 +160,10 @@ namespace Zalveria.Math.Tee
 			if (Y.Length!=X.Length) throw new ArgumentOutOfRangeException();
 			Steema.TeeChart.Chart chart=series.Chart;
 			int width=(chart!=null) ? chart.Chart.Width : 0;
-			// Thinning happens only when there are more than a third as many points as the chart
-			// is wide; the signal is reduced to three points per pixel, so a 500 pixel chart keeps
+			// Thinning happens only when there are more than three points per pixel of chart
+			// width; the signal is reduced to three points per pixel, so a 500 pixel chart keeps
 			// at most 1500 points.
-			if (chart!=null && pixeldownsample==true && width<(3*X.Length)) 
+			if (chart!=null && pixeldownsample==true && X.Length>(3*width)) 
 			{
 				TVec ty, tx;
 				MtxVec.CreateIt(out ty, out tx);
@@ -196,7 +196,7 @@ namespace Zalveria.Math.Tee
 				// The width checked here comes from the chart control, not from its inner chart as
 				// in the X, Y overload.
 				int width=(chart!=null) ? chart.Width : 0;
-				if (chart!=null && pixeldownsample==true && width<(3*Y.Length)) 
+				if (chart!=null && pixeldownsample==true && Y.Length>(3*width)) 
 				{
 					TVec sx, x, ty;
 					MtxVec.CreateIt(out sx, out x, out ty);
@@ -219,7 +219,7 @@ namespace Zalveria.Math.Tee
 			}
 			catch (Exception ex) 
 			{
-				new System.Exception("DrawValues: "+ex.Message);
+				throw new System.Exception("DrawValues: "+ex.Message);
 			}
 		}
 		#endregion
@@ -311,7 +311,7 @@ namespace Zalveria.Math.Tee
 			}
 			catch (Exception ex) 
 			{
-				new System.Exception("DrawValues: "+ex.Message);
+				throw new System.Exception("DrawValues: "+ex.Message);
 			}
 
 		}
@@ -335,7 +335,7 @@ namespace Zalveria.Math.Tee
 			} 
 			catch (Exception ex) 
 			{
-				new System.Exception("DrawValues: "+ex.Message);
+				throw new System.Exception("DrawValues: "+ex.Message);
 			}
 		}
 		#endregion
@@ -354,7 +354,7 @@ namespace Zalveria.Math.Tee
 			} 
 			catch (Exception ex) 
 			{
-				new System.Exception("DrawValues: "+ex.Message);
+				throw new System.Exception("DrawValues: "+ex.Message);
 			}
 		}
 		#endregion
