@@ -863,10 +863,11 @@ namespace Zalveria.Math.Tee {
 			if (regkey1 != null)
 			{
 				Microsoft.Win32.RegistryKey regkey = regkey1.CreateSubKey(drawitreg);
-				regkey.SetValue("Left", Left);
-				regkey.SetValue("Top", Top);
-				regkey.SetValue("Width", Size.Width);
-				regkey.SetValue("Height", Size.Height);
+				Rectangle bounds = (WindowState == FormWindowState.Normal) ? Bounds : RestoreBounds;
+				regkey.SetValue("Left", bounds.Left);
+				regkey.SetValue("Top", bounds.Top);
+				regkey.SetValue("Width", bounds.Width);
+				regkey.SetValue("Height", bounds.Height);
 				// WindowState is stored as an int and cast back to FormWindowState when loading.
 				regkey.SetValue("WindowState", (int)WindowState);
 			}

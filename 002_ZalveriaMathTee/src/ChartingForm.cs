@@ -142,10 +142,11 @@ namespace Zalveria.Math.Tee
 				RegistryKey prefKey = Key.CreateSubKey(drawitreg);
 				// Values are written as integers, and WindowState as its enum number so it can be
 				// cast back when loading.
-				prefKey.SetValue("Left", this.Left);
-				prefKey.SetValue("Top", this.Top);
-				prefKey.SetValue("Width", this.Size.Width);
-				prefKey.SetValue("Height", this.Size.Height);
+				Rectangle bounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
+				prefKey.SetValue("Left", bounds.Left);
+				prefKey.SetValue("Top", bounds.Top);
+				prefKey.SetValue("Width", bounds.Width);
+				prefKey.SetValue("Height", bounds.Height);
 				prefKey.SetValue("WindowState", (int)this.WindowState);
 			}
 			return;    

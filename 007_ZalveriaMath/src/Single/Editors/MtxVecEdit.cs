@@ -334,10 +334,11 @@ namespace Zalveria.Math.Single.Editors {
             // LoadSettings, so the two must stay identical for settings to round-trip.
             RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Zalveria Research\\MtxVec\\.NET Values Editor");
             if (key != null) {
-                key.SetValue("Width", this.Width, RegistryValueKind.DWord);
-                key.SetValue("Height", this.Height, RegistryValueKind.DWord);
-                key.SetValue("Left", this.Left, RegistryValueKind.DWord);
-                key.SetValue("Top", this.Top, RegistryValueKind.DWord);
+                System.Drawing.Rectangle bounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
+                key.SetValue("Width", bounds.Width, RegistryValueKind.DWord);
+                key.SetValue("Height", bounds.Height, RegistryValueKind.DWord);
+                key.SetValue("Left", bounds.Left, RegistryValueKind.DWord);
+                key.SetValue("Top", bounds.Top, RegistryValueKind.DWord);
                 key.SetValue("Text Delimiter", delimiter, RegistryValueKind.String);
                 key.SetValue("String Format", StringFormat, RegistryValueKind.String);
                 // Booleans are written as DWord values, and LoadSettings reads them back with
