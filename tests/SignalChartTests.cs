@@ -339,6 +339,8 @@ public class SignalChartTests
         Mouse(chart, "Up", 200, 100);
         Assert.Equal(0, analyzer.Marks.Count);
         Assert.Equal(1, afterMark);
+        // Clearing a tool that has no series yet.
+        new SpectrumMarkTool(chart.Chart).ClearMarks();
     }
 
     [Fact]

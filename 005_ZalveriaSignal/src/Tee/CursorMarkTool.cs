@@ -316,6 +316,8 @@ namespace Zalveria.Signal.Tee
         
 		protected void ResetTitle()
 		{
+			if (iSeries == null)
+				return;
 			string TitleString = iSeries.GetHorizAxis.Title.Caption;
 			if (TitleString.Length > 0 && iSeries.GetHorizAxis.Labels.Style == AxisLabelStyle.Auto)
 			{
