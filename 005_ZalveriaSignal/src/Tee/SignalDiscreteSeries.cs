@@ -41,29 +41,25 @@ namespace Zalveria.Signal.Tee
             Steema.TeeChart.Drawing.Graphics3D graphics = base.Chart.Graphics3D;
             graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
             // One record per visible point, so the array is empty when nothing is visible; records
-            // are filled only while the line pen is visible.
+            // are filled whether or not the line pen is visible.
             ChartRecord[] recordArray = new ChartRecord[(base.LastVisibleIndex - base.FirstVisibleIndex) + 1];
             // Stems are drawn before pointers so that markers sit on top of the vertical lines.
-            if (base.LinePen.Visible)
+            for (int i = 0; i < recordArray.Length; i++)
             {
-                for (int i = 0; i < recordArray.Length; i++)
+                int valueIndex = base.FirstVisibleIndex + i;
+                recordArray[i].X = this.CalcXPos(valueIndex);
+                recordArray[i].Y = this.CalcYPos(valueIndex);
+                recordArray[i].BottomPos = base.GetOriginPos(valueIndex);
+                recordArray[i].Color = base.ValueColor(valueIndex);
+                // A point with an empty colour gets no stem, but its record is still used for
+                // the pointer.
+                if (base.LinePen.Visible && !recordArray[i].Color.IsEmpty)
                 {
-                    int valueIndex = base.FirstVisibleIndex + i;
-                    recordArray[i].X = this.CalcXPos(valueIndex);
-                    recordArray[i].Y = this.CalcYPos(valueIndex);
-                    recordArray[i].BottomPos = base.GetOriginPos(valueIndex);
-                    recordArray[i].Color = base.ValueColor(valueIndex);
-                    // A point with an empty colour gets no stem, but its record is still used for
-                    // the pointer.
-                    if (!recordArray[i].Color.IsEmpty)
-                    {
-                        this.PrepareCanvas(recordArray[i].Color);
-                        graphics.VerticalLine(recordArray[i].X, recordArray[i].Y, recordArray[i].BottomPos, base.StartZ);
-                    }
+                    this.PrepareCanvas(recordArray[i].Color);
+                    graphics.VerticalLine(recordArray[i].X, recordArray[i].Y, recordArray[i].BottomPos, base.StartZ);
                 }
             }
-            // When the line pen is hidden the records stay at their default values, so pointers
-            // are drawn at X = 0, Y = 0 with an empty colour.
+            // Pointers are drawn at the positions and colours computed above.
             if (base.Pointer.Visible)
             {
                 for (int i = 0; i < recordArray.Length; i++)
