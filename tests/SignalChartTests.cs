@@ -107,6 +107,13 @@ public class SignalChartTests
         Near(-r, line.YValues[1]);
         chart.DrawValues(0);
         Near(r, line.YValues[1]);
+
+        // An item past the chart's series, with a caption, draws nothing and does not fail.
+        SignalTeeItem spare = chart.Signals.Add();
+        spare.Input = gen;
+        spare.Caption = "spare";
+        chart.DrawValues(1);
+        Assert.Null(spare.Series);
     }
 
     [Fact]

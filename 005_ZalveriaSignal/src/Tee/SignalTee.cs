@@ -302,9 +302,9 @@ namespace Zalveria.Signal.Tee
                             if (this.Spectrums[Index].Series != null)
                             {
                                 TeeChart.DrawValues(fSpectrum.Amplt, this.Spectrums[Index].Series, fSpectrum.BandWidthL, fSpectrum.HzRes, this.FPixelDownSample);
-                                // In this list branch only an empty caption is skipped, unlike the
-                                // single-input branch, which checks for null.
-                                if (this.Spectrums[Index].Caption != "")
+                                // In this list branch a null or empty caption is skipped, unlike the
+                                // single-input branch, which checks only for null.
+                                if (!string.IsNullOrEmpty(this.Spectrums[Index].Caption))
                                 {
                                     this.Spectrums[Index].Series.Title = this.Spectrums[Index].Caption;
                                 }
@@ -314,7 +314,7 @@ namespace Zalveria.Signal.Tee
                             if (this.Spectrums[Index].Series != null)
                             {
                                 TeeChart.DrawValues(fSpectrum.Phase, this.Spectrums[Index].Series, fSpectrum.BandWidthL, fSpectrum.HzRes, this.FPixelDownSample);
-                                if (this.Spectrums[Index].Caption != "")
+                                if (!string.IsNullOrEmpty(this.Spectrums[Index].Caption))
                                 {
                                     this.Spectrums[Index].Series.Title = this.Spectrums[Index].Caption;
                                 }
@@ -398,7 +398,8 @@ namespace Zalveria.Signal.Tee
                 {
                     this.Signals[Index].Series = base.Series[Index];
                 }
-
+                if (this.Signals[Index].Series == null)
+                    return;
 
                 if (this.Signals[Index].Input != null)
                 {
@@ -407,8 +408,6 @@ namespace Zalveria.Signal.Tee
 
                     // Time series: the X axis starts at MinX and steps by Dt for each sample.
                     TeeChart.DrawValues(fSignal.Data, this.Signals[Index].Series, fSignal.MinX, fSignal.Dt, FPixelDownSample);
-                    // The series is not checked for null here; an item with no series and no
-                    // matching chart series reaches DrawValues with null.
                     if (this.Signals[Index].Caption != null)
                     {
                         this.Signals[Index].Series.Title = this.Signals[Index].Caption;
@@ -747,8 +746,9 @@ namespace Zalveria.Signal.Tee
             }
             set
             {
-                // With no series attached, the search uses the previous name, because fSeriesName
-                // is assigned only after LocateSeries runs.
+                // With no series attached, the search uses the new name, because fSeriesName
+                // is assigned before LocateSeries runs.
+                this.fSeriesName = value;
                 if (this.fSeries != null)
                 {
                     this.fSeries.Title = value;
@@ -757,7 +757,6 @@ namespace Zalveria.Signal.Tee
                 {
                     this.LocateSeries();
                 }
-                this.fSeriesName = value;
             }
         }
     }
