@@ -354,6 +354,15 @@ public class SignalChartTests
         Mouse(chart, "Up", 200, 100);
         Assert.Equal(0, analyzer.Marks.Count);
         Assert.Equal(1, afterMark);
+
+        // A new tool in sideband mode: the first click records the base peak (16 Hz), the second
+        // adds the 8 Hz peak, its mirror around the base (near 24 Hz) and their spacing (near 8 Hz).
+        tool.Active = false;
+        new SpectrumMarkTool(chart.Chart) { Series = line, MarkSeries = marks, MarkMode = SpectrumMarkMode.mmSideBand };
+        Click(chart, line.CalcXPosValue(16.4), 100);
+        Assert.Equal(1, analyzer.Marks.Count);
+        Click(chart, line.CalcXPosValue(8.4), 100);
+        Assert.Equal(4, analyzer.Marks.Count);
         // Clearing a tool that has no series yet.
         new SpectrumMarkTool(chart.Chart).ClearMarks();
     }

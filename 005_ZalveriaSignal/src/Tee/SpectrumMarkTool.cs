@@ -115,6 +115,7 @@ namespace Zalveria.Signal.Tee
 			fPhaseFormat = "0.00#";
 
 			fLabelHeaders = true;
+			FirstMark = -1;
 		}
 
 		[Browsable(true)]
