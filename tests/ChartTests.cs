@@ -310,6 +310,10 @@ public class ChartTests
         Assert.Equal(new double[] { 2, 3, 1, 1 }, new[] { hdots.MinXValue(), hdots.MaxXValue(), hdots.MinYValue(), hdots.MaxYValue() });
         using (Bitmap b = chart.Bitmap(400, 300))
             Assert.True(Has(b, dots.CalcXPosValue(2) + 10, dots.CalcYPosValue(6), dots.Color, 1));
+        // An inverted position axis leaves the vertical boxes as wide as before: the jittered dots still draw.
+        chart.Axes.Bottom.Inverted = true;
+        using (Bitmap b = chart.Bitmap(400, 300))
+            Assert.True(Has(b, dots.CalcXPosValue(2) - 10, dots.CalcYPosValue(6), dots.Color, 1));
         using (hdots.Chart.Bitmap(300, 300)) { }
 
         // Biplot of the PCA loadings of covariance [[2, 1], [1, 2]]: arrows from the origin to (+-0.707, 0.707).

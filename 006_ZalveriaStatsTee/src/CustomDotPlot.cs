@@ -128,9 +128,9 @@ namespace Zalveria.Stats.Tee
                 this.b = this.CalcYPosValue(this.dPosition) + bounds;
             } // if..else
 
-            if (this.GetVertAxis.Inverted)
+            if (this.iVertical && this.GetVertAxis.Inverted)
                 this.SwapInteger(ref this.t, ref this.b);
-            if (this.GetHorizAxis.Inverted)
+            if (!this.iVertical && this.GetHorizAxis.Inverted)
                 this.SwapInteger(ref this.l, ref this.r);
         } // SetupBoundingRectangle
 
