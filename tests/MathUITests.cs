@@ -347,6 +347,18 @@ public class MathUITests
     }
 
     [Fact]
+    public void MtxDataAdapterWritesAnEmptyCellOfANewRowAsZero()
+    {
+        TMtx m = Mtx(1, 2, 1, 2);
+        MtxDataAdapter a = new MtxDataAdapter(m);
+        DataSet ds = new DataSet();
+        a.Fill(ds);
+        ds.Tables["MtxTable"].Rows.Add(1, null, 7.0);  // the cell of column "0" left empty
+        Assert.Equal(new[] { 2, 2 }, new[] { m.Rows, m.Cols });
+        Assert.Equal(new[] { 0f, 7f }, new[] { m[1, 0], m[1, 1] });
+    }
+
+    [Fact]
     public void MtxDatasetAndVecColumnReadAndWriteColumnsAndBlobs()
     {
         DataTable t = new DataTable();

@@ -137,20 +137,20 @@ namespace Zalveria.Math.Single.Controls {
         if (splitcomplexnumbers) {
           int count=0;
           for (i=0;i<2 * chunk;i+=2) {
-            cv.Re=Convert.ToSingle(r[i+1]);
-            cv.Im=Convert.ToSingle(r[i+2]);
+            cv.Re=r.IsNull(i+1) ? 0 : Convert.ToSingle(r[i+1]);
+            cv.Im=r.IsNull(i+2) ? 0 : Convert.ToSingle(r[i+2]);
             DataObject.CValues1D[j * chunk + count]=cv;
             count++; 
           }          
         } else {
           for (i=0;i<chunk;i++) {
-            cv=Zalveria.Math.Single.Units.Math387.StrToCplx(r[i+1].ToString());
+            cv=Zalveria.Math.Single.Units.Math387.StrToCplx(r.IsNull(i+1) ? "0" : r[i+1].ToString());
             DataObject.CValues1D[j * chunk + i]=cv;
           }                      
         }
       } else {
         for (i=0;i<chunk;i++) {
-          DataObject.Values1D[j * chunk + i] = Convert.ToSingle(r[i+1]);
+          DataObject.Values1D[j * chunk + i] = r.IsNull(i+1) ? 0 : Convert.ToSingle(r[i+1]);
         }        
       }
       idirty=true;
