@@ -359,6 +359,22 @@ public class MathUITests
     }
 
     [Fact]
+    public void MtxDatasetReadsDoubleAndIntColumns()
+    {
+        DataTable t = new DataTable();
+        t.Columns.Add("d", typeof(double));
+        t.Columns.Add("n", typeof(int));
+        t.Rows.Add(1.5, 3);
+        t.Rows.Add(-2.0, 4);
+        MtxDataset ds = new MtxDataset { DataTable = t };
+        ds.Columns.Add().ColumnName = "d";
+        ds.Columns.Add().ColumnName = "n";
+        ds.ReadDataRow(null, false);
+        Near(new double[] { 1.5, -2 }, ds.Columns[0].Vector);
+        Near(new double[] { 3, 4 }, ds.Columns[1].Vector);
+    }
+
+    [Fact]
     public void MtxDatasetAndVecColumnReadAndWriteColumnsAndBlobs()
     {
         DataTable t = new DataTable();

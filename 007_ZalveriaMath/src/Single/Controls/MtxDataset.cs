@@ -46,7 +46,7 @@ namespace Zalveria.Math.Single.Controls {
             DataColumn col = fVecColumns[k].Column;
             // Blob and unresolved columns are skipped so one pass over the rows can fill all
             // numeric columns.
-            if(col != null && (col.DataType != typeof(Byte[]))) fVecColumns[k].Vector.Values[I] = ((float) row[col]);
+            if(col != null && (col.DataType != typeof(Byte[]))) fVecColumns[k].Vector.Values[I] = Convert.ToSingle(row[col]);
           }
           I++;
         }
