@@ -56,9 +56,9 @@ namespace Zalveria.Math.Single.Controls {
       fVector.Size(DataTable.Rows.Count, false);
       int I = 0;
       foreach (DataRow Row in DataTable.Rows) {
-        // Each cell is unboxed straight to float, so a null or DBNull cell, or a column stored as
-        // double or int, throws here; the vector has already been resized by then.
-        fVector.Values[I] = ((float) Row[Column]);
+        // Each cell is converted to float, so a null or DBNull cell throws here; the vector has
+        // already been resized by then.
+        fVector.Values[I] = Convert.ToSingle(Row[Column]);
         I++;
       }
       // Complex is set only after the values are filled, so a complex read reinterprets the same
