@@ -2,10 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using Zalveria.Math.Single;
 using Zalveria.Signal;
+using Zalveria.Signal.ASIO.Managed;
 using Zalveria.Signal.Single;
 using static StatisticsTests;
 
@@ -268,6 +270,15 @@ public class AudioTests
         {
             o.Dispose();
         }
+    }
+
+    [Fact]
+    public void AsioTimeHasTheLayoutOfTheSdk()
+    {
+        // asio.h packs to 4 bytes under MSVC: reserved[4] (16 bytes), AsioTimeInfo (48), ASIOTimeCode (84).
+        Assert.Equal(48, Marshal.SizeOf(typeof(ASIOTimeInfo)));
+        Assert.Equal(64, (int)Marshal.OffsetOf(typeof(ASIOTime), "timeCode"));
+        Assert.Equal(148, Marshal.SizeOf(typeof(ASIOTime)));
     }
 
     [Fact]

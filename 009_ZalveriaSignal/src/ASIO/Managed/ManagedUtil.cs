@@ -98,6 +98,7 @@ namespace Zalveria.Signal.ASIO.Managed
     /// <summary>
     /// ASIOTimeCode structure.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
     public struct ASIOTimeCode
     {
         /// <summary>
@@ -118,6 +119,7 @@ namespace Zalveria.Signal.ASIO.Managed
     /// <summary>
     /// ASIOTimeInfo structure.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
     public struct ASIOTimeInfo
     {
         public double speed;               // absolute speed (1. = nominal)
