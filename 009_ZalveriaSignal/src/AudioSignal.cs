@@ -201,7 +201,8 @@ namespace Zalveria.Signal
 					ATimeSignal.Free();
 				this.FreePCMBuffers();
 				this.FreeWaveHeaders();
-                this.FWindow.ReleaseHandle();
+                if (this.FWindow != null)
+                    this.FWindow.ReleaseHandle();
                 Destroy();
 				Disposed_ = true;
 			}
