@@ -273,6 +273,29 @@ public class AudioTests
     }
 
     [Fact]
+    public void SignalOutClosesThePausedDeviceWhenItsInputFails()
+    {
+        TSignalGenerator g = Sine(512, 1000, 1024, 8192);
+        int pulls = 0, stops = 0;
+        g.OnBeforeUpdate += delegate { if (++pulls == 7) throw new InvalidOperationException("input failed"); };
+        SignalOut o = new SignalOut { Input = g };
+        o.OnStop += delegate { stops++; };
+        try
+        {
+            o.Start();
+            o.Paused = true;  // the refilled buffers stay queued on the device
+            Pump(() => stops == 1);
+            Assert.False(o.Active);
+            // 5 = MMSYSERR_INVALHANDLE: the device is closed, not left open with buffers queued
+            Assert.Equal(5u, Zalveria.Signal.Single.Units.ZalveriaMMSystem.waveOutClose(o.WaveHandle));
+        }
+        finally
+        {
+            o.Dispose();
+        }
+    }
+
+    [Fact]
     public void AsioTimeHasTheLayoutOfTheSdk()
     {
         // asio.h packs to 4 bytes under MSVC: reserved[4] (16 bytes), AsioTimeInfo (48), ASIOTimeCode (84).

@@ -93,6 +93,7 @@ namespace Zalveria.Signal
                 // A failing fill closes the device and reports the stop instead of rethrowing into
                 // the message loop.
                 this.ContinueProcessing = false;
+                MMSystem.waveOutReset(this.WaveHandle);
                 this.CloseWaveDevice();
                 this.FireOnStop(this);
                 return;
