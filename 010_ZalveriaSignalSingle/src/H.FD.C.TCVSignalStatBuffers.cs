@@ -35,7 +35,7 @@ namespace Zalveria.Signal.Single
 			}
 
 			/// <summary>
-			/// Base factory, which subclasses hide with their own versions. This one creates a
+			/// Base factory, which subclasses override with their own versions. This one creates a
 			/// plain TStatsBuffer.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
@@ -90,7 +90,7 @@ namespace Zalveria.Signal.Single
 			/// <summary>
 			/// Unowned TSignalStatsBuffer.
 			/// </summary>
-			public virtual object __n44d8890f883820620ec58307(){
+			public override object __n44d8890f883820620ec58307(){
 				object result = new TSignalStatsBuffer();
 				return result;
 			}
@@ -98,7 +98,7 @@ namespace Zalveria.Signal.Single
 			/// <summary>
 			/// TSignalStatsBuffer created through a container.
 			/// </summary>
-			public virtual object __n44d8890f883820620ec58307(IContainer Container){
+			public override object __n44d8890f883820620ec58307(IContainer Container){
 				object result = new TSignalStatsBuffer(Container);
 				return result;
 			}
@@ -143,7 +143,7 @@ namespace Zalveria.Signal.Single
 			/// <summary>
 			/// Unowned TSpectrumStatsBuffer.
 			/// </summary>
-			public virtual object __n44d8890f883820620ec58307(){
+			public override object __n44d8890f883820620ec58307(){
 				object result = new TSpectrumStatsBuffer();
 				return result;
 			}
@@ -151,7 +151,7 @@ namespace Zalveria.Signal.Single
 			/// <summary>
 			/// TSpectrumStatsBuffer created through a container.
 			/// </summary>
-			public virtual object __n44d8890f883820620ec58307(IContainer Container){
+			public override object __n44d8890f883820620ec58307(IContainer Container){
 				object result = new TSpectrumStatsBuffer(Container);
 				return result;
 			}
