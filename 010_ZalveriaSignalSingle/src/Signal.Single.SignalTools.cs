@@ -149,12 +149,12 @@ namespace Zalveria.Signal.Single
         }
 
         /// <summary>
-        /// Sets the owner only; unlike Add, the shared handler is not copied into the inserted item
-        /// here.
+        /// Sets the owner and, like Add, copies the shared handler into the inserted item.
         /// </summary>
         public void Insert(int Index, TSignalItem value)
         {
             value.SetOwner(this);
+            value.set_OnInputUpdated(FOnInputUpdated);
             base.Insert(Index, value);
         }
 
