@@ -561,13 +561,19 @@ namespace Zalveria.Signal.Single
             bool temp = SuspendNotifyUpdate;
             SuspendNotifyUpdate = true;
             TPipeState temp2;
-            do
+            try
             {
-                temp2 = Pull();
-            }
+                do
+                {
+                    temp2 = Pull();
+                }
 
-            while (temp2 != TPipeState.pipeEnd);
-            SuspendNotifyUpdate = temp;
+                while (temp2 != TPipeState.pipeEnd);
+            }
+            finally
+            {
+                SuspendNotifyUpdate = temp;
+            }
             if (!SuspendNotifyUpdate)
                 UpdateNotify();
         }

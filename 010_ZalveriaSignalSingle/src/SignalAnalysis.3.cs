@@ -372,8 +372,14 @@ namespace Zalveria.Signal.Single
 			{
 				bool OldSuspended = SuspendNotifyUpdate;
 				SuspendNotifyUpdate = true;
-				result = base.Update();
-				SuspendNotifyUpdate = OldSuspended;
+				try
+				{
+					result = base.Update();
+				}
+				finally
+				{
+					SuspendNotifyUpdate = OldSuspended;
+				}
 			}
 			else
 			{
