@@ -260,12 +260,14 @@ namespace Zalveria.Signal.Single
         #region Additional constructors
 
         public TStaticSpectrumAnalyzer()
+            : this((System.ComponentModel.Component)null)
         {
         }
 
         public TStaticSpectrumAnalyzer(System.ComponentModel.IContainer Container)
-            : base(Container)
+            : this()
         {
+            Container.Add(this);
         }
 
         #endregion
