@@ -585,6 +585,15 @@ public class SignalMultirateTests
         Assert.Equal(0, b.CurrentCount());  // the ring starts over
     }
 
+    [Fact]  // numpy on [0, -1, 2, -3, 10]: max |x - mean| / std(ddof=1) = 8.4 / 5.02991, as ssCrest computes it
+    public void SignalCrestOfSamplesWithNegativeValues()
+    {
+        TSignal s = new TSignal();
+        s.Data.SetIt(false, new float[] { 0, -1, 2, -3, 10 });
+        s.MinMax();
+        Near(1.6700098222238426, s.Crest(), 1e-6);
+    }
+
     [Fact]
     public void SignalStatsBufferUsesLinkedMeanAndTheBufferStride()
     {

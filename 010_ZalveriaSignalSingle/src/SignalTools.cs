@@ -611,7 +611,7 @@ namespace Zalveria.Signal.Single
             float Result;
             TVec TmpData = null;
             float Mean = default(float);
-            if (Complex)
+            if (!Complex)
             {
                 Mean = Data.Mean();
                 Result = SignalUtils.Crest(Data.StdDev(Mean), SignalUtils.Peak(MaxAmplt, MinAmplt, Mean));
