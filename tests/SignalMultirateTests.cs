@@ -159,6 +159,16 @@ public class SignalMultirateTests
         Assert.True(f.Res < 1e-4, "residual " + f.Res);
     }
 
+    [Fact]  // the halving stage (19 taps) and the last stage (99 taps, no halving): 9/2 + 49 samples at 500 Hz
+    public void DecimatorLastStageFilterOnlyReportsTheRateAndDelayItMakes()
+    {
+        TSignalDecimator d = new TSignalDecimator { Factor = 4, LastStageFilterOnly = true, Input = Sines(1000, 1024, 7.8125f, 1) };
+        List<float> y = Stream(d, 4);
+        Assert.Equal(500f, d.SamplingFrequency);
+        Assert.Equal(53.5, d.FilterDelay, 3);
+        Near(53.5, Fit(y, 2 * Math.PI * 7.8125 / 500, y.Count / 4).Delay, 1e-3);
+    }
+
     [Theory]  // each branch of the converter: power of two down/up, below 0.5, 0.5..1, 1..2, above 2, none
     [InlineData(0.25f)]
     [InlineData(0.3f)]

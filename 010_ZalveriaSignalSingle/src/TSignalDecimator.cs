@@ -166,7 +166,7 @@ namespace Zalveria.Signal.Single
             }
             // Delay in output samples: each stage halves the delay accumulated before it and adds
             // half its own tap span. For example, 2 stages with 11 FirTaps and 21 final taps give
-            // (5/2+10)/2 = 6.25 when not HalfBand.
+            // (5/2+10)/2 = 6.25 when the last stage also decimates.
             switch (Stages)
             {
                 case 0:
@@ -174,7 +174,7 @@ namespace Zalveria.Signal.Single
                     break;
                 case 1:
                     FFilterDelay = (FinalStageTaps.Length - 1) * 0.5f;
-                    if (!this.HalfBand)
+                    if (!this.HalfBand && !LastStageFilterOnly)
                     {
                         FFilterDelay = FFilterDelay / 2.0f;
                     }
@@ -186,7 +186,7 @@ namespace Zalveria.Signal.Single
                         FFilterDelay = FFilterDelay / 2.0f + (FirTaps.Length - 1) * 0.5f;
                     }
                     FFilterDelay = FFilterDelay / 2.0f + (FinalStageTaps.Length - 1) * 0.5f;
-                    if (!this.HalfBand)
+                    if (!this.HalfBand && !LastStageFilterOnly)
                     {
                         FFilterDelay = FFilterDelay / 2.0f;
                     }
@@ -199,7 +199,7 @@ namespace Zalveria.Signal.Single
             TPipeState InternalUpdate;
             Initialize();
             ApplyDecimation(this.Input.Data);
-            base.SamplingFrequency = (float)((double)Input.SamplingFrequency / (double)FFactor);
+            base.SamplingFrequency = (float)((double)Input.SamplingFrequency / (double)((FLastStageFilterOnly && !HalfBand && Stages > 0) ? FFactor / 2 : FFactor));
             InternalUpdate = TPipeState.pipeOK;
             return InternalUpdate;
         }
