@@ -169,6 +169,17 @@ public class SignalMultirateTests
         Near(53.5, Fit(y, 2 * Math.PI * 7.8125 / 500, y.Count / 4).Delay, 1e-3);
     }
 
+    [Fact]
+    public void InterpolatorFollowsAFactorChangedAfterARun()
+    {
+        TSignalInterpolator i = new TSignalInterpolator { Factor = 2, Input = Sines(1000, 1024, 31.25f, 1) };
+        i.Pull();
+        i.Factor = 4;
+        i.Pull();
+        Assert.Equal(4096, i.Length);
+        Assert.Equal(4000, i.SamplingFrequency, 3);
+    }
+
     [Theory]  // each branch of the converter: power of two down/up, below 0.5, 0.5..1, 1..2, above 2, none
     [InlineData(0.25f)]
     [InlineData(0.3f)]

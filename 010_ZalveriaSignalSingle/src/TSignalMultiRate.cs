@@ -183,6 +183,7 @@ internal float GetFilterDelay()
         else {
             FFactor = 1;
         }
+        Initialized = false;
 
     }
 }
