@@ -448,6 +448,22 @@ public class SpectrumTests
         Near(2, sa.Amplt.Values[16], 1e-4);
     }
 
+    // 8 lines of 1 Hz, conjugate extended and flipped (lines i and 8 - i at +-i Hz): differentiating
+    // multiplies line i by 2 pi i and mirrors it to line 8 - i. PhaseEst reads the line of each frequency,
+    // also when it is asked for fewer frequencies than there are lines.
+    [Fact]
+    public void S7_DifferentiateMirrorsTheConjugateHalfAndPhaseEstReadsEveryLine()
+    {
+        TSpectrum s = new TSpectrum { Length = 8, SamplingFrequency = 16, ConjExtend = true };
+        for (int i = 0; i < 8; i++) { s.Amplt.Values[i] = 1; s.Phase.Values[i] = 10 * i; }
+        s.Differentiate();
+        Near(new[] { 0, 6.2831853, 12.566371, 18.849556 }, Slice(s.Amplt, 0, 4), 1e-5);
+        Near(new[] { 18.849556, 12.566371, 6.2831853 }, Slice(s.Amplt, 5, 3), 1e-5);
+        TVec p = new TVec();
+        s.PhaseEst(Vec(1, 3), p);
+        Near(new double[] { 10, 30 }, p, 0);
+    }
+
     [Fact]
     public void S7_MeasuresFromTheMarks()
     {

@@ -701,8 +701,8 @@ public partial class TSpectrum : TAnalysis
                 for (int i = 0; i <= lastIndex; i++)
                 {
                     int binIndex = (int)System.Math.Round((double)DstPhase.get_DefaultArray(i));
-                    // This range check uses the length of DstPhase, not of Phase.
-                    if (Zalveria.Math.Single.Units.Math387.CheckRange(0, binIndex, DstPhase.Length - 1))
+                    // This range check uses the length of Phase, the vector being read.
+                    if (Zalveria.Math.Single.Units.Math387.CheckRange(0, binIndex, Phase.Length - 1))
                     {
                         DstPhase.set_DefaultArray(i, Phase.Values[binIndex]);
                     }
@@ -913,8 +913,11 @@ public partial class TSpectrum : TAnalysis
             for (int i = 0; i <= lastIndex; i++)
             {
                 FAmplt.Values[i] = (float)((double)FAmplt.Values[i] * ((double)omegaStep * ((double)i + (double)binOffset)));
-                // Mirrors the lower half onto the upper half; i = 0 writes index FLength.
-                FAmplt.Values[FLength - i] = FAmplt.Values[i];
+                // Mirrors the lower half onto the upper half; i = 0 has no mirror bin.
+                if (i > 0)
+                {
+                    FAmplt.Values[FLength - i] = FAmplt.Values[i];
+                }
             }
             return;
         }
@@ -992,7 +995,10 @@ public partial class TSpectrum : TAnalysis
             for (int i = start; i <= half - 1; i++)
             {
                 FAmplt.Values[i] = (float)((double)FAmplt.Values[i] / ((double)omegaStep * ((double)i + (double)binOffset)));
-                FAmplt.Values[FLength - i] = FAmplt.Values[i];
+                if (i > 0)
+                {
+                    FAmplt.Values[FLength - i] = FAmplt.Values[i];
+                }
             }
         }
         else
@@ -1208,8 +1214,8 @@ public partial class TSpectrum : TAnalysis
         int lastIndex = Length - 1;
         for (int i = 0; i <= lastIndex; i++)
         {
-            // Frequency is written as HzRes * i and leaves out BandWidthL.
-            text = SignalUtils.AlignString(Math387.FormatSample(FrequencyFormat, (float)((double)HzRes * (double)i)), SignalTools.SignalTextColumnWidth, TStringAlign.saLeft);
+            // Frequency is written as BandWidthL + HzRes * i.
+            text = SignalUtils.AlignString(Math387.FormatSample(FrequencyFormat, (float)((double)HzRes * (double)i + (double)BandWidthL)), SignalTools.SignalTextColumnWidth, TStringAlign.saLeft);
             Dst.Add(text);
             text = SignalUtils.AlignString(Math387.FormatSample(AmplitudeFormat, Amplt.Values[i]), SignalTools.SignalTextColumnWidth, TStringAlign.saLeft);
             Dst[Dst.Count - 1] = Dst[Dst.Count - 1] + text;
