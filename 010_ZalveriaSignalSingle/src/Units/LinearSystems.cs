@@ -181,7 +181,7 @@ namespace Zalveria.Signal.Single.Units
           A.CopyVec(C, 0, pzero, ppairptr, 0);
           A.SetZero(pidx + i + 1, 0, ppairptr + 1, pzero);
           A.Copy(Eye, 0, 0, ppairptr, ppairptr, Eye.Rows, Eye.Cols, false);
-          C.Scale(d, 0, i + 1);
+          C.Scale(d, 0, pzero);
           C.Values.set_Items(ppairptr, 0);
           C.Values.set_Items(ppairptr + 1, (float)(1 / SqrtK));
           B.Values.set_Items(ppairptr, D);
