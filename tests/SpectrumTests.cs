@@ -192,6 +192,19 @@ public class SpectrumTests
     }
 
     [Fact]
+    public void S6_BurgOfComplexDataShrinksTheErrorBy1MinusAbsKSquared()
+    {
+        // x = exp(0.7j n) + 0.4 exp(-1.9j n + 0.5j) + 0.1 ((37 n) mod 11 - 5), 16 samples, order 3: the
+        // numpy recursion k = -2 sum(f conj(b)) / (|f|^2 + |b|^2), E = sum|x|^2 / 16 * prod(1 - |k|^2).
+        TVec x = new TVec(), a = new TVec(), k = new TVec();
+        x.Size(16, true);
+        for (int n = 0; n < 16; n++) x.CValues[n] = new TCplx((float)(Math.Cos(0.7 * n) + 0.4 * Math.Cos(0.5 - 1.9 * n) + 0.1 * ((n * 37) % 11 - 5)), (float)(Math.Sin(0.7 * n) + 0.4 * Math.Sin(0.5 - 1.9 * n)));
+        Zalveria.Signal.Single.Units.SignalUtils.ArBurg(x, 3, a, k, out float e);
+        Near(0.0945413, e, 1e-5);
+        Near(new[] { -0.4212246, -0.6215021 }, Vec(a.CValues[3].Re, a.CValues[3].Im), 1e-5);
+    }
+
+    [Fact]
     public void S6_ChirpZZoomsIntoABandAndEstimatesBetweenItsLines()
     {
         // 8..12 Hz in 0.25 Hz steps: |sum x[n] exp(-2 pi i f n / 64)| * 2 / 64 and its angle (numpy).

@@ -123,9 +123,9 @@ public sealed partial class SignalUtils
                     Ac.Conj();
                     Ac.CValues[0] = C_ZERO;
                     Ac.Scale(K.CValues[i]);
-                    A.Add(Ac);
+                    A.Add(Ac, 0, 0, Ac.Length);
                     eR.CValues[i + 1] = CMul(
-                        CSub(C_ONE, Neg(CSqr(K.CValues[i]))),
+                        CSub(C_ONE, CMul(K.CValues[i], Conj(K.CValues[i]))),
                         eR.CValues[i]);
                 }
             }
@@ -452,10 +452,10 @@ public sealed partial class SignalUtils
 
                 a.Resize(Num, i2, true);
                 SignalWindow(a, WindowType, WindowParam,
-                             TSignalWindowMode.wmPeriodic, false, 0, a.Length);
+                             TSignalWindowMode.wmPeriodic, false, 0, Num.Length);
                 d.Resize(Den, i2, true);
                 SignalWindow(d, WindowType, WindowParam,
-                             TSignalWindowMode.wmPeriodic, false, 0, d.Length);
+                             TSignalWindowMode.wmPeriodic, false, 0, Den.Length);
                 a.FFT(false);
                 d.FFT(false);
                 Response.Divide(a, d);
