@@ -172,9 +172,9 @@ namespace Zalveria.Signal.Single.Units
 				// The output is complex when either the input or the impulse response is complex.
 				Dst.Complex = (Src.Complex || FirState.ComplexImpulse);
 	
-				// Src.Length*UpSample must divide evenly by DownSample, otherwise the output
-				// length below would be truncated.
-				if((Src.Length * FirState.UpSample) % FirState.DownSample != 0)
+				// Src.Length must divide evenly by DownSample, since each iteration below
+				// takes DownSample input samples and gives UpSample outputs.
+				if(Src.Length % FirState.DownSample != 0)
 				{
 					Math387.ERaise("FirFilter: (Input.Length mod FirSate.DownSample) <> 0");
 				}
