@@ -34,7 +34,8 @@ namespace Zalveria.Signal.Single.Units
                     Dst.CValues[0] = Math387.Cplx((float)((State.StartR2 + (4d * State.StartR1) + Src.CValues[0].Re) * FT + State.SumR1), (float)((State.StartI2 + (4d * State.StartI1) + Src.CValues[0].Im) * FT + State.SumI1));
                     // Dst[1] needs one sample from the previous block (StartR1/StartI1) and
                     // Src[0], Src[1].
-                    Dst.CValues[1] = Math387.Cplx((float)((State.StartR1 + (4d * Src.CValues[0].Re) + Src.CValues[1].Re) * FT + Dst.CValues[0].Re), (float)((State.StartI1 + (4d * Src.CValues[0].Im) + Src.CValues[1].Im) * FT + Dst.CValues[0].Im));
+                    if (Src.Length > 1)
+                        Dst.CValues[1] = Math387.Cplx((float)((State.StartR1 + (4d * Src.CValues[0].Re) + Src.CValues[1].Re) * FT + Dst.CValues[0].Re), (float)((State.StartI1 + (4d * Src.CValues[0].Im) + Src.CValues[1].Im) * FT + Dst.CValues[0].Im));
                     I = 2;
                     TheStop = Src.Length - 1;
 
@@ -43,21 +44,22 @@ namespace Zalveria.Signal.Single.Units
                             Dst.CValues[I] = Math387.Cplx((float)((Src.CValues[I - 2].Re + (4d * Src.CValues[I - 1].Re) + Src.CValues[I].Re) * FT + Dst.CValues[I - 1].Re), (float)((Src.CValues[I - 2].Im + (4d * Src.CValues[I - 1].Im) + Src.CValues[I].Im) * FT + Dst.CValues[I - 1].Im));
                         while (++I <= TheStop);
 
-                    // Saved state is read at Length-1 and Length-2, so each block must hold at
-                    // least two samples or this indexing goes out of range.
+                    // Saved state is read at Length-1 and Length-2; for a one-sample block the
+                    // previous last sample moves into StartR2/StartI2.
                     State.SumR1 = Dst.CValues[Dst.Length - 1].Re;
+                    State.StartR2 = Src.Length > 1 ? Src.CValues[Dst.Length - 2].Re : State.StartR1;
                     State.StartR1 = Src.CValues[Dst.Length - 1].Re;
-                    State.StartR2 = Src.CValues[Dst.Length - 2].Re;
                     State.SumI1 = Dst.CValues[Dst.Length - 1].Im;
+                    State.StartI2 = Src.Length > 1 ? Src.CValues[Dst.Length - 2].Im : State.StartI1;
                     State.StartI1 = Src.CValues[Dst.Length - 1].Im;
-                    State.StartI2 = Src.CValues[Dst.Length - 2].Im;
                 }
                 else
                 {
                     // With a zeroed State this treats the two samples before the block as zero and
                     // starts from a zero sum.
                     Dst[0] = (float)((State.StartR2 + (4d * State.StartR1) + Src[0]) * FT + State.SumR1);
-                    Dst[1] = (float)((State.StartR1 + (4d * Src.Values[0]) + Src[1]) * FT + Dst[0]);
+                    if (Src.Length > 1)
+                        Dst[1] = (float)((State.StartR1 + (4d * Src.Values[0]) + Src[1]) * FT + Dst[0]);
                     I = 2;
                     TheStop_2 = Src.Length - 1;
 
@@ -66,10 +68,9 @@ namespace Zalveria.Signal.Single.Units
                             Dst[I] = (float)((Src[I - 2] + (4d * Src[I - 1]) + Src[I]) * FT + Dst[I - 1]);
                         while (++I <= TheStop_2);
 
-                    // Same two-sample minimum applies to the real branch.
                     State.SumR1 = Dst[Dst.Length - 1];
+                    State.StartR2 = Src.Length > 1 ? Src[Src.Length - 2] : State.StartR1;
                     State.StartR1 = Src[Src.Length - 1];
-                    State.StartR2 = Src[Src.Length - 2];
                 }
             }
         }

@@ -424,8 +424,8 @@ namespace Zalveria.Signal.Single.Units
 				// 1000 and Percent = 10 give M = 50, so 50 samples are tapered per side and K =
 				// 900 are flat.
 				M = (int)System.Math.Round((double)Len * Percent / 200.0);
-				// With M = 1, this divides by zero. With M = 0, there is no taper.
-				float delta = (float)((double)Zalveria.Math.Single.Units.Math387.PI / (M - 1));
+				// With M = 1, the single edge samples are set to zero. With M = 0, there is no taper.
+				float delta = M > 1 ? (float)((double)Zalveria.Math.Single.Units.Math387.PI / (M - 1)) : 0f;
 				K = Len - 2 * M;
 				Zalveria.Math.Single.TVec wv;
 				Zalveria.Math.Single.Units.MtxVec.CreateIt(out wv);
@@ -554,24 +554,25 @@ namespace Zalveria.Signal.Single.Units
 					// is the last one. The initial State values therefore set the first two
 					// outputs of the first block.
 					Dst.CValues[0] = Zalveria.Math.Single.Units.Math387.Cplx((float)((Src.CValues[0].Re - State.Start2R) * k2), (float)((Src.CValues[0].Im - State.Start2I) * k2));
-					Dst.CValues[1] = Zalveria.Math.Single.Units.Math387.Cplx((float)((Src.CValues[1].Re - State.Start1R) * k2), (float)((Src.CValues[1].Im - State.Start1I) * k2));
+					if (Src.Length > 1)
+						Dst.CValues[1] = Zalveria.Math.Single.Units.Math387.Cplx((float)((Src.CValues[1].Re - State.Start1R) * k2), (float)((Src.CValues[1].Im - State.Start1I) * k2));
 					for (I = 0; I <= Src.Length - 3; I++)
 						Dst.CValues[I + 2] = Zalveria.Math.Single.Units.Math387.Cplx((float)((Src.CValues[I + 2].Re - Src.CValues[I].Re) * k2), (float)((Src.CValues[I + 2].Im - Src.CValues[I].Im) * k2));
-					// Save the last two samples for the next call. This needs Src.Length >= 2, and
-					// so do the indexes at [1] above. A one-sample block is not handled as a
-					// special case.
-					State.Start2R = Src.CValues[Src.Length - 2].Re;
-					State.Start2I = Src.CValues[Src.Length - 2].Im;
+					// Save the last two samples for the next call. For a one-sample block, the
+					// previous last sample moves into Start2.
+					State.Start2R = Src.Length > 1 ? Src.CValues[Src.Length - 2].Re : State.Start1R;
+					State.Start2I = Src.Length > 1 ? Src.CValues[Src.Length - 2].Im : State.Start1I;
 					State.Start1R = Src.CValues[Src.Length - 1].Re;
 					State.Start1I = Src.CValues[Src.Length - 1].Im;
 				}
 				else
 				{
 					Dst[0] = (float)((Src[0] - State.Start2R) * k2);
-					Dst[1] = (float)((Src[1] - State.Start1R) * k2);
+					if (Src.Length > 1)
+						Dst[1] = (float)((Src[1] - State.Start1R) * k2);
 					for (I = 0; I <= Src.Length - 3; I++)
 						Dst[I + 2] = (float)((Src[I + 2] - Src[I]) * k2);
-					State.Start2R = Src[Src.Length - 2];
+					State.Start2R = Src.Length > 1 ? Src[Src.Length - 2] : State.Start1R;
 					State.Start1R = Src[Src.Length - 1];
 				}
 			}
