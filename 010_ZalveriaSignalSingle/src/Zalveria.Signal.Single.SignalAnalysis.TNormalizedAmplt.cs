@@ -231,8 +231,8 @@ namespace Zalveria.Signal.Single
             {
                 case TNormTracing.otFirstPeak:
                     {
-                        // The first-peak mode only acts when there is exactly one mark.
-                        if (List.Count == 1)
+                        // The first-peak mode acts whenever there is at least one mark.
+                        if (List.Count >= 1)
                         {
                             NormAmplitude = List[0].Amplt * AppliedAmplitude;
                         }
