@@ -478,6 +478,18 @@ public class SpectrumTests
     }
 
     [Fact]
+    public void S7_FirstPeakTracingReadsTheFirstOfSeveralMarks()
+    {
+        TSpectrumAnalyzer sa = new TSpectrumAnalyzer();  // ptNone: the marks stay at 16 and 32 Hz
+        sa.Peaks.NormalizedFreq.Tracing = TNormTracing.otFirstPeak;
+        sa.Peaks.NormalizedAmplt.Tracing = TNormTracing.otFirstPeak;
+        Mark(sa, 16); Mark(sa, 32);
+        Run(sa, TwoTones(), 128);
+        Near(16, sa.Peaks.NormalizedFreq.NormFrequency, 0);
+        Near(2, sa.Peaks.NormalizedAmplt.NormAmplitude, 1e-5);  // the 16 Hz sine of amplitude 2
+    }
+
+    [Fact]
     public void S7_MeasuresFromTheMarks()
     {
         // 64 lines at 1 Hz: a floor of 0.01 with 1, 0.1 and 0.05 at 10, 20 and 30 Hz, marked. The main

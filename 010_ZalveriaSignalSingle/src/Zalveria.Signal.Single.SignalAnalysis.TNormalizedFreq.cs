@@ -274,9 +274,9 @@ namespace Zalveria.Signal.Single
             {
                 case TNormTracing.otFirstPeak:
                     {
-                        // otFirstPeak only acts when exactly one mark exists. Otherwise
+                        // otFirstPeak only acts when at least one mark exists. Otherwise
                         // NormFrequency is left as it was.
-                        if (List.Count == 1)
+                        if (List.Count > 0)
                         {
                             NormFrequency = List[0].Freq * AppliedFrequency;
                         }
