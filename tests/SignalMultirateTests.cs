@@ -686,10 +686,13 @@ public class SignalMultirateTests
         w.Reset();
         Assert.False(w.Clipped());
         w.Signed = false;
-        Assert.Equal(16f, w.UpperLimit());
+        Assert.Equal(15f, w.UpperLimit());  // 2^4 - 1, the largest unsigned 4-bit sample
         Assert.Equal(0f, w.LowerLimit());
         w.Pull();
         Assert.True(w.ClippedCurrent());  // touching 0 counts as clipping
+        f.V = new float[] { 1, 2, 15, 3, 4 };
+        w.Pull();
+        Assert.True(w.ClippedCurrent());  // and so does full scale
     }
 
     [Fact]

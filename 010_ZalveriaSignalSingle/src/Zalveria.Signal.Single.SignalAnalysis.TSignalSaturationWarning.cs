@@ -30,7 +30,7 @@ namespace Zalveria.Signal.Single
 		
 		/// <summary>
 		/// Signed limits are 99% of 2^(bits-1). For 16 bits the top is 32440.32 and the bottom is
-		/// -32439.32. Unsigned limits are 0 and 2^bits, which is 65536 for 16 bits.
+		/// -32439.32. Unsigned limits are 0 and 2^bits - 1, which is 65535 for 16 bits.
 		/// </summary>
 		internal void UpdateRange()
 		{
@@ -41,7 +41,7 @@ namespace Zalveria.Signal.Single
 			}
 			else
 			{
-				FTopLimit = (float) (Zalveria.Math.Single.Units.Math387.Exp2(FPrecisionBits));
+				FTopLimit = (float) (Zalveria.Math.Single.Units.Math387.Exp2(FPrecisionBits) - 1);
 				FBottomLimit = (float) 0;
 			}
 		}
