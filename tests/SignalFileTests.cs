@@ -830,6 +830,29 @@ public class SignalFileTests
         Assert.Equal(0, t.Templates.Count);
     }
 
+    // Assign copies the source's templates and selects its index: the live template of the copy is
+    // neither written into the copied list nor kept when the indices are equal.
+    [Fact]
+    public void TemplatesAssignCopiesTheSourcesTemplates()
+    {
+        TSignalSounds src = new TSignalGenerator().Sounds, dst = new TSignalGenerator().Sounds;
+        src.Template.AddPointer(Line(TFuncSignalType.funSine, 1));
+        src.AddTemplate("a");
+        src.AddCopyTemplate("b");
+        src.Template[0].P1 = 2;
+        src.TemplateIndex = 0;
+        dst.Template.AddPointer(Line(TFuncSignalType.funSquare, 7));
+        dst.AddTemplate("x");
+        dst.Assign(src);
+        Assert.Equal("funSine 1", Lines(dst));
+        dst.AddCopyTemplate("y");
+        dst.Template[0].P1 = 8;
+        dst.Assign(src);
+        Assert.Equal("funSine 1", Lines(dst));
+        dst.TemplateIndex = 1;
+        Assert.Equal("funSine 2", Lines(dst));
+    }
+
     // SaveToStream: the owner's class name (short string), the template index (int32), the names as
     // text behind their byte count (int32) and each template's stream behind its length (int64).
     [Fact]

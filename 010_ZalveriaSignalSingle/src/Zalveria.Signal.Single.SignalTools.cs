@@ -575,6 +575,7 @@ namespace Zalveria.Signal.Single
 		{
 			if (Source is TStreamTemplates)
 			{
+				this.TemplateIndex = -1;
 				this.Templates.Assign((Source as TStreamTemplates).Templates);
 				this.TemplateIndex = (Source as TStreamTemplates).TemplateIndex;
 			}
