@@ -561,6 +561,17 @@ public class SignalMultirateTests
         Assert.True(single.Length > 0);
     }
 
+    [Fact]
+    public void ListPullsUntilAnItemEnds()
+    {
+        Assert.True(System.Threading.Tasks.Task.Run(() => new TSignalBufferList().PullUntilEnd()).Wait(5000));  // empty: one pull
+        TSpectrumAnalyzerList l = new TSpectrumAnalyzerList { Inputs = new TSignalGeneratorList { Count = 1 } };
+        int pulls = 0;
+        l.OnAfterUpdate += s => { if (++pulls == 3) ((TAnalysis)s).PipeState = TPipeState.pipeEnd; };
+        l.PullUntilEnd();  // spectrum items are no TSignal
+        Assert.Equal(3, pulls);
+    }
+
     private static void Configure(TSignal c)
     {
         if (c is TSignalDecimator d) d.Factor = 4;

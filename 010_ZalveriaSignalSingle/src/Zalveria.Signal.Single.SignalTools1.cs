@@ -419,7 +419,7 @@ namespace Zalveria.Signal.Single
                     _for++;
                     do
                     {
-                        (Alist[index] as TAnalysis).Input = (Input as TSignal);
+                        (Alist[index] as TAnalysis).Input = Input;
                         index++;
                     }
                     while (index != _for);
@@ -618,8 +618,7 @@ namespace Zalveria.Signal.Single
         }
 
         /// <summary>
-        /// Pulls repeatedly until any item reports pipeEnd. An empty list never sets the flag, and
-        /// the cast gives null for items that are not TSignal.
+        /// Pulls repeatedly until any item reports pipeEnd. An empty list stops after one pull.
         /// </summary>
         public virtual void PullUntilEnd()
         {
@@ -629,6 +628,7 @@ namespace Zalveria.Signal.Single
             while (!untilEnd)
             {
                 Pull();
+                untilEnd = base.Count == 0;
                 int _for = 0;
                 _to = base.Count - 1;
                 int index = _for;
@@ -637,7 +637,7 @@ namespace Zalveria.Signal.Single
                     _to++;
                     do
                     {
-                        if ((Alist[index] as TSignal).PipeState == TPipeState.pipeEnd)
+                        if ((Alist[index] as TAnalysis).PipeState == TPipeState.pipeEnd)
                         {
                             untilEnd = true;
                         }
