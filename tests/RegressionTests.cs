@@ -459,6 +459,24 @@ public class RegressionTests
         Assert.ThrowsAny<Exception>(() => Regress.ANOVA2(Mtx(5, 3, new float[15]), out pRows, out pCols, out pInt, 2, 0.05f));
     }
 
+    // AutoUpdate off: settings made while the component still holds 5 rows (not whole pairs of
+    // replications) compute nothing until Recalc; the values are those of Anova2WithReplications.
+    [Fact]
+    public void AnovaSettingsWaitForRecalcWithoutAutoUpdate()
+    {
+        TMtx five = Mtx(5, 3, 6.2f, 7.1f, 5.3f, 5.8f, 7.6f, 4.9f, 6.5f, 6.8f, 5.8f, 6.0f, 7.9f, 5.1f, 6.9f, 7.3f, 5.6f);
+        TMtxAnova anova = new TMtxAnova { Data = five };
+        anova.IsAnova1 = false;
+        anova.Replications = 2;
+        TMtxAnova other = new TMtxAnova { Replications = 2, Data = five };
+        other.IsAnova1 = false;
+        anova.Data = Mtx(6, 3, 12, 14, 11, 13, 15, 10, 15, 18, 13, 16, 17, 14, 11, 16, 9, 10, 15, 10);
+        anova.Recalc();
+        Near(45.7777777778, anova.Anova2Res.SS1);
+        anova.Destroy();
+        other.Destroy();
+    }
+
     // Without replications the interaction is the error term and its row is NaN (numpy by hand, scipy.stats.f.sf).
     [Fact]
     public void Anova2WithoutReplications()

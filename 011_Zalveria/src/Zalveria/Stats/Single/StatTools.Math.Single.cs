@@ -80,7 +80,7 @@ public partial class TMtxAnova : TMtxComponent
     {
         FDirty =  !(FIsAnova1 == Value);
         FIsAnova1 = Value;
-        if (FDirty && !IsLoading())
+        if (FDirty && FAutoUpdate && !IsLoading())
         {
             Recalc();
         }
@@ -97,7 +97,7 @@ public partial class TMtxAnova : TMtxComponent
         {
             FReplications = 1;
         }
-        if (FDirty && !IsLoading())
+        if (FDirty && FAutoUpdate && !IsLoading())
         {
             Recalc();
         }
