@@ -31,7 +31,7 @@ public partial class TMtxAnova : TMtxComponent
     internal float pInt;
     internal void SetAlpha([In] float Value)
     {
-        FDirty =  !(Value == FAlpha);
+        FDirty =  FDirty || !(Value == FAlpha);
         if (FDirty)
         {
             FAlpha = Value;
@@ -78,7 +78,7 @@ public partial class TMtxAnova : TMtxComponent
 
     internal void SetIsAnova1([In] bool Value)
     {
-        FDirty =  !(FIsAnova1 == Value);
+        FDirty =  FDirty || !(FIsAnova1 == Value);
         FIsAnova1 = Value;
         if (FDirty && FAutoUpdate && !IsLoading())
         {
@@ -88,7 +88,7 @@ public partial class TMtxAnova : TMtxComponent
 
     internal void SetReplications([In] int Value)
     {
-        FDirty =  !(Value == FReplications);
+        FDirty =  FDirty || !(Value == FReplications);
         if (Value > 1)
         {
             FReplications = Value;
@@ -335,7 +335,7 @@ TMtxNonLinReg : TMtxComponent
 
     internal void SetOptMethod([In] TOptMethod Value)
     {
-        FDirty =  !(FOptMethod == Value);
+        FDirty =  FDirty || !(FOptMethod == Value);
         if (FDirty)
         {
             FOptMethod = Value;
@@ -346,7 +346,7 @@ TMtxNonLinReg : TMtxComponent
 
     internal void SetMaxIteration([In] int Value)
     {
-        FDirty =  !(FMaxIteration == Value);
+        FDirty =  FDirty || !(FMaxIteration == Value);
         if (FDirty)
         {
             FMaxIteration = Value;
@@ -359,7 +359,7 @@ TMtxNonLinReg : TMtxComponent
 
     internal void SetGradTolerance([In] float Value)
     {
-        FDirty =  !(Value == FGradTolerance);
+        FDirty =  FDirty || !(Value == FGradTolerance);
         if (FDirty)
         {
             FGradTolerance = Value;
@@ -414,7 +414,7 @@ TMtxNonLinReg : TMtxComponent
 
     internal void SetUseWeights([In] bool Value)
     {
-        FDirty =  !(FUseWeights == Value);
+        FDirty =  FDirty || !(FUseWeights == Value);
         if (FDirty)
         {
             FUseWeights = Value;
@@ -435,7 +435,7 @@ TMtxNonLinReg : TMtxComponent
 
     internal void SetSoftSearch([In] bool Value)
     {
-        FDirty =  !(FSoftSearch == Value);
+        FDirty =  FDirty || !(FSoftSearch == Value);
         if (FDirty)
         {
             FSoftSearch = Value;
@@ -866,7 +866,7 @@ public partial class TMtxMulLinReg : TMtxComponent
     internal TRegSolveMethod FSolveMethod;
     internal void SetConstant([In] bool Value)
     {
-        FDirty =  !(Value == FConstant);
+        FDirty =  FDirty || !(Value == FConstant);
         if (FDirty)
         {
             FConstant = Value;
@@ -912,7 +912,7 @@ public partial class TMtxMulLinReg : TMtxComponent
 
     internal void SetUseWeights([In] bool Value)
     {
-        FDirty =  !(Value == FUseWeights);
+        FDirty =  FDirty || !(Value == FUseWeights);
         if (FDirty)
         {
             FUseWeights = Value;
@@ -923,7 +923,7 @@ public partial class TMtxMulLinReg : TMtxComponent
 
     internal void SetAlpha([In] float Value)
     {
-        FDirty =  !(FAlpha == Value);
+        FDirty =  FDirty || !(FAlpha == Value);
         if (FDirty)
         {
             FAlpha = Value;
@@ -934,7 +934,7 @@ public partial class TMtxMulLinReg : TMtxComponent
 
     internal void SetSolveMethod([In] TRegSolveMethod Value)
     {
-        FDirty =  !(FSolveMethod == Value);
+        FDirty =  FDirty || !(FSolveMethod == Value);
         if (FDirty)
         {
             FSolveMethod = Value;

@@ -57,9 +57,8 @@ namespace Zalveria.Stats.Single
 		internal void SetScalingMethod([In] TMDScalingMethod Value)
 		{
 		
-			// Dirty reflects only whether the latest assignment changed a value, so a same-value
-			// set clears a flag raised earlier.
-			FDirty =  Value != FScalingMethod;
+			// A same-value set keeps a Dirty flag raised earlier.
+			FDirty =  FDirty || Value != FScalingMethod;
 			if (FDirty)
 			{
 			
@@ -87,7 +86,7 @@ namespace Zalveria.Stats.Single
 		internal void SetDataFormat([In] TMDDataFormat Value)
 		{
 		
-			FDirty =  Value != FDataFormat;
+			FDirty =  FDirty || Value != FDataFormat;
 			if (FDirty)
 			{
 			
@@ -118,7 +117,7 @@ namespace Zalveria.Stats.Single
 		internal void SetDimensions([In] int Value)
 		{
 		
-			FDirty =  FDimensions != Value;
+			FDirty =  FDirty || FDimensions != Value;
 			if (FDirty)
 			{
 			
@@ -133,7 +132,7 @@ namespace Zalveria.Stats.Single
 		internal void SetDistanceMethod([In] TPWDistMethod Value)
 		{
 		
-			FDirty =  FDistanceMethod != Value;
+			FDirty =  FDirty || FDistanceMethod != Value;
 			if (FDirty)
 			{
 				FDistanceMethod = Value;
@@ -510,7 +509,7 @@ namespace Zalveria.Stats.Single
 		
 			// FDirty and FAutoUpdate are the inherited regression fields, so the shared Dirty flag
 			// is updated here.
-			FDirty =  FModel != Value;
+			FDirty =  FDirty || FModel != Value;
 			if (FDirty)
 			{
 				FModel = Value;

@@ -24,7 +24,7 @@ namespace Zalveria.Stats.Single
 
 		internal void SetTestType([In] TBinaryTestType Value)
 		{
-			FDirty = FTestType != Value;
+			FDirty = FDirty || FTestType != Value;
 			if (FDirty)
 			{
 				FTestType = Value;
@@ -69,7 +69,7 @@ namespace Zalveria.Stats.Single
 		/// </summary>
 		internal void SetCIAlpha([In] float Value)
 		{
-			FDirty = FCIAlpha != Value;
+			FDirty = FDirty || FCIAlpha != Value;
 			if (FDirty)
 			{
 				FCIAlpha = Value;
@@ -102,7 +102,7 @@ namespace Zalveria.Stats.Single
 		/// </summary>
 		internal void SetPaired([In] Boolean Value)
 		{
-			FDirty = FPaired != Value;
+			FDirty = FDirty || FPaired != Value;
 			if (FDirty)
 			{
 				FPaired = Value;

@@ -44,9 +44,9 @@ namespace Zalveria.Stats.Single
 
 		internal void SetAutoInitEstimates([In] Boolean Value)
 		{
-			// Each scalar setter compares first, so assigning the current value neither marks the
-			// component dirty nor recalculates.
-			FDirty = FAutoInitEstimates != Value;
+			// Each scalar setter compares first, so assigning the current value does not mark the
+			// component dirty; a flag raised earlier stays.
+			FDirty = FDirty || FAutoInitEstimates != Value;
 			if (FDirty)
 			{
 				FAutoInitEstimates = Value;
@@ -59,7 +59,7 @@ namespace Zalveria.Stats.Single
 
 		internal void SetMaxIteration([In] Int32 Value)
 		{
-			FDirty = FMaxIteration != Value;
+			FDirty = FDirty || FMaxIteration != Value;
 			if (FDirty)
 			{
 				FMaxIteration = Value;
@@ -72,7 +72,7 @@ namespace Zalveria.Stats.Single
 
 		internal void SetTolerance([In] float Value)
 		{
-			FDirty = FTolerance != Value;
+			FDirty = FDirty || FTolerance != Value;
 			if (FDirty)
 			{
 				FTolerance = Value;
@@ -129,7 +129,7 @@ namespace Zalveria.Stats.Single
 		/// </summary>
 		internal void SetAlpha([In] float Value)
 		{
-			FDirty = FAlpha != Value;
+			FDirty = FDirty || FAlpha != Value;
 			if (FDirty)
 			{
 				FAlpha = Value;

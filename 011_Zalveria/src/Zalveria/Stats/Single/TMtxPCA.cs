@@ -41,7 +41,7 @@ namespace Zalveria.Stats.Single
 
 		internal void SetPCAMode([In] TPCAMode Value)
 		{
-			FDirty = Value != FPCAMode;
+			FDirty = FDirty || Value != FPCAMode;
 			if (FDirty)
 			{
 				FPCAMode = Value;
