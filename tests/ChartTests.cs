@@ -146,6 +146,8 @@ public class ChartTests
         Assert.Throws<ArithmeticException>(() => TeeChart.DrawValues(new TVec().Size(2, true), Vec(1, 2), line, false));
         Assert.Throws<ArgumentOutOfRangeException>(() => TeeChart.DrawValues(Vec(1), Vec(1, 2), line, false));
         Assert.Throws<ArgumentException>(() => TeeChart.DrawValues(new[] { Vec(1), Vec(2) }, line, 0, 1));
+        // A vector that cannot be copied (complex) is reported, not dropped half way.
+        Assert.Throws<Exception>(() => TeeChart.DrawValues(new[] { Vec(1, 2), new TVec().Size(2, true) }, line));
         Assert.Throws<ArithmeticException>(() => TeeChart.DrawValues(new TMtx().Size(1, 1, true), new MtxGridSeries()));
         using (chart.Bitmap(400, 250)) { }
     }
@@ -308,6 +310,10 @@ public class ChartTests
         Assert.Equal(new double[] { 2, 3, 1, 1 }, new[] { hdots.MinXValue(), hdots.MaxXValue(), hdots.MinYValue(), hdots.MaxYValue() });
         using (Bitmap b = chart.Bitmap(400, 300))
             Assert.True(Has(b, dots.CalcXPosValue(2) + 10, dots.CalcYPosValue(6), dots.Color, 1));
+        // An inverted position axis leaves the vertical boxes as wide as before: the jittered dots still draw.
+        chart.Axes.Bottom.Inverted = true;
+        using (Bitmap b = chart.Bitmap(400, 300))
+            Assert.True(Has(b, dots.CalcXPosValue(2) - 10, dots.CalcYPosValue(6), dots.Color, 1));
         using (hdots.Chart.Bitmap(300, 300)) { }
 
         // Biplot of the PCA loadings of covariance [[2, 1], [1, 2]]: arrows from the origin to (+-0.707, 0.707).

@@ -347,6 +347,34 @@ public class MathUITests
     }
 
     [Fact]
+    public void MtxDataAdapterWritesAnEmptyCellOfANewRowAsZero()
+    {
+        TMtx m = Mtx(1, 2, 1, 2);
+        MtxDataAdapter a = new MtxDataAdapter(m);
+        DataSet ds = new DataSet();
+        a.Fill(ds);
+        ds.Tables["MtxTable"].Rows.Add(1, null, 7.0);  // the cell of column "0" left empty
+        Assert.Equal(new[] { 2, 2 }, new[] { m.Rows, m.Cols });
+        Assert.Equal(new[] { 0f, 7f }, new[] { m[1, 0], m[1, 1] });
+    }
+
+    [Fact]
+    public void MtxDatasetReadsDoubleAndIntColumns()
+    {
+        DataTable t = new DataTable();
+        t.Columns.Add("d", typeof(double));
+        t.Columns.Add("n", typeof(int));
+        t.Rows.Add(1.5, 3);
+        t.Rows.Add(-2.0, 4);
+        MtxDataset ds = new MtxDataset { DataTable = t };
+        ds.Columns.Add().ColumnName = "d";
+        ds.Columns.Add().ColumnName = "n";
+        ds.ReadDataRow(null, false);
+        Near(new double[] { 1.5, -2 }, ds.Columns[0].Vector);
+        Near(new double[] { 3, 4 }, ds.Columns[1].Vector);
+    }
+
+    [Fact]
     public void MtxDatasetAndVecColumnReadAndWriteColumnsAndBlobs()
     {
         DataTable t = new DataTable();

@@ -159,6 +159,27 @@ public class SignalMultirateTests
         Assert.True(f.Res < 1e-4, "residual " + f.Res);
     }
 
+    [Fact]  // the halving stage (19 taps) and the last stage (99 taps, no halving): 9/2 + 49 samples at 500 Hz
+    public void DecimatorLastStageFilterOnlyReportsTheRateAndDelayItMakes()
+    {
+        TSignalDecimator d = new TSignalDecimator { Factor = 4, LastStageFilterOnly = true, Input = Sines(1000, 1024, 7.8125f, 1) };
+        List<float> y = Stream(d, 4);
+        Assert.Equal(500f, d.SamplingFrequency);
+        Assert.Equal(53.5, d.FilterDelay, 3);
+        Near(53.5, Fit(y, 2 * Math.PI * 7.8125 / 500, y.Count / 4).Delay, 1e-3);
+    }
+
+    [Fact]
+    public void InterpolatorFollowsAFactorChangedAfterARun()
+    {
+        TSignalInterpolator i = new TSignalInterpolator { Factor = 2, Input = Sines(1000, 1024, 31.25f, 1) };
+        i.Pull();
+        i.Factor = 4;
+        i.Pull();
+        Assert.Equal(4096, i.Length);
+        Assert.Equal(4000, i.SamplingFrequency, 3);
+    }
+
     [Theory]  // each branch of the converter: power of two down/up, below 0.5, 0.5..1, 1..2, above 2, none
     [InlineData(0.25f)]
     [InlineData(0.3f)]
@@ -540,6 +561,17 @@ public class SignalMultirateTests
         Assert.True(single.Length > 0);
     }
 
+    [Fact]
+    public void ListPullsUntilAnItemEnds()
+    {
+        Assert.True(System.Threading.Tasks.Task.Run(() => new TSignalBufferList().PullUntilEnd()).Wait(5000));  // empty: one pull
+        TSpectrumAnalyzerList l = new TSpectrumAnalyzerList { Inputs = new TSignalGeneratorList { Count = 1 } };
+        int pulls = 0;
+        l.OnAfterUpdate += s => { if (++pulls == 3) ((TAnalysis)s).PipeState = TPipeState.pipeEnd; };
+        l.PullUntilEnd();  // spectrum items are no TSignal
+        Assert.Equal(3, pulls);
+    }
+
     private static void Configure(TSignal c)
     {
         if (c is TSignalDecimator d) d.Factor = 4;
@@ -583,6 +615,15 @@ public class SignalMultirateTests
         Near(Expected, b.Data.Values[0], 1e-6);
         Near(Expected, b.Data.Values[1], 1e-6);
         Assert.Equal(0, b.CurrentCount());  // the ring starts over
+    }
+
+    [Fact]  // numpy on [0, -1, 2, -3, 10]: max |x - mean| / std(ddof=1) = 8.4 / 5.02991, as ssCrest computes it
+    public void SignalCrestOfSamplesWithNegativeValues()
+    {
+        TSignal s = new TSignal();
+        s.Data.SetIt(false, new float[] { 0, -1, 2, -3, 10 });
+        s.MinMax();
+        Near(1.6700098222238426, s.Crest(), 1e-6);
     }
 
     [Fact]
@@ -656,10 +697,13 @@ public class SignalMultirateTests
         w.Reset();
         Assert.False(w.Clipped());
         w.Signed = false;
-        Assert.Equal(16f, w.UpperLimit());
+        Assert.Equal(15f, w.UpperLimit());  // 2^4 - 1, the largest unsigned 4-bit sample
         Assert.Equal(0f, w.LowerLimit());
         w.Pull();
         Assert.True(w.ClippedCurrent());  // touching 0 counts as clipping
+        f.V = new float[] { 1, 2, 15, 3, 4 };
+        w.Pull();
+        Assert.True(w.ClippedCurrent());  // and so does full scale
     }
 
     [Fact]

@@ -192,6 +192,19 @@ public class SpectrumTests
     }
 
     [Fact]
+    public void S6_BurgOfComplexDataShrinksTheErrorBy1MinusAbsKSquared()
+    {
+        // x = exp(0.7j n) + 0.4 exp(-1.9j n + 0.5j) + 0.1 ((37 n) mod 11 - 5), 16 samples, order 3: the
+        // numpy recursion k = -2 sum(f conj(b)) / (|f|^2 + |b|^2), E = sum|x|^2 / 16 * prod(1 - |k|^2).
+        TVec x = new TVec(), a = new TVec(), k = new TVec();
+        x.Size(16, true);
+        for (int n = 0; n < 16; n++) x.CValues[n] = new TCplx((float)(Math.Cos(0.7 * n) + 0.4 * Math.Cos(0.5 - 1.9 * n) + 0.1 * ((n * 37) % 11 - 5)), (float)(Math.Sin(0.7 * n) + 0.4 * Math.Sin(0.5 - 1.9 * n)));
+        Zalveria.Signal.Single.Units.SignalUtils.ArBurg(x, 3, a, k, out float e);
+        Near(0.0945413, e, 1e-5);
+        Near(new[] { -0.4212246, -0.6215021 }, Vec(a.CValues[3].Re, a.CValues[3].Im), 1e-5);
+    }
+
+    [Fact]
     public void S6_ChirpZZoomsIntoABandAndEstimatesBetweenItsLines()
     {
         // 8..12 Hz in 0.25 Hz steps: |sum x[n] exp(-2 pi i f n / 64)| * 2 / 64 and its angle (numpy).
@@ -446,6 +459,34 @@ public class SpectrumTests
         sa.Peaks.NormalizedAmplt.Active = false;
         Near(new[] { 32.05842, 0.5028786 }, Vec(sa.Marks[1].Freq, sa.Marks[1].Amplt), 1e-4);
         Near(2, sa.Amplt.Values[16], 1e-4);
+    }
+
+    // 8 lines of 1 Hz, conjugate extended and flipped (lines i and 8 - i at +-i Hz): differentiating
+    // multiplies line i by 2 pi i and mirrors it to line 8 - i. PhaseEst reads the line of each frequency,
+    // also when it is asked for fewer frequencies than there are lines.
+    [Fact]
+    public void S7_DifferentiateMirrorsTheConjugateHalfAndPhaseEstReadsEveryLine()
+    {
+        TSpectrum s = new TSpectrum { Length = 8, SamplingFrequency = 16, ConjExtend = true };
+        for (int i = 0; i < 8; i++) { s.Amplt.Values[i] = 1; s.Phase.Values[i] = 10 * i; }
+        s.Differentiate();
+        Near(new[] { 0, 6.2831853, 12.566371, 18.849556 }, Slice(s.Amplt, 0, 4), 1e-5);
+        Near(new[] { 18.849556, 12.566371, 6.2831853 }, Slice(s.Amplt, 5, 3), 1e-5);
+        TVec p = new TVec();
+        s.PhaseEst(Vec(1, 3), p);
+        Near(new double[] { 10, 30 }, p, 0);
+    }
+
+    [Fact]
+    public void S7_FirstPeakTracingReadsTheFirstOfSeveralMarks()
+    {
+        TSpectrumAnalyzer sa = new TSpectrumAnalyzer();  // ptNone: the marks stay at 16 and 32 Hz
+        sa.Peaks.NormalizedFreq.Tracing = TNormTracing.otFirstPeak;
+        sa.Peaks.NormalizedAmplt.Tracing = TNormTracing.otFirstPeak;
+        Mark(sa, 16); Mark(sa, 32);
+        Run(sa, TwoTones(), 128);
+        Near(16, sa.Peaks.NormalizedFreq.NormFrequency, 0);
+        Near(2, sa.Peaks.NormalizedAmplt.NormAmplitude, 1e-5);  // the 16 Hz sine of amplitude 2
     }
 
     [Fact]
