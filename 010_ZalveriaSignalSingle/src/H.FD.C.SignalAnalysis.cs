@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single
 	public partial class TSpectrogram: TStaticSpectrumAnalyzer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSpectrogram: TStaticSpectrumAnalyzer.cq
+		public partial class MetaTSpectrogram: TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer
 		{
 			public static new MetaTSpectrogram Instance;
 			
@@ -24,7 +24,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSpectrogram).TypeHandle;
 				// Reading the parent's Instance runs the parent metaclass's static constructor
 				// first, so the parent chain is built before this level links to it.
-				this.FClassParent = TStaticSpectrumAnalyzer.cq.ih;
+				this.FClassParent = TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer.Instance;
 			}
 			
 			/// <summary>

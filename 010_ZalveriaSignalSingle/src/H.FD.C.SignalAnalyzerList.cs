@@ -19,7 +19,7 @@ namespace Zalveria.Signal.Single
 	public partial class TSignalAnalyzerList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalAnalyzerList: TSignalList.ai
+		public partial class MetaTSignalAnalyzerList: TSignalList.MetaTSignalList
 		{
 			public static new MetaTSignalAnalyzerList Instance;
 			
@@ -30,7 +30,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalAnalyzerList).TypeHandle;
 				// Reads the TSignalList metaclass Instance, which initializes that metaclass
 				// before it is linked.
-				this.FClassParent = TSignalList.ai.gd;
+				this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			
 			/// <summary>

@@ -16,7 +16,7 @@ namespace Zalveria.Signal.Single
 	public partial class TSignalReadList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalReadList: TSignalList.ai
+		public partial class MetaTSignalReadList: TSignalList.MetaTSignalList
 		{
 			public static new MetaTSignalReadList Instance;
 			
@@ -27,7 +27,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalReadList).TypeHandle;
 				// Parent link to the TSignalList metaclass. Its static initialization runs on this
 				// read.
-				this.FClassParent = TSignalList.ai.gd;
+				this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			
 			/// <summary>

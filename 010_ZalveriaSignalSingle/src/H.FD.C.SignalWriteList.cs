@@ -11,7 +11,7 @@ namespace Zalveria.Signal.Single
 	public partial class TSignalWriteList: TSignalList
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTSignalWriteList: TSignalList.ai
+		public partial class MetaTSignalWriteList: TSignalList.MetaTSignalList
 		{
 			public static new MetaTSignalWriteList Instance;
 			// Methods
@@ -20,7 +20,7 @@ namespace Zalveria.Signal.Single
 				// Binds the metaclass to TSignalWriteList under the FileSignal unit name.
 				this.FInstanceTypeHandle = typeof(TSignalWriteList).TypeHandle;
 				// Reading TSignalList's Instance initializes it before the link is stored.
-				this.FClassParent = TSignalList.ai.gd;
+				this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			
 			/// <summary>

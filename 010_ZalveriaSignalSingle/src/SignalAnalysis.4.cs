@@ -16,17 +16,17 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cn: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cn id;
+		public new partial class MetaTBandRecord: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTBandRecord Instance;
 			/// <summary>
 			/// TBandRecord's factory derives straight from the runtime base class and has no parent
 			/// list type. For that reason the constructor below sets no FClassParent.
 			/// </summary>
-			static cn(){
-				id = new Zalveria.Signal.Single.TBandRecord.cn();
+			static MetaTBandRecord(){
+				Instance = new Zalveria.Signal.Single.TBandRecord.MetaTBandRecord();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TBandRecord).TypeHandle);
 			}
-			public cn () : base () {
+			public MetaTBandRecord () : base () {
 				  // Only the instance type handle is recorded here. FClassParent keeps whatever
 				  // the base constructor left in it.
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TBandRecord).TypeHandle;
@@ -39,7 +39,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TBandRecord();
 				return rslt;
 			}
-		} // cn
+		} // MetaTBandRecord
 	} // TBandRecord
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TSpectrumBands : Zalveria.Signal.Single.TStreamedList {
@@ -47,32 +47,32 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class co: Zalveria.Signal.Single.TStreamedList.am {
-			public static co ie;
+		public new partial class MetaTSpectrumBands: Zalveria.Signal.Single.TStreamedList.MetaTStreamedList {
+			public static new MetaTSpectrumBands Instance;
 			/// <summary>
-			/// ie is set before TSpectrumBands is initialized, the same order as every other
+			/// Instance is set before TSpectrumBands is initialized, the same order as every other
 			/// factory in this file.
 			/// </summary>
-			static co(){
-				ie = new Zalveria.Signal.Single.TSpectrumBands.co();
+			static MetaTSpectrumBands(){
+				Instance = new Zalveria.Signal.Single.TSpectrumBands.MetaTSpectrumBands();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumBands).TypeHandle);
 			}
-			public co () : base () {
+			public MetaTSpectrumBands () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumBands).TypeHandle;
-				  // Links to the TStreamedList factory instance gg. Touching it runs
-				  // TStreamedList.am's initializer first.
-				  this.FClassParent = TStreamedList.am.gg;
+				  // Links to the TStreamedList factory instance MetaTStreamedList.Instance. Touching it runs
+				  // TStreamedList.MetaTStreamedList's initializer first.
+				  this.FClassParent = TStreamedList.MetaTStreamedList.Instance;
 			}
 			/// <summary>
 			/// The only way in is through a TSpectrumBandsAnalyzer owner; there is no parameterless
 			/// or container form. Because this is a new virtual overload, not an override, a call
-			/// through a TStreamedList.am reference will not reach it.
+			/// through a TStreamedList.MetaTStreamedList reference will not reach it.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307( TSpectrumBandsAnalyzer AOwner) {
 				object rslt = new Zalveria.Signal.Single.TSpectrumBands(AOwner);
 				return rslt;
 			}
-		} // co
+		} // MetaTSpectrumBands
 	} // TSpectrumBands
 	[System.Serializable]
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
@@ -81,17 +81,17 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cp: Zalveria.Signal.Single.TStreamTemplates.an {
-			public static cp ig;
-			static cp(){
-				ig = new Zalveria.Signal.Single.TSpectrumBandsAnalyzer.cp();
+		public new partial class MetaTSpectrumBandsAnalyzer: Zalveria.Signal.Single.TStreamTemplates.MetaTStreamTemplates {
+			public static new MetaTSpectrumBandsAnalyzer Instance;
+			static MetaTSpectrumBandsAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TSpectrumBandsAnalyzer.MetaTSpectrumBandsAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumBandsAnalyzer).TypeHandle);
 			}
-			public cp () : base () {
+			public MetaTSpectrumBandsAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumBandsAnalyzer).TypeHandle;
-				  // Parent is TStreamTemplates.an.gh. The analyzer's class chain therefore runs
+				  // Parent is TStreamTemplates.MetaTStreamTemplates.Instance. The analyzer's class chain therefore runs
 				  // through TStreamTemplates and not through TSpectrum.
-				  this.FClassParent = TStreamTemplates.an.gh;
+				  this.FClassParent = TStreamTemplates.MetaTStreamTemplates.Instance;
 			}
 			/// <summary>
 			/// Owner-only factory. TSpectrumBandsAnalyzer is built only with a Component owner
@@ -101,24 +101,24 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumBandsAnalyzer(AOwner);
 				return rslt;
 			}
-		} // cp
+		} // MetaTSpectrumBandsAnalyzer
 	} // TSpectrumBandsAnalyzer
 	public partial class TStaticSpectrumAnalyzer : Zalveria.Signal.Single.TSpectrum {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cq: Zalveria.Signal.Single.TSpectrum.MetaTSpectrum {
-			public static cq ih;
+		public new partial class MetaTStaticSpectrumAnalyzer: Zalveria.Signal.Single.TSpectrum.MetaTSpectrum {
+			public static new MetaTStaticSpectrumAnalyzer Instance;
 			/// <summary>
 			/// TStaticSpectrumAnalyzer is hidden from the toolbox but still needs this factory.
-			/// TCustomSpectrumAnalyzer's factory reads ih as its parent.
+			/// TCustomSpectrumAnalyzer's factory reads Instance as its parent.
 			/// </summary>
-			static cq(){
-				ih = new Zalveria.Signal.Single.TStaticSpectrumAnalyzer.cq();
+			static MetaTStaticSpectrumAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzer).TypeHandle);
 			}
-			public cq () : base () {
+			public MetaTStaticSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzer).TypeHandle;
 				  // Parent is TSpectrum.MetaTSpectrum.ga, which puts this factory at the root of the spectrum
 				  // analyzer chain shown below.
@@ -140,20 +140,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TStaticSpectrumAnalyzer(Container);
 				return rslt;
 			}
-		} // cq
+		} // MetaTStaticSpectrumAnalyzer
 	} // TStaticSpectrumAnalyzer
 	public partial class TSpectrumPeaksAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cr: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cr ii;
-			static cr(){
-				ii = new Zalveria.Signal.Single.TSpectrumPeaksAnalyzer.cr();
+		public new partial class MetaTSpectrumPeaksAnalyzer: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumPeaksAnalyzer Instance;
+			static MetaTSpectrumPeaksAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TSpectrumPeaksAnalyzer.MetaTSpectrumPeaksAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumPeaksAnalyzer).TypeHandle);
 			}
-			public cr () : base () {
+			public MetaTSpectrumPeaksAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumPeaksAnalyzer).TypeHandle;
 			}
 			/// <summary>
@@ -164,20 +164,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumPeaksAnalyzer(AOwner);
 				return rslt;
 			}
-		} // cr
+		} // MetaTSpectrumPeaksAnalyzer
 	} // TSpectrumPeaksAnalyzer
 	public partial class TSpectrumPeakInterpolation : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cs: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cs ij;
-			static cs(){
-				ij = new Zalveria.Signal.Single.TSpectrumPeakInterpolation.cs();
+		public new partial class MetaTSpectrumPeakInterpolation: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumPeakInterpolation Instance;
+			static MetaTSpectrumPeakInterpolation(){
+				Instance = new Zalveria.Signal.Single.TSpectrumPeakInterpolation.MetaTSpectrumPeakInterpolation();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumPeakInterpolation).TypeHandle);
 			}
-			public cs () : base () {
+			public MetaTSpectrumPeakInterpolation () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumPeakInterpolation).TypeHandle;
 			}
 			/// <summary>
@@ -188,20 +188,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumPeakInterpolation();
 				return rslt;
 			}
-		} // cs
+		} // MetaTSpectrumPeakInterpolation
 	} // TSpectrumPeakInterpolation
 	public partial class TNormalizedFreq : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class ct: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static ct ik;
-			static ct(){
-				ik = new Zalveria.Signal.Single.TNormalizedFreq.ct();
+		public new partial class MetaTNormalizedFreq: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTNormalizedFreq Instance;
+			static MetaTNormalizedFreq(){
+				Instance = new Zalveria.Signal.Single.TNormalizedFreq.MetaTNormalizedFreq();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TNormalizedFreq).TypeHandle);
 			}
-			public ct () : base () {
+			public MetaTNormalizedFreq () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TNormalizedFreq).TypeHandle;
 			}
 			/// <summary>
@@ -212,52 +212,52 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TNormalizedFreq(Aowner);
 				return rslt;
 			}
-		} // ct
+		} // MetaTNormalizedFreq
 	} // TNormalizedFreq
 	public partial class TNormalizedAmplt : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cu: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cu il;
-			static cu(){
-				il = new Zalveria.Signal.Single.TNormalizedAmplt.cu();
+		public new partial class MetaTNormalizedAmplt: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTNormalizedAmplt Instance;
+			static MetaTNormalizedAmplt(){
+				Instance = new Zalveria.Signal.Single.TNormalizedAmplt.MetaTNormalizedAmplt();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TNormalizedAmplt).TypeHandle);
 			}
-			public cu () : base () {
+			public MetaTNormalizedAmplt () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TNormalizedAmplt).TypeHandle;
 			}
 			public virtual object __n44d8890f883820620ec58307( TSpectrum Aowner) {
 				object rslt = new Zalveria.Signal.Single.TNormalizedAmplt(Aowner);
 				return rslt;
 			}
-		} // cu
+		} // MetaTNormalizedAmplt
 	} // TNormalizedAmplt
 	public partial class TSpectrumAnalyzer : Zalveria.Signal.Single.TCustomSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cv: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw {
-			public static cv im;
+		public new partial class MetaTSpectrumAnalyzer: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer {
+			public static new MetaTSpectrumAnalyzer Instance;
 			/// <summary>
-			/// im is assigned before TSpectrumAnalyzer is initialized. TBiSpectrumAnalyzer's
-			/// factory later reads im as its parent.
+			/// Instance is assigned before TSpectrumAnalyzer is initialized. TBiSpectrumAnalyzer's
+			/// factory later reads Instance as its parent.
 			/// </summary>
-			static cv(){
-				im = new Zalveria.Signal.Single.TSpectrumAnalyzer.cv();
+			static MetaTSpectrumAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TSpectrumAnalyzer.MetaTSpectrumAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumAnalyzer).TypeHandle);
 			}
-			public cv () : base () {
+			public MetaTSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumAnalyzer).TypeHandle;
-				  // Reading cw.io runs TCustomSpectrumAnalyzer.cw's static constructor. That in
-				  // turn reads cq.ih, so the chain initializes top-down from
+				  // Reading MetaTCustomSpectrumAnalyzer.Instance runs TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer's static constructor. That in
+				  // turn reads MetaTStaticSpectrumAnalyzer.Instance, so the chain initializes top-down from
 				  // TStaticSpectrumAnalyzer.
-				  this.FClassParent = Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw.io;
+				  this.FClassParent = Zalveria.Signal.Single.TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer.Instance;
 			}
 			/// <summary>
-			/// Overrides the owner factory inherited through cw and cq. A call made through any of
+			/// Overrides the owner factory inherited through MetaTCustomSpectrumAnalyzer and MetaTStaticSpectrumAnalyzer. A call made through any of
 			/// those base references creates a TSpectrumAnalyzer.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
@@ -272,28 +272,28 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumAnalyzer(Container);
 				return rslt;
 			}
-		} // cv
+		} // MetaTSpectrumAnalyzer
 	} // TSpectrumAnalyzer
 	public partial class TCustomSpectrumAnalyzer : Zalveria.Signal.Single.TStaticSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cw: Zalveria.Signal.Single.TStaticSpectrumAnalyzer.cq {
-			public static cw io;
+		public new partial class MetaTCustomSpectrumAnalyzer: Zalveria.Signal.Single.TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer {
+			public static new MetaTCustomSpectrumAnalyzer Instance;
 			/// <summary>
-			/// io must be set before TCustomSpectrumAnalyzer's initializer runs. Both cv and dd use
-			/// io as their parent link.
+			/// Instance must be set before TCustomSpectrumAnalyzer's initializer runs. Both MetaTSpectrumAnalyzer and MetaTStoredSpectrumAnalyzer use
+			/// Instance as their parent link.
 			/// </summary>
-			static cw(){
-				io = new Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw();
+			static MetaTCustomSpectrumAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TCustomSpectrumAnalyzer).TypeHandle);
 			}
-			public cw () : base () {
+			public MetaTCustomSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TCustomSpectrumAnalyzer).TypeHandle;
-				  // Parent is TStaticSpectrumAnalyzer.cq.ih, which matches the class inheritance
+				  // Parent is TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer.Instance, which matches the class inheritance
 				  // TCustomSpectrumAnalyzer : TStaticSpectrumAnalyzer.
-				  this.FClassParent = Zalveria.Signal.Single.TStaticSpectrumAnalyzer.cq.ih;
+				  this.FClassParent = Zalveria.Signal.Single.TStaticSpectrumAnalyzer.MetaTStaticSpectrumAnalyzer.Instance;
 			}
 			/// <summary>
 			/// Even though it is hidden from the toolbox, TCustomSpectrumAnalyzer can still be
@@ -311,20 +311,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TCustomSpectrumAnalyzer(Container);
 				return rslt;
 			}
-		} // cw
+		} // MetaTCustomSpectrumAnalyzer
 	} // TCustomSpectrumAnalyzer
 	public partial class TSpectrumStats : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cx: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cx ip;
-			static cx(){
-				ip = new Zalveria.Signal.Single.TSpectrumStats.cx();
+		public new partial class MetaTSpectrumStats: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumStats Instance;
+			static MetaTSpectrumStats(){
+				Instance = new Zalveria.Signal.Single.TSpectrumStats.MetaTSpectrumStats();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumStats).TypeHandle);
 			}
-			public cx () : base () {
+			public MetaTSpectrumStats () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumStats).TypeHandle;
 			}
 			/// <summary>
@@ -335,7 +335,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumStats(AOwner);
 				return rslt;
 			}
-		} // cx
+		} // MetaTSpectrumStats
 	} // TSpectrumStats
 	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
@@ -344,13 +344,13 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class cy: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cy iq;
-			static cy(){
-				iq = new Zalveria.Signal.Single.TSpectrumCZT.cy();
+		public new partial class MetaTSpectrumCZT: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumCZT Instance;
+			static MetaTSpectrumCZT(){
+				Instance = new Zalveria.Signal.Single.TSpectrumCZT.MetaTSpectrumCZT();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumCZT).TypeHandle);
 			}
-			public cy () : base () {
+			public MetaTSpectrumCZT () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumCZT).TypeHandle;
 			}
 			/// <summary>
@@ -361,7 +361,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumCZT(AOwner);
 				return rslt;
 			}
-		} // cy
+		} // MetaTSpectrumCZT
 	} // TSpectrumCZT
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
 	public partial class TSpectrumDescriptor : System.MarshalByRefObject {
@@ -369,13 +369,13 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cz: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static cz ir;
-			static cz(){
-				ir = new Zalveria.Signal.Single.TSpectrumDescriptor.cz();
+		public new partial class MetaTSpectrumDescriptor: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumDescriptor Instance;
+			static MetaTSpectrumDescriptor(){
+				Instance = new Zalveria.Signal.Single.TSpectrumDescriptor.MetaTSpectrumDescriptor();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumDescriptor).TypeHandle);
 			}
-			public cz () : base () {
+			public MetaTSpectrumDescriptor () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumDescriptor).TypeHandle;
 			}
 			/// <summary>
@@ -385,7 +385,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumDescriptor();
 				return rslt;
 			}
-		} // cz
+		} // MetaTSpectrumDescriptor
 	} // TSpectrumDescriptor
 	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalAnalysis")]
@@ -394,13 +394,13 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class da: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static da it;
-			static da(){
-				it = new Zalveria.Signal.Single.TSpectrumReport.da();
+		public new partial class MetaTSpectrumReport: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumReport Instance;
+			static MetaTSpectrumReport(){
+				Instance = new Zalveria.Signal.Single.TSpectrumReport.MetaTSpectrumReport();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumReport).TypeHandle);
 			}
-			public da () : base () {
+			public MetaTSpectrumReport () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumReport).TypeHandle;
 			}
 			/// <summary>
@@ -411,40 +411,40 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSpectrumReport(AOwner);
 				return rslt;
 			}
-		} // da
+		} // MetaTSpectrumReport
 	} // TSpectrumReport
 	public partial class TSpectrumReportSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class db: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static db iu;
-			static db(){
-				iu = new Zalveria.Signal.Single.TSpectrumReportSet.db();
+		public new partial class MetaTSpectrumReportSet: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSpectrumReportSet Instance;
+			static MetaTSpectrumReportSet(){
+				Instance = new Zalveria.Signal.Single.TSpectrumReportSet.MetaTSpectrumReportSet();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSpectrumReportSet).TypeHandle);
 			}
-			public db () : base () {
+			public MetaTSpectrumReportSet () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSpectrumReportSet).TypeHandle;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSpectrumReportSet();
 				return rslt;
 			}
-		} // db
+		} // MetaTSpectrumReportSet
 	} // TSpectrumReportSet
 	public partial class TStaticSpectrumAnalyzerList : Zalveria.Signal.Single.TAnalysisList {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dc: Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList {
-			public static dc iv;
-			static dc(){
-				iv = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList.dc();
+		public new partial class MetaTStaticSpectrumAnalyzerList: Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList {
+			public static new MetaTStaticSpectrumAnalyzerList Instance;
+			static MetaTStaticSpectrumAnalyzerList(){
+				Instance = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList.MetaTStaticSpectrumAnalyzerList();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzerList).TypeHandle);
 			}
-			public dc () : base () {
+			public MetaTStaticSpectrumAnalyzerList () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzerList).TypeHandle;
 				  // Parent is TAnalysisList.MetaTAnalysisList.Instance. This list type chains through TAnalysisList,
 				  // not TSignalList like the lists in SignalProcessing.
@@ -466,24 +466,24 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TStaticSpectrumAnalyzerList(AOwner);
 				return rslt;
 			}
-		} // dc
+		} // MetaTStaticSpectrumAnalyzerList
 	} // TStaticSpectrumAnalyzerList
 	public partial class TStoredSpectrumAnalyzer : Zalveria.Signal.Single.TCustomSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class dd: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw {
-			public static dd iw;
-			static dd(){
-				iw = new Zalveria.Signal.Single.TStoredSpectrumAnalyzer.dd();
+		public new partial class MetaTStoredSpectrumAnalyzer: Zalveria.Signal.Single.TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer {
+			public static new MetaTStoredSpectrumAnalyzer Instance;
+			static MetaTStoredSpectrumAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TStoredSpectrumAnalyzer.MetaTStoredSpectrumAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TStoredSpectrumAnalyzer).TypeHandle);
 			}
-			public dd () : base () {
+			public MetaTStoredSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStoredSpectrumAnalyzer).TypeHandle;
-				  // TStoredSpectrumAnalyzer is a sibling of TSpectrumAnalyzer. Both have cw.io as
+				  // TStoredSpectrumAnalyzer is a sibling of TSpectrumAnalyzer. Both have MetaTCustomSpectrumAnalyzer.Instance as
 				  // their parent.
-				  this.FClassParent = Zalveria.Signal.Single.TCustomSpectrumAnalyzer.cw.io;
+				  this.FClassParent = Zalveria.Signal.Single.TCustomSpectrumAnalyzer.MetaTCustomSpectrumAnalyzer.Instance;
 			}
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
 				object rslt = new Zalveria.Signal.Single.TStoredSpectrumAnalyzer(AOwner);
@@ -497,40 +497,40 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TStoredSpectrumAnalyzer(Container);
 				return rslt;
 			}
-		} // dd
+		} // MetaTStoredSpectrumAnalyzer
 	} // TStoredSpectrumAnalyzer
 	public partial class TSignalReportSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class de: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static de ix;
-			static de(){
-				ix = new Zalveria.Signal.Single.TSignalReportSet.de();
+		public new partial class MetaTSignalReportSet: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSignalReportSet Instance;
+			static MetaTSignalReportSet(){
+				Instance = new Zalveria.Signal.Single.TSignalReportSet.MetaTSignalReportSet();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalReportSet).TypeHandle);
 			}
-			public de () : base () {
+			public MetaTSignalReportSet () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalReportSet).TypeHandle;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalReportSet();
 				return rslt;
 			}
-		} // de
+		} // MetaTSignalReportSet
 	} // TSignalReportSet
 	public partial class TSignalReport : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dg: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static dg iy;
-			static dg(){
-				iy = new Zalveria.Signal.Single.TSignalReport.dg();
+		public new partial class MetaTSignalReport: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTSignalReport Instance;
+			static MetaTSignalReport(){
+				Instance = new Zalveria.Signal.Single.TSignalReport.MetaTSignalReport();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalReport).TypeHandle);
 			}
-			public dg () : base () {
+			public MetaTSignalReport () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalReport).TypeHandle;
 			}
 			/// <summary>
@@ -541,20 +541,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalReport(AOwner);
 				return rslt;
 			}
-		} // dg
+		} // MetaTSignalReport
 	} // TSignalReport
 	public partial class TSignalAnalyzer : Zalveria.Signal.Single.TSignal {
 
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class dh: Zalveria.Signal.Single.TSignal.MetaTSignal {
-			public static dh iz;
-			static dh(){
-				iz = new Zalveria.Signal.Single.TSignalAnalyzer.dh();
+		public new partial class MetaTSignalAnalyzer: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static new MetaTSignalAnalyzer Instance;
+			static MetaTSignalAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TSignalAnalyzer.MetaTSignalAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalAnalyzer).TypeHandle);
 			}
-			public dh () : base () {
+			public MetaTSignalAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalAnalyzer).TypeHandle;
 				  // Links to TSignal.MetaTSignal.fy. The signal analyzer's chain is separate from the
 				  // spectrum analyzers'.
@@ -576,47 +576,47 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalAnalyzer(Container);
 				return rslt;
 			}
-		} // dh
+		} // MetaTSignalAnalyzer
 	} // TSignalAnalyzer
 	public partial class TBiAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class di: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static di ja;
-			static di(){
-				ja = new Zalveria.Signal.Single.TBiAnalyzer.di();
+		public new partial class MetaTBiAnalyzer: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTBiAnalyzer Instance;
+			static MetaTBiAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TBiAnalyzer.MetaTBiAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TBiAnalyzer).TypeHandle);
 			}
-			public di () : base () {
+			public MetaTBiAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TBiAnalyzer).TypeHandle;
 			}
 			public virtual object __n44d8890f883820620ec58307( TSpectrumAnalyzer AOwner) {
 				object rslt = new Zalveria.Signal.Single.TBiAnalyzer(AOwner);
 				return rslt;
 			}
-		} // di
+		} // MetaTBiAnalyzer
 	} // TBiAnalyzer
 	public partial class TBiSpectrumAnalyzer : Zalveria.Signal.Single.TSpectrumAnalyzer {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dj: Zalveria.Signal.Single.TSpectrumAnalyzer.cv {
-			public static dj jb;
-			static dj(){
-				jb = new Zalveria.Signal.Single.TBiSpectrumAnalyzer.dj();
+		public new partial class MetaTBiSpectrumAnalyzer: Zalveria.Signal.Single.TSpectrumAnalyzer.MetaTSpectrumAnalyzer {
+			public static new MetaTBiSpectrumAnalyzer Instance;
+			static MetaTBiSpectrumAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TBiSpectrumAnalyzer.MetaTBiSpectrumAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TBiSpectrumAnalyzer).TypeHandle);
 			}
-			public dj () : base () {
+			public MetaTBiSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TBiSpectrumAnalyzer).TypeHandle;
-				  // Parent is TSpectrumAnalyzer.cv.im. Reading it initializes the whole chain from
-				  // cq up to cv before jb is used.
-				  this.FClassParent = Zalveria.Signal.Single.TSpectrumAnalyzer.cv.im;
+				  // Parent is TSpectrumAnalyzer.MetaTSpectrumAnalyzer.Instance. Reading it initializes the whole chain from
+				  // MetaTStaticSpectrumAnalyzer up to MetaTSpectrumAnalyzer before Instance is used.
+				  this.FClassParent = Zalveria.Signal.Single.TSpectrumAnalyzer.MetaTSpectrumAnalyzer.Instance;
 			}
 			/// <summary>
-			/// The owner override reaches TBiSpectrumAnalyzer through any of the cv, cw or cq base
+			/// The owner override reaches TBiSpectrumAnalyzer through any of the MetaTSpectrumAnalyzer, MetaTCustomSpectrumAnalyzer or MetaTStaticSpectrumAnalyzer base
 			/// references.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
@@ -631,20 +631,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TBiSpectrumAnalyzer(Container);
 				return rslt;
 			}
-		} // dj
+		} // MetaTBiSpectrumAnalyzer
 	} // TBiSpectrumAnalyzer
 	public partial class TCrossAnalysisSet : System.MarshalByRefObject {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dk: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static dk jc;
-			static dk(){
-				jc = new Zalveria.Signal.Single.TCrossAnalysisSet.dk();
+		public new partial class MetaTCrossAnalysisSet: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTCrossAnalysisSet Instance;
+			static MetaTCrossAnalysisSet(){
+				Instance = new Zalveria.Signal.Single.TCrossAnalysisSet.MetaTCrossAnalysisSet();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TCrossAnalysisSet).TypeHandle);
 			}
-			public dk () : base () {
+			public MetaTCrossAnalysisSet () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TCrossAnalysisSet).TypeHandle;
 			}
 			/// <summary>
@@ -654,20 +654,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TCrossAnalysisSet();
 				return rslt;
 			}
-		} // dk
+		} // MetaTCrossAnalysisSet
 	} // TCrossAnalysisSet
 	public partial class TCrossAnalyzer : System.MarshalByRefObject, System.IDisposable {
 
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class dl: Borland.Delphi.__na21253d601aa31a4612b438b {
-			public static dl jd;
-			static dl(){
-				jd = new Zalveria.Signal.Single.TCrossAnalyzer.dl();
+		public new partial class MetaTCrossAnalyzer: Borland.Delphi.__na21253d601aa31a4612b438b {
+			public static new MetaTCrossAnalyzer Instance;
+			static MetaTCrossAnalyzer(){
+				Instance = new Zalveria.Signal.Single.TCrossAnalyzer.MetaTCrossAnalyzer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TCrossAnalyzer).TypeHandle);
 			}
-			public dl () : base () {
+			public MetaTCrossAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TCrossAnalyzer).TypeHandle;
 			}
 			/// <summary>
@@ -678,7 +678,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TCrossAnalyzer(AOwner);
 				return rslt;
 			}
-		} // dl
+		} // MetaTCrossAnalyzer
 	} // TCrossAnalyzer
 } // Zalveria.Signal.Single
 #pragma warning restore 109, 114, 219, 429, 168, 162

@@ -15,31 +15,31 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public new partial class ck: Zalveria.Signal.Single.TSignalList.ai {
-			public static ck ia;
+		public new partial class MetaTSignalEnvelopeDetectorList: Zalveria.Signal.Single.TSignalList.MetaTSignalList {
+			public static new MetaTSignalEnvelopeDetectorList Instance;
 			/// <summary>
-			/// Runs once, on first use of ck. It stores the single ck instance in ia before it
-			/// forces TSignalEnvelopeDetectorList's own static constructor, so ia is already
+			/// Runs once, on first use of MetaTSignalEnvelopeDetectorList. It stores the single MetaTSignalEnvelopeDetectorList instance in Instance before it
+			/// forces TSignalEnvelopeDetectorList's own static constructor, so Instance is already
 			/// non-null while that constructor runs.
 			/// </summary>
-			static ck(){
-				ia = new Zalveria.Signal.Single.TSignalEnvelopeDetectorList.ck();
+			static MetaTSignalEnvelopeDetectorList(){
+				Instance = new Zalveria.Signal.Single.TSignalEnvelopeDetectorList.MetaTSignalEnvelopeDetectorList();
 				// RunClassConstructor does nothing if the type initializer has already run.
-				// Calling it here makes the component type's static state exist whenever its ck
+				// Calling it here makes the component type's static state exist whenever its MetaTSignalEnvelopeDetectorList
 				// instance does, whichever side is touched first.
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalEnvelopeDetectorList).TypeHandle);
 			}
 			/// <summary>
 			/// The base constructor runs first, and this one then overwrites the handle it set. A
-			/// derived ck therefore always reports TSignalEnvelopeDetectorList, never the
+			/// derived MetaTSignalEnvelopeDetectorList therefore always reports TSignalEnvelopeDetectorList, never the
 			/// TSignalList type.
 			/// </summary>
-			public ck () : base () {
+			public MetaTSignalEnvelopeDetectorList () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalEnvelopeDetectorList).TypeHandle;
-				  // Reading TSignalList.ai.gd forces ai's static constructor to run first. This
-				  // links the chain upward, one parent instance per level, so ai must never read
-				  // ck.ia during its own initialization.
-				  this.FClassParent = TSignalList.ai.gd;
+				  // Reading TSignalList.MetaTSignalList.Instance forces MetaTSignalList's static constructor to run first. This
+				  // links the chain upward, one parent instance per level, so MetaTSignalList must never read
+				  // MetaTSignalEnvelopeDetectorList.Instance during its own initialization.
+				  this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			/// <summary>
 			/// Parameterless factory. Each call builds a new, unowned component, so no instance is
@@ -58,15 +58,15 @@ namespace Zalveria.Signal.Single{
 				return rslt;
 			}
 			/// <summary>
-			/// Overrides the owner-based factory that TSignalList.ai declares. Callers holding only
-			/// an ai reference build the right list type through this overload. Like the others, it
+			/// Overrides the owner-based factory that TSignalList.MetaTSignalList declares. Callers holding only
+			/// a MetaTSignalList reference build the right list type through this overload. Like the others, it
 			/// returns object, so callers must cast.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
 				object rslt = new Zalveria.Signal.Single.TSignalEnvelopeDetectorList(AOwner);
 				return rslt;
 			}
-		} // ck
+		} // MetaTSignalEnvelopeDetectorList
 	} // TSignalEnvelopeDetectorList
 	[System.ComponentModel.ToolboxItem(true)]
 	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalDemuxList), "TSignalDemuxList.bmp")]
@@ -77,21 +77,21 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cl: Zalveria.Signal.Single.TSignalList.ai {
-			public static cl ib;
+		public new partial class MetaTSignalDemuxList: Zalveria.Signal.Single.TSignalList.MetaTSignalList {
+			public static new MetaTSignalDemuxList Instance;
 			/// <summary>
-			/// Same rule as ck: ib is assigned before TSignalDemuxList's static constructor is
-			/// forced, so ib is set during that initializer.
+			/// Same rule as MetaTSignalEnvelopeDetectorList: Instance is assigned before TSignalDemuxList's static constructor is
+			/// forced, so Instance is set during that initializer.
 			/// </summary>
-			static cl(){
-				ib = new Zalveria.Signal.Single.TSignalDemuxList.cl();
+			static MetaTSignalDemuxList(){
+				Instance = new Zalveria.Signal.Single.TSignalDemuxList.MetaTSignalDemuxList();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalDemuxList).TypeHandle);
 			}
-			public cl () : base () {
+			public MetaTSignalDemuxList () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDemuxList).TypeHandle;
-				  // Shares TSignalList.ai.gd as parent with the envelope detector list. Both lists
+				  // Shares TSignalList.MetaTSignalList.Instance as parent with the envelope detector list. Both lists
 				  // are siblings in the class chain, not parent and child.
-				  this.FClassParent = TSignalList.ai.gd;
+				  this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalDemuxList();
@@ -102,14 +102,14 @@ namespace Zalveria.Signal.Single{
 				return rslt;
 			}
 			/// <summary>
-			/// Owner overload. It must stay an override so that a call through the TSignalList.ai
+			/// Owner overload. It must stay an override so that a call through the TSignalList.MetaTSignalList
 			/// base reaches TSignalDemuxList.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307( System.ComponentModel.Component AOwner) {
 				object rslt = new Zalveria.Signal.Single.TSignalDemuxList(AOwner);
 				return rslt;
 			}
-		} // cl
+		} // MetaTSignalDemuxList
 	} // TSignalDemuxList
 	[Borland.Delphi.TUnitNameAttribute("Zalveria.Signal.Single.SignalProcessing")]
 	[System.Drawing.ToolboxBitmap(typeof(Zalveria.Signal.Single.TSignalMuxList), "TSignalMuxList.bmp")]
@@ -120,21 +120,21 @@ namespace Zalveria.Signal.Single{
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class cm: Zalveria.Signal.Single.TSignalList.ai {
-			public static cm ic;
+		public new partial class MetaTSignalMuxList: Zalveria.Signal.Single.TSignalList.MetaTSignalList {
+			public static new MetaTSignalMuxList Instance;
 			/// <summary>
-			/// ic is set first, then TSignalMuxList is initialized. Swapping the two lines would
-			/// let the component's static constructor see ic as null.
+			/// Instance is set first, then TSignalMuxList is initialized. Swapping the two lines would
+			/// let the component's static constructor see Instance as null.
 			/// </summary>
-			static cm(){
-				ic = new Zalveria.Signal.Single.TSignalMuxList.cm();
+			static MetaTSignalMuxList(){
+				Instance = new Zalveria.Signal.Single.TSignalMuxList.MetaTSignalMuxList();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalMuxList).TypeHandle);
 			}
-			public cm () : base () {
+			public MetaTSignalMuxList () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalMuxList).TypeHandle;
-				  // The parent link again goes to TSignalList.ai.gd. Reading it triggers that
+				  // The parent link again goes to TSignalList.MetaTSignalList.Instance. Reading it triggers that
 				  // class's initializer if it has not run yet.
-				  this.FClassParent = TSignalList.ai.gd;
+				  this.FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalMuxList();
@@ -148,20 +148,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalMuxList(AOwner);
 				return rslt;
 			}
-		} // cm
+		} // MetaTSignalMuxList
 	} // TSignalMuxList
 	public partial class TSignalDecimator : Zalveria.Signal.Single.TSignalMultiRate {
 	
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class bg: Zalveria.Signal.Single.TSignal.MetaTSignal {
-			public static bg gz;
-			static bg(){
-				gz = new Zalveria.Signal.Single.TSignalDecimator.bg();
+		public new partial class MetaTSignalDecimator: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static new MetaTSignalDecimator Instance;
+			static MetaTSignalDecimator(){
+				Instance = new Zalveria.Signal.Single.TSignalDecimator.MetaTSignalDecimator();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalDecimator).TypeHandle);
 			}
-			public bg () : base () {
+			public MetaTSignalDecimator () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDecimator).TypeHandle;
 				  this.FClassParent = TSignal.MetaTSignal.fy;
 			}
@@ -177,20 +177,20 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalDecimator(AOwner);
 				return rslt;
 			}
-		} // bg
+		} // MetaTSignalDecimator
 	} // TSignalDecimator
 	public partial class TSignalRateConverter : Zalveria.Signal.Single.TSignal {
 	
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class bj: Zalveria.Signal.Single.TSignal.MetaTSignal {
-			public static bj hc;
-			static bj(){
-				hc = new Zalveria.Signal.Single.TSignalRateConverter.bj();
+		public new partial class MetaTSignalRateConverter: Zalveria.Signal.Single.TSignal.MetaTSignal {
+			public static new MetaTSignalRateConverter Instance;
+			static MetaTSignalRateConverter(){
+				Instance = new Zalveria.Signal.Single.TSignalRateConverter.MetaTSignalRateConverter();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalRateConverter).TypeHandle);
 			}
-			public bj () : base () {
+			public MetaTSignalRateConverter () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalRateConverter).TypeHandle;
 				  this.FClassParent = TSignal.MetaTSignal.fy;
 			}
@@ -206,22 +206,22 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalRateConverter(AOwner);
 				return rslt;
 			}
-		} // bj
+		} // MetaTSignalRateConverter
 	} // TSignalRateConverter
 	public partial class TSignalDemodulator : Zalveria.Signal.Single.TSignalRateConverter {
 	
 		// constructor-destructor
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public new partial class bk: Zalveria.Signal.Single.TSignalRateConverter.bj {
-			public static bk hd;
-			static bk(){
-				hd = new Zalveria.Signal.Single.TSignalDemodulator.bk();
+		public new partial class MetaTSignalDemodulator: Zalveria.Signal.Single.TSignalRateConverter.MetaTSignalRateConverter {
+			public static new MetaTSignalDemodulator Instance;
+			static MetaTSignalDemodulator(){
+				Instance = new Zalveria.Signal.Single.TSignalDemodulator.MetaTSignalDemodulator();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof( Zalveria.Signal.Single.TSignalDemodulator).TypeHandle);
 			}
-			public bk () : base () {
+			public MetaTSignalDemodulator () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDemodulator).TypeHandle;
-				  this.FClassParent = TSignalRateConverter.bj.hc;
+				  this.FClassParent = TSignalRateConverter.MetaTSignalRateConverter.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalDemodulator();
@@ -235,7 +235,7 @@ namespace Zalveria.Signal.Single{
 				object rslt = new Zalveria.Signal.Single.TSignalDemodulator(AOwner);
 				return rslt;
 			}
-		} // bk
+		} // MetaTSignalDemodulator
 	} // TSignalDemodulator
 } // Zalveria.Signal.Single
 #pragma warning restore 109, 114, 219, 429, 168, 162

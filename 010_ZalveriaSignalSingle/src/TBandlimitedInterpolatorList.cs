@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class cj : TSignalList.ai
+		public partial class MetaTBandlimitedInterpolatorList : TSignalList.MetaTSignalList
 		{
-			public static cj hz;
+			public static new MetaTBandlimitedInterpolatorList Instance;
 
 			/// <summary>
-			/// Binds this reference to TBandlimitedInterpolatorList with the list parent gd.
+			/// Binds this reference to TBandlimitedInterpolatorList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public cj()
+			public MetaTBandlimitedInterpolatorList()
 			{
 				FInstanceTypeHandle = typeof(TBandlimitedInterpolatorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in hz, then runs the TBandlimitedInterpolatorList
+			/// Stores the one shared reference in Instance, then runs the TBandlimitedInterpolatorList
 			/// static constructor so the type is ready before instances are requested.
 			/// </summary>
-			static cj()
+			static MetaTBandlimitedInterpolatorList()
 			{
-				hz = new TBandlimitedInterpolatorList.cj();
+				Instance = new TBandlimitedInterpolatorList.MetaTBandlimitedInterpolatorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TBandlimitedInterpolatorList).TypeHandle);
 			}
 

@@ -13,7 +13,7 @@ namespace Zalveria.Signal.Single
 	public partial class TCrossSpectrumAnalyzer: TSpectrumAnalyzer
 	{
 		[CLSCompliantAttribute(false), ComVisibleAttribute(false)]
-		public partial class MetaTCrossSpectrumAnalyzer: TSpectrumAnalyzer.cv
+		public partial class MetaTCrossSpectrumAnalyzer: TSpectrumAnalyzer.MetaTSpectrumAnalyzer
 		{
 			public static new MetaTCrossSpectrumAnalyzer Instance;
 			
@@ -24,7 +24,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TCrossSpectrumAnalyzer).TypeHandle;
 				// Reading the parent Instance forces the TSpectrumAnalyzer metaclass to initialize
 				// before it is linked here.
-				this.FClassParent = TSpectrumAnalyzer.cv.im;
+				this.FClassParent = TSpectrumAnalyzer.MetaTSpectrumAnalyzer.Instance;
 			}
 			
 			/// <summary>

@@ -9,26 +9,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bm : TSignalDemodulator.bk
+		public partial class MetaTSignalBandpass : TSignalDemodulator.MetaTSignalDemodulator
 		{
-			public static bm hf;
+			public static new MetaTSignalBandpass Instance;
 			/// <summary>
 			/// Sets the instance type handle and the parent class reference, so this object
 			/// describes TSignalBandpass and links to the TSignalDemodulator entry.
 			/// </summary>
-			public bm()
+			public MetaTSignalBandpass()
 			{
 				FInstanceTypeHandle = typeof(TSignalBandpass).TypeHandle;
-				FClassParent = TSignalDemodulator.bk.hd;
+				FClassParent = TSignalDemodulator.MetaTSignalDemodulator.Instance;
 			}
 
 			/// <summary>
-			/// Stores the single class reference in hf, then forces the static constructor of
+			/// Stores the single class reference in Instance, then forces the static constructor of
 			/// TSignalBandpass to run so its type is initialized before any instance is made.
 			/// </summary>
-			static bm()
+			static MetaTSignalBandpass()
 			{
-				hf = new TSignalBandpass.bm();
+				Instance = new TSignalBandpass.MetaTSignalBandpass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBandpass).TypeHandle);
 			}
 

@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class cg : TSignalList.ai
+		public partial class MetaTSignalBandpassList : TSignalList.MetaTSignalList
 		{
-			public static cg hw;
+			public static new MetaTSignalBandpassList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalBandpassList with the list parent gd.
+			/// Binds this reference to TSignalBandpassList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public cg()
+			public MetaTSignalBandpassList()
 			{
 				FInstanceTypeHandle = typeof(TSignalBandpassList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hw, then runs the TSignalBandpassList static
+			/// Keeps one shared reference in Instance, then runs the TSignalBandpassList static
 			/// constructor so its class data exists before instances are created.
 			/// </summary>
-			static cg()
+			static MetaTSignalBandpassList()
 			{
-				hw = new TSignalBandpassList.cg();
+				Instance = new TSignalBandpassList.MetaTSignalBandpassList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalBandpassList).TypeHandle);
 			}
 

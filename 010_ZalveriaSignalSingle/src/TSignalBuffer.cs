@@ -9,25 +9,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bp : TSignal.MetaTSignal
+		public partial class MetaTSignalBuffer : TSignal.MetaTSignal
 		{
-			public static bp hi;
+			public static new MetaTSignalBuffer Instance;
 			/// <summary>
 			/// Describes TSignalBuffer and records TSignal.MetaTSignal.fy as its parent reference.
 			/// </summary>
-			public bp()
+			public MetaTSignalBuffer()
 			{
 				FInstanceTypeHandle = typeof(TSignalBuffer).TypeHandle;
 				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>
-			/// Keeps one class reference in hi, then runs the TSignalBuffer static constructor so
+			/// Keeps one class reference in Instance, then runs the TSignalBuffer static constructor so
 			/// the type is ready before designers create instances.
 			/// </summary>
-			static bp()
+			static MetaTSignalBuffer()
 			{
-				hi = new TSignalBuffer.bp();
+				Instance = new TSignalBuffer.MetaTSignalBuffer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBuffer).TypeHandle);
 			}
 

@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bt : TSignalList.ai
+		public partial class MetaTSignalBufferList : TSignalList.MetaTSignalList
 		{
-			public static bt hm;
+			public static new MetaTSignalBufferList Instance;
 			/// <summary>
 			/// Binds this reference to TSignalBufferList and chains it to the shared list parent
-			/// gd.
+			/// MetaTSignalList.Instance.
 			/// </summary>
-			public bt()
+			public MetaTSignalBufferList()
 			{
 				FInstanceTypeHandle = typeof(TSignalBufferList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hm, then runs the TSignalBufferList static constructor
+			/// Keeps one shared reference in Instance, then runs the TSignalBufferList static constructor
 			/// so its class data exists before the first instance.
 			/// </summary>
-			static bt()
+			static MetaTSignalBufferList()
 			{
-				hm = new TSignalBufferList.bt();
+				Instance = new TSignalBufferList.MetaTSignalBufferList();
 				RuntimeHelpers.RunClassConstructor(typeof(TSignalBufferList).TypeHandle);
 			}
 

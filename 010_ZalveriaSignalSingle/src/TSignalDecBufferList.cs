@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class ca : TSignalList.ai
+		public partial class MetaTSignalDecBufferList : TSignalList.MetaTSignalList
 		{
-			public static ca hr;
+			public static new MetaTSignalDecBufferList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalDecBufferList with the common list parent gd.
+			/// Binds this reference to TSignalDecBufferList with the common list parent MetaTSignalList.Instance.
 			/// </summary>
-			public ca()
+			public MetaTSignalDecBufferList()
 			{
 				FInstanceTypeHandle = typeof(TSignalDecBufferList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hr, then runs the TSignalDecBufferList static
+			/// Keeps one shared reference in Instance, then runs the TSignalDecBufferList static
 			/// constructor so the class is ready before its first instance is created.
 			/// </summary>
-			static ca()
+			static MetaTSignalDecBufferList()
 			{
-				hr = new TSignalDecBufferList.ca();
+				Instance = new TSignalDecBufferList.MetaTSignalDecBufferList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalDecBufferList).TypeHandle);
 			}
 

@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class cc : TSignalList.ai
+		public partial class MetaTSignalDecimatorList : TSignalList.MetaTSignalList
 		{
-			public static cc hs;
+			public static new MetaTSignalDecimatorList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalDecimatorList and chains it to the list parent gd.
+			/// Binds this reference to TSignalDecimatorList and chains it to the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public cc()
+			public MetaTSignalDecimatorList()
 			{
 				FInstanceTypeHandle = typeof(TSignalDecimatorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hs, then runs the TSignalDecimatorList static
+			/// Keeps one shared reference in Instance, then runs the TSignalDecimatorList static
 			/// constructor so its type setup is done before any instance is created.
 			/// </summary>
-			static cc()
+			static MetaTSignalDecimatorList()
 			{
-				hs = new TSignalDecimatorList.cc();
+				Instance = new TSignalDecimatorList.MetaTSignalDecimatorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalDecimatorList).TypeHandle);
 			}
 

@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class ce : TSignalList.ai
+		public partial class MetaTSignalDemodulatorList : TSignalList.MetaTSignalList
 		{
-			public static ce hu;
+			public static new MetaTSignalDemodulatorList Instance;
 
 			/// <summary>
-			/// Binds this reference to TSignalDemodulatorList with the list parent gd.
+			/// Binds this reference to TSignalDemodulatorList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public ce()
+			public MetaTSignalDemodulatorList()
 			{
 				FInstanceTypeHandle = typeof(TSignalDemodulatorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hu, then runs the TSignalDemodulatorList static
+			/// Keeps one shared reference in Instance, then runs the TSignalDemodulatorList static
 			/// constructor so type initialization completes before instances are requested.
 			/// </summary>
-			static ce()
+			static MetaTSignalDemodulatorList()
 			{
-				hu = new TSignalDemodulatorList.ce();
+				Instance = new TSignalDemodulatorList.MetaTSignalDemodulatorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalDemodulatorList).TypeHandle);
 			}
 

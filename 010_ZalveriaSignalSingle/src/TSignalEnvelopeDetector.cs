@@ -12,26 +12,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bo : TSignalDecimator.bg
+		public partial class MetaTSignalEnvelopeDetector : TSignalDecimator.MetaTSignalDecimator
 		{
-			public static bo hh;
+			public static new MetaTSignalEnvelopeDetector Instance;
 			/// <summary>
 			/// Points this class reference at TSignalEnvelopeDetector and chains it to the
-			/// TSignalDecimator reference gz.
+			/// TSignalDecimator reference MetaTSignalDecimator.Instance.
 			/// </summary>
-			public bo()
+			public MetaTSignalEnvelopeDetector()
 			{
 				FInstanceTypeHandle = typeof(TSignalEnvelopeDetector).TypeHandle;
-				FClassParent = TSignalDecimator.bg.gz;
+				FClassParent = TSignalDecimator.MetaTSignalDecimator.Instance;
 			}
 
 			/// <summary>
-			/// Publishes the shared reference in hh, then runs the TSignalEnvelopeDetector static
+			/// Publishes the shared reference in Instance, then runs the TSignalEnvelopeDetector static
 			/// constructor so the class is initialized ahead of its first instance.
 			/// </summary>
-			static bo()
+			static MetaTSignalEnvelopeDetector()
 			{
-				hh = new TSignalEnvelopeDetector.bo();
+				Instance = new TSignalEnvelopeDetector.MetaTSignalEnvelopeDetector();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalEnvelopeDetector).TypeHandle);
 			}
 

@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bu : TSignalList.ai
+		public partial class MetaTSignalFilterList : TSignalList.MetaTSignalList
 		{
-			public static bu hn;
+			public static new MetaTSignalFilterList Instance;
 			/// <summary>
 			/// Binds this reference to TSignalFilterList, whose designer is the filter list editor,
-			/// and chains it to gd.
+			/// and chains it to MetaTSignalList.Instance.
 			/// </summary>
-			public bu()
+			public MetaTSignalFilterList()
 			{
 				FInstanceTypeHandle = typeof(TSignalFilterList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the single shared reference in hn, then runs the TSignalFilterList static
+			/// Stores the single shared reference in Instance, then runs the TSignalFilterList static
 			/// constructor so the type is initialized before the designer or code makes one.
 			/// </summary>
-			static bu()
+			static MetaTSignalFilterList()
 			{
-				hn = new TSignalFilterList.bu();
+				Instance = new TSignalFilterList.MetaTSignalFilterList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalFilterList).TypeHandle);
 			}
 

@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bv : TSignalList.ai
+		public partial class MetaTSignalGeneratorList : TSignalList.MetaTSignalList
 		{
-			public static bv ho;
+			public static new MetaTSignalGeneratorList Instance;
 			/// <summary>
 			/// Binds this reference to TSignalGeneratorList, whose designer is the generator list
-			/// editor, with gd as its parent.
+			/// editor, with MetaTSignalList.Instance as its parent.
 			/// </summary>
-			public bv()
+			public MetaTSignalGeneratorList()
 			{
 				FInstanceTypeHandle = typeof(TSignalGeneratorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in ho, then runs the TSignalGeneratorList static
+			/// Keeps one shared reference in Instance, then runs the TSignalGeneratorList static
 			/// constructor so type-level setup precedes any instance the designer builds.
 			/// </summary>
-			static bv()
+			static MetaTSignalGeneratorList()
 			{
-				ho = new TSignalGeneratorList.bv();
+				Instance = new TSignalGeneratorList.MetaTSignalGeneratorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalGeneratorList).TypeHandle);
 			}
 

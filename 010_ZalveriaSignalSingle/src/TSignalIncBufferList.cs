@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bx : TSignalList.ai
+		public partial class MetaTSignalIncBufferList : TSignalList.MetaTSignalList
 		{
-			public static bx hq;
+			public static new MetaTSignalIncBufferList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalIncBufferList with the common list parent gd.
+			/// Binds this reference to TSignalIncBufferList with the common list parent MetaTSignalList.Instance.
 			/// </summary>
-			public bx()
+			public MetaTSignalIncBufferList()
 			{
 				FInstanceTypeHandle = typeof(TSignalIncBufferList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in hq, then runs the TSignalIncBufferList static
+			/// Stores the one shared reference in Instance, then runs the TSignalIncBufferList static
 			/// constructor so the type is initialized before instances are created.
 			/// </summary>
-			static bx()
+			static MetaTSignalIncBufferList()
 			{
-				hq = new TSignalIncBufferList.bx();
+				Instance = new TSignalIncBufferList.MetaTSignalIncBufferList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalIncBufferList).TypeHandle);
 			}
 

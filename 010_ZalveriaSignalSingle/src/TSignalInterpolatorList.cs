@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class cd : TSignalList.ai
+		public partial class MetaTSignalInterpolatorList : TSignalList.MetaTSignalList
 		{
-			public static cd ht;
+			public static new MetaTSignalInterpolatorList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalInterpolatorList with the list parent gd.
+			/// Binds this reference to TSignalInterpolatorList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public cd()
+			public MetaTSignalInterpolatorList()
 			{
 				FInstanceTypeHandle = typeof(TSignalInterpolatorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in ht, then runs the TSignalInterpolatorList static
+			/// Stores the one shared reference in Instance, then runs the TSignalInterpolatorList static
 			/// constructor so the class is initialized before the first instance is built.
 			/// </summary>
-			static cd()
+			static MetaTSignalInterpolatorList()
 			{
-				ht = new TSignalInterpolatorList.cd();
+				Instance = new TSignalInterpolatorList.MetaTSignalInterpolatorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalInterpolatorList).TypeHandle);
 			}
 

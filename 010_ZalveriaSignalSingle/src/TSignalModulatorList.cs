@@ -13,26 +13,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class cf : TSignalList.ai
+		public partial class MetaTSignalModulatorList : TSignalList.MetaTSignalList
 		{
-			public static cf hv;
+			public static new MetaTSignalModulatorList Instance;
 
 			/// <summary>
-			/// Binds this reference to TSignalModulatorList with the list parent gd.
+			/// Binds this reference to TSignalModulatorList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public cf()
+			public MetaTSignalModulatorList()
 			{
 				FInstanceTypeHandle = typeof(TSignalModulatorList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in hv, then runs the TSignalModulatorList static
+			/// Stores the one shared reference in Instance, then runs the TSignalModulatorList static
 			/// constructor so the class is ready before any instance is created.
 			/// </summary>
-			static cf()
+			static MetaTSignalModulatorList()
 			{
-				hv = new TSignalModulatorList.cf();
+				Instance = new TSignalModulatorList.MetaTSignalModulatorList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalModulatorList).TypeHandle);
 			}
 

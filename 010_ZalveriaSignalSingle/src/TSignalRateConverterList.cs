@@ -13,25 +13,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class ch : TSignalList.ai
+		public partial class MetaTSignalRateConverterList : TSignalList.MetaTSignalList
 		{
-			public static ch hx;
+			public static new MetaTSignalRateConverterList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalRateConverterList with the list parent gd.
+			/// Binds this reference to TSignalRateConverterList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public ch()
+			public MetaTSignalRateConverterList()
 			{
 				FInstanceTypeHandle = typeof(TSignalRateConverterList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in hx, then runs the TSignalRateConverterList static
+			/// Stores the one shared reference in Instance, then runs the TSignalRateConverterList static
 			/// constructor so type-level setup precedes the first instance.
 			/// </summary>
-			static ch()
+			static MetaTSignalRateConverterList()
 			{
-				hx = new TSignalRateConverterList.ch();
+				Instance = new TSignalRateConverterList.MetaTSignalRateConverterList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalRateConverterList).TypeHandle);
 			}
 

@@ -9,25 +9,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bq : TSignal.MetaTSignal
+		public partial class MetaTSignalStoreBuffer : TSignal.MetaTSignal
 		{
-			public static bq hj;
+			public static new MetaTSignalStoreBuffer Instance;
 			/// <summary>
 			/// Describes TSignalStoreBuffer and records TSignal.MetaTSignal.fy as the parent reference.
 			/// </summary>
-			public bq()
+			public MetaTSignalStoreBuffer()
 			{
 				FInstanceTypeHandle = typeof(TSignalStoreBuffer).TypeHandle;
 				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>
-			/// Stores the one shared reference in hj, then runs the TSignalStoreBuffer static
+			/// Stores the one shared reference in Instance, then runs the TSignalStoreBuffer static
 			/// constructor so the class is initialized before first use.
 			/// </summary>
-			static bq()
+			static MetaTSignalStoreBuffer()
 			{
-				hj = new TSignalStoreBuffer.bq();
+				Instance = new TSignalStoreBuffer.MetaTSignalStoreBuffer();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalStoreBuffer).TypeHandle);
 			}
 

@@ -13,27 +13,27 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class br : TSignalList.ai
+		public partial class MetaTSignalStoreBufferList : TSignalList.MetaTSignalList
 		{
-			public static br hk;
+			public static new MetaTSignalStoreBufferList Instance;
 
 			/// <summary>
-			/// Binds this reference to TSignalStoreBufferList with TSignalList.ai.gd as its parent
+			/// Binds this reference to TSignalStoreBufferList with TSignalList.MetaTSignalList.Instance as its parent
 			/// entry.
 			/// </summary>
-			public br()
+			public MetaTSignalStoreBufferList()
 			{
 				FInstanceTypeHandle = typeof(TSignalStoreBufferList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared class reference in hk, then runs the TSignalStoreBufferList static
+			/// Keeps one shared class reference in Instance, then runs the TSignalStoreBufferList static
 			/// constructor so type setup finishes before any instance exists.
 			/// </summary>
-			static br()
+			static MetaTSignalStoreBufferList()
 			{
-				hk = new TSignalStoreBufferList.br();
+				Instance = new TSignalStoreBufferList.MetaTSignalStoreBufferList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalStoreBufferList).TypeHandle);
 			}
 

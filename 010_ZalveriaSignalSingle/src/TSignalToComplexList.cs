@@ -12,26 +12,26 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bs : TSignalList.ai
+		public partial class MetaTSignalToComplexList : TSignalList.MetaTSignalList
 		{
-			public static bs hl;
+			public static new MetaTSignalToComplexList Instance;
 			/// <summary>
-			/// Binds this reference to TSignalToComplexList, with the list reference gd as its
+			/// Binds this reference to TSignalToComplexList, with the list reference MetaTSignalList.Instance as its
 			/// parent.
 			/// </summary>
-			public bs()
+			public MetaTSignalToComplexList()
 			{
 				FInstanceTypeHandle = typeof(TSignalToComplexList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Stores the one reference in hl, then runs the TSignalToComplexList static
+			/// Stores the one reference in Instance, then runs the TSignalToComplexList static
 			/// constructor so the class is ready before instances are requested.
 			/// </summary>
-			static bs()
+			static MetaTSignalToComplexList()
 			{
-				hl = new TSignalToComplexList.bs();
+				Instance = new TSignalToComplexList.MetaTSignalToComplexList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalToComplexList).TypeHandle);
 			}
 

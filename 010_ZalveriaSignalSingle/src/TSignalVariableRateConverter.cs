@@ -12,28 +12,28 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bn : TSignalRateConverter.bj
+		public partial class MetaTSignalVariableRateConverter : TSignalRateConverter.MetaTSignalRateConverter
 		{
-			public static bn hg;
+			public static new MetaTSignalVariableRateConverter Instance;
 
 			/// <summary>
-			/// Marks this class reference as describing TSignalVariableRateConverter, with bj.hc as
+			/// Marks this class reference as describing TSignalVariableRateConverter, with MetaTSignalRateConverter.Instance as
 			/// its parent entry in the class chain.
 			/// </summary>
-			public bn()
+			public MetaTSignalVariableRateConverter()
 			{
 				FInstanceTypeHandle = typeof(TSignalVariableRateConverter).TypeHandle;
-				FClassParent = bj.hc;
+				FClassParent = MetaTSignalRateConverter.Instance;
 			}
 
 			/// <summary>
-			/// Creates the one shared class reference in hg, then runs the
+			/// Creates the one shared class reference in Instance, then runs the
 			/// TSignalVariableRateConverter static constructor so type-level setup is complete
 			/// before the reference is used.
 			/// </summary>
-			static bn()
+			static MetaTSignalVariableRateConverter()
 			{
-				hg = new TSignalVariableRateConverter.bn();
+				Instance = new TSignalVariableRateConverter.MetaTSignalVariableRateConverter();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalVariableRateConverter).TypeHandle);
 			}
 

@@ -14,26 +14,26 @@ namespace Zalveria.Signal.Single
 		
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class ci : TSignalList.ai
+		public partial class MetaTSignalVariableRateConverterList : TSignalList.MetaTSignalList
 		{
-			public static ci hy;
+			public static new MetaTSignalVariableRateConverterList Instance;
 
 			/// <summary>
-			/// Binds this reference to TSignalVariableRateConverterList with the list parent gd.
+			/// Binds this reference to TSignalVariableRateConverterList with the list parent MetaTSignalList.Instance.
 			/// </summary>
-			public ci()
+			public MetaTSignalVariableRateConverterList()
 			{
 				FInstanceTypeHandle = typeof(TSignalVariableRateConverterList).TypeHandle;
-				FClassParent = TSignalList.ai.gd;
+				FClassParent = TSignalList.MetaTSignalList.Instance;
 			}
 
 			/// <summary>
-			/// Keeps one shared reference in hy, then runs the TSignalVariableRateConverterList
+			/// Keeps one shared reference in Instance, then runs the TSignalVariableRateConverterList
 			/// static constructor so the class is initialized before any instance is built.
 			/// </summary>
-			static ci()
+			static MetaTSignalVariableRateConverterList()
 			{
-				hy = new TSignalVariableRateConverterList.ci();
+				Instance = new TSignalVariableRateConverterList.MetaTSignalVariableRateConverterList();
                 RuntimeHelpers.RunClassConstructor(typeof(TSignalVariableRateConverterList).TypeHandle);
 			}
 

@@ -8,25 +8,25 @@ namespace Zalveria.Signal.Single
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public partial class bw : TSignal.MetaTSignal
+		public partial class MetaTSpectrumFilter : TSignal.MetaTSignal
 		{
-			public static bw hp;
+			public static new MetaTSpectrumFilter Instance;
 			/// <summary>
 			/// Describes TSpectrumFilter and records TSignal.MetaTSignal.fy as its parent.
 			/// </summary>
-			public bw()
+			public MetaTSpectrumFilter()
 			{
 				FInstanceTypeHandle = typeof(TSpectrumFilter).TypeHandle;
 				FClassParent = TSignal.MetaTSignal.fy;
 			}
 
 			/// <summary>
-			/// Stores the shared reference in hp, then runs the TSpectrumFilter static constructor
+			/// Stores the shared reference in Instance, then runs the TSpectrumFilter static constructor
 			/// so the class is initialized before instances are made.
 			/// </summary>
-			static bw()
+			static MetaTSpectrumFilter()
 			{
-				hp = new TSpectrumFilter.bw();
+				Instance = new TSpectrumFilter.MetaTSpectrumFilter();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrumFilter).TypeHandle);
 			}
 

@@ -10,28 +10,28 @@ namespace Zalveria.Signal.Single {
     public partial class TBaseKalmanFilter : System.IDisposable {
         
         /// <summary>
-        /// TBaseKalmanFilter.es класс.
+        /// TBaseKalmanFilter.MetaTBaseKalmanFilter класс.
         /// </summary>
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public partial class es : __na21253d601aa31a4612b438b {
-            public static es kd;
+        public partial class MetaTBaseKalmanFilter : __na21253d601aa31a4612b438b {
+            public static new MetaTBaseKalmanFilter Instance;
             
             /// <summary>
-            /// es конструктор.
+            /// MetaTBaseKalmanFilter конструктор.
             /// </summary>
-            public es() {
+            public MetaTBaseKalmanFilter() {
                 // No FClassParent is set here, so this metaclass object starts the filter chain
                 // that the derived filter types link to.
                 this.FInstanceTypeHandle = typeof(TBaseKalmanFilter).TypeHandle;
             }
             
-            static es() {
-                // The shared metaclass object kd is created once; TKalmanFilter.et and
-                // TExtendedKalmanFilter.eu both use kd as their parent.
-                kd = new TBaseKalmanFilter.es();
+            static MetaTBaseKalmanFilter() {
+                // The shared metaclass object Instance is created once; TKalmanFilter.MetaTKalmanFilter and
+                // TExtendedKalmanFilter.MetaTExtendedKalmanFilter both use Instance as their parent.
+                Instance = new TBaseKalmanFilter.MetaTBaseKalmanFilter();
                 // Forcing the TBaseKalmanFilter static constructor here keeps its static setup
-                // ahead of any use of kd.
+                // ahead of any use of Instance.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TBaseKalmanFilter).TypeHandle);
             }
             
@@ -54,28 +54,28 @@ namespace Zalveria.Signal.Single {
     public partial class TKalmanFilter : TBaseKalmanFilter {
         
         /// <summary>
-        /// TKalmanFilter.et класс.
+        /// TKalmanFilter.MetaTKalmanFilter класс.
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public partial class et : TBaseKalmanFilter.es {
-            public static et ke;
+        public partial class MetaTKalmanFilter : TBaseKalmanFilter.MetaTBaseKalmanFilter {
+            public static new MetaTKalmanFilter Instance;
             
             /// <summary>
-            /// et конструктор.
+            /// MetaTKalmanFilter конструктор.
             /// </summary>
-            public et() {
+            public MetaTKalmanFilter() {
                 // This handle marks the metaclass object as standing for TKalmanFilter.
                 this.FInstanceTypeHandle = typeof(TKalmanFilter).TypeHandle;
-                // The parent link is the shared base filter object kd, which matches the
+                // The parent link is the shared base filter object MetaTBaseKalmanFilter.Instance, which matches the
                 // TBaseKalmanFilter base class.
-                this.FClassParent = TBaseKalmanFilter.es.kd;
+                this.FClassParent = TBaseKalmanFilter.MetaTBaseKalmanFilter.Instance;
             }
             
-            static et() {
-                // The shared object is stored in ke before the TKalmanFilter static constructor is
+            static MetaTKalmanFilter() {
+                // The shared object is stored in Instance before the TKalmanFilter static constructor is
                 // forced on the next line.
-                ke = new TKalmanFilter.et();
+                Instance = new TKalmanFilter.MetaTKalmanFilter();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKalmanFilter).TypeHandle);
             }
             
@@ -84,7 +84,7 @@ namespace Zalveria.Signal.Single {
             /// </summary>
             /// <returns>Возвращает новый экземпляр</returns>
             public override object __n44d8890f883820620ec58307() {
-                // Overrides the base factory, so a call made through a TBaseKalmanFilter.es
+                // Overrides the base factory, so a call made through a TBaseKalmanFilter.MetaTBaseKalmanFilter
                 // reference creates a TKalmanFilter.
                 object result = new TKalmanFilter();
                 return result;
@@ -98,27 +98,27 @@ namespace Zalveria.Signal.Single {
     public partial class TExtendedKalmanFilter : TBaseKalmanFilter {
         
         /// <summary>
-        /// TExtendedKalmanFilter.eu класс.
+        /// TExtendedKalmanFilter.MetaTExtendedKalmanFilter класс.
         /// </summary>
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public partial class eu : TBaseKalmanFilter.es {
-            public static eu kf;
+        public partial class MetaTExtendedKalmanFilter : TBaseKalmanFilter.MetaTBaseKalmanFilter {
+            public static new MetaTExtendedKalmanFilter Instance;
             
             /// <summary>
-            /// eu конструктор.
+            /// MetaTExtendedKalmanFilter конструктор.
             /// </summary>
-            public eu() {
+            public MetaTExtendedKalmanFilter() {
                 // This handle marks the metaclass object as standing for TExtendedKalmanFilter.
                 this.FInstanceTypeHandle = typeof(TExtendedKalmanFilter).TypeHandle;
-                // Like TKalmanFilter, this type links to kd as its parent, so both filters are
+                // Like TKalmanFilter, this type links to MetaTBaseKalmanFilter.Instance as its parent, so both filters are
                 // siblings under TBaseKalmanFilter.
-                this.FClassParent = TBaseKalmanFilter.es.kd;
+                this.FClassParent = TBaseKalmanFilter.MetaTBaseKalmanFilter.Instance;
             }
             
-            static eu() {
-                // The shared object is stored in kf once, on first use of this type.
-                kf = new TExtendedKalmanFilter.eu();
+            static MetaTExtendedKalmanFilter() {
+                // The shared object is stored in Instance once, on first use of this type.
+                Instance = new TExtendedKalmanFilter.MetaTExtendedKalmanFilter();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TExtendedKalmanFilter).TypeHandle);
             }
             

@@ -10,17 +10,17 @@ namespace Zalveria.Signal.Single {
     public partial class TSignalBrowse : TAnalysis {
         
         /// <summary>
-        /// TSignalBrowse.eq класс.
+        /// TSignalBrowse.MetaTSignalBrowse класс.
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public partial class eq : TAnalysis.MetaTAnalysis {
-            public static eq kb;
+        public partial class MetaTSignalBrowse : TAnalysis.MetaTAnalysis {
+            public static new MetaTSignalBrowse Instance;
             
             /// <summary>
-            /// eq конструктор.
+            /// MetaTSignalBrowse конструктор.
             /// </summary>
-            public eq() {
+            public MetaTSignalBrowse() {
                 // Each instance records the handle of the component type it creates, so this
                 // metaclass object stands for TSignalBrowse.
                 this.FInstanceTypeHandle = typeof(TSignalBrowse).TypeHandle;
@@ -29,10 +29,10 @@ namespace Zalveria.Signal.Single {
                 this.FClassParent = TAnalysis.MetaTAnalysis.ft;
             }
             
-            static eq() {
+            static MetaTSignalBrowse() {
                 // The static constructor builds the single shared metaclass object and stores it
-                // in kb before anything reads that field.
-                kb = new TSignalBrowse.eq();
+                // in Instance before anything reads that field.
+                Instance = new TSignalBrowse.MetaTSignalBrowse();
                 // Forcing the TSignalBrowse static constructor here means its static state is set
                 // up by the time this metaclass object is used.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBrowse).TypeHandle);
@@ -83,31 +83,31 @@ namespace Zalveria.Signal.Single {
     public partial class TSignalBrowseList : TSignalList {
         
         /// <summary>
-        /// TSignalBrowseList.er класс.
+        /// TSignalBrowseList.MetaTSignalBrowseList класс.
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public partial class er : TSignalList.ai {
-            public static er kc;
+        public partial class MetaTSignalBrowseList : TSignalList.MetaTSignalList {
+            public static new MetaTSignalBrowseList Instance;
             
             /// <summary>
-            /// er конструктор.
+            /// MetaTSignalBrowseList конструктор.
             /// </summary>
-            public er() {
+            public MetaTSignalBrowseList() {
                 // The handle ties this metaclass object to TSignalBrowseList rather than its
                 // TSignalList base.
                 this.FInstanceTypeHandle = typeof(TSignalBrowseList).TypeHandle;
-                // The ancestor in the class chain is the shared TSignalList.ai.gd object,
+                // The ancestor in the class chain is the shared TSignalList.MetaTSignalList.Instance object,
                 // following the TSignalList base class.
-                this.FClassParent = TSignalList.ai.gd;
+                this.FClassParent = TSignalList.MetaTSignalList.Instance;
             }
             
-            static er() {
-                // The shared metaclass object is stored in kc once, when this type is first
+            static MetaTSignalBrowseList() {
+                // The shared metaclass object is stored in Instance once, when this type is first
                 // touched.
-                kc = new TSignalBrowseList.er();
+                Instance = new TSignalBrowseList.MetaTSignalBrowseList();
                 // Running the TSignalBrowseList static constructor now keeps its static setup
-                // ahead of any use of kc.
+                // ahead of any use of Instance.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalBrowseList).TypeHandle);
             }
             

@@ -1361,16 +1361,16 @@ public partial class TSignalList {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
-public partial class ai : TAnalysisList.MetaTAnalysisList {
-            public static ai gd;
+public partial class MetaTSignalList : TAnalysisList.MetaTAnalysisList {
+            public static new MetaTSignalList Instance;
             
-            public ai() {
+            public MetaTSignalList() {
                 this.FInstanceTypeHandle = typeof(TSignalList).TypeHandle;
                 this.FClassParent = Zalveria.Signal.Single.TAnalysisList.MetaTAnalysisList.Instance;
             }
             
-            static ai() {
-                Zalveria.Signal.Single.TSignalList.ai.gd = new Zalveria.Signal.Single.TSignalList.ai();
+            static MetaTSignalList() {
+                Zalveria.Signal.Single.TSignalList.MetaTSignalList.Instance = new Zalveria.Signal.Single.TSignalList.MetaTSignalList();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalList).TypeHandle);
             }
             
@@ -1429,16 +1429,16 @@ public partial class TStreamedList {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
-public partial class am : Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d {
-            public static am gg;
+public partial class MetaTStreamedList : Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d {
+            public static new MetaTStreamedList Instance;
             
-            public am() {
+            public MetaTStreamedList() {
                 this.FInstanceTypeHandle = typeof(TStreamedList).TypeHandle;
                 this.FClassParent = Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d.__nb235c1e93c71e7796b98d39c;
             }
             
-            static am() {
-                Zalveria.Signal.Single.TStreamedList.am.gg = new Zalveria.Signal.Single.TStreamedList.am();
+            static MetaTStreamedList() {
+                Zalveria.Signal.Single.TStreamedList.MetaTStreamedList.Instance = new Zalveria.Signal.Single.TStreamedList.MetaTStreamedList();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStreamedList).TypeHandle);
             }
             
@@ -1453,15 +1453,15 @@ public partial class TStreamTemplates {
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
-public partial class an : Borland.Delphi.__na21253d601aa31a4612b438b {
-            public static an gh;
+public partial class MetaTStreamTemplates : Borland.Delphi.__na21253d601aa31a4612b438b {
+            public static new MetaTStreamTemplates Instance;
             
-            public an() {
+            public MetaTStreamTemplates() {
                 this.FInstanceTypeHandle = typeof(TStreamTemplates).TypeHandle;
             }
             
-            static an() {
-                Zalveria.Signal.Single.TStreamTemplates.an.gh = new Zalveria.Signal.Single.TStreamTemplates.an();
+            static MetaTStreamTemplates() {
+                Zalveria.Signal.Single.TStreamTemplates.MetaTStreamTemplates.Instance = new Zalveria.Signal.Single.TStreamTemplates.MetaTStreamTemplates();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStreamTemplates).TypeHandle);
             }
             
