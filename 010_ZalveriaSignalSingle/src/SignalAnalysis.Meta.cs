@@ -120,9 +120,9 @@ namespace Zalveria.Signal.Single{
 			}
 			public MetaTStaticSpectrumAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TStaticSpectrumAnalyzer).TypeHandle;
-				  // Parent is TSpectrum.MetaTSpectrum.ga, which puts this factory at the root of the spectrum
+				  // Parent is TSpectrum.MetaTSpectrum.Instance, which puts this factory at the root of the spectrum
 				  // analyzer chain shown below.
-				  this.FClassParent = Zalveria.Signal.Single.TSpectrum.MetaTSpectrum.ga;
+				  this.FClassParent = Zalveria.Signal.Single.TSpectrum.MetaTSpectrum.Instance;
 			}
 			/// <summary>
 			/// Overrides TSpectrum.MetaTSpectrum's owner factory. The parameterless and container forms below
@@ -556,9 +556,9 @@ namespace Zalveria.Signal.Single{
 			}
 			public MetaTSignalAnalyzer () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalAnalyzer).TypeHandle;
-				  // Links to TSignal.MetaTSignal.fy. The signal analyzer's chain is separate from the
+				  // Links to TSignal.MetaTSignal.Instance. The signal analyzer's chain is separate from the
 				  // spectrum analyzers'.
-				  this.FClassParent = TSignal.MetaTSignal.fy;
+				  this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			/// <summary>
 			/// Overrides TSignal.MetaTSignal's owner factory so that base-level creation returns a

@@ -163,7 +163,7 @@ namespace Zalveria.Signal.Single{
 			}
 			public MetaTSignalDecimator () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalDecimator).TypeHandle;
-				  this.FClassParent = TSignal.MetaTSignal.fy;
+				  this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalDecimator();
@@ -192,7 +192,7 @@ namespace Zalveria.Signal.Single{
 			}
 			public MetaTSignalRateConverter () : base () {
 				  this.FInstanceTypeHandle = typeof( Zalveria.Signal.Single.TSignalRateConverter).TypeHandle;
-				  this.FClassParent = TSignal.MetaTSignal.fy;
+				  this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			public virtual object __n44d8890f883820620ec58307( ) {
 				object rslt = new Zalveria.Signal.Single.TSignalRateConverter();

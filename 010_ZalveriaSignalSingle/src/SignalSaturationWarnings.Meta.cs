@@ -22,7 +22,7 @@ namespace Zalveria.Signal.Single
 				// Binds the metaclass to TSignalSaturationWarning.
 				this.FInstanceTypeHandle = typeof(TSignalSaturationWarning).TypeHandle;
 				// Parent is the TSignal metaclass, initialized by this read.
-				this.FClassParent = TSignal.MetaTSignal.fy;
+				this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			
 			/// <summary>

@@ -22,7 +22,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TStatsBuffer).TypeHandle;
 				// Links to the TSignal metaclass. The read triggers that metaclass's static
 				// initialization.
-				this.FClassParent = TSignal.MetaTSignal.fy;
+				this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			
 			/// <summary>

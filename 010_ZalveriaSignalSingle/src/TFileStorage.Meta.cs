@@ -22,7 +22,7 @@ namespace Zalveria.Signal.Single
 				// TSignalRead and TSignalWrite.
 				this.FInstanceTypeHandle = typeof(TFileStorage).TypeHandle;
 				// Parent link to the TSignal metaclass, initialized on this read.
-				this.FClassParent = TSignal.MetaTSignal.fy;
+				this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			
 			/// <summary>

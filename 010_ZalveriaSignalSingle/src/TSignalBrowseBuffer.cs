@@ -21,7 +21,7 @@ namespace Zalveria.Signal.Single
 				this.FInstanceTypeHandle = typeof(TSignalBrowseBuffer).TypeHandle;
 				// The parent is the TSignal metaclass. Reading its Instance first completes that
 				// class's static setup.
-				this.FClassParent = TSignal.MetaTSignal.fy;
+				this.FClassParent = TSignal.MetaTSignal.Instance;
 			}
 			
 			/// <summary>

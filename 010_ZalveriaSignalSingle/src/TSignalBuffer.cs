@@ -13,12 +13,12 @@ namespace Zalveria.Signal.Single
 		{
 			public static new MetaTSignalBuffer Instance;
 			/// <summary>
-			/// Describes TSignalBuffer and records TSignal.MetaTSignal.fy as its parent reference.
+			/// Describes TSignalBuffer and records TSignal.MetaTSignal.Instance as its parent reference.
 			/// </summary>
 			public MetaTSignalBuffer()
 			{
 				FInstanceTypeHandle = typeof(TSignalBuffer).TypeHandle;
-				FClassParent = TSignal.MetaTSignal.fy;
+				FClassParent = TSignal.MetaTSignal.Instance;
 			}
 
 			/// <summary>

@@ -13,12 +13,12 @@ namespace Zalveria.Signal.Single
 		{
 			public static new MetaTSignalStoreBuffer Instance;
 			/// <summary>
-			/// Describes TSignalStoreBuffer and records TSignal.MetaTSignal.fy as the parent reference.
+			/// Describes TSignalStoreBuffer and records TSignal.MetaTSignal.Instance as the parent reference.
 			/// </summary>
 			public MetaTSignalStoreBuffer()
 			{
 				FInstanceTypeHandle = typeof(TSignalStoreBuffer).TypeHandle;
-				FClassParent = TSignal.MetaTSignal.fy;
+				FClassParent = TSignal.MetaTSignal.Instance;
 			}
 
 			/// <summary>

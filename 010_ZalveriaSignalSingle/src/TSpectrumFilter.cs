@@ -12,12 +12,12 @@ namespace Zalveria.Signal.Single
 		{
 			public static new MetaTSpectrumFilter Instance;
 			/// <summary>
-			/// Describes TSpectrumFilter and records TSignal.MetaTSignal.fy as its parent.
+			/// Describes TSpectrumFilter and records TSignal.MetaTSignal.Instance as its parent.
 			/// </summary>
 			public MetaTSpectrumFilter()
 			{
 				FInstanceTypeHandle = typeof(TSpectrumFilter).TypeHandle;
-				FClassParent = TSignal.MetaTSignal.fy;
+				FClassParent = TSignal.MetaTSignal.Instance;
 			}
 
 			/// <summary>

@@ -24,9 +24,9 @@ namespace Zalveria.Signal.Single {
                 // Each instance records the handle of the component type it creates, so this
                 // metaclass object stands for TSignalBrowse.
                 this.FInstanceTypeHandle = typeof(TSignalBrowse).TypeHandle;
-                // Linking to TAnalysis.MetaTAnalysis.ft makes the parent's metaclass object the ancestor in
+                // Linking to TAnalysis.MetaTAnalysis.Instance makes the parent's metaclass object the ancestor in
                 // the class chain, matching the TAnalysis base class.
-                this.FClassParent = TAnalysis.MetaTAnalysis.ft;
+                this.FClassParent = TAnalysis.MetaTAnalysis.Instance;
             }
             
             static MetaTSignalBrowse() {

@@ -919,7 +919,7 @@ public partial class TMarkRecord {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMarkRecord : Borland.Delphi.__na21253d601aa31a4612b438b {
-            public static MetaTMarkRecord fp;
+            public static new MetaTMarkRecord Instance;
             
             /// <summary>
             /// FClassParent is never set for TMarkRecord, unlike the other metas here, so the chain
@@ -932,7 +932,7 @@ public partial class MetaTMarkRecord : Borland.Delphi.__na21253d601aa31a4612b438
             static MetaTMarkRecord() {
                 // The instance type's class constructor is forced to run right after the meta
                 // instance is created, so both are initialized before either is used.
-                Zalveria.Signal.Single.TMarkRecord.MetaTMarkRecord.fp = new Zalveria.Signal.Single.TMarkRecord.MetaTMarkRecord();
+                Zalveria.Signal.Single.TMarkRecord.MetaTMarkRecord.Instance = new Zalveria.Signal.Single.TMarkRecord.MetaTMarkRecord();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMarkRecord).TypeHandle);
             }
             
@@ -952,7 +952,7 @@ public partial class TMarkList : Zalveria.Math.Single.TList {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMarkList : Zalveria.Math.Single.TList.__n0e4d4525bb9617f3d90c531d {
-            public static MetaTMarkList fq;
+            public static new MetaTMarkList Instance;
             
             public MetaTMarkList() {
                 this.FInstanceTypeHandle = typeof(TMarkList).TypeHandle;
@@ -962,7 +962,7 @@ public partial class MetaTMarkList : Zalveria.Math.Single.TList.__n0e4d4525bb961
             }
             
             static MetaTMarkList() {
-                Zalveria.Signal.Single.TMarkList.MetaTMarkList.fq = new Zalveria.Signal.Single.TMarkList.MetaTMarkList();
+                Zalveria.Signal.Single.TMarkList.MetaTMarkList.Instance = new Zalveria.Signal.Single.TMarkList.MetaTMarkList();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMarkList).TypeHandle);
             }
             
@@ -979,7 +979,7 @@ public partial class TMtxConnectItem : Zalveria.Math.Single.TMtxCollectionItem, 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTMtxConnectItem : Zalveria.Math.Single.TMtxCollectionItem.__na6f6efc51780e4caa75430c7 {
-            public static MetaTMtxConnectItem fr;
+            public static new MetaTMtxConnectItem Instance;
             
             public MetaTMtxConnectItem() {
                 this.FInstanceTypeHandle = typeof(TMtxConnectItem).TypeHandle;
@@ -987,7 +987,7 @@ public partial class MetaTMtxConnectItem : Zalveria.Math.Single.TMtxCollectionIt
             }
             
             static MetaTMtxConnectItem() {
-                Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem.fr = new Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem();
+                Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem.Instance = new Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMtxConnectItem).TypeHandle);
             }
             
@@ -1013,7 +1013,7 @@ public partial class TSignalConnectItem : TMtxConnectItem {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalConnectItem : TMtxConnectItem.MetaTMtxConnectItem {
-            public static MetaTSignalConnectItem fs;
+            public static new MetaTSignalConnectItem Instance;
             
             public MetaTSignalConnectItem() {
                 this.FInstanceTypeHandle = typeof(TSignalConnectItem).TypeHandle;
@@ -1021,11 +1021,11 @@ public partial class MetaTSignalConnectItem : TMtxConnectItem.MetaTMtxConnectIte
                 // TSpectrumItem link to TSignalConnectItem, which links to TMtxConnectItem. A new
                 // subclass meta must link to its direct base's meta, or lookups that walk this
                 // chain will skip a level.
-                this.FClassParent = Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem.fr;
+                this.FClassParent = Zalveria.Signal.Single.TMtxConnectItem.MetaTMtxConnectItem.Instance;
             }
             
             static MetaTSignalConnectItem() {
-                Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.fs = new Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem();
+                Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.Instance = new Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalConnectItem).TypeHandle);
             }
             
@@ -1050,7 +1050,7 @@ public partial class TAnalysis : Zalveria.Math.Single.TMtxComponent {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTAnalysis : Zalveria.Math.Single.TMtxComponent.__n3af8200e0d8d4563fc0ee694 {
-            public static MetaTAnalysis ft;
+            public static new MetaTAnalysis Instance;
             
             public MetaTAnalysis() {
                 this.FInstanceTypeHandle = typeof(TAnalysis).TypeHandle;
@@ -1058,7 +1058,7 @@ public partial class MetaTAnalysis : Zalveria.Math.Single.TMtxComponent.__n3af82
             }
             
             static MetaTAnalysis() {
-                Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.ft = new Zalveria.Signal.Single.TAnalysis.MetaTAnalysis();
+                Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.Instance = new Zalveria.Signal.Single.TAnalysis.MetaTAnalysis();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TAnalysis).TypeHandle);
             }
             
@@ -1084,18 +1084,18 @@ public partial class TAnalysisConnectorsCollection : TConnectorsCollection {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTAnalysisConnectorsCollection : TConnectorsCollection.MetaTConnectorsCollection {
-            public static MetaTAnalysisConnectorsCollection fu;
+            public static new MetaTAnalysisConnectorsCollection Instance;
             
             public MetaTAnalysisConnectorsCollection() {
                 this.FInstanceTypeHandle = typeof(TAnalysisConnectorsCollection).TypeHandle;
                 // TAnalysisConnectorsCollection links to the TConnectorsCollection meta.
                 // TSignalCollection and TSpectrumCollection link to this one in turn, so the order
                 // of the chain is fixed by these constructors.
-                this.FClassParent = Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection.fv;
+                this.FClassParent = Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection.Instance;
             }
             
             static MetaTAnalysisConnectorsCollection() {
-                Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.fu = new Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection();
+                Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.Instance = new Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TAnalysisConnectorsCollection).TypeHandle);
             }
             
@@ -1111,7 +1111,7 @@ public partial class TConnectorsCollection : Zalveria.Math.Single.TMtxCollection
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTConnectorsCollection : Zalveria.Math.Single.TMtxCollection.__nff44f4760d77d29115d22a9e {
-            public static MetaTConnectorsCollection fv;
+            public static new MetaTConnectorsCollection Instance;
             
             public MetaTConnectorsCollection() {
                 this.FInstanceTypeHandle = typeof(TConnectorsCollection).TypeHandle;
@@ -1119,7 +1119,7 @@ public partial class MetaTConnectorsCollection : Zalveria.Math.Single.TMtxCollec
             }
             
             static MetaTConnectorsCollection() {
-                Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection.fv = new Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection();
+                Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection.Instance = new Zalveria.Signal.Single.TConnectorsCollection.MetaTConnectorsCollection();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TConnectorsCollection).TypeHandle);
             }
             
@@ -1135,15 +1135,15 @@ public partial class TSignalCollection : TAnalysisConnectorsCollection {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalCollection : TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection {
-            public static MetaTSignalCollection fw;
+            public static new MetaTSignalCollection Instance;
             
             public MetaTSignalCollection() {
                 this.FInstanceTypeHandle = typeof(TSignalCollection).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.fu;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.Instance;
             }
             
             static MetaTSignalCollection() {
-                Zalveria.Signal.Single.TSignalCollection.MetaTSignalCollection.fw = new Zalveria.Signal.Single.TSignalCollection.MetaTSignalCollection();
+                Zalveria.Signal.Single.TSignalCollection.MetaTSignalCollection.Instance = new Zalveria.Signal.Single.TSignalCollection.MetaTSignalCollection();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalCollection).TypeHandle);
             }
             
@@ -1163,15 +1163,15 @@ public partial class TSignalItem : TSignalConnectItem {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignalItem : TSignalConnectItem.MetaTSignalConnectItem {
-            public static MetaTSignalItem fx;
+            public static new MetaTSignalItem Instance;
             
             public MetaTSignalItem() {
                 this.FInstanceTypeHandle = typeof(TSignalItem).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.fs;
+                this.FClassParent = Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.Instance;
             }
             
             static MetaTSignalItem() {
-                Zalveria.Signal.Single.TSignalItem.MetaTSignalItem.fx = new Zalveria.Signal.Single.TSignalItem.MetaTSignalItem();
+                Zalveria.Signal.Single.TSignalItem.MetaTSignalItem.Instance = new Zalveria.Signal.Single.TSignalItem.MetaTSignalItem();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignalItem).TypeHandle);
             }
             
@@ -1192,15 +1192,15 @@ public partial class TSignal : TAnalysis {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
-            public static MetaTSignal fy;
+            public static new MetaTSignal Instance;
             
             public MetaTSignal() {
                 this.FInstanceTypeHandle = typeof(TSignal).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.ft;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.Instance;
             }
             
             static MetaTSignal() {
-                Zalveria.Signal.Single.TSignal.MetaTSignal.fy = new Zalveria.Signal.Single.TSignal.MetaTSignal();
+                Zalveria.Signal.Single.TSignal.MetaTSignal.Instance = new Zalveria.Signal.Single.TSignal.MetaTSignal();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSignal).TypeHandle);
             }
             
@@ -1234,15 +1234,15 @@ public partial class TSpectrumItem : TSignalConnectItem {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrumItem : TSignalConnectItem.MetaTSignalConnectItem {
-            public static MetaTSpectrumItem fz;
+            public static new MetaTSpectrumItem Instance;
             
             public MetaTSpectrumItem() {
                 this.FInstanceTypeHandle = typeof(TSpectrumItem).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.fs;
+                this.FClassParent = Zalveria.Signal.Single.TSignalConnectItem.MetaTSignalConnectItem.Instance;
             }
             
             static MetaTSpectrumItem() {
-                Zalveria.Signal.Single.TSpectrumItem.MetaTSpectrumItem.fz = new Zalveria.Signal.Single.TSpectrumItem.MetaTSpectrumItem();
+                Zalveria.Signal.Single.TSpectrumItem.MetaTSpectrumItem.Instance = new Zalveria.Signal.Single.TSpectrumItem.MetaTSpectrumItem();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrumItem).TypeHandle);
             }
             
@@ -1263,15 +1263,15 @@ public partial class TSpectrum : TAnalysis {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrum : TAnalysis.MetaTAnalysis {
-            public static MetaTSpectrum ga;
+            public static new MetaTSpectrum Instance;
             
             public MetaTSpectrum() {
                 this.FInstanceTypeHandle = typeof(TSpectrum).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.ft;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysis.MetaTAnalysis.Instance;
             }
             
             static MetaTSpectrum() {
-                Zalveria.Signal.Single.TSpectrum.MetaTSpectrum.ga = new Zalveria.Signal.Single.TSpectrum.MetaTSpectrum();
+                Zalveria.Signal.Single.TSpectrum.MetaTSpectrum.Instance = new Zalveria.Signal.Single.TSpectrum.MetaTSpectrum();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrum).TypeHandle);
             }
             
@@ -1306,15 +1306,15 @@ public partial class TSpectrumCollection : TAnalysisConnectorsCollection {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
 public partial class MetaTSpectrumCollection : TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection {
-            public static MetaTSpectrumCollection gb;
+            public static new MetaTSpectrumCollection Instance;
             
             public MetaTSpectrumCollection() {
                 this.FInstanceTypeHandle = typeof(TSpectrumCollection).TypeHandle;
-                this.FClassParent = Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.fu;
+                this.FClassParent = Zalveria.Signal.Single.TAnalysisConnectorsCollection.MetaTAnalysisConnectorsCollection.Instance;
             }
             
             static MetaTSpectrumCollection() {
-                Zalveria.Signal.Single.TSpectrumCollection.MetaTSpectrumCollection.gb = new Zalveria.Signal.Single.TSpectrumCollection.MetaTSpectrumCollection();
+                Zalveria.Signal.Single.TSpectrumCollection.MetaTSpectrumCollection.Instance = new Zalveria.Signal.Single.TSpectrumCollection.MetaTSpectrumCollection();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSpectrumCollection).TypeHandle);
             }
             
