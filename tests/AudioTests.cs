@@ -37,7 +37,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void D5_SignalOutPlaysAGeneratorThroughTheDevice()
+    public void SignalOutPlaysAGeneratorThroughTheDevice()
     {
         // 512 Hz at 8192 Hz: 16 samples a period, whole periods in each block of 1024.
         SignalOut o = new SignalOut { Input = Sine(512, 10000, 1024, 8192), MonitorAggressiveness = 0 };
@@ -81,7 +81,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void D6_SignalInRecordsBlocksAndFeedsADownstreamPull()
+    public void SignalInRecordsBlocksAndFeedsADownstreamPull()
     {
         SignalIn r = new SignalIn { ChannelCount = 2, SamplingFrequency = 11025, Length = 2048, AutoPull = false, MonitorAggressiveness = 0 };
         TSignalDemux right = new TSignalDemux { Channel = 1, Input = r };

@@ -13,8 +13,8 @@ using Zalveria.Stats.Single.Units;
 using Zalveria.Stats.Tee;
 using static StatisticsTests;
 
-// Charting: C1 (TeeChart.DrawIt windows, DrawValues, MtxFastLine, MtxGridSeries, ColorPalette) and
-// C4 (the statistics series of 006). Charts draw through the Steema.TeeChart stand-in into bitmaps;
+// Charting: TeeChart.DrawIt windows, DrawValues, MtxFastLine, MtxGridSeries, ColorPalette, and
+// the statistics series of 006. Charts draw through the Steema.TeeChart stand-in into bitmaps;
 // expected colours and quartiles are worked out by hand in the comments.
 public class ChartTests
 {

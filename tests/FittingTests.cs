@@ -5,7 +5,7 @@ using Zalveria.Math.Single.Units;
 using Zalveria.Stats.Single.Units;
 using static StatisticsTests;
 
-// T8 distribution fitting and T9 random numbers. Reference values: scipy 1.10.1 / numpy 1.24.2 on the
+// Distribution fitting and random numbers. Reference values: scipy 1.10.1 / numpy 1.24.2 on the
 // float32 data below (the call is named at each case), or the closed forms the code documents.
 public class FittingTests
 {

@@ -40,7 +40,7 @@ public class HypothesisTests
     private static TMtx X1() { return Mtx(12, 3, 0.2f, 0.0f, 2.8f, 1.4f, 3.7f, 3.1f, 0.4f, 0.8f, 3.6f, 2.6f, 2.4f, 2.0f, 0.0f, 4.4f, 3.2f, -0.7f, 1.9f, 2.1f, 0.4f, 1.3f, 2.4f, 1.6f, 1.9f, 2.5f, 1.4f, 3.2f, 1.7f, 0.7f, 0.5f, 2.9f, -0.3f, 2.0f, 3.0f, 0.7f, 0.4f, 2.7f); }
     private static TMtx X2() { return Mtx(10, 3, 0.5f, 0.8f, 4.1f, 0.5f, 3.4f, 4.5f, -0.6f, 2.5f, 2.9f, 1.8f, 2.2f, 2.1f, 1.5f, 1.9f, 4.8f, 0.4f, 2.9f, 2.9f, 1.4f, 1.4f, 5.2f, 2.5f, 4.6f, 4.5f, 2.8f, 3.0f, 3.4f, 1.7f, 3.6f, 3.5f); }
 
-    // T3. np.var/np.cov (bias=True for NormN), np.corrcoef; t = r*sqrt((n-2)/(1-r^2)); scipy.stats.spearmanr.
+    // np.var/np.cov (bias=True for NormN), np.corrcoef; t = r*sqrt((n-2)/(1-r^2)); scipy.stats.spearmanr.
     [Fact]
     public void CovarianceAndCorrelation()
     {
@@ -78,7 +78,7 @@ public class HypothesisTests
         P(8.9413373765e-06, p, 1e-2);
     }
 
-    // T4, two-tailed. ttest_1samp(x, 3), ttest_ind(x, b), ttest_rel(x, y2); z = (mean-3)/(1.2/sqrt(n));
+    // Two-tailed. ttest_1samp(x, 3), ttest_ind(x, b), ttest_rel(x, y2); z = (mean-3)/(1.2/sqrt(n));
     // variance test (n-1)s^2/0.8^2 ~ chi2(9) with the interval for sigma; F = var(b)/var(x) ~ F(7, 9) with
     // the interval [a/F(0.975; 7, 9), a/F(0.025; 7, 9)] for var(b)/var(x).
     [Fact]
@@ -149,7 +149,7 @@ public class HypothesisTests
         Assert.Throws<EMtxVecException>(() => Statistics.tTest(X(), Vec(1f, 2f), out h, out p, out ci, true));
     }
 
-    // T5. binomtest(7, 10) and (9, 10); wilcoxon(w - 1.2, method='exact'); the paired sample has tied
+    // binomtest(7, 10) and (9, 10); wilcoxon(w - 1.2, method='exact'); the paired sample has tied
     // |differences| (exact law by enumerating the 2^9 sign patterns of the tied ranks); mannwhitneyu
     // (method='exact' / 'asymptotic', use_continuity=False). Wilcoxon's interval is documented as
     // round(n(n+1)/4 -/+ 0.5 + z*sqrt(n(n+1)(2n+1)/24)).
@@ -239,7 +239,7 @@ public class HypothesisTests
         P(0.08937333630, p);
     }
 
-    // T6. kstest(g, 'norm') statistics (alternative 'less' = left, 'greater' = right); ks_2samp. The
+    // kstest(g, 'norm') statistics (alternative 'less' = left, 'greater' = right); ks_2samp. The
     // p-values are the documented asymptotic form with A = (sqrt(n) + 0.11/sqrt(n) + 0.12) D, two-tailed
     // 2*sum_(i=1..51) (-1)^(i-1) exp(-2 i^2 A^2), one-tailed exp(-2 A^2); n is n1*n2/(n1+n2) for two samples.
     [Fact]

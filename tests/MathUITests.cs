@@ -115,7 +115,7 @@ public class MathUITests
 
     internal static void Press(Control c, string button) { Find<Button>(c, b => b.Text == button).PerformClick(); }
 
-    // ---- M1: MtxVecEdit ----
+    // ---- MtxVecEdit ----
 
     [Fact]
     public void MtxVecEditShowsAMatrixAndWritesAnAppliedEditBack()
@@ -291,7 +291,7 @@ public class MathUITests
         Assert.Throws<Zalveria.Math.Single.Units.EMtxVecException>(() => Vec(1, 2, 3).Complex = true);
     }
 
-    // ---- M2: grid, data binding ----
+    // ---- grid, data binding ----
 
     [Fact]
     public void MtxGridViewEditsGoStraightIntoTheObject()
@@ -459,7 +459,7 @@ public class MathUITests
         }
     }
 
-    // ---- M3: progress dialog ----
+    // ---- progress dialog ----
 
     [Fact]
     public void ProgressDialogRunsTheLoopToTheEndOnAWorkerThread()
@@ -520,7 +520,7 @@ public class MathUITests
         }
     }
 
-    // ---- M4: expression context, variable and number-box editors ----
+    // ---- expression context, variable and number-box editors ----
 
     [Fact]
     public void ExpressionEvaluatorComputesOverNamedVariables()
@@ -683,7 +683,7 @@ public class MathUITests
         public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
     }
 
-    // ---- M5: design-time helpers, component dialogs and settings ----
+    // ---- design-time helpers, component dialogs and settings ----
 
     private class ExprSource : TMtxComponent
     {
@@ -902,7 +902,7 @@ public class MathUITests
         return true;
     }
 
-    // ---- M6: debugger visualizers ----
+    // ---- debugger visualizers ----
 
     private static Func<bool> CloseEditor(string title, Action<MtxGridView> check)
     {

@@ -6,8 +6,8 @@ using Zalveria.Stats.Single;
 using Zalveria.Stats.Single.Units;
 using static StatisticsTests;
 
-// PCA and rotation (T14), multidimensional scaling (T15), binary diagnostic tables (T16), design of
-// experiments (T20) and the hypothesis-test component (T21). Reference values: numpy 1.24
+// PCA and rotation, multidimensional scaling, binary diagnostic tables, design of
+// experiments and the hypothesis-test component. Reference values: numpy 1.24
 // (linalg.eigh/svd, cov, corrcoef), scipy 1.10 (spatial.distance, stats.ttest_1samp, shapiro,
 // anderson), an independent numpy varimax/orthomax, or hand formulas as noted per test.
 public class MultivariateTests

@@ -6,7 +6,7 @@ using Zalveria.Stats.Single;
 using Zalveria.Stats.Single.Units;
 using static StatisticsTests;
 
-// Regression, generalised linear models, nonlinear regression and ANOVA (jobs T10-T13).
+// Regression, generalised linear models, nonlinear regression and ANOVA.
 // Reference values: numpy 1.24 / scipy 1.10, as each comment says.
 public class RegressionTests
 {

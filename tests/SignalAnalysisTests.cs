@@ -5,8 +5,8 @@ using Zalveria.Signal.Single;
 using Zalveria.Signal.Single.Units;
 using static StatisticsTests;
 
-// Jobs S8 (TSignalAnalyzer), S9 (TCrossSpectrumAnalyzer), S10 (TBiSpectrumAnalyzer) and S16 (Kalman
-// filters), beyond the smoke tests of SignalTests. Reference values: numpy 1.24 / scipy 1.10, each
+// TSignalAnalyzer, TCrossSpectrumAnalyzer, TBiSpectrumAnalyzer and the Kalman
+// filters, beyond the smoke tests of SignalTests. Reference values: numpy 1.24 / scipy 1.10, each
 // computed from the same float32 samples: numpy.correlate, scipy.fft.dct/idct(norm='ortho'),
 // scipy.signal.get_window, scipy.signal.csd/welch/coherence (nperseg = the block length, noverlap=0,
 // detrend='constant' as the analyzer's DC removal), a direct numpy bispectrum (mean over blocks of
@@ -44,13 +44,13 @@ public class SignalAnalysisTests
 
     private static void Set(TMtx m, int rows, int cols, params float[] v) { m.SetIt(rows, cols, false, v); }
 
-    // ---- S8 TSignalAnalyzer ----
+    // ---- TSignalAnalyzer ----
 
     [Theory]  // numpy.correlate(x, x, 'full')[15:20]: as is, / n, / (n - lag)
     [InlineData(TAutoCorrType.ctNormal, new[] { 20.29908071, 18.27962733, 13.47125763, 7.86004872, 3.52049475 })]
     [InlineData(TAutoCorrType.ctBiased, new[] { 1.26869254, 1.14247671, 0.8419536, 0.49125304, 0.22003092 })]
     [InlineData(TAutoCorrType.ctUnbiased, new[] { 1.26869254, 1.21864182, 0.96223269, 0.60461913, 0.29337456 })]
-    public void S8_AutoCorrelationTypes(TAutoCorrType type, double[] expected)
+    public void AutoCorrelationTypes(TAutoCorrType type, double[] expected)
     {
         TSignalAnalyzer an = new TSignalAnalyzer { Input = Sig(Xs(16)), Transform = TTimeTransform.ttAutoCorr, CorrTaps1 = 5, AutoCorrType = type };
         an.Update();
@@ -58,7 +58,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S8_CrossCorrelationOfTwoInputsTakesLagsCorrTaps2ToCorrTaps1()
+    public void CrossCorrelationOfTwoInputsTakesLagsCorrTaps2ToCorrTaps1()
     {
         TSignalAnalyzer an = new TSignalAnalyzer { Transform = TTimeTransform.ttCrossCorr, CorrTaps1 = 4 };
         an.get_Inputs().Add(); an.get_Inputs().Add();
@@ -83,7 +83,7 @@ public class SignalAnalysisTests
     [Theory]  // scipy.fft.dct / idct(x, norm='ortho')[:6]
     [InlineData(TTimeTransform.ttDct, new[] { 3.39531936, -1.38736534, 0.81076949, 1.1823125, -2.1037576, -0.47597521 })]
     [InlineData(TTimeTransform.ttInverseDct, new[] { 2.65429205, -1.98604341, 2.64909669, -0.36987383, -1.34906315, -0.37320255 })]
-    public void S8_DctAndInverseDct(TTimeTransform t, double[] expected)
+    public void DctAndInverseDct(TTimeTransform t, double[] expected)
     {
         TSignalAnalyzer an = new TSignalAnalyzer { Input = Sig(Xs(16)), Transform = t };
         an.Update();
@@ -92,7 +92,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S8_RealAndComplexCepstrum()
+    public void RealAndComplexCepstrum()
     {
         // Real: numpy irfft of log|rfft((x - mean) * hann periodic)| less its mean, Nyquist bin 0; first half kept.
         TSignalAnalyzer an = new TSignalAnalyzer { Input = Sig(Xs(16), 10), Transform = TTimeTransform.ttRealCepstrum };
@@ -120,7 +120,7 @@ public class SignalAnalysisTests
     [InlineData(TIntegration.inTwice, 0.000206727, new[] { 0.17195898, 0.20764759, 0.24597439, 0.293444, 0.35649388, 0.43893699, 0.54063882, 0.65805098 })]
     [InlineData(TIntegration.diffOnce, 3.72108841, new[] { 2.20154569, 5.99633262, 7.44126618, 5.85677117, 1.98806107, -2.34534919, -5.10538995, -4.99397039 })]
     [InlineData(TIntegration.diffTwice, 18.605442, new[] { 36.17182672, 40.77339768, 26.19860247, -0.69780722, -27.26602554, -41.01060182, -35.46725512, -13.24310601 })]
-    public void S8_IntegrationAndDifferentiationCarryStateAcrossBlocks(TIntegration mode, double firstBlock1, double[] secondBlock)
+    public void IntegrationAndDifferentiationCarryStateAcrossBlocks(TIntegration mode, double firstBlock1, double[] secondBlock)
     {
         float[] x = Xs(16);
         TSignal s = Sig(Part(x, 0, 8), 10);
@@ -136,7 +136,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]  // numpy: the recurrence above on each part of exp(0.3j n) + 0.05 n, n = 0..15, in blocks of 8: the second block
-    public void S8_IntegrationOfComplexInput()
+    public void IntegrationOfComplexInput()
     {
         float[] reIm = new float[32];
         for (int n = 0; n < 16; n++) { reIm[2 * n] = (float)(Math.Cos(0.3 * n) + 0.05 * n); reIm[2 * n + 1] = (float)Math.Sin(0.3 * n); }
@@ -148,7 +148,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S8_RemoveDCThenRotateThenScale()
+    public void RemoveDCThenRotateThenScale()
     {
         TSignalAnalyzer an = new TSignalAnalyzer { Input = Sig(Xs(16)), RemoveDC = true, Rotation = 3, ScaleFactor = 2 };
         an.Update();
@@ -156,7 +156,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S8_WindowFollowsTheInputLength()
+    public void WindowFollowsTheInputLength()
     {
         TSignal s = Sig(Xs(16));
         TSignalAnalyzer an = new TSignalAnalyzer { Input = s, Window = TSignalWindowType.wtHanning };
@@ -174,7 +174,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S8_NearestExtremaInTimeAndZeroCrossingInSamples()
+    public void NearestExtremaInTimeAndZeroCrossingInSamples()
     {
         // x = sin(0.7 i) + 0.1 i at 10 Hz: 1.185 at i = 2 is the maximum reached from i = 6, -0.282 at i = 7 the minimum.
         TSignalAnalyzer an = new TSignalAnalyzer { Input = Sig(Xs(16), 10) };
@@ -191,7 +191,7 @@ public class SignalAnalysisTests
         Near(0, y, 1e-6);
     }
 
-    // ---- S9 TCrossSpectrumAnalyzer ----
+    // ---- TCrossSpectrumAnalyzer ----
 
     private static float Cx(int n) => (float)(Math.Sin(0.3 * Math.Pow(n, 1.5)) + 0.2 * Math.Cos(1.7 * n));
 
@@ -224,7 +224,7 @@ public class SignalAnalysisTests
     [InlineData(TCrossTransform.ctCrossSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.1819139, 0.2377507, 0.3481175, 0.2395861, 0.3142805, 0.3076452, 0.3641445 }, new[] { -17.39714, -3.22989, -31.63145, -25.43923, -44.68358, -24.56044, -38.81623 })]
     [InlineData(TCrossTransform.ctInputSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.1455688, 0.2369189, 0.3775116, 0.2716718, 0.373427, 0.4066818, 0.511261 }, null)]
     [InlineData(TCrossTransform.ctOutputSpectrum, TSpectrumType.spAmplt, TSignalWindowType.wtRectangular, new[] { 0.2718378, 0.2898081, 0.3347514, 0.2521633, 0.2716227, 0.2601396, 0.2809742 }, null)]
-    public void S9_CrossTransformsMatchScipy(TCrossTransform t, TSpectrumType type, TSignalWindowType window, double[] amplt, double[] phase)
+    public void CrossTransformsMatchScipy(TCrossTransform t, TSpectrumType type, TSignalWindowType window, double[] amplt, double[] phase)
     {
         TCrossSpectrumAnalyzer cs = Cross(c =>
         {
@@ -241,7 +241,7 @@ public class SignalAnalysisTests
     [Theory]  // 20 log10 |H| of the lines 1, 2 above; relative to the largest, |H| at 1 Hz (the mark: lines at k Fs / N)
     [InlineData(TLogType.ltAbsolute, 3.871904, 0.06088219)]
     [InlineData(TLogType.ltRelative, 0, -3.8110218)]
-    public void S9_DecibelsAndLineSpacing(TLogType lt, double db1, double db2)
+    public void DecibelsAndLineSpacing(TLogType lt, double db1, double db2)
     {
         TCrossSpectrumAnalyzer cs = Cross(c =>
         {
@@ -257,7 +257,7 @@ public class SignalAnalysisTests
     [InlineData(TAveraging.avLinear, TCrossTransform.ctCoherence, 2u, new[] { 0.7620561, 0.7135122, 0.9747726, 0.7683795, 0.9749207, 0.8268246, 0.8175936 })]
     [InlineData(TAveraging.avNone, TCrossTransform.ctTransferFunction, 0u, new[] { 3.850778, 4.5438, 3.284432, 1.820993, 1.233395, 0.584062, 0.490078 })]
     [InlineData(TAveraging.avExponentInf, TCrossTransform.ctTransferFunction, 3u, new[] { 1.8156, 1.119289, 0.8604089, 0.7766474, 0.6571651, 0.6299569, 0.4944335 })]
-    public void S9_AveragingModes(TAveraging averaging, TCrossTransform t, uint averaged, double[] expected)
+    public void CrossSpectrumAveragingModes(TAveraging averaging, TCrossTransform t, uint averaged, double[] expected)
     {
         TCrossSpectrumAnalyzer cs = Cross(c =>
         {
@@ -269,7 +269,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S9_NonRecursiveAveragingIsFinishedByTheCaller()
+    public void NonRecursiveAveragingIsFinishedByTheCaller()
     {
         TCrossSpectrumAnalyzer cs = Cross(c => { c.CrossAnalyzer.Transform = TCrossTransform.ctTransferFunction; c.CrossAnalyzer.Recursive = false; });
         Assert.Equal(3u, cs.Stats.Averaged);
@@ -283,7 +283,7 @@ public class SignalAnalysisTests
     [InlineData("Output = nil", false, 16, TSpectrumMethod.smFFT)]
     [InlineData("Input.SamplingFrequency <> Output.SamplingFrequency", true, 8, TSpectrumMethod.smFFT)]
     [InlineData("not ((Method = smfFFT) or (Method = smfCZT))", true, 16, TSpectrumMethod.smBurg)]
-    public void S9_Errors(string message, bool withOutput, float outputFs, TSpectrumMethod method)
+    public void CrossSpectrumErrors(string message, bool withOutput, float outputFs, TSpectrumMethod method)
     {
         TSignal sx = Sig(new float[16], 16), sy = Sig(new float[16], outputFs);
         TCrossSpectrumAnalyzer cs = new TCrossSpectrumAnalyzer { Input = sx, Method = method };
@@ -292,7 +292,7 @@ public class SignalAnalysisTests
         Assert.EndsWith(message, e.Message);
     }
 
-    // ---- S10 TBiSpectrumAnalyzer ----
+    // ---- TBiSpectrumAnalyzer ----
 
     private static float Bx(int n) => (float)(Cx(n) + Math.Cos(2 * Math.PI * 2 * n / 16.0) * Math.Cos(2 * Math.PI * 3 * n / 16.0 + n * 0.01));
 
@@ -325,7 +325,7 @@ public class SignalAnalysisTests
     [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctModified, false)]
     [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctDefault, true)]   // |B|^2 / (P(f1) P(f2) P(f1 + f2)), P = mean |X|^2
     [InlineData(TBiAnalysis.hoBicoherence, TBicoherenceType.bctDefault, false)]
-    public void S10_BispectrumAndBicoherence(TBiAnalysis t, TBicoherenceType type, bool recursive)
+    public void BispectrumAndBicoherence(TBiAnalysis t, TBicoherenceType type, bool recursive)
     {
         TBiSpectrumAnalyzer bs = Bi(b => { b.BiAnalyzer.Transform = t; b.BiAnalyzer.BicoherenceType = type; b.BiAnalyzer.Recursive = recursive; });
         Assert.Equal(3u, bs.Stats.Averaged);
@@ -340,7 +340,7 @@ public class SignalAnalysisTests
     [InlineData(TAveraging.avLinear, 2u, new[] { double.NaN, double.NaN, 4.688824, 2.060105, double.NaN, 3.705475, double.NaN, 2.971752, double.NaN, 3.514778, 2.52077, double.NaN, double.NaN, 3.500389, 3.623879, 2.170921, double.NaN, 3.714135, 1.823696, 1.552387 })]
     [InlineData(TAveraging.avNone, 0u, new[] { double.NaN, double.NaN, 2.88665, 1.926971, double.NaN, 1.665424, double.NaN, 3.664368, double.NaN, 0.7710297, 0.5039216, double.NaN, double.NaN, 1.240278, 0.7361118, 0.6480579, double.NaN, 2.557676, 0.9148702, 1.503131 })]
     [InlineData(TAveraging.avExponentInf, 3u, new[] { double.NaN, double.NaN, 3.434453, 1.750347, double.NaN, 3.757616, double.NaN, 2.322157, double.NaN, 3.644017, 2.643346, double.NaN, double.NaN, 3.699826, 3.681946, 2.124684, double.NaN, 3.873435, 1.667159, 1.619386 })]
-    public void S10_AveragingModes(TAveraging averaging, uint averaged, double[] expected)
+    public void BiSpectrumAveragingModes(TAveraging averaging, uint averaged, double[] expected)
     {
         TBiSpectrumAnalyzer bs = Bi(b => { b.BiAnalyzer.Transform = TBiAnalysis.hoBispectrum; b.Stats.Averaging = averaging; b.Stats.Averages = 2; b.Stats.ExpDecay = 4; });
         Assert.Equal(averaged, bs.Stats.Averaged);
@@ -348,7 +348,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S10_SingleLinesHoldTheirFrequencyPairsOnly()
+    public void SingleLinesHoldTheirFrequencyPairsOnly()
     {
         // Lines at 1 and 3 Hz: row I holds B(I, p) at p = I..7-I, zeros outside (numpy as above).
         TBiSpectrumAnalyzer bs = Bi(b => { b.BiAnalyzer.Transform = TBiAnalysis.hoBispectrum; b.BiAnalyzer.SingleLinesOnly = true; b.BiAnalyzer.Lines.SetIt(false, new float[] { 1, 3 }); });
@@ -371,7 +371,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S10_FullSpectrumAndDecodedLines()
+    public void FullSpectrumAndDecodedLines()
     {
         TBiSpectrumAnalyzer bs = Bi(b => b.BiAnalyzer.Transform = TBiAnalysis.hoBispectrum);
         // Row f of the full spectrum is B(k, f) at k = f..7-f.
@@ -398,10 +398,10 @@ public class SignalAnalysisTests
         Near(new[] { 0, 2.876135, 2.793217, 2.767818, 3.003395, 3.947283, 3.06504, 0 }, bs.Amplt);
     }
 
-    // ---- S16 Kalman filters ----
+    // ---- Kalman filters ----
 
     [Fact]
-    public void S16_KalmanMatrixFormWithTwoMeasurements()
+    public void KalmanMatrixFormWithTwoMeasurements()
     {
         // numpy: x = A x; P = A P A' + Q; K = P H' inv(H P H' + R); x += K (z - H x); P = (I - K H) P
         TKalmanFilter k = new TKalmanFilter();
@@ -419,7 +419,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S16_KalmanDrivingInputThroughMatrixAndScalarB()
+    public void KalmanDrivingInputThroughMatrixAndScalarB()
     {
         // numpy as above with x = A x + B u, u = [1, 0.1 step]; then one more step with B = 0.5 (scalar).
         TKalmanFilter k = new TKalmanFilter();
@@ -436,7 +436,7 @@ public class SignalAnalysisTests
     }
 
     [Fact]
-    public void S16_ExtendedKalmanWithVectorMeasurementAndNoiseGains()
+    public void ExtendedKalmanWithVectorMeasurementAndNoiseGains()
     {
         // numpy: p += 0.1 v, v *= 0.95; h(x) = [p^2, p + v], Jacobian H = [[2p, 0], [1, 1]] at the prediction;
         // P = A P A' + W Q W'; K = P H' inv(H P H' + r V V'); x += K (z - h(x)); P = (I - K H) P
@@ -463,7 +463,7 @@ public class SignalAnalysisTests
     [InlineData(0, "TExtendedKalmanFilter.TimeUpdate computing OnGenerateProcess Extended Kalman filter requires OnGenerateProcess event to be assigned!")]
     [InlineData(1, "TExtendedKalmanFilter.MeasurementUpdate calling OnGenerateMeasurement: Extended Kalman filter requires OnGenerateMeasurement event to be assigned!")]
     [InlineData(2, "Driving vector u size does not match size of x.")]
-    public void S16_Errors(int which, string message)
+    public void KalmanFilterErrors(int which, string message)
     {
         TBaseKalmanFilter f;
         if (which < 2)

@@ -13,8 +13,8 @@ using Zalveria.Signal.Single;
 using Zalveria.Signal.Tee;
 using static StatisticsTests;
 
-// Signal and spectrum charts of 005: C2 (SignalChart, SpectrumChart and their items, SignalHighLowSeries,
-// SignalDiscreteSeries) and C3 (SignalMarkTool, SpectrumMarkTool, AxisScaleTool, the tool editor forms).
+// Signal and spectrum charts of 005: SignalChart, SpectrumChart and their items, SignalHighLowSeries,
+// SignalDiscreteSeries, and the tools (SignalMarkTool, SpectrumMarkTool, AxisScaleTool, the tool editor forms).
 // Charts draw into bitmaps through the Steema.TeeChart stand-in; mouse input reaches the tools through the
 // chart control's own mouse handlers. Expected values: sines sampled by hand (sin(2 pi f t)) and numpy's
 // rfft (amplitude 2|X|/N, phase angle(X)).
@@ -76,7 +76,7 @@ public class SignalChartTests
         for (int i = 0; i < expected.Length; i++) Near(expected[i], list[i], tol);
     }
 
-    // ---- C2: charts ----
+    // ---- charts ----
 
     [Fact]
     public void SignalChartDrawsItsInputWhenTheInputUpdates()
@@ -229,7 +229,7 @@ public class SignalChartTests
         Assert.Equal(3, stems.ZOrder);
     }
 
-    // ---- C3: tools ----
+    // ---- tools ----
 
     [Fact]
     public void SignalMarkToolMarksTheNearestExtremeUnderTheMouse()

@@ -12,7 +12,7 @@ using Zalveria.Signal.Single;
 using static MathUITests;
 using static StatisticsTests;
 
-// The dialogs, forms, designers and settings files of the signal components (004, jobs D1-D4). Every
+// The dialogs, forms, designers and settings files of the signal components (004). Every
 // window is closed by the test itself (Modal for modal ones, Close for modeless ones).
 public class SignalDialogTests
 {
@@ -50,7 +50,7 @@ public class SignalDialogTests
         return r.GridItems.Cast<GridItem>().SelectMany(i => i.GridItemType == GridItemType.Category ? i.GridItems.Cast<GridItem>() : new[] { i }).First(i => i.Label == label);
     }
 
-    // ---- D1: edit a component in its dialog ----
+    // ---- edit a component in its dialog ----
 
     [Fact]
     public void ShowDialogOpensEachComponentsFormAndOkKeepsCancelRestoresTheEdits()
@@ -222,7 +222,7 @@ public class SignalDialogTests
         }
     }
 
-    // ---- D2: the signal generator form ----
+    // ---- the signal generator form ----
 
     [Fact]
     public void SignalGenFormEditsTheTemplateLinesTheGeneratorComputes()
@@ -297,7 +297,7 @@ public class SignalDialogTests
         Output(Cos16(2, -1).Select(System.Math.Abs).ToArray(), g);
     }
 
-    // ---- D3: the bispectrum form ----
+    // ---- the bispectrum form ----
 
     [Fact]
     public void BiSpectrumAnaFormShowsTheAnalyzerAndCancelRestoresIt()
@@ -347,7 +347,7 @@ public class SignalDialogTests
         Assert.Equal(1, b.Bands.Template.Count);
     }
 
-    // ---- D4: the template-line grid and the settings files ----
+    // ---- the template-line grid and the settings files ----
 
     [Fact]
     public void SignalGridViewAddsAndDeletesLinesAndTemplates()

@@ -8,7 +8,7 @@ using Zalveria.Math.Single.Controls;
 using Zalveria.Signal.Single;
 using static StatisticsTests;
 
-// S13-S17 of 010: TSignalRead and TSignalWrite with files in all eleven formats (read: files as
+// The file components of 010: TSignalRead and TSignalWrite with files in all eleven formats (read: files as
 // Python writes them - wave, struct, numpy.tofile/savetxt - held here as bytes or text; write: the
 // bytes and text Python writes for the same samples), TSignalBrowse's peak files and levels, and the
 // templates and settings streams of the components and their list twins.

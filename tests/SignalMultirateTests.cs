@@ -6,8 +6,8 @@ using Zalveria.Signal.Single;
 using Zalveria.Signal.Single.Units;
 using static StatisticsTests;
 
-// Jobs S4 (multirate), S5 (buffering and channels) and S12 (statistics buffers, clipping warning,
-// reports) of 010. A band-limited resampler turns a sine into the sine of the new rate (what
+// Multirate, buffering and channels, statistics buffers, clipping warning and
+// reports of 010. A band-limited resampler turns a sine into the sine of the new rate (what
 // scipy.signal.resample_poly / decimate give), delayed by the filters: the streams below are fitted
 // with a*sin + b*cos at the expected frequency over their settled part, which checks gain, rate and
 // block-to-block continuity at once; statistics from numpy (std with ddof=1).
@@ -94,7 +94,7 @@ public class SignalMultirateTests
         return r;
     }
 
-    // ---- S4 multirate ----
+    // ---- multirate ----
 
     [Theory]  // delays: the half-band stages of 19 taps and the final stage of 99 taps (Ripple 1e-4)
     [InlineData(2, false, 24.5)]
@@ -350,7 +350,7 @@ public class SignalMultirateTests
         Assert.True(f.Res < 1e-3, "residual " + f.Res);  // no constant left: the mean envelope is 1
     }
 
-    // ---- S5 buffering and channels ----
+    // ---- buffering and channels ----
 
     [Theory]  // blocks of 4 out of input blocks of 3: the first sample of each block and the pipe states
     [InlineData(50f, 0, new[] { 0, 2, 4, 6, 8 }, "pipeStream pipeBuffer pipeOK pipeOK pipeBuffer pipeOK")]
@@ -589,7 +589,7 @@ public class SignalMultirateTests
         if (c is TSignalStatsBuffer st) { st.Statistics = TSignalStatistics.ssRMS; st.Length = 2; }
     }
 
-    // ---- S12 statistics buffers, clipping warning, reports ----
+    // ---- statistics buffers, clipping warning, reports ----
 
     [Theory]  // numpy on [0, 1, 2, 3, 10]: mean, std(ddof=1), sqrt(mean(x^2)), max |x - mean|, peak/std,
     // mean(((x-m)/s)^3), mean(((x-m)/s)^4) - 3

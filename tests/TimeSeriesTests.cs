@@ -5,7 +5,7 @@ using Zalveria.Math.Single.Units;
 using Zalveria.Stats.Single.Units;
 using static StatisticsTests;
 
-// Time series (T17), control charts (T18) and probability plots (T19).
+// Time series, control charts and probability plots.
 // Reference values: numpy 1.24 / scipy 1.10, computed from the textbook formulas named in each test:
 // autocovariances as sum(xc[i]*xc[i+k])/n, Yule-Walker and Durbin-Levinson via numpy.linalg.solve on
 // scipy.linalg.toeplitz, Burg by the standard recursion, the innovations algorithm by hand, the exact
@@ -360,7 +360,7 @@ public class TimeSeriesTests
         Assert.Throws<EMtxVecException>(() => StatTimeSerAnalysis.BoxCox(y, s, -1));
     }
 
-    // ---- T18 control charts ----
+    // ---- control charts ----
 
     // z for all charts is the two-sided NormalCDFInv(0.5 + 0.5 * 0.997) = 2.96773793. c4(5) = 0.93998560.
     [Fact]
@@ -468,7 +468,7 @@ public class TimeSeriesTests
         Assert.True(float.IsNaN(cp) && float.IsNaN(cpk));
     }
 
-    // ---- T19 probability plots ----
+    // ---- probability plots ----
 
     [Fact]
     public void ProbabilityPlotsAndTheirQuartileLines()
