@@ -45,16 +45,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned bispectrum list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TBiSpectrumAnalyzerList();
-				return result;
+				return new TBiSpectrumAnalyzerList();
 			}
 			
 			/// <summary>
 			/// Bispectrum list created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TBiSpectrumAnalyzerList(Container);
-				return result;
+				return new TBiSpectrumAnalyzerList(Container);
 			}
 
 			/// <summary>
@@ -63,8 +61,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TBiSpectrumAnalyzerList(AOwner);
-				return result;
+				return new TBiSpectrumAnalyzerList(AOwner);
 			}
 		}
 	}
@@ -102,16 +99,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned cross-spectrum list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TCrossSpectrumAnalyzerList();
-				return result;
+				return new TCrossSpectrumAnalyzerList();
 			}
 			
 			/// <summary>
 			/// Cross-spectrum list created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TCrossSpectrumAnalyzerList(Container);
-				return result;
+				return new TCrossSpectrumAnalyzerList(Container);
 			}
 
 			/// <summary>
@@ -119,8 +114,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TCrossSpectrumAnalyzerList(AOwner);
-				return result;
+				return new TCrossSpectrumAnalyzerList(AOwner);
 			}
 		}
 	}

@@ -42,8 +42,7 @@ namespace Zalveria.Signal.Single {
             public virtual object __n44d8890f883820620ec58307() {
                 // The factory is virtual so each derived metaclass can override it and return its
                 // own filter type.
-                object result = new TBaseKalmanFilter();
-                return result;
+                return new TBaseKalmanFilter();
             }
         }
     }
@@ -86,8 +85,7 @@ namespace Zalveria.Signal.Single {
             public override object __n44d8890f883820620ec58307() {
                 // Overrides the base factory, so a call made through a TBaseKalmanFilter.MetaTBaseKalmanFilter
                 // reference creates a TKalmanFilter.
-                object result = new TKalmanFilter();
-                return result;
+                return new TKalmanFilter();
             }
         }
     }
@@ -128,8 +126,7 @@ namespace Zalveria.Signal.Single {
             /// <returns>Возвращает новый экземпляр</returns>
             public override object __n44d8890f883820620ec58307() {
                 // Overrides the base factory to return the extended filter.
-                object result = new TExtendedKalmanFilter();
-                return result;
+                return new TExtendedKalmanFilter();
             }
         }
     }

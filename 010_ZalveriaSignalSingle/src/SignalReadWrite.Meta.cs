@@ -39,8 +39,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalRead(AOwner);
-				return result;
+				return new TSignalRead(AOwner);
 			}
 			
 			/// <summary>
@@ -49,8 +48,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307()
 			{
-				object result = new TSignalRead();
-				return result;
+				return new TSignalRead();
 			}
 			
 			/// <summary>
@@ -58,8 +56,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(IContainer Container)
 			{
-				object result = new TSignalRead(Container);
-				return result;
+				return new TSignalRead(Container);
 			}
 		}
 	}
@@ -92,8 +89,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalWrite(AOwner);
-				return result;
+				return new TSignalWrite(AOwner);
 			}
 			
 			/// <summary>
@@ -101,8 +97,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307()
 			{
-				object result = new TSignalWrite();
-				return result;
+				return new TSignalWrite();
 			}
 			
 			/// <summary>
@@ -110,8 +105,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(IContainer Container)
 			{
-				object result = new TSignalWrite(Container);
-				return result;
+				return new TSignalWrite(Container);
 			}
 		}
 	}

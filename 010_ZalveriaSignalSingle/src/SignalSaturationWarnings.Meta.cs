@@ -39,24 +39,21 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalSaturationWarning(AOwner);
-				return result;
+				return new TSignalSaturationWarning(AOwner);
 			}
 
 			/// <summary>
 			/// Unowned warning component.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalSaturationWarning();
-				return result;
+				return new TSignalSaturationWarning();
 			}
 			
 			/// <summary>
 			/// Warning component created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalSaturationWarning(Container);
-				return result;
+				return new TSignalSaturationWarning(Container);
 			}
 		}
 	}
@@ -95,16 +92,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalSaturationWarningList();
-				return result;
+				return new TSignalSaturationWarningList();
 			}
 			
 			/// <summary>
 			/// List created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalSaturationWarningList(Container);
-				return result;
+				return new TSignalSaturationWarningList(Container);
 			}
 
 			/// <summary>
@@ -112,8 +107,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalSaturationWarningList(AOwner);
-				return result;
+				return new TSignalSaturationWarningList(AOwner);
 			}
 		}
 	}

@@ -39,16 +39,14 @@ namespace Zalveria.Signal.Single
 			/// plain TStatsBuffer.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TStatsBuffer();
-				return result;
+				return new TStatsBuffer();
 			}
 			
 			/// <summary>
 			/// Container factory for TStatsBuffer.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TStatsBuffer(Container);
-				return result;
+				return new TStatsBuffer(Container);
 			}
 
 			/// <summary>
@@ -56,8 +54,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TStatsBuffer(AOwner);
-				return result;
+				return new TStatsBuffer(AOwner);
 			}
 		}
 	}
@@ -91,16 +88,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned TSignalStatsBuffer.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(){
-				object result = new TSignalStatsBuffer();
-				return result;
+				return new TSignalStatsBuffer();
 			}
 			
 			/// <summary>
 			/// TSignalStatsBuffer created through a container.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalStatsBuffer(Container);
-				return result;
+				return new TSignalStatsBuffer(Container);
 			}
 
 			/// <summary>
@@ -109,8 +104,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalStatsBuffer(AOwner);
-				return result;
+				return new TSignalStatsBuffer(AOwner);
 			}
 		}
 	}
@@ -144,16 +138,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned TSpectrumStatsBuffer.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(){
-				object result = new TSpectrumStatsBuffer();
-				return result;
+				return new TSpectrumStatsBuffer();
 			}
 			
 			/// <summary>
 			/// TSpectrumStatsBuffer created through a container.
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSpectrumStatsBuffer(Container);
-				return result;
+				return new TSpectrumStatsBuffer(Container);
 			}
 
 			/// <summary>
@@ -161,8 +153,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSpectrumStatsBuffer(AOwner);
-				return result;
+				return new TSpectrumStatsBuffer(AOwner);
 			}
 		}
 	}

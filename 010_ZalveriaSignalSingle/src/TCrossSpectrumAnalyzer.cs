@@ -42,24 +42,21 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TCrossSpectrumAnalyzer(AOwner);
-				return result;
+				return new TCrossSpectrumAnalyzer(AOwner);
 			}
 
 			/// <summary>
 			/// Unowned construction.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TCrossSpectrumAnalyzer();
-				return result;
+				return new TCrossSpectrumAnalyzer();
 			}
 			
 			/// <summary>
 			/// Construction through an IContainer.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TCrossSpectrumAnalyzer(Container);
-				return result;
+				return new TCrossSpectrumAnalyzer(Container);
 			}
 		}
 	}

@@ -45,16 +45,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned analyzer list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalAnalyzerList();
-				return result;
+				return new TSignalAnalyzerList();
 			}
 			
 			/// <summary>
 			/// Analyzer list created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalAnalyzerList(Container);
-				return result;
+				return new TSignalAnalyzerList(Container);
 			}
 
 			/// <summary>
@@ -62,8 +60,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalAnalyzerList(AOwner);
-				return result;
+				return new TSignalAnalyzerList(AOwner);
 			}
 		}
 	}

@@ -39,8 +39,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalBrowseBuffer(AOwner);
-				return result;
+				return new TSignalBrowseBuffer(AOwner);
 			}
 			
 			/// <summary>
@@ -48,8 +47,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				object result = new TSignalBrowseBuffer();
-				return result;
+				return new TSignalBrowseBuffer();
 			}
 			
 			/// <summary>
@@ -57,8 +55,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container)
 			{
-				object result = new TSignalBrowseBuffer(Container);
-				return result;
+				return new TSignalBrowseBuffer(Container);
 			}
 		}
 	}

@@ -43,16 +43,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalBrowseBufferList();
-				return result;
+				return new TSignalBrowseBufferList();
 			}
 			
 			/// <summary>
 			/// List created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalBrowseBufferList(Container);
-				return result;
+				return new TSignalBrowseBufferList(Container);
 			}
 
 			/// <summary>
@@ -61,8 +59,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalBrowseBufferList(AOwner);
-				return result;
+				return new TSignalBrowseBufferList(AOwner);
 			}
 		}
 	}

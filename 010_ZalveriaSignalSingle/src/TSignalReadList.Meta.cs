@@ -43,16 +43,14 @@ namespace Zalveria.Signal.Single
 			/// New list with no owner.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalReadList();
-				return result;
+				return new TSignalReadList();
 			}
 			
 			/// <summary>
 			/// New list created through the container constructor.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalReadList(Container);
-				return result;
+				return new TSignalReadList(Container);
 			}
 
 			/// <summary>
@@ -60,8 +58,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalReadList(AOwner);
-				return result;
+				return new TSignalReadList(AOwner);
 			}
 		}
 	}

@@ -43,16 +43,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSignalStatsBufferList();
-				return result;
+				return new TSignalStatsBufferList();
 			}
 			
 			/// <summary>
 			/// List created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSignalStatsBufferList(Container);
-				return result;
+				return new TSignalStatsBufferList(Container);
 			}
 
 			/// <summary>
@@ -60,8 +58,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalStatsBufferList(AOwner);
-				return result;
+				return new TSignalStatsBufferList(AOwner);
 			}
 		}
 	}

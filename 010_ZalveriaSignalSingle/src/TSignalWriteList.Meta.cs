@@ -37,8 +37,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				object result = new TSignalWriteList();
-				return result;
+				return new TSignalWriteList();
 			}
 			
 			/// <summary>
@@ -46,8 +45,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container)
 			{
-				object result = new TSignalWriteList(Container);
-				return result;
+				return new TSignalWriteList(Container);
 			}
 
 			/// <summary>
@@ -55,8 +53,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSignalWriteList(AOwner);
-				return result;
+				return new TSignalWriteList(AOwner);
 			}
 		}
 	}

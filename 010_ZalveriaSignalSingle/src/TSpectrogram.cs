@@ -40,8 +40,7 @@ namespace Zalveria.Signal.Single
 			/// Parameterless factory. Each call returns a new, unowned TSpectrogram.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSpectrogram();
-				return result;
+				return new TSpectrogram();
 			}
 			
 			/// <summary>
@@ -49,8 +48,7 @@ namespace Zalveria.Signal.Single
 			/// constructor.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSpectrogram(Container);
-				return result;
+				return new TSpectrogram(Container);
 			}
 
 			/// <summary>
@@ -59,8 +57,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSpectrogram(AOwner);
-				return result;
+				return new TSpectrogram(AOwner);
 			}
 		}
 	}

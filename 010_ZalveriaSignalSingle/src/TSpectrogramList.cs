@@ -44,16 +44,14 @@ namespace Zalveria.Signal.Single
 			/// Returns a fresh list with no owner or container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSpectrogramList();
-				return result;
+				return new TSpectrogramList();
 			}
 			
 			/// <summary>
 			/// Container-aware factory. The list is created through its IContainer constructor.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSpectrogramList(Container);
-				return result;
+				return new TSpectrogramList(Container);
 			}
 
 			/// <summary>
@@ -61,8 +59,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSpectrogramList(AOwner);
-				return result;
+				return new TSpectrogramList(AOwner);
 			}
 		}
 	}

@@ -44,16 +44,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned spectrum analyzer list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSpectrumAnalyzerList();
-				return result;
+				return new TSpectrumAnalyzerList();
 			}
 			
 			/// <summary>
 			/// Spectrum analyzer list created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSpectrumAnalyzerList(Container);
-				return result;
+				return new TSpectrumAnalyzerList(Container);
 			}
 
 			/// <summary>
@@ -61,8 +59,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSpectrumAnalyzerList(AOwner);
-				return result;
+				return new TSpectrumAnalyzerList(AOwner);
 			}
 		}
 	}

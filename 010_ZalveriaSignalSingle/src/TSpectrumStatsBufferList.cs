@@ -42,16 +42,14 @@ namespace Zalveria.Signal.Single
 			/// Unowned list.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TSpectrumStatsBufferList();
-				return result;
+				return new TSpectrumStatsBufferList();
 			}
 			
 			/// <summary>
 			/// List created through a container.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(IContainer Container){
-				object result = new TSpectrumStatsBufferList(Container);
-				return result;
+				return new TSpectrumStatsBufferList(Container);
 			}
 
 			/// <summary>
@@ -59,8 +57,7 @@ namespace Zalveria.Signal.Single
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Component AOwner)
 			{
-				object result = new TSpectrumStatsBufferList(AOwner);
-				return result;
+				return new TSpectrumStatsBufferList(AOwner);
 			}
 		}
 	}

@@ -33,8 +33,7 @@ namespace Zalveria.Signal.Single
 			/// component.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TTraceItem();
-				return result;
+				return new TTraceItem();
 			}
 		}
 	}
@@ -65,8 +64,7 @@ namespace Zalveria.Signal.Single
 			/// Parameterless factory, the sole creation path for TTraceList.
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307(){
-				object result = new TTraceList();
-				return result;
+				return new TTraceList();
 			}
 		}
 	}

@@ -46,8 +46,7 @@ namespace Zalveria.Signal.Single {
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
                 // This overload overrides the inherited Component factory, so a call through the
                 // base metaclass still yields a TSignalBrowse.
-                object result = new TSignalBrowse(AOwner);
-                return result;
+                return new TSignalBrowse(AOwner);
             }
             
             /// <summary>
@@ -56,8 +55,7 @@ namespace Zalveria.Signal.Single {
             /// <returns>Возвращает новый экземпляр</returns>
             public virtual object __n44d8890f883820620ec58307() {
                 // The parameterless overload builds a component with no owner or container.
-                object result = new TSignalBrowse();
-                return result;
+                return new TSignalBrowse();
             }
             
             /// <summary>
@@ -68,8 +66,7 @@ namespace Zalveria.Signal.Single {
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
                 // The container overload passes Container to the constructor, which sets up the
                 // new component with that container.
-                object result = new TSignalBrowse(Container);
-                return result;
+                return new TSignalBrowse(Container);
             }
         }
     }
@@ -117,8 +114,7 @@ namespace Zalveria.Signal.Single {
             /// <returns>Возвращает новый экземпляр</returns>
             public virtual object __n44d8890f883820620ec58307() {
                 // Returns a new list component with no owner or container.
-                object result = new TSignalBrowseList();
-                return result;
+                return new TSignalBrowseList();
             }
             
             /// <summary>
@@ -127,8 +123,7 @@ namespace Zalveria.Signal.Single {
             /// <param name="Container">System.ComponentModel.IContainer тип</param>
             /// <returns>Возвращает новый экземпляр</returns>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
-                object result = new TSignalBrowseList(Container);
-                return result;
+                return new TSignalBrowseList(Container);
             }
             
             /// <summary>
@@ -139,8 +134,7 @@ namespace Zalveria.Signal.Single {
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
                 // Overriding the Component overload lets factory calls made through the base
                 // metaclass return a TSignalBrowseList.
-                object result = new TSignalBrowseList(AOwner);
-                return result;
+                return new TSignalBrowseList(AOwner);
             }
         }
     }

@@ -940,8 +940,7 @@ public partial class MetaTMarkRecord : Borland.Delphi.__na21253d601aa31a4612b438
             /// This is the parameterless factory, so each call returns a new TMarkRecord.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TMarkRecord();
-                return Result;
+                return new TMarkRecord();
             }
         }
     }
@@ -967,8 +966,7 @@ public partial class MetaTMarkList : Zalveria.Math.Single.TList.__n0e4d4525bb961
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TMarkList();
-                return Result;
+                return new TMarkList();
             }
         }
     }
@@ -996,13 +994,11 @@ public partial class MetaTMtxConnectItem : Zalveria.Math.Single.TMtxCollectionIt
             /// parameterless overload below builds an item with no collection.
             /// </summary>
             public override object __n44d8890f883820620ec58307(object Collection) {
-                object Result = new TMtxConnectItem(Collection);
-                return Result;
+                return new TMtxConnectItem(Collection);
             }
             
             public override object __n44d8890f883820620ec58307() {
-                object Result = new TMtxConnectItem();
-                return Result;
+                return new TMtxConnectItem();
             }
         }
     }
@@ -1034,13 +1030,11 @@ public partial class MetaTSignalConnectItem : TMtxConnectItem.MetaTMtxConnectIte
             /// base meta gets the derived type.
             /// </summary>
             public override object __n44d8890f883820620ec58307(object Collection) {
-                object Result = new TSignalConnectItem(Collection);
-                return Result;
+                return new TSignalConnectItem(Collection);
             }
             
             public override object __n44d8890f883820620ec58307() {
-                object Result = new TSignalConnectItem();
-                return Result;
+                return new TSignalConnectItem();
             }
         }
     }
@@ -1067,13 +1061,11 @@ public partial class MetaTAnalysis : Zalveria.Math.Single.TMtxComponent.__n3af82
             /// one without an owner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TAnalysis(AOwner);
-                return Result;
+                return new TAnalysis(AOwner);
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TAnalysis();
-                return Result;
+                return new TAnalysis();
             }
         }
     }
@@ -1100,8 +1092,7 @@ public partial class MetaTAnalysisConnectorsCollection : TConnectorsCollection.M
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TAnalysisConnectorsCollection();
-                return Result;
+                return new TAnalysisConnectorsCollection();
             }
         }
     }
@@ -1124,8 +1115,7 @@ public partial class MetaTConnectorsCollection : Zalveria.Math.Single.TMtxCollec
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TConnectorsCollection();
-                return Result;
+                return new TConnectorsCollection();
             }
         }
     }
@@ -1152,8 +1142,7 @@ public partial class MetaTSignalCollection : TAnalysisConnectorsCollection.MetaT
             /// overload is declared here.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSignalCollection(AOwner);
-                return Result;
+                return new TSignalCollection(AOwner);
             }
         }
     }
@@ -1176,13 +1165,11 @@ public partial class MetaTSignalItem : TSignalConnectItem.MetaTSignalConnectItem
             }
             
             public override object __n44d8890f883820620ec58307(object Collection) {
-                object Result = new TSignalItem(Collection);
-                return Result;
+                return new TSignalItem(Collection);
             }
             
             public override object __n44d8890f883820620ec58307() {
-                object Result = new TSignalItem();
-                return Result;
+                return new TSignalItem();
             }
         }
     }
@@ -1205,8 +1192,7 @@ public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TSignal();
-                return Result;
+                return new TSignal();
             }
             
             /// <summary>
@@ -1214,8 +1200,7 @@ public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
             /// the two must not be confused when a factory is chosen by parameter type.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
-                object Result = new TSignal(Container);
-                return Result;
+                return new TSignal(Container);
             }
             
             /// <summary>
@@ -1223,8 +1208,7 @@ public partial class MetaTSignal : TAnalysis.MetaTAnalysis {
             /// an owner yields a TSignal.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSignal(AOwner);
-                return Result;
+                return new TSignal(AOwner);
             }
         }
     }
@@ -1247,13 +1231,11 @@ public partial class MetaTSpectrumItem : TSignalConnectItem.MetaTSignalConnectIt
             }
             
             public override object __n44d8890f883820620ec58307(object Collection) {
-                object Result = new TSpectrumItem(Collection);
-                return Result;
+                return new TSpectrumItem(Collection);
             }
             
             public override object __n44d8890f883820620ec58307() {
-                object Result = new TSpectrumItem();
-                return Result;
+                return new TSpectrumItem();
             }
         }
     }
@@ -1276,8 +1258,7 @@ public partial class MetaTSpectrum : TAnalysis.MetaTAnalysis {
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TSpectrum();
-                return Result;
+                return new TSpectrum();
             }
             
             /// <summary>
@@ -1285,8 +1266,7 @@ public partial class MetaTSpectrum : TAnalysis.MetaTAnalysis {
             /// container.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
-                object Result = new TSpectrum(Container);
-                return Result;
+                return new TSpectrum(Container);
             }
             
             /// <summary>
@@ -1294,8 +1274,7 @@ public partial class MetaTSpectrum : TAnalysis.MetaTAnalysis {
             /// an owner yields a TSpectrum.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSpectrum(AOwner);
-                return Result;
+                return new TSpectrum(AOwner);
             }
         }
     }
@@ -1322,8 +1301,7 @@ public partial class MetaTSpectrumCollection : TAnalysisConnectorsCollection.Met
             /// Like TSignalCollection, this meta declares only the factory that takes an owner.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSpectrumCollection(AOwner);
-                return Result;
+                return new TSpectrumCollection(AOwner);
             }
         }
     }
@@ -1346,13 +1324,11 @@ public partial class MetaTAnalysisList : Zalveria.Math.Single.TMtxComponent.__n3
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TAnalysisList();
-                return Result;
+                return new TAnalysisList();
             }
             
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TAnalysisList(AOwner);
-                return Result;
+                return new TAnalysisList(AOwner);
             }
         }
     }
@@ -1375,18 +1351,15 @@ public partial class MetaTSignalList : TAnalysisList.MetaTAnalysisList {
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TSignalList();
-                return Result;
+                return new TSignalList();
             }
             
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
-                object Result = new TSignalList(Container);
-                return Result;
+                return new TSignalList(Container);
             }
             
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSignalList(AOwner);
-                return Result;
+                return new TSignalList(AOwner);
             }
         }
     }
@@ -1409,18 +1382,15 @@ public partial class MetaTSpectrumList : TAnalysisList.MetaTAnalysisList {
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TSpectrumList();
-                return Result;
+                return new TSpectrumList();
             }
             
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.IContainer Container) {
-                object Result = new TSpectrumList(Container);
-                return Result;
+                return new TSpectrumList(Container);
             }
             
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TSpectrumList(AOwner);
-                return Result;
+                return new TSpectrumList(AOwner);
             }
         }
     }
@@ -1443,8 +1413,7 @@ public partial class MetaTStreamedList : Zalveria.Math.Single.TList.__n0e4d4525b
             }
             
             public virtual object __n44d8890f883820620ec58307() {
-                object Result = new TStreamedList();
-                return Result;
+                return new TStreamedList();
             }
         }
     }
@@ -1466,8 +1435,7 @@ public partial class MetaTStreamTemplates : Borland.Delphi.__na21253d601aa31a461
             }
             
             public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-                object Result = new TStreamTemplates(AOwner);
-                return Result;
+                return new TStreamTemplates(AOwner);
             }
         }
     }
