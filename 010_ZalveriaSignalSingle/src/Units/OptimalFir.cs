@@ -492,7 +492,7 @@ namespace Zalveria.Signal.Single.Units
             ext[nfcns] = ngrid;
             nm1 = nfcns - 1;
             np1 = nfcns + 1;
-            g.fh.ky(alpha, 0, ref dev, d, 0, dtemp, 0, grid, 0, des, 0, wt, 0, ptemp, 0, ext, 0, ref nfcns, ref ngrid, p_, 0, pink_, 0, x, 0, ref p, ref jchnge);
+            Native.NativeProxies.Remez(alpha, 0, ref dev, d, 0, dtemp, 0, grid, 0, des, 0, wt, 0, ptemp, 0, ext, 0, ref nfcns, ref ngrid, p_, 0, pink_, 0, x, 0, ref p, ref jchnge);
             err = (float)p;
             i = 0;
             j = ((h != null ? h.Length : 0) - 1);

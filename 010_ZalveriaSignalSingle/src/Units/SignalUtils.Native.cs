@@ -18,7 +18,7 @@ namespace Zalveria.Signal.Single.Units
 
 		public static IppStatus ippsFirInitAlloc(ref IntPtr State, TCplx[] Taps, int TapsIndex, int TapsLen)
 		{
-			return NativeMethods.FIRInitAlloc_32fc(ref State, g.fhdll.Pack(Taps, TapsIndex, TapsLen), 0, TapsLen, null, 0);
+			return NativeMethods.FIRInitAlloc_32fc(ref State, Native.IppProxies.Pack(Taps, TapsIndex, TapsLen), 0, TapsLen, null, 0);
 		}
 
 		/// <summary>Multirate FIR state: the input is up-sampled by UpFactor, filtered and down-sampled by DownFactor.</summary>
@@ -29,7 +29,7 @@ namespace Zalveria.Signal.Single.Units
 
 		public static IppStatus ippsFirMRInitAlloc(ref IntPtr State, TCplx[] Taps, int TapsIndex, int TapsLen, int UpFactor, int UpPhase, int DownFactor, int DownPhase)
 		{
-			return NativeMethods.FIRMRInitAlloc_32fc(ref State, g.fhdll.Pack(Taps, TapsIndex, TapsLen), 0, TapsLen, UpFactor, UpPhase, DownFactor, DownPhase, null, 0);
+			return NativeMethods.FIRMRInitAlloc_32fc(ref State, Native.IppProxies.Pack(Taps, TapsIndex, TapsLen), 0, TapsLen, UpFactor, UpPhase, DownFactor, DownPhase, null, 0);
 		}
 
 		public static void ippsFirFree(IntPtr State)
@@ -64,9 +64,9 @@ namespace Zalveria.Signal.Single.Units
 		/// are passed on from the indexes to their ends.</summary>
 		public static void ippsFirManyC(TCplx[] Src, int SrcIndex, TCplx[] Dst, int DstIndex, int NumIters, IntPtr State)
 		{
-			float[] d = g.fhdll.Pack(Dst, DstIndex, -1);
-			NativeMethods.FIR_32fc(g.fhdll.Pack(Src, SrcIndex, -1), 0, d, 0, NumIters, State);
-			g.fhdll.Unpack(d, Dst, DstIndex, -1);
+			float[] d = Native.IppProxies.Pack(Dst, DstIndex, -1);
+			NativeMethods.FIR_32fc(Native.IppProxies.Pack(Src, SrcIndex, -1), 0, d, 0, NumIters, State);
+			Native.IppProxies.Unpack(d, Dst, DstIndex, -1);
 		}
 
 		/// <summary>Direct-form IIR state of the given order from Order+1 numerator and Order+1
@@ -78,7 +78,7 @@ namespace Zalveria.Signal.Single.Units
 
 		public static IppStatus ippsIIRInitAllocc(ref IntPtr State, TCplx[] Taps, int TapsIndex, int Order)
 		{
-			return NativeMethods.IIRInitAlloc_32fc(ref State, g.fhdll.Pack(Taps, TapsIndex, 2 * (Order + 1)), 0, Order, null, 0);
+			return NativeMethods.IIRInitAlloc_32fc(ref State, Native.IppProxies.Pack(Taps, TapsIndex, 2 * (Order + 1)), 0, Order, null, 0);
 		}
 
 		public static void ippsIIRFree(IntPtr State)

@@ -1,6 +1,5 @@
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
-using g;
 using System;
 using System.Runtime.InteropServices;
 
@@ -179,8 +178,8 @@ namespace Zalveria.Signal.Single.Units
 
                 if (Src.Length != 0)
                 {
-                    fh.ld(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(Src.Length), Src.Length - 1);
-                    fh.la(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length + 1);
+                    Native.NativeProxies.ConjFlip(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(Src.Length), Src.Length - 1);
+                    Native.NativeProxies.Copy(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length + 1);
                 }
             }
         }
@@ -200,7 +199,7 @@ namespace Zalveria.Signal.Single.Units
                 {
                     Math387.ERaise("Odd(X.Length) = True!");
                 }
-                if (X.Length >= 2) { fh.kz(X.CData, X.CDataIndex(0), X.Length / 2); }
+                if (X.Length >= 2) { Native.NativeProxies.Conj(X.CData, X.CDataIndex(0), X.Length / 2); }
             }
         }
         /// <summary>

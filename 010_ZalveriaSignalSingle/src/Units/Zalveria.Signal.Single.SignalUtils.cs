@@ -31,21 +31,21 @@ namespace Zalveria.Signal.Single.Units
 					TmpSos.RealPart(Sos);
 					// Each biquad section takes six coefficients, so the section count is Length /
 					// 6; a length that is not a multiple of six drops the remainder.
-					status = g.fhdll.__Indirect_ippsIIRInit_BiQuad_32f(ref IirState.NSPIirState, TmpSos.SData, TmpSos.SDataIndex(0), TmpSos.Length / 6, null, 0);
+					status = Native.IppProxies.__Indirect_ippsIIRInit_BiQuad_32f(ref IirState.NSPIirState, TmpSos.SData, TmpSos.SDataIndex(0), TmpSos.Length / 6, null, 0);
 					if (status != IppStatus.ippStsNoErr) {
 						Math387.ERaise("ippsIirInitAlloc_Biquadd failed to initialize the filter. Please check the data structure!");
 					}
 				} else {
 					IirState.ComplexImpulse = true;
 					TmpSos.RealPart(Sos);
-					status = g.fhdll.__Indirect_ippsIIRInit_BiQuad_32f(ref IirState.NSPIirState, TmpSos.SData, TmpSos.SDataIndex(0), TmpSos.Length / 6, null, 0);
+					status = Native.IppProxies.__Indirect_ippsIIRInit_BiQuad_32f(ref IirState.NSPIirState, TmpSos.SData, TmpSos.SDataIndex(0), TmpSos.Length / 6, null, 0);
 					if (status != IppStatus.ippStsNoErr) {
 						Math387.ERaise("ippsIirInitAlloc_Biquadd failed to initialize the filter. Please check the data structure!");
 					}
 					// The complex state is built from a complex copy of the same sections, so one
 					// IirState can filter both real and complex input.
 					TmpSos.ExtendToComplex(Sos, true);
-					status = g.fhdll.__Indirect_ippsIIRInit_BiQuad_32fc(ref IirState.NSPIirStatec, TmpSos.CData, TmpSos.CDataIndex(0), TmpSos.Length / 6, null, 0);
+					status = Native.IppProxies.__Indirect_ippsIIRInit_BiQuad_32fc(ref IirState.NSPIirStatec, TmpSos.CData, TmpSos.CDataIndex(0), TmpSos.Length / 6, null, 0);
 					if (status != IppStatus.ippStsNoErr) {
 						Math387.ERaise("ippsIirInitAlloc_Biquaddc failed to initialize the filter. Please check the data structure!");
 					}
@@ -134,9 +134,9 @@ namespace Zalveria.Signal.Single.Units
 				Math387.ERaise("Src.Complex and not IirState.ComplexImpulse");
 			}
 			if (!Src.Complex) {
-				g.fhdll.__Indirect_ippsIIR_32f(Src.SData, Src.SDataIndex(0), Dst.SData, Dst.SDataIndex(0), Src.Length, IirState.NSPIirState);
+				Native.IppProxies.__Indirect_ippsIIR_32f(Src.SData, Src.SDataIndex(0), Dst.SData, Dst.SDataIndex(0), Src.Length, IirState.NSPIirState);
 			} else {
-				g.fhdll.__Indirect_ippsIIR_32fc(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length, IirState.NSPIirStatec);
+				Native.IppProxies.__Indirect_ippsIIR_32fc(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length, IirState.NSPIirStatec);
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace Zalveria.Signal.Single.Units
 		{
 			Dst = 0;
 			if (!IirState.ComplexImpulse) {
-				g.fhdll.__Indirect_ippsIIROne_32f(Src, ref Dst, IirState.NSPIirState);
+				Native.IppProxies.__Indirect_ippsIIROne_32f(Src, ref Dst, IirState.NSPIirState);
 			} else {
 				Math387.ERaise("TFirState may not have complex impulse response!");
 			}
@@ -154,7 +154,7 @@ namespace Zalveria.Signal.Single.Units
 		{
 			Dst = new TCplx();
 			if (IirState.ComplexImpulse) {
-				g.fhdll.__Indirect_ippsIIROne_32fc(ref Src, ref Dst, IirState.NSPIirStatec);
+				Native.IppProxies.__Indirect_ippsIIROne_32fc(ref Src, ref Dst, IirState.NSPIirStatec);
 			} else {
 				Math387.ERaise("TFirState must have complex impulse response!");
 			}
@@ -367,9 +367,9 @@ namespace Zalveria.Signal.Single.Units
 			if (!Dst.Complex) {
 				// Phase is passed by reference and advanced, so consecutive calls continue the
 				// same waveform without a jump.
-				g.fhdll.__Indirect_ippsTone_32f(Dst.SData, Dst.SDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ref ToneState.Phase, IppHintAlgorithm.IppAlgHintNone);
+				Native.IppProxies.__Indirect_ippsTone_32f(Dst.SData, Dst.SDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ref ToneState.Phase, IppHintAlgorithm.IppAlgHintNone);
 			} else {
-				g.fhdll.__Indirect_ippsTone_32fc(Dst.CData, Dst.CDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ref ToneState.Phase, IppHintAlgorithm.IppAlgHintNone);
+				Native.IppProxies.__Indirect_ippsTone_32fc(Dst.CData, Dst.CDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ref ToneState.Phase, IppHintAlgorithm.IppAlgHintNone);
 				if (ToneState.Negative) Dst.Conj();
 			}
 		}
@@ -400,9 +400,9 @@ namespace Zalveria.Signal.Single.Units
 			}
 
 			if (!Dst.Complex) {
-				g.fhdll.__Indirect_ippsTriangle_32f(Dst.SData, Dst.SDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ToneState.Asym, ref ToneState.Phase);
+				Native.IppProxies.__Indirect_ippsTriangle_32f(Dst.SData, Dst.SDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ToneState.Asym, ref ToneState.Phase);
 			} else {
-				g.fhdll.__Indirect_ippsTriangle_32fc(Dst.CData, Dst.CDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ToneState.Asym, ref ToneState.Phase);
+				Native.IppProxies.__Indirect_ippsTriangle_32fc(Dst.CData, Dst.CDataIndex(0), Dst.Length, ToneState.Mag, ToneState.Freq, ToneState.Asym, ref ToneState.Phase);
 			}
 		}
 
@@ -448,9 +448,9 @@ namespace Zalveria.Signal.Single.Units
 			// Empty input returns zero.
 			if (Src.Length != 0) {
 				if (!Src.Complex) {
-					g.fhdll.__Indirect_ippsGoertz_32f(Src.SData, Src.SDataIndex(0), Src.Length, ref Result, Freq);
+					Native.IppProxies.__Indirect_ippsGoertz_32f(Src.SData, Src.SDataIndex(0), Src.Length, ref Result, Freq);
 				} else {
-					g.fhdll.__Indirect_ippsGoertz_32fc(Src.CData, Src.CDataIndex(0), Src.Length, ref Result, Freq);
+					Native.IppProxies.__Indirect_ippsGoertz_32fc(Src.CData, Src.CDataIndex(0), Src.Length, ref Result, Freq);
 				}
 
 				Result = Bonzanigo(Result, Freq, Src.Length);
@@ -492,9 +492,9 @@ namespace Zalveria.Signal.Single.Units
 				ImLambda.Param0 = Freq0;
 				ImLambda.Param1 = Freq1;
 				if (!Src.Complex) {
-					g.fhdll.__Indirect_ippsGoertzTwo_32f(Src.SData, Src.SDataIndex(0), Src.Length, ref ReLambda, ref ImLambda);
+					Native.IppProxies.__Indirect_ippsGoertzTwo_32f(Src.SData, Src.SDataIndex(0), Src.Length, ref ReLambda, ref ImLambda);
 				} else {
-					g.fhdll.__Indirect_ippsGoertzTwo_32fc(Src.CData, Src.CDataIndex(0), Src.Length, ref ReLambda, ref ImLambda);
+					Native.IppProxies.__Indirect_ippsGoertzTwo_32fc(Src.CData, Src.CDataIndex(0), Src.Length, ref ReLambda, ref ImLambda);
 				}
 				Result0 = Bonzanigo(ReLambda.Param0, Freq0, Src.Length);
 				Result1 = Bonzanigo(ReLambda.Param1, Freq1, Src.Length);
@@ -607,7 +607,7 @@ namespace Zalveria.Signal.Single.Units
 				// A half spectrum of N+1 bins (DC to Nyquist) is grown in place to 2N bins; the
 				// upper half is filled with conjugates of the lower part.
 				Src.Resize((SrcLength - 1) * 2, false);
-				g.fhdll.__Indirect_ippsConjCcs_32fc(Src.CData, Src.CDataIndex(0), Src.CData, Src.CDataIndex(SrcLength + 1), SrcLength - 1);
+				Native.IppProxies.__Indirect_ippsConjCcs_32fc(Src.CData, Src.CDataIndex(0), Src.CData, Src.CDataIndex(SrcLength + 1), SrcLength - 1);
 			}
 			return Result;
 		}
@@ -632,9 +632,9 @@ namespace Zalveria.Signal.Single.Units
 			// Windows shorter than three samples leave the data unchanged.
 			if (Len >= 3) {
 				if (!Src.Complex) {
-					g.fhdll.__Indirect_ippsWinBartlett_32f_I(Src.SData, Src.SDataIndex(Index), Len);
+					Native.IppProxies.__Indirect_ippsWinBartlett_32f_I(Src.SData, Src.SDataIndex(Index), Len);
 				} else {
-					g.fhdll.__Indirect_ippsWinBartlett_32fc_I(Src.CData, Src.CDataIndex(Index), Len);
+					Native.IppProxies.__Indirect_ippsWinBartlett_32fc_I(Src.CData, Src.CDataIndex(Index), Len);
 				}
 			}
 			return Result;
@@ -662,9 +662,9 @@ namespace Zalveria.Signal.Single.Units
 				switch (WindowMode) {
 					case TSignalWindowMode.wmSymmetric:
 						if (!Src.Complex) {
-							g.fhdll.__Indirect_ippsWinBlackman_32f_I(Src.SData, Src.SDataIndex(Index), Len, alfa);
+							Native.IppProxies.__Indirect_ippsWinBlackman_32f_I(Src.SData, Src.SDataIndex(Index), Len, alfa);
 						} else {
-							g.fhdll.__Indirect_ippsWinBlackman_32fc_I(Src.CData, Src.CDataIndex(Index), Len, alfa);
+							Native.IppProxies.__Indirect_ippsWinBlackman_32fc_I(Src.CData, Src.CDataIndex(Index), Len, alfa);
 						}
 						break;
 
@@ -677,9 +677,9 @@ namespace Zalveria.Signal.Single.Units
 							Temp.Size(Len + 1, Src.Complex);
 							Temp.SetVal(1);
 							if (!Src.Complex) {
-								g.fhdll.__Indirect_ippsWinBlackman_32f_I(Temp.SData, Temp.SDataIndex(0), Temp.Length, alfa);
+								Native.IppProxies.__Indirect_ippsWinBlackman_32f_I(Temp.SData, Temp.SDataIndex(0), Temp.Length, alfa);
 							} else {
-								g.fhdll.__Indirect_ippsWinBlackman_32fc_I(Temp.CData, Temp.CDataIndex(0), Temp.Length, alfa);
+								Native.IppProxies.__Indirect_ippsWinBlackman_32fc_I(Temp.CData, Temp.CDataIndex(0), Temp.Length, alfa);
 							}
 							Src.Mul(Temp, 0, Index, Len);
 						} finally {

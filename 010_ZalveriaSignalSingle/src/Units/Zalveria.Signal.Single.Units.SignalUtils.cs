@@ -97,9 +97,9 @@ namespace Zalveria.Signal.Single.Units
 			if (Len >= 4)
 			{
 				if (!Src.Complex)
-					g.fh.lc(Src.SData, Src.SDataIndex(Index), Len);
+					Native.NativeProxies.WinBlackmanOpt(Src.SData, Src.SDataIndex(Index), Len);
 				else
-					g.fh.lb(Src.CData, Src.CDataIndex(Index), Len);
+					Native.NativeProxies.WinBlackmanOpt(Src.CData, Src.CDataIndex(Index), Len);
 			}
 			return result;
 		}
@@ -236,9 +236,9 @@ namespace Zalveria.Signal.Single.Units
 				{
 					case TSignalWindowMode.wmSymmetric:
 						if (!Src.Complex)
-							g.fh.mp(Src.SData, Src.SDataIndex(Index), Len);
+							Native.NativeProxies.WinHamming(Src.SData, Src.SDataIndex(Index), Len);
 						else
-							g.fh.mo(Src.CData, Src.CDataIndex(Index), Len);
+							Native.NativeProxies.WinHamming(Src.CData, Src.CDataIndex(Index), Len);
 						break;
 					case TSignalWindowMode.wmPeriodic:
 						Zalveria.Math.Single.TVec wvec;
@@ -250,9 +250,9 @@ namespace Zalveria.Signal.Single.Units
 							wvec.Size(Len + 1, Src.Complex);
 							wvec.SetVal(1f);
 							if (!Src.Complex)
-								g.fh.mp(wvec.SData, wvec.SDataIndex(0), wvec.Length);
+								Native.NativeProxies.WinHamming(wvec.SData, wvec.SDataIndex(0), wvec.Length);
 							else
-								g.fh.mo(wvec.CData, wvec.CDataIndex(0), wvec.Length);
+								Native.NativeProxies.WinHamming(wvec.CData, wvec.CDataIndex(0), wvec.Length);
 							Src.Mul(wvec, 0, Index, Len);
 						}
 						finally
@@ -279,9 +279,9 @@ namespace Zalveria.Signal.Single.Units
 				{
 					case TSignalWindowMode.wmSymmetric:
 						if (!Src.Complex)
-							g.fh.mr(Src.SData, Src.SDataIndex(Index), Len);
+							Native.NativeProxies.WinHann(Src.SData, Src.SDataIndex(Index), Len);
 						else
-							g.fh.mq(Src.CData, Src.CDataIndex(Index), Len);
+							Native.NativeProxies.WinHann(Src.CData, Src.CDataIndex(Index), Len);
 						break;
 					case TSignalWindowMode.wmPeriodic:
 						Zalveria.Math.Single.TVec wv;
@@ -291,9 +291,9 @@ namespace Zalveria.Signal.Single.Units
 							wv.Size(Len + 1, Src.Complex);
 							wv.SetVal(1f);
 							if (!Src.Complex)
-								g.fh.mr(wv.SData, wv.SDataIndex(0), wv.Length);
+								Native.NativeProxies.WinHann(wv.SData, wv.SDataIndex(0), wv.Length);
 							else
-								g.fh.mq(wv.CData, wv.CDataIndex(0), wv.Length);
+								Native.NativeProxies.WinHann(wv.CData, wv.CDataIndex(0), wv.Length);
 							Src.Mul(wv, 0, Index, Len);
 						}
 						finally

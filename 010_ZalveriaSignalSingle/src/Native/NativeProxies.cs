@@ -1,18 +1,17 @@
 using System;
 using Zalveria.Math.Single;
-using Zalveria.Signal.Single.Native;
 
-namespace g
+namespace Zalveria.Signal.Single.Native
 {
     /// <summary>
     /// Proxies of the native routines (NativeMethods) under the names the signal units call them by.
     /// The native side takes complex data as interleaved float pairs, so TCplx arrays are copied to
     /// and from such pairs around the call.
     /// </summary>
-    internal static class fh
+    internal static class NativeProxies
     {
         /// <summary>Remez exchange of the Parks-McClellan design (MtxVec.lapack5s.dll).</summary>
-        public static void ky(double[] AD, int ADIndex, ref double DEV, double[] X, int XIndex, double[] Y, int YIndex,
+        public static void Remez(double[] AD, int ADIndex, ref double DEV, double[] X, int XIndex, double[] Y, int YIndex,
             double[] GRID, int GRIDIndex, double[] DES, int DESIndex, double[] WT, int WTIndex, double[] ALPHA, int ALPHAIndex,
             double[] IEXT, int IEXTIndex, ref int NFCNS, ref int NGRID, double[] A, int AIndex, double[] P, int PIndex,
             double[] Q, int QIndex, ref double ERR, ref int IterCount)
@@ -22,58 +21,58 @@ namespace g
         }
 
         /// <summary>Conjugates Len values in place.</summary>
-        public static IppStatus kz(TCplx[] SrcDst, int Index, int Len)
+        public static IppStatus Conj(TCplx[] SrcDst, int Index, int Len)
         {
-            return fhdll.InPlace(SrcDst, Index, Len, p => NativeMethods.Conj_32fc_I(p, 0, Len));
+            return IppProxies.InPlace(SrcDst, Index, Len, p => NativeMethods.Conj_32fc_I(p, 0, Len));
         }
 
         /// <summary>Copies Len values.</summary>
-        public static IppStatus la(TCplx[] Src, int SrcIndex, TCplx[] Dst, int DstIndex, int Len)
+        public static IppStatus Copy(TCplx[] Src, int SrcIndex, TCplx[] Dst, int DstIndex, int Len)
         {
             float[] d = new float[2 * Len];
-            IppStatus s = NativeMethods.Copy_32fc(fhdll.Pack(Src, SrcIndex, Len), 0, d, 0, Len);
-            fhdll.Unpack(d, Dst, DstIndex, Len);
+            IppStatus s = NativeMethods.Copy_32fc(IppProxies.Pack(Src, SrcIndex, Len), 0, d, 0, Len);
+            IppProxies.Unpack(d, Dst, DstIndex, Len);
             return s;
         }
 
         /// <summary>Dst[i] = conj(Src[Len-1-i]).</summary>
-        public static IppStatus ld(TCplx[] Src, int SrcIndex, TCplx[] Dst, int DstIndex, int Len)
+        public static IppStatus ConjFlip(TCplx[] Src, int SrcIndex, TCplx[] Dst, int DstIndex, int Len)
         {
             float[] d = new float[2 * Len];
-            IppStatus s = NativeMethods.ConjFlip_32fc(fhdll.Pack(Src, SrcIndex, Len), 0, d, 0, Len);
-            fhdll.Unpack(d, Dst, DstIndex, Len);
+            IppStatus s = NativeMethods.ConjFlip_32fc(IppProxies.Pack(Src, SrcIndex, Len), 0, d, 0, Len);
+            IppProxies.Unpack(d, Dst, DstIndex, Len);
             return s;
         }
 
         /// <summary>Optimal Blackman window, in place.</summary>
-        public static IppStatus lb(TCplx[] SrcDst, int Index, int Len)
+        public static IppStatus WinBlackmanOpt(TCplx[] SrcDst, int Index, int Len)
         {
-            return fhdll.InPlace(SrcDst, Index, Len, p => NativeMethods.WinBlackmanOpt_32fc_I(p, 0, Len));
+            return IppProxies.InPlace(SrcDst, Index, Len, p => NativeMethods.WinBlackmanOpt_32fc_I(p, 0, Len));
         }
 
-        public static IppStatus lc(float[] SrcDst, int Index, int Len)
+        public static IppStatus WinBlackmanOpt(float[] SrcDst, int Index, int Len)
         {
             return NativeMethods.WinBlackmanOpt_32f_I(SrcDst, Index, Len);
         }
 
         /// <summary>Hamming window, in place.</summary>
-        public static IppStatus mo(TCplx[] SrcDst, int Index, int Len)
+        public static IppStatus WinHamming(TCplx[] SrcDst, int Index, int Len)
         {
-            return fhdll.InPlace(SrcDst, Index, Len, p => NativeMethods.WinHamming_32fc_I(p, 0, Len));
+            return IppProxies.InPlace(SrcDst, Index, Len, p => NativeMethods.WinHamming_32fc_I(p, 0, Len));
         }
 
-        public static IppStatus mp(float[] SrcDst, int Index, int Len)
+        public static IppStatus WinHamming(float[] SrcDst, int Index, int Len)
         {
             return NativeMethods.WinHamming_32f_I(SrcDst, Index, Len);
         }
 
         /// <summary>Hann window, in place.</summary>
-        public static IppStatus mq(TCplx[] SrcDst, int Index, int Len)
+        public static IppStatus WinHann(TCplx[] SrcDst, int Index, int Len)
         {
-            return fhdll.InPlace(SrcDst, Index, Len, p => NativeMethods.WinHann_32fc_I(p, 0, Len));
+            return IppProxies.InPlace(SrcDst, Index, Len, p => NativeMethods.WinHann_32fc_I(p, 0, Len));
         }
 
-        public static IppStatus mr(float[] SrcDst, int Index, int Len)
+        public static IppStatus WinHann(float[] SrcDst, int Index, int Len)
         {
             return NativeMethods.WinHann_32f_I(SrcDst, Index, Len);
         }
@@ -83,7 +82,7 @@ namespace g
     /// Proxies of the native tone, triangle, IIR, Goertzel and window routines, and the conversion
     /// of a CCS half spectrum to the full one.
     /// </summary>
-    internal static class fhdll
+    internal static class IppProxies
     {
         /// <summary>Len values of Src from Index as interleaved (re, im) pairs; a negative Len takes the rest of the array.</summary>
         internal static float[] Pack(TCplx[] Src, int Index, int Len)
