@@ -15,18 +15,18 @@ namespace Zalveria.Signal.Single.Units
             // The CLR treats a type whose class constructor is already running on this thread as
             // initialised, so this call returns without rerunning it.
             RuntimeHelpers.RunClassConstructor(typeof(AdaptiveFiltering).TypeHandle);
-            // The dependency units are initialised in this order before kt runs.
+            // The dependency units are initialised in this order before InitializeUnits runs.
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Zalveria.Math.Single.Units.Math387).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Zalveria.Math.Single.Units.MtxVec).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Zalveria.Math.Single.Units.MtxVecBase).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Zalveria.Math.Single.Units.AbstractMtxVec).TypeHandle);
-            kt();
+            InitializeUnits();
         }
         /// <summary>
-        /// kt has an empty body, so calling it has no effect of its own.
+        /// InitializeUnits has an empty body, so calling it has no effect of its own.
         /// </summary>
-        public static void kt()
+        public static void InitializeUnits()
         {
         }
         /// <summary>

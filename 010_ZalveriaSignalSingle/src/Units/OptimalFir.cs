@@ -953,10 +953,10 @@ namespace Zalveria.Signal.Single.Units
 
         static OptimalFir()
         {
-            km();
+            InitializeUnits();
         }
 
-        public static void km()
+        public static void InitializeUnits()
         {
         }
 
