@@ -639,8 +639,11 @@ public class MathUITests
             {
                 Find<TextBox>(f, t => t.Text == "0.0").Text = "0.000";
                 Find<FloatEdit>(f).Value = "0.5";
+                Assert.True(Find<CheckBox>(f, c => c.Text == "Auto select").Checked);
+                Find<CheckBox>(f, c => c.Text == "Auto select").Checked = false;
                 Press(f, "OK");
             }));
+        Assert.False(fe.AutoSelect);
         Assert.Equal("0.000", fe.ReFormat);
         Assert.Equal("10.000", fe.Text);
         Assert.Equal(0.5f, Zalveria.Math.Single.Units.Math387.StrToSample(fe.Increment));
@@ -676,11 +679,14 @@ public class MathUITests
         st.Increment = "2";
         st.Key(Keys.Down);
         Assert.Equal(0, st.IntPosition);
+        st.Enter();
+        Assert.Equal(st.Text.Length, st.SelectionLength);
     }
 
     private class StepEdit : FloatEdit
     {
         public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
+        public void Enter() { OnEnter(EventArgs.Empty); }
     }
 
     // ---- design-time helpers, component dialogs and settings ----

@@ -161,7 +161,12 @@ public class SignalAnalysisTests
         TSignal s = Sig(Xs(16));
         TSignalAnalyzer an = new TSignalAnalyzer { Input = s, Window = TSignalWindowType.wtHanning };
         an.Update();
-        NearAt(new[] { 0, 0.0283251, 0.17360509, 0.35903419, 0.36749408, 0.10315978, -0.23180443, -0.2717024 }, an.Data);  // x * get_window('hann', 16)
+        double[] hann16 = { 0, 0.0283251, 0.17360509, 0.35903419, 0.36749408, 0.10315978, -0.23180443, -0.2717024 };  // x * get_window('hann', 16)
+        NearAt(hann16, an.Data);
+        TSignalAnalyzer late = new TSignalAnalyzer { Window = TSignalWindowType.wtHanning };  // the window set before the input
+        late.Input = Sig(Xs(16));
+        late.Update();
+        NearAt(hann16, late.Data);
         s.Data.SetIt(false, Part(Xs(16), 0, 8));
         an.Update();
         Near(new[] { 0, 0.10898816, 0.59272486, 0.99286126, 0.73498815, 0.12736448, -0.13578789, -0.04136423 }, an.Data);  // x[:8] * get_window('hann', 8)

@@ -425,6 +425,17 @@ public class SignalTests
                 foreach (string f in Directory.GetFiles(Path.GetDirectoryName(tf), Path.GetFileNameWithoutExtension(tf) + ".*")) File.Delete(f);
             }
         }
+
+        // The list opens each writer's file, as SaveFile does.
+        string lf = TempFile(".dat");
+        TSignalWriteList wl = new TSignalWriteList { Count = 1 };
+        wl[0].Input = Sine(100, 8000, 1000, 8000);
+        wl[0].FileName = lf;
+        wl.SaveFiles();
+        Assert.True(wl[0].FileReady);
+        wl.CloseFiles();
+        Assert.False(wl[0].FileReady);
+        foreach (string f in Directory.GetFiles(Path.GetDirectoryName(lf), Path.GetFileNameWithoutExtension(lf) + ".*")) File.Delete(f);
     }
 
     [Fact]

@@ -349,6 +349,21 @@ public class SpectrumTests
         Near(3.98303675, sa.Stats.UpperLimit[0].Values[8], 1e-4);
         Near(0.03987771, sa.Stats.LowerLimit[0].Values[8], 1e-3);
         Assert.True(sa.Stats.ConfidenceLimitsPresent());
+
+        // Min/max tracking instead: the per-line max and min of the same frames' amplitudes.
+        sa = new TSpectrumAnalyzer();
+        sa.Stats.Averaging = TAveraging.avLinear;
+        sa.Stats.Recursive = recursive;
+        sa.Stats.Averages = 3;
+        sa.Stats.CalcMinMax = true;
+        sa.Stats.CalcLimits = true;
+        for (int k = 0; k < 3; k++)
+            Run(sa, Sig(64, i => amps[k] * Math.Sin(2 * Math.PI * 8 * i / 64) + 0.1 * Math.Sin(0.37 * (k + 1) * i * i / 64)), 64);
+        if (!recursive) sa.UpdateSpectrumStats();
+        Near(3.02529156, sa.Stats.UpperLimit[0].Values[8], 1e-4);
+        Near(1.0136298, sa.Stats.LowerLimit[0].Values[8], 1e-4);
+        Near(0.0394497, sa.Stats.UpperLimit[0].Values[3], 1e-3);
+        Near(0.01987642, sa.Stats.LowerLimit[0].Values[3], 1e-3);
     }
 
     // ---- peaks, measures, bands, marks ----

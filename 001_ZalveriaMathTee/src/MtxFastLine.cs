@@ -616,9 +616,6 @@ namespace Zalveria.Math.Tee
 			public void Clear()
 			{
 				 palette.Clear();
-				 // After Clear the palette list is null, so any later Add, GetColor or palette
-				 // build throws until a new list is assigned.
-				 palette = null;
 			}
 
 			/// <summary>

@@ -620,9 +620,10 @@ namespace Zalveria.Signal.Single {
         
         public void ApplyWindow() {
             // Reassigning Window refreshes the cached window when the input length or type changed
-            // since it was built. An empty window buffer skips windowing entirely.
+            // since it was built, also one set before the input was attached. An empty window
+            // buffer skips windowing entirely.
+            Window = FWindow;
             if ((WindowData.Length != 0)) {
-                Window = FWindow;
                 // The product covers only WindowData.Length samples from offset 0.
                 Data.Mul(WindowData, 0, 0, WindowData.Length);
             }

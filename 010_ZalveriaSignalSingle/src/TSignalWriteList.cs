@@ -78,7 +78,7 @@ namespace Zalveria.Signal.Single
                 N++;
                 do
                 {
-                    this[I].CloseFile();
+                    this[I].SaveFile();
                     I++;
                 } while (I != N);
             }

@@ -263,11 +263,16 @@ namespace Zalveria.Signal.Single
                 Averaged = 0u;
             }
 
+            // With deviation tracking off, stale deviation lists are emptied, and the limit lists
+            // too unless min/max tracking keeps its running extremes there.
             if (!CalcStdDev)
             {
                 StdDev.Count = 0;
-                UpperLimit.Count = 0;
-                LowerLimit.Count = 0;
+                if (!CalcMinMax)
+                {
+                    UpperLimit.Count = 0;
+                    LowerLimit.Count = 0;
+                }
             }
 
             switch (Averaging)
@@ -297,6 +302,8 @@ namespace Zalveria.Signal.Single
                             else if (CalcMinMax)
                             {
                                 Work.Count = 0;
+                                UpperLimit.Count = 2;
+                                LowerLimit.Count = 2;
                                 UpperLimit[0].Copy(Spectrum.Amplt);
                                 LowerLimit[0].Copy(Spectrum.Amplt);
                                 UpperLimit[1].Copy(Spectrum.Phase);
@@ -678,6 +685,8 @@ namespace Zalveria.Signal.Single
             else if (CalcMinMax)
             {
                 // Work[2] and Work[3] hold the phase max and min gathered by UpdateNonRecursive.
+                UpperLimit.Count = 2;
+                LowerLimit.Count = 2;
                 UpperLimit[1].Copy(Work[2]);
                 LowerLimit[1].Copy(Work[3]);
                 UpdateStatsAmpltLimits();

@@ -50,6 +50,10 @@ namespace Zalveria.Math.Single.Controls
         [DefaultValue(true)]
         public bool EditorEnabled { get; set; } = true;
 
+        /// <summary>Entering the box selects all of its text.</summary>
+        [DefaultValue(true)]
+        public bool AutoSelect { get; set; } = true;
+
         [DefaultValue(true)]
         public bool StoreInRegistry { get; set; } = true;
 
@@ -121,6 +125,12 @@ namespace Zalveria.Math.Single.Controls
                 e.Handled = true;
             }
             base.OnKeyDown(e);
+        }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            if (AutoSelect) SelectAll();
+            base.OnEnter(e);
         }
 
         protected override void OnLeave(EventArgs e)

@@ -142,6 +142,7 @@ namespace Zalveria.Math.Single.Editors
 			fImFormatBox.Text = fEditControl.ImFormat;
 			fReFormatBox.Text = fEditControl.ReFormat;
 			fScientificCheckBox.Checked = fEditControl.Scientific;
+			fAutoSelectCheckBox.Checked = fEditControl.AutoSelect;
 			fIncrementBox.Value = fEditControl.Increment;
 		}
 
@@ -154,6 +155,7 @@ namespace Zalveria.Math.Single.Editors
 			fEditControl.ImFormat = fImFormatBox.Text;
 			fEditControl.ReFormat = fReFormatBox.Text;
 			fEditControl.Scientific = fScientificCheckBox.Checked;
+			fEditControl.AutoSelect = fAutoSelectCheckBox.Checked;
 			fEditControl.Increment = fIncrementBox.Value;
 		}
 		/// <summary>
