@@ -267,6 +267,10 @@ public class SpectrumTests
         Assert.Equal(64, sa.Amplt.Length);
         Near(new[] { 3, 2.99199754, 1.89867247, 1, 0.33422487 }, Vec(sa.Amplt.Values[0], sa.Amplt.Values[1], sa.Amplt.Values[16], sa.Amplt.Values[32], sa.Amplt.Values[63]), 1e-5);
         Near(new[] { -3.74315974, -43.3138567, -53.1301024 }, Vec(sa.Phase.Values[1], sa.Phase.Values[16], sa.Phase.Values[32]), 1e-4);
+        // A denominator longer than the numerator: both padded to its length (freqz, worN=128).
+        sa.Process(Vec(1, 0.5f), Vec(1, -0.5f, 0, 0), null, null, 128);
+        Assert.Equal(128, sa.Amplt.Length);
+        Near(new[] { 3, 2.99199754, 1.89867247, 1, 0.33355639 }, Vec(sa.Amplt.Values[0], sa.Amplt.Values[2], sa.Amplt.Values[32], sa.Amplt.Values[64], sa.Amplt.Values[127]), 1e-5);
     }
 
     // Sines of amplitude 1, 3, 2, 5 at one line, recursive averaging: the running result after each.
@@ -660,6 +664,12 @@ public class SpectrumTests
         Assert.Equal(3, tg.Trace.ValueCount);
         Near(new[] { 9.30319, 10.30349, 11.30374 }, tg.Trace[0].Freq, 1e-4);
         Near(new[] { 0.98918323, 1.97720684, 2.9642144 }, tg.Trace[0].Amplt, 1e-4);
+        TTraceItem src = new TTraceItem();
+        src.Freq.Size(4);
+        src.SpectralSamplingFrequency = 2;  // 4 values at 0.5 s
+        TTraceItem copy = new TTraceItem { SpectralSamplingFrequency = 2 };  // a copy at the same spectral rate
+        copy.Assign(src);
+        Near(2, copy.SpectralSamplingTime, 0);
 
         // The oldest spectrum finds its largest line; each later one climbs from the
         // mark handed on to its own maximum line (stored spectra read lines, |fft| * 2 / 64).

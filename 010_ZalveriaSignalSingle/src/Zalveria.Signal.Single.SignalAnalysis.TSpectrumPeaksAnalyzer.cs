@@ -389,7 +389,7 @@ namespace Zalveria.Signal.Single
             List.Clear();
             if (LargestCount >= 1)
             {
-                TMarkRecord fOneEntry = new TMarkRecord();
+                TMarkRecord fOneEntry = new TMarkRecord(), TempEntry = fOneEntry;
                 try
                 {
                     int i;
@@ -472,8 +472,9 @@ namespace Zalveria.Signal.Single
                 finally
                 {
                     // The single record is reused for every Add, which requires Add to copy its
-                    // values; otherwise every mark would alias one object.
-                    fOneEntry.Free();
+                    // values; otherwise every mark would alias one object. The loop above rebinds
+                    // fOneEntry to the stored marks, so the record itself is freed as TempEntry.
+                    TempEntry.Free();
                 }
             }
 

@@ -109,7 +109,8 @@ namespace Zalveria.Signal.Single
 		
 		/// <summary>
 		/// Vectors are copied before the sampling frequency so that the derived sampling time uses
-		/// the copied Freq length. A source of any other type is ignored.
+		/// the copied Freq length; the sampling time is copied too, as an unchanged frequency does not
+		/// derive it again. A source of any other type is ignored.
 		/// </summary>
 		public virtual void Assign(MarshalByRefObject Src)
 		{
@@ -122,6 +123,7 @@ namespace Zalveria.Signal.Single
 				Phase.Copy(temp.Phase);
 				SpectralTimeOffset = temp.SpectralTimeOffset;
 				SpectralSamplingFrequency = temp.SpectralSamplingFrequency;
+				FSpectralSamplingTime = temp.FSpectralSamplingTime;
 			}
 		}
 		

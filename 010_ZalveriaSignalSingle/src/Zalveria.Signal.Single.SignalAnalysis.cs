@@ -434,16 +434,20 @@ namespace Zalveria.Signal.Single
                             TempData.Scale(FSpectrumScale);
                             SrcSpc.Copy(TempData);
                             Src = Input;
+                            float SrcScale = FSpectrumScale;
                             // ApplySpectrumMethod always reads Input, so Output is swapped into
                             // Input for the second transform and then restored. If the second
                             // transform throws, Input still points at the Output signal.
                             Input = Output;
-                            ApplySpectrumMethod(Math387.Max(Input.Length, Output.Length));
-                            TempData.Scale(FSpectrumScale);
+                            ApplySpectrumMethod(Math387.Max(Src.Length, Output.Length));
+                            // The factor holds the padding relative to each signal's own length;
+                            // the transfer function scales both spectra alike, so that signals of
+                            // different lengths divide to the ratio of their transforms.
+                            TempData.Scale(CrossSpectral ? FSpectrumScale : SrcScale);
                             Input = Src;
-                            // Each spectrum has already been scaled by its own factor, so the
-                            // ratio or product carries no further scale. Setting the factor to 1
-                            // stops the spectrum-type step from scaling it again.
+                            // Each spectrum has already been scaled, so the ratio or product
+                            // carries no further scale. Setting the factor to 1 stops the
+                            // spectrum-type step from scaling it again.
                             FSpectrumScale = 1.0f;
 
                             if (!CrossSpectral)

@@ -47,10 +47,10 @@ namespace Zalveria.Signal.Single.Units {
         // - apply creation of such number in Log scale
         // - next this is exponated by base 10
         // 
-        if (dBPerDecade > 0) {
+        if (dBPerDecade < 0) {
           Y.Size(FFTSize);
-          // A positive slope ramps the exponent from 1 down to 0, so the gain falls from Amax dB
-          // to 0 dB across the band; a negative slope ramps it upward.
+          // A negative slope ramps the exponent from 1 down to 0, so the gain falls from Amax dB
+          // to 0 dB across the band; a positive slope ramps it upward.
           Y.Ramp(1.0f, -1 / (float)(Y.Length - 1.0));
           Y.Scale(Amax / 20.0f);
           Y.Exp10();

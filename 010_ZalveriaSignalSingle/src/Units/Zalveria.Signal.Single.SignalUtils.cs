@@ -133,8 +133,19 @@ namespace Zalveria.Signal.Single.Units
 			if (Src.Complex && !IirState.ComplexImpulse) {
 				Math387.ERaise("Src.Complex and not IirState.ComplexImpulse");
 			}
-			if (!Src.Complex) {
+			if (!Src.Complex && !IirState.ComplexImpulse) {
 				Native.IppProxies.__Indirect_ippsIIR_32f(Src.SData, Src.SDataIndex(0), Dst.SData, Dst.SDataIndex(0), Src.Length, IirState.NSPIirState);
+			} else if (!Src.Complex) {
+				// A real input with the complex state is widened to complex (zero imaginary part)
+				// so the complex state can be used.
+				TVec Temp;
+				MtxVec.CreateIt(out Temp);
+				try {
+					Temp.ExtendToComplex(Src, true);
+					Native.IppProxies.__Indirect_ippsIIR_32fc(Temp.CData, Temp.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length, IirState.NSPIirStatec);
+				} finally {
+					MtxVec.FreeIt(ref Temp);
+				}
 			} else {
 				Native.IppProxies.__Indirect_ippsIIR_32fc(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length, IirState.NSPIirStatec);
 			}
