@@ -119,11 +119,11 @@ public class FittingTests
         Statistics.ChiSquareFit(Vec(Counts), out n); // round(mean)
         Assert.Equal(4, n);
 
-        // Documented range rules: UniformD N = ceil(max), interval [alpha*N, N - alpha*N]; Uniform min and max,
+        // UniformD N = ceil(max), the bound's interval [N, N / alpha^(1/n)] (by hand); Uniform min and max,
         // each bound moved inward by alpha*(max - min).
         Statistics.UniformDFit(Vec(Counts), out n, out ci, 0.05f);
         Assert.Equal(7, n);
-        Near(new[] { 0.35, 6.65 }, ci);
+        Near(new[] { 7, 9.44498 }, ci);
         Statistics.UniformFit(Vec(Y), out float low, out float high, out float[] ciLow, out float[] ciHigh, 0.05f);
         Near(0.5, low);
         Near(11, high);

@@ -426,8 +426,9 @@ namespace Zalveria.Signal.Single
 			}
 			else
 			{
-				// Two extra taps are requested, and ImpulseFactor samples are then dropped from
-				// the front and the same number from the end.
+				// Two extra taps are requested, and the first ImpulseFactor samples are then
+				// dropped: the shift leaves as many zeros at the end, which the resize cuts. That
+				// leaves FilterLength * ImpulseFactor + 1 points, as Linear1DSetup needs.
 				SignalUtils.FractionalFirImpulse( FilterLength + 2, Taps, new float[] { FFilterStart, FFilterStop }, 0f,
 					(float) (1.0 / FImpulseFactor), TFilterType.ftLowPass, 2f );
 				SignalUtils.SignalWindow( Taps, TSignalWindowType.wtKaiser, SignalUtils.KaiserBetaFir( Eps ), TSignalWindowMode.wmSymmetric, false );

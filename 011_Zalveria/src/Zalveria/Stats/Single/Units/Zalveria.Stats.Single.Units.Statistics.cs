@@ -87,11 +87,12 @@ namespace Zalveria.Stats.Single.Units
 			NConfInt = new float[2];
 			try
 			{
-				// The interval is a fixed fraction alpha of N at each end. Example: N = 100, alpha
-				// = 0.05 gives [5, 95].
-				float R = System.Convert.ToSingle(N * Alpha);
-				NConfInt[1] = N - R;
-				NConfInt[0] = R;
+				// The bound is at least the sample maximum N, and n values all stay at or below N
+				// with probability (N / bound)^n, so [N, N / alpha^(1/n)] holds the bound with
+				// confidence 1 - alpha. Example: N = 100, n = 10, alpha = 0.05 gives [100, 134.93].
+				float R = System.Convert.ToSingle(N / System.Math.Pow(Alpha, 1.0 / X.Length));
+				NConfInt[1] = R;
+				NConfInt[0] = N;
 			}
 			catch (Exception ex)
 			{
