@@ -27,7 +27,7 @@ public class SignalFileTests
         return Path.Combine(Path.GetTempPath(), "zsf_" + Guid.NewGuid().ToString("N") + ext);
     }
 
-    private static void Clean(string fn)
+    internal static void Clean(string fn)
     {
         foreach (string f in Directory.GetFiles(Path.GetDirectoryName(fn), Path.GetFileNameWithoutExtension(fn) + "*")) File.Delete(f);
     }

@@ -422,7 +422,7 @@ public class SignalTests
             finally
             {
                 r.CloseFile();
-                foreach (string f in Directory.GetFiles(Path.GetDirectoryName(tf), Path.GetFileNameWithoutExtension(tf) + ".*")) File.Delete(f);
+                SignalFileTests.Clean(tf);
             }
         }
 
@@ -435,7 +435,7 @@ public class SignalTests
         Assert.True(wl[0].FileReady);
         wl.CloseFiles();
         Assert.False(wl[0].FileReady);
-        foreach (string f in Directory.GetFiles(Path.GetDirectoryName(lf), Path.GetFileNameWithoutExtension(lf) + ".*")) File.Delete(f);
+        SignalFileTests.Clean(lf);
     }
 
     [Fact]
@@ -464,7 +464,7 @@ public class SignalTests
         finally
         {
             b.CloseFile();
-            foreach (string f in Directory.GetFiles(Path.GetDirectoryName(fn), Path.GetFileNameWithoutExtension(fn) + ".*")) File.Delete(f);
+            SignalFileTests.Clean(fn);
         }
     }
 

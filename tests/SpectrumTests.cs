@@ -335,17 +335,22 @@ public class SpectrumTests
     {
         // Three frames A_k sin(8 Hz) + 0.1 sin(0.37 (k+1) n^2 / 64): per-line mean, std (ddof = 1) and
         // mean -/+ norm.ppf(0.975) std of the amplitudes numpy.fft gives for the frames.
-        TSpectrumAnalyzer sa = new TSpectrumAnalyzer();
-        sa.Stats.Averaging = TAveraging.avLinear;
-        sa.Stats.Recursive = recursive;
-        sa.Stats.Averages = 3;
-        sa.Stats.CalcStdDev = true;
-        sa.Stats.CalcLimits = true;
-        sa.Stats.ConfidenceInterval = 95;
         float[] amps = { 1, 3, 2 };
-        for (int k = 0; k < 3; k++)
-            Run(sa, Sig(64, i => amps[k] * Math.Sin(2 * Math.PI * 8 * i / 64) + 0.1 * Math.Sin(0.37 * (k + 1) * i * i / 64)), 64);
-        if (!recursive) sa.UpdateSpectrumStats();
+        Func<bool, TSpectrumAnalyzer> analyze = stdDev =>
+        {
+            TSpectrumAnalyzer a = new TSpectrumAnalyzer();
+            a.Stats.Averaging = TAveraging.avLinear;
+            a.Stats.Recursive = recursive;
+            a.Stats.Averages = 3;
+            if (stdDev) a.Stats.CalcStdDev = true; else a.Stats.CalcMinMax = true;
+            a.Stats.CalcLimits = true;
+            a.Stats.ConfidenceInterval = 95;
+            for (int k = 0; k < 3; k++)
+                Run(a, Sig(64, i => amps[k] * Math.Sin(2 * Math.PI * 8 * i / 64) + 0.1 * Math.Sin(0.37 * (k + 1) * i * i / 64)), 64);
+            if (!recursive) a.UpdateSpectrumStats();
+            return a;
+        };
+        TSpectrumAnalyzer sa = analyze(true);
         Near(2.01145723, sa.Amplt.Values[8], 1e-5);
         Near(0.02743283, sa.Amplt.Values[3], 1e-4);
         Near(1.0059264, sa.Stats.StdDev[0].Values[8], 1e-4);
@@ -355,15 +360,7 @@ public class SpectrumTests
         Assert.True(sa.Stats.ConfidenceLimitsPresent());
 
         // Min/max tracking instead: the per-line max and min of the same frames' amplitudes.
-        sa = new TSpectrumAnalyzer();
-        sa.Stats.Averaging = TAveraging.avLinear;
-        sa.Stats.Recursive = recursive;
-        sa.Stats.Averages = 3;
-        sa.Stats.CalcMinMax = true;
-        sa.Stats.CalcLimits = true;
-        for (int k = 0; k < 3; k++)
-            Run(sa, Sig(64, i => amps[k] * Math.Sin(2 * Math.PI * 8 * i / 64) + 0.1 * Math.Sin(0.37 * (k + 1) * i * i / 64)), 64);
-        if (!recursive) sa.UpdateSpectrumStats();
+        sa = analyze(false);
         Near(3.02529156, sa.Stats.UpperLimit[0].Values[8], 1e-4);
         Near(1.0136298, sa.Stats.LowerLimit[0].Values[8], 1e-4);
         Near(0.0394497, sa.Stats.UpperLimit[0].Values[3], 1e-3);
