@@ -236,6 +236,13 @@ public class ChartTests
                 Assert.True(Has(b, grid.CalcXPosValue(k % 2), grid.CalcYPosValue(k / 2), colours[k]), "cell " + k);
                 Assert.True(Has(b, chart.ChartRect.Right + 18, chart.ChartRect.Top + 14 * k + 6, colours[3 - k], 1), "legend " + k);
             }
+        // Zoomed in on column 1 alone, only that column is coloured.
+        chart.Axes.Bottom.SetMinMax(0.6, 1.4);
+        using (Bitmap b = chart.Bitmap(400, 300))
+        {
+            Assert.True(Has(b, grid.CalcXPosValue(1), grid.CalcYPosValue(0), Color.Lime));
+            Assert.True(Has(b, grid.CalcXPosValue(1), grid.CalcYPosValue(1), Color.Yellow));
+        }
     }
 
     [Fact]

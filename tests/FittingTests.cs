@@ -207,7 +207,7 @@ public class FittingTests
 
     // 10000 draws with seed 1234: mean and variance within 4 standard errors of scipy.stats.<dist>(...).stats('mvk')
     // (var of s^2 ~ var^2 (kurt + 2)/n), and the same seed repeats the sequence. scipy: beta(2,5), binom(20,.3),
-    // chi2(5), gamma(3, scale=1/2), expon(scale=2.5), f(5,12), gamma(2.5, scale=1.5), genpareto(.1, 1, 2),
+    // chi2(5), gamma(3, scale=1/2), expon(scale=2.5), f(5,12), gamma(2.5, scale=1.5), genpareto(.1, 1, 2), genpareto(0, 1, 2),
     // geom(.3, loc=-1), gumbel_r(1,2), hypergeom(50, 30, 10), laplace(1,2), logistic(-2,.5), lognorm(.5, scale=e^.5),
     // maxwell(scale=2), nbinom(3,.4), norm(1,2), poisson(4), poisson(30), rayleigh(scale=2), t(5),
     // triang(.25, 0, 4), uniform(-1, 4), randint(1, 7), weibull_min(1.5, scale=2).
@@ -220,6 +220,7 @@ public class FittingTests
     [InlineData("F", 5, 12, 0, 1.2, 1.08, 24.3333)]
     [InlineData("Gamma", 2.5, 1.5, 0, 3.75, 5.625, 2.4)]
     [InlineData("GenPareto", 0.1, 1, 2, 3.22222, 6.17284, 14.8286)]
+    [InlineData("GenPareto", 0, 1, 2, 3, 4, 6)]
     [InlineData("Geometric", 0.3, 0, 0, 2.33333, 7.77778, 6.12857)]
     [InlineData("Gumbel", 1, 2, 0, 2.15443, 6.57974, 2.4)]
     [InlineData("HypGeometric", 30, 20, 10, 6, 1.95918, -0.131621)]

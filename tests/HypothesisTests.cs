@@ -271,6 +271,12 @@ public class HypothesisTests
         Assert.Equal(Keep, h);
         Near(0.30666667, Statistics.GOFKolmogorov(g12, g25, out h, out p, Left));
         Near(0.12666667, Statistics.GOFKolmogorov(g12, g25, out h, out p, Right));
+        // Fifty thousand values each (n1 n2 beyond Int32): 0, 2, 4, ... and the same plus 771.
+        TVec a = new TVec(), b = new TVec();
+        a.Size(50000); a.Ramp(0, 2);
+        b.Size(50000); b.Ramp(771, 2);
+        Near(0.00772, Statistics.GOFKolmogorov(a, b, out h, out p));
+        P(0.10111939991, p);
     }
 
     // The decision: up to 20 values the tabled critical value (n = 12, two-tailed 0.05: 0.37543), above 20
@@ -451,6 +457,11 @@ public class HypothesisTests
         P(0.55815711797, p);
         Assert.Equal(6, df1);
         Assert.Equal(2613, df2);
+        // Two variables in equal samples of 4 (the first rows of both) give c2 < c1^2: F = df2 M / (df1 (b - M)),
+        // b = df2 / (1 - c1 + 2/df2).
+        Near(1.5730210, Statistics.MBoxTest(Mtx(4, 2, 0.2f, 0, 1.4f, 3.7f, 0.4f, 0.8f, 2.6f, 2.4f), Mtx(4, 2, 0.5f, 0.8f, 0.5f, 3.4f, -0.6f, 2.5f, 1.8f, 2.2f), out p, out h, out df1, out df2));
+        Assert.Equal(6480, df2);
+        P(0.79989044919, p, 1e-4);
     }
 
     // Bartlett in numpy from the eigenvalues l (descending) of np.cov, with the code's formula and its n-1

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using Xunit;
 using Zalveria.Math.Single;
 using Zalveria.Math.Single.Units;
@@ -184,6 +185,8 @@ public class MultivariateTests
         }
         var mds = new TMtxMDScaling();
         mds.DataFormat = format;
+        // The designer writes a format other than the constructor's dissimilarities, so a reload keeps it.
+        Assert.Equal(format != TMDDataFormat.mdFormatDissimilarities, TypeDescriptor.GetProperties(mds)["DataFormat"].ShouldSerializeValue(mds));
         mds.Data = data;
         mds.Dimensions = 2;
         mds.Recalc();

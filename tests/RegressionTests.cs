@@ -367,6 +367,8 @@ public class RegressionTests
         Near(new[] { 0.5458443709, 0.8418211921, 0.9341721854 }, b);
         RegModels.MulLinEval(new[] { b[0], b[1], b[2] }, Design(), yhat, true);
         Near(13.8196192053, yhat.Values[7]);
+        // One row, without a constant: B[0] x[0] + B[1] x[1], as the matrix form gives it.
+        Near(2 * 4 + 3 * 5, RegModels.MulLinEval(new float[] { 2, 3 }, Vec(4, 5)));
 
         // Logistic: asymptotes from the end points, then the logit line through the inner points.
         TVec xs = Vec(0, 1, 2, 3, 4, 5, 6);

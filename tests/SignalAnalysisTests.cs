@@ -389,8 +389,10 @@ public class SignalAnalysisTests
         bs.BiAnalyzer.Frequency = 2.2f;  // rounded to the bin of 2 Hz
         bs.BiAnalyzer.DecodeBispectrumMatrix(row);
         Near(new[] { 0, 0, 2.204263, 3.17008, 1.596885, 1.928614, 0, 0 }, row);
-        bs.BiAnalyzer.Frequency = 100;  // held at Nyquist of the 8 bins
+        bs.BiAnalyzer.Frequency = 100;  // held at Nyquist of the 8 bins, whose line holds no pair
         Near(4, bs.BiAnalyzer.Frequency);
+        bs.BiAnalyzer.DecodeBispectrumMatrix(row);
+        Near(new double[8], row);
         bs.BiAnalyzer.Frequency = -1;   // ignored
         Near(4, bs.BiAnalyzer.Frequency);
 

@@ -164,6 +164,15 @@ public class SignalFileTests
             Assert.Equal(values.Length / channels, r.RecordLength);
             Assert.Equal(values, Values(r.Data));
             Near(values.Length / channels / fs, r.RecordTime, 1e-6);
+            if (header != null) return;
+            // A .dbl holds doubles whatever precision the component read before (here set for a .raw file).
+            r.CloseFile();
+            r.FileName = b + ".raw";
+            r.Precision = TPrecision.prSmallInt;
+            r.FileName = b + ext;
+            r.OpenFile();
+            r.RecordPosition = 0;
+            Assert.Equal(values, Values(r.Data));
         }
         finally { r.CloseFile(); Clean(b); }
     }
@@ -492,6 +501,21 @@ public class SignalFileTests
             r.Update();
             Near(8, r.SamplingFrequency, 1e-5);
             Assert.Equal(new float[] { -4, 5.5f }, Values(r.Data));
+            if (ext == ".sgl") return;
+            // RecordNumber puts the writer's cursor at the start of that record, past the whole of
+            // each record before it, so the record can be written again.
+            r.CloseFile();
+            w.AppendFile = true;
+            w.SaveFile();
+            w.RecordNumber = 1;
+            src.Data.Copy(Vec(7, -8));
+            w.SaveRecord();
+            w.CloseFile();
+            r.OpenFile();
+            Assert.Equal(2, r.NumberOfRecords);
+            r.RecordNumber = 1;
+            r.Update();
+            Assert.Equal(new float[] { 7, -8 }, Values(r.Data));
         }
         finally { r.CloseFile(); Clean(fn); }
     }
@@ -701,6 +725,11 @@ public class SignalFileTests
             Assert.Equal(127f, b.ChannelMax.Values[0]);
             b.LoadFullRecord();
             Assert.Equal(new float[] { 97, -128, 103, -119 }, new ArraySegment<float>(Values(b.Data), 0, 4));
+            // A second build runs its handlers once, as the first did.
+            b.CloseFile();
+            b.CreateBrowseFile(fn);
+            b.ProgressThread.WaitToFinish();
+            Assert.Equal(2, events.FindAll(e => e == MtxProgressEvent.peInit).Count);
         }
         finally { b.CloseFile(); Clean(fn); }
     }

@@ -433,6 +433,14 @@ public class SignalMultirateTests
         Assert.False(s.BufferUnderrun);
         SignalUtils.ReadFromCircularBuffer(buf, d, ref s, -1);
         Assert.True(s.BufferUnderrun);
+        // A source longer than the ring keeps its newest 8 and reads them oldest first, wherever reading stood.
+        TVec longer = new TVec();
+        longer.Size(10);
+        longer.Ramp(0, 1);
+        SignalUtils.WriteToCircularBuffer(buf, longer, ref s, false);
+        d.Size(8);
+        SignalUtils.ReadFromCircularBuffer(buf, d, ref s, -1);
+        Assert.Equal(new float[] { 2, 3, 4, 5, 6, 7, 8, 9 }, Values(d));
     }
 
     [Fact]

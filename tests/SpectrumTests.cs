@@ -717,6 +717,7 @@ public class SpectrumTests
         x.Data.Values[10] += 1; x.Data.Values[1500] += 2;
         TSpectrumFilter f = new TSpectrumFilter { Smoothing = 5, Input = x };
         f.Update();
+        Assert.Equal(1024, f.SamplingFrequency);
         Near(new[] { 0.24784148, 1.22439505, 0.22469055, 0.32300823, 0.12473522, 1.63803305, -0.26427707 },
             Vec(f.Data.Values[0], f.Data.Values[10], f.Data.Values[11], f.Data.Values[500], f.Data.Values[1024], f.Data.Values[1500], f.Data.Values[2047]), 1e-5);
         f.Smoothing = 4;

@@ -481,7 +481,7 @@ namespace Zalveria.Math.Tee{
 		  // Color.Empty, which writes zero bytes.
 		  int PalCount=colorpalette.palette.Count;
 		  colorpixel=Color.Empty;
-		  for (indx=0; indx<data.Cols; indx++){
+		  for (indx=hret.Left; indx<=hret.Right; indx++){
 		    if (PalCount>0){
 		      // Check default color
 		      colorpixel=colorpalette.palette[PalCount-1].Color;
@@ -492,7 +492,7 @@ namespace Zalveria.Math.Tee{
 			}
 		      }
 		    }
-		    i=3*indx;
+		    i=3*(indx-hret.Left);
 		    pixelsvertical[i]=(double)colorpixel.B;
 		    pixelsvertical[i+1]=(double)colorpixel.G;
 		    pixelsvertical[i+2]=(double)colorpixel.R;

@@ -1146,13 +1146,15 @@ namespace Zalveria.Signal.Single
             RuntimeHelpers.RunClassConstructor(typeof(global::Zalveria.Signal.Single.Units.SignalProcessing).TypeHandle);
         }
 
-        public TSpectrumFilter()
+        public TSpectrumFilter() : this((Component)null)
         {
+            this.Site = null;
         }
 
         public TSpectrumFilter(IContainer Container)
-            : base(Container)
+            : this()
         {
+            Container.Add(this);
         }
     }
 }

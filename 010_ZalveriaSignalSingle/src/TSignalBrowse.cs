@@ -845,12 +845,14 @@ namespace Zalveria.Signal.Single
 
     /// <summary>
     /// Hooks the build handlers and closes both peak readers so that their files can be rewritten.
-    /// The handlers are added again on every call.
+    /// The handlers are taken off first, so each call leaves them hooked once.
     /// </summary>
     public void CreateBrowseFile(string AFileName) 
     {
       this.FUpdateInProgress = false;
       this.ProgressThread.InternalLoop = false;
+      this.ProgressThread.Compute -= new System.EventHandler(this.CreateFileOnCompute);
+      this.ProgressThread.ProgressUpdate -= new UpdateEventHandler(this.CreateFileProgressUpdate);
       this.ProgressThread.Compute += new System.EventHandler(this.CreateFileOnCompute);
       this.ProgressThread.ProgressUpdate += new UpdateEventHandler(this.CreateFileProgressUpdate);
       this.SR.FileName = AFileName;

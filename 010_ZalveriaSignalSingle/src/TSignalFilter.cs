@@ -1460,20 +1460,20 @@ namespace Zalveria.Signal.Single {
         }
 
         /// <summary>
-        /// Designs the IIR filter in state-space form into a, b and c. The method always returns
-        /// true, and failures raise inside ComputeIirFilter instead.
+        /// Designs the IIR filter in state-space form into a, b and c, and the feed-through gain
+        /// into d. The method always returns true, and failures raise inside ComputeIirFilter
+        /// instead.
         /// </summary>
-        public bool StateSpaceIIR(TMtx a, TVec b, TVec c, float d) {
+        public bool StateSpaceIIR(TMtx a, TVec b, TVec c, out float d) {
             ComputeIirFilter(TIirResultType.irtStateSpace, new object[] { a, b, c }, out d);
             bool result = true;
             return result;
         }
 
         /// <summary>
-        /// Writes zeros and poles into z and p. The gain is an out argument of the inner call and
-        /// is assigned to the parameter k.
+        /// Writes zeros and poles into z and p, and the gain into k.
         /// </summary>
-        public bool ZeroPoleIIR(TVec z, TVec p, float k) {
+        public bool ZeroPoleIIR(TVec z, TVec p, out float k) {
             ComputeIirFilter(TIirResultType.irtZeroPole, new object[] { z, p }, out k);
             bool result = true;
             return result;

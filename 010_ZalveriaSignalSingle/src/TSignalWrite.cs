@@ -92,17 +92,18 @@ namespace Zalveria.Signal.Single {
 
 				int StopLoopTo = RecordNumber;
 				CurrentIndex = 0;
-				// Each pass skips one record body of RecordLength * DataSize bytes and reads the
-				// next record's leading length; the loop also stops once AChannelCount drops to
-				// zero or below.
+				// Each pass skips the rest of one record header and its body of RecordLength *
+				// DataSize bytes and reads the next record's leading length; the loop also stops
+				// once AChannelCount (the bytes read) drops to zero.
 				while (AChannelCount > 0 && CurrentIndex != StopLoopTo) {
 					CurrentIndex++;
-					// The skip covers only the sample data, so the stream has to sit right after a
-					// header of known size. For example, a length of 1000 with DataSize 4 skips
-					// 4000 bytes.
-					FileStream.Seek(RecordLength * DataSize, SeekOrigin.Current);
+					// After the length, a Dat header holds 20 more bytes, a Bin header 4 and a Dbn
+					// header 8. For example, a Bin length of 1000 with DataSize 4 skips 4004 bytes.
+					FileStream.Seek(RecordLength * DataSize + (FileFormat == TFileFormat.ffDat ? 20 : (FileFormat == TFileFormat.ffBin ? 4 : 8)), SeekOrigin.Current);
 					RecordLength = Math387.StreamReadInt32(FileStream, ref AChannelCount);
 				}
+				// The cursor goes back over the length just read, to the start of the record.
+				FileStream.Seek(-AChannelCount, SeekOrigin.Current);
 				// Returns true only when all RecordNumber records were skipped. With RecordNumber
 				// 0 no skip is made and the result is true.
 				SeekRecordNumber_v = CurrentIndex == RecordNumber;
@@ -372,6 +373,7 @@ namespace Zalveria.Signal.Single {
 						if (FileStream == null) {
 							Math387.ERaise("FileStream = nil");
 						}
+						DataSize = MtxVec.SizeOfPrecision(Precision, Input.Complex);
 						RecordStartOffset = FileStream.Position;
 						Math387.StreamWriteInt32(FileStream, Input.Length);
 						Math387.StreamWriteDouble(FileStream, Input.SamplingFrequency);

@@ -260,9 +260,9 @@ namespace Zalveria.Signal.Single
 
 			Row.Size(Spectrum.Length, false);
 
-			// A bin outside the spectrum, or an empty bispectrum, returns an all-zero row of
-			// spectrum length instead of indexing the matrix.
-			if (Math387.CheckRange(0, (int)Bin, Spectrum.Length - 1) == false || Rows * Cols == 0)
+			// A bin outside the bispectrum's columns (Nyquist and above), or an empty bispectrum,
+			// returns an all-zero row of spectrum length instead of indexing the matrix.
+			if (Math387.CheckRange(0, (int)Bin, Cols - 1) == false || Rows * Cols == 0)
 			{
 				Row.SetZero();
 				return;

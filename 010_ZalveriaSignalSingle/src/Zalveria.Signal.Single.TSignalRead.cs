@@ -304,6 +304,7 @@ public partial class TSignalRead : TFileStorage {
     // The record length is the file size divided by bytes per sample and by channel count. For
     // example, 80000 bytes of real doubles in 2 channels gives 5000 samples per channel.
     FRecordLength = fFileSize / MtxVec.SizeOfPrecision(TPrecision.prDouble, Complex) / ChannelCount;
+    FPrecision = TPrecision.prDouble;
     FRecordPosition = 0;
     fRecordTimePosition = 0;
     Framing = FFraming;

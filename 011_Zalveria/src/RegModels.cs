@@ -206,8 +206,8 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
             }
         }
         /// <summary>
-        /// Element 0 is used only as the intercept. The sum starts at index 1, so X.Values[0] is
-        /// ignored and X must be aligned index for index with B.
+        /// X must be aligned index for index with B. With Constant, element 0 is the intercept and
+        /// X.Values[0] is ignored; without it, B[0] multiplies X.Values[0] like the other terms.
         /// </summary>
         public static float MulLinEval(float[] B, TVec X, bool Constant = false) {
             int I = 0;
@@ -215,7 +215,7 @@ using System;using System.IO;using System.Text;using System.Collections;using Sy
             if (Constant) {
                 Result = B[0];
             } else {
-                Result = ((float)0.0f);
+                Result = B[0] * X.Values[0];
             }
             var ForEndI1 = (B != null ? B.Length : 0) - 1;
             for (I = 1; I <= ForEndI1; I++) {

@@ -178,8 +178,9 @@ namespace Zalveria.Signal.Single.Units
 
                 if (Src.Length != 0)
                 {
-                    Native.NativeProxies.ConjFlip(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(Src.Length), Src.Length - 1);
-                    Native.NativeProxies.Copy(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length + 1);
+                    // Bins Src.Length..Dst.Length-1 are the conjugates of bins Src.Length-2 down to 1.
+                    Native.NativeProxies.ConjFlip(Src.CData, Src.CDataIndex(1), Dst.CData, Dst.CDataIndex(Src.Length), Src.Length - 2);
+                    Native.NativeProxies.Copy(Src.CData, Src.CDataIndex(0), Dst.CData, Dst.CDataIndex(0), Src.Length);
                 }
             }
         }

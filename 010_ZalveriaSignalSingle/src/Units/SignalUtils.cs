@@ -511,12 +511,13 @@ namespace Zalveria.Signal.Single.Units {
     public static float DistinctCDF(float x, float Mean, float StdDev) {
       float result;
 
-      // A zero sigma is a point mass, so only an exact hit on the mean counts as fully inside.
+      // A zero sigma is a point mass: the limit of the normal branch, 0 at the mean and 100
+      // anywhere else.
       if (StdDev == 0.0f) {
         if (x == Mean)
-          result = 1.0f;
-        else
           result = 0.0f;
+        else
+          result = 100.0f;
       }
       else {
         // Normal(-|x|, Mu, Sigma)

@@ -616,9 +616,9 @@ namespace Zalveria.Signal.Single.Units
 
 				SrcLength = Src.Length;
 				// A half spectrum of N+1 bins (DC to Nyquist) is grown in place to 2N bins; the
-				// upper half is filled with conjugates of the lower part.
+				// upper half, bins N+1..2N-1, is filled with conjugates of bins N-1..1.
 				Src.Resize((SrcLength - 1) * 2, false);
-				Native.IppProxies.__Indirect_ippsConjCcs_32fc(Src.CData, Src.CDataIndex(0), Src.CData, Src.CDataIndex(SrcLength + 1), SrcLength - 1);
+				Native.IppProxies.__Indirect_ippsConjCcs_32fc(Src.CData, Src.CDataIndex(0), Src.CData, Src.CDataIndex(0), Src.Length);
 			}
 			return Result;
 		}

@@ -306,9 +306,10 @@ namespace Zalveria.Signal.Single.Units
         {
           Buffer.Complex = Src.Complex;
           Buffer.Resize(State.BufferSize, true);
-          // When the source is larger than the buffer, only its last BufferSize samples are kept
-          // and the buffer counts as full.
+          // When the source is larger than the buffer, only its last BufferSize samples are kept,
+          // oldest first from index 0, and the buffer counts as full.
           Buffer.Copy(Src, Src.Length - Buffer.Length, 0, Buffer.Length);
+          State.ReadPosition = 0;
           State.DataLen = State.BufferSize;
           State.BufferOverrun = true;
         }

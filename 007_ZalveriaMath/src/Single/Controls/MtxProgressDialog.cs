@@ -30,12 +30,13 @@ namespace Zalveria.Math.Single.Controls {
     }
 
     /// <summary>
-    /// Runs on the caller's thread before the worker starts, so peInit fires and the form shows
-    /// before the first Compute.
+    /// Runs on the caller's thread before the worker starts, so peInit and Initialize fire and
+    /// the form shows before the first Compute.
     /// </summary>
     private void InitPD() { 
       IsTerminated=false;
       pdialog.DoProgressUpdate(MtxProgressEvent.peInit);
+      pdialog.DoInitialize();
       if (pdialog.ShowDialog) { 
         if (!pdialog.Form.IsDisposed)
           pdialog.Form.Show();

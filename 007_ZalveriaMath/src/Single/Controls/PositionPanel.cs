@@ -76,10 +76,10 @@ namespace Zalveria.Math.Single.Controls {
 
       int T = r0.Top, L, R, B = r0.Bottom;
       // The position is mapped from value units to pixels: width 200, range 100, min 0, position
-      // 25 gives L = 50.
-      L = Convert.ToInt32(r0.Right * (sliderPosition - sliderMin) / sliderRange);
+      // 25 gives L = 50. A zero range draws the slider at the left edge.
+      L = sliderRange == 0 ? 0 : Convert.ToInt32(r0.Right * (sliderPosition - sliderMin) / sliderRange);
       // Span 10 gives a width of 20 pixels, so R = 70.
-      R = L + Convert.ToInt32(r0.Right * sliderSpan / sliderRange);
+      R = L + (sliderRange == 0 ? 0 : Convert.ToInt32(r0.Right * sliderSpan / sliderRange));
       // A slider narrower than SliderSpanMin pixels is widened so it stays visible and clickable.
       if(R - L < sliderSpanMin) R = L + sliderSpanMin;
       // If it runs past the right edge it is pinned there at the minimum width.
@@ -259,8 +259,8 @@ namespace Zalveria.Math.Single.Controls {
     /// Sets the range, position and span of the slider to zero.
     /// </summary>
     public void SliderReset() {
-      // The fields are set directly, so no Invalidate and no ChangePosition are raised; a zero
-      // range makes OnPaint divide by zero.
+      // The fields are set directly, so no Invalidate and no ChangePosition are raised; with the
+      // zero range OnPaint draws the slider at its minimum width at the left edge.
       sliderMin = 0;
       sliderMax = 0;
       sliderRange = 0;

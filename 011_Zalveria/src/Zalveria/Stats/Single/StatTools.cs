@@ -353,8 +353,7 @@ namespace Zalveria.Stats.Single
 			// The default dimension of 1 matches the DefaultValue on Dimensions.
 			FDimensions = 1;
 			FScalingMethod  = TMDScalingMethod.mdScalingMetric;
-			// This differs from the DefaultValue of mdFormatRaw declared on DataFormat, so the
-			// designer may not stream dissimilarities as a non-default value.
+			// This matches the DefaultValue declared on DataFormat.
 			FDataFormat  = TMDDataFormat.mdFormatDissimilarities;
 			FDistanceMethod  = TPWDistMethod.pwdistEuclidian;
 			FData = new TMtx();
@@ -426,7 +425,7 @@ namespace Zalveria.Stats.Single
 			}
 		}
 		[Category("Data")]
-		[DefaultValue(TMDDataFormat.mdFormatRaw)]
+		[DefaultValue(TMDDataFormat.mdFormatDissimilarities)]
 		[Browsable(true)]
 		[Description("Defines Data format.")]
 		public TMDDataFormat DataFormat

@@ -351,10 +351,18 @@ namespace Zalveria.Stats.Single.Units
                     // This is the inverse-transform step mu + (sigma/k)·(U^(-k) - 1), written as
                     // four in-place operations, and their order matters. For example, k = 0.5,
                     // sigma = 1, mu = 0 and U = 0.25 give 0.25^-0.5 = 2, then 2 - 1 = 1, then 1·2
-                    // = 2.
-                    Results.Power(-k);
-                    Results.Sub(1f);
-                    Results.Mul(sigma / k);
+                    // = 2. Shape k = 0 is the exponential limit mu - sigma·ln(U).
+                    if (k == 0f)
+                    {
+                        Results.Ln();
+                        Results.Mul(-sigma);
+                    }
+                    else
+                    {
+                        Results.Power(-k);
+                        Results.Sub(1f);
+                        Results.Mul(sigma / k);
+                    }
                     Results.Add(mu);
                 }
                 finally

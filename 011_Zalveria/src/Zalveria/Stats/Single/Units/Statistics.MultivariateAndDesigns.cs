@@ -392,7 +392,7 @@ namespace Zalveria.Stats.Single.Units
 							Signif = (float)(1.0 - Probabilities.FCDF(V1, df1, df2));
 						} else {
 							df2 = (int)System.Math.Round((double)((double)(df1 + 2) / ((double)c * c - (double)a)));
-							V1 = (float)((double)df2 * v / (df1 * (df2 / (1.0 - c - 2.0 / df2) - v)));
+							V1 = (float)((double)df2 * v / (df1 * (df2 / (1.0 - c + 2.0 / df2) - v)));
 							Signif = (float)(1.0 - Probabilities.FCDF(V1, df1, df2));
 						}
 					}

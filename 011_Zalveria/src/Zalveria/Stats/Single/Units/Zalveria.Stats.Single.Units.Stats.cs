@@ -263,7 +263,7 @@ namespace Zalveria.Stats.Single.Units
                KStat = Probk;
                // Effective sample size n1 * n2 / (n1 + n2). For example, sizes 30 and 20 give 600
                // / 50 = 12.
-               Single Y = (Single)((double)(Data1.Length * Data2.Length) / (double)(Data1.Length + Data2.Length));
+               Single Y = (Single)((double)Data1.Length * Data2.Length / (double)(Data1.Length + Data2.Length));
                Single A = (Single)((System.Math.Sqrt(Y) + 0.11 / System.Math.Sqrt(Y) + 0.12) * Probk);
                Single Z = (Single)System.Math.Pow(Math387.Max(0.0f, A), 2);
                if (hType == THypothesisType.htTwoTailed)
