@@ -218,6 +218,9 @@ public class ChartTests
         Assert.Equal(Color.FromArgb(133, 0, 61).ToArgb(), palette.GetColor(2.5).ToArgb());
         Assert.Equal(Color.Red.ToArgb(), palette.GetColor(5).ToArgb());
         Assert.Equal(Color.White.ToArgb(), palette.GetColor(10).ToArgb());
+        // More steps than the palette holds until it is built again: the top takes its last entry.
+        palette.PaletteSteps = 60;
+        Assert.Equal(Color.White.ToArgb(), palette.GetColor(10).ToArgb());
 
         // A custom palette gives each cell the first entry at or above its value: 0..3 red, lime, blue, yellow.
         // Clear empties a palette first filled in black; the legend shows one box an entry, the highest first.
@@ -243,6 +246,15 @@ public class ChartTests
             Assert.True(Has(b, grid.CalcXPosValue(1), grid.CalcYPosValue(0), Color.Lime));
             Assert.True(Has(b, grid.CalcXPosValue(1), grid.CalcYPosValue(1), Color.Yellow));
         }
+        // Sample values leave a series' own matrix alone; an empty series shows the sample for one drawing.
+        grid.FillSampleValues(30);
+        chart.Bitmap(400, 300).Dispose();
+        Assert.Equal(4, grid.Matrix.Length);
+        var sample = new MtxGridSeries(chart = new Chart());
+        sample.FillSampleValues(30);
+        using (Bitmap b = chart.Bitmap(400, 300))
+            Assert.True(Has(b, 200, 150, Color.FromArgb(0, 0, 128), 200));
+        Assert.Equal(0, sample.Matrix.Length);
     }
 
     [Fact]

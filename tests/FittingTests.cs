@@ -120,15 +120,15 @@ public class FittingTests
         Assert.Equal(4, n);
 
         // UniformD N = ceil(max), the bound's interval [N, N / alpha^(1/n)] (by hand); Uniform min and max,
-        // each bound moved inward by alpha*(max - min).
+        // the low bound within [max - z, min], the high within [max, min + z], z = (max - min) / alpha^(1/(n-1)).
         Statistics.UniformDFit(Vec(Counts), out n, out ci, 0.05f);
         Assert.Equal(7, n);
         Near(new[] { 7, 9.44498 }, ci);
         Statistics.UniformFit(Vec(Y), out float low, out float high, out float[] ciLow, out float[] ciHigh, 0.05f);
         Near(0.5, low);
         Near(11, high);
-        Near(new[] { 0.5, 10.475 }, ciLow);
-        Near(new[] { 1.025, 11 }, ciHigh);
+        Near(new[] { -3.6469833, 0.5 }, ciLow);
+        Near(new[] { 11, 15.1469833 }, ciHigh);
     }
 
     // Clopper-Pearson through the F distribution; expected beta.ppf(.025, x, n-x+1) and beta.ppf(.975, x+1, n-x)

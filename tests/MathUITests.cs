@@ -201,13 +201,13 @@ public class MathUITests
     [Fact]
     public void MtxVecEditOffersAResizedMatrixBack()
     {
-        // Resize keeps the values and pads with zeros: 2 x 2 to 3 x 2.
+        // Resize keeps the values and pads with zeros: 2 x 2 to 3 x 2 (a typo for the columns keeps them).
         TMtx m = Mtx(2, 2, 1, 2, 3, 4);
         MtxVecEdit f = null;
         Modal(() => MtxVecEdit.ViewValues(m, "R", true, false, true),
             On<MtxVecEdit>("R", e => { f = e; e.BeginInvoke((Action)(() => Click(e, "Resize"))); }),
             On<Form>("Matrix rows", b => { Find<TextBox>(b).Text = "3"; Press(b, "OK"); }),
-            On<Form>("Matrix columns", b => Press(b, "OK")),
+            On<Form>("Matrix columns", b => { Find<TextBox>(b).Text = "2x"; Press(b, "OK"); }),
             () => { Assert.Equal(3, Find<MtxGridView>(f).RowCount); f.BeginInvoke((Action)f.Close); return true; },
             () => Answer("Confirmation", DialogResult.Yes));
         Assert.Equal(3, m.Rows);
@@ -508,6 +508,20 @@ public class MathUITests
             Assert.Equal(1, most);
             Assert.Equal(2, cleanups);
             Assert.True(pd.Cancel);
+        }
+
+        // A CleanUp handler that throws still ends the run, so Start runs the loop again.
+        using (ProgressDialog pd = new ProgressDialog { UpdateInterval = 20 })
+        {
+            int n = 0;
+            pd.Compute += (s, e) => n++;
+            pd.CleanUp += (s, e) => { throw new InvalidOperationException("cleanup"); };
+            pd.Start();
+            for (int t = 0; t < 250 && !pd.Cancel; t++) { Application.DoEvents(); Thread.Sleep(20); }
+            Assert.True(pd.Cancel);
+            pd.Start();
+            pd.WaitToFinish();
+            Assert.Equal(2, n);
         }
 
         // ThreadBypass runs the loop on the calling thread, with Initialize.

@@ -112,6 +112,9 @@ public class SignalAnalysisTests
         Near(3, SignalUtils.CplxCepstrum(Vec(0.1f, 0.25f, 0.5f, 1), c, 16));
         SignalUtils.CplxCepstrumInv(c, back, 3, 4);
         Near(new[] { 0.1, 0.25, 0.5, 1 }, back, 1e-5);
+        // Wrapping takes a lag of 180 degrees over the 4 samples, 45 a sample from the first.
+        SignalUtils.PhaseWrap(Vec(10, 20, 30, 40), c, 1, false);
+        Near(new[] { 10, -25, -60, -95.0 }, c, 1e-5);
     }
 
     [Theory]  // numpy: the documented recurrences over the 16 samples at once (Dt = 0.1):
@@ -194,6 +197,9 @@ public class SignalAnalysisTests
         an.ZeroCrossing(ref p, out float y);
         Near(5.354608871, p, 1e-6);
         Near(0, y, 1e-6);
+        p = 2;  // the last sample: the crossing between the last two
+        SignalUtils.NearestZeroCrossing(Vec(3, 1, -1), ref p, out y);
+        Near(1.5, p, 1e-6);
     }
 
     // ---- TCrossSpectrumAnalyzer ----

@@ -271,6 +271,10 @@ public class SpectrumTests
         sa.Process(Vec(1, 0.5f), Vec(1, -0.5f, 0, 0), null, null, 128);
         Assert.Equal(128, sa.Amplt.Length);
         Near(new[] { 3, 2.99199754, 1.89867247, 1, 0.33355639 }, Vec(sa.Amplt.Values[0], sa.Amplt.Values[2], sa.Amplt.Values[32], sa.Amplt.Values[64], sa.Amplt.Values[127]), 1e-5);
+        // Without a denominator the numerator is a signal again: its plain spectrum, as a new analyzer gives.
+        sa.Process(Vec(1, 0.5f), null, null, null, 128);
+        TSpectrumAnalyzer plain = Run(new TSpectrumAnalyzer { DCDump = false, ZeroPadding = 64 }, Vec(1, 0.5f), 128);
+        Near(new double[] { plain.Amplt.Values[0], plain.Amplt.Values[16] }, Vec(sa.Amplt.Values[0], sa.Amplt.Values[16]), 1e-6);
     }
 
     // Sines of amplitude 1, 3, 2, 5 at one line, recursive averaging: the running result after each.
@@ -380,7 +384,7 @@ public class SpectrumTests
     [InlineData(TInterpolationMethod.imQuadratic, false, 10.07781996, 0.91179441, 1e-5)]
     [InlineData(TInterpolationMethod.imBarycentric, false, 10.12487548, 0.93851173, 1e-5)]
     [InlineData(TInterpolationMethod.imQuinnFirst, false, 10.29538621, 0.98034601, 1e-5)]
-    [InlineData(TInterpolationMethod.imQuinnSecond, false, 10.3013785, 0.98019188, 1e-5)]
+    [InlineData(TInterpolationMethod.imQuinnSecond, false, 10.30290949, 0.98019188, 1e-5)]
     [InlineData(TInterpolationMethod.imJain, false, 10.30370911, 0.98010187, 1e-5)]
     [InlineData(TInterpolationMethod.imQuadratic, true, 10.24726096, 0.99819731, 1e-5)]
     public void LargestPeaksAreInterpolated(TInterpolationMethod m, bool hann, double freq, double amplt, double tol)
@@ -447,6 +451,17 @@ public class SpectrumTests
         Run(a, TwoTones(), 128);  // the band lines are counted with the resolution of the previous update
         Assert.Equal(1, a.Marks.Count);  // 64.1 Hz lies above the band of the spectrum
         Near(32.05842, a.Marks[0].Freq, 1e-4);
+
+        TSpectrumAnalyzer z = new TSpectrumAnalyzer { Method = TSpectrumMethod.smCZT };  // zoomed to 8..40 Hz
+        z.CZT.StartFrequency = 8; z.CZT.StopFrequency = 40; z.CZT.FrequencyStep = 0.5f;
+        z.Peaks.TraceMethod = TPeakTraceMethod.ptFreqHarmonics;
+        z.Peaks.HarmonicsCount = 2;
+        z.Peaks.TraceInterval = 10;
+        Mark(z, 15);
+        Run(z, TwoTones(), 128);
+        Assert.Equal(2, z.Marks.Count);
+        Near(16, z.Marks[0].Freq, 0.1);
+        Near(2 * z.Marks[0].Freq, z.Marks[1].Freq, 1e-4);  // a multiple of the fundamental's own frequency
 
         TSpectrumAnalyzer n = new TSpectrumAnalyzer();  // ptNone: the marks stay and read the spectrum
         Mark(n, 16); Mark(n, 33);

@@ -60,9 +60,9 @@ namespace Zalveria.Math.Tee {
       // to 25.5, and Convert.ToInt32 rounds that to even, giving 26.
       int v = Convert.ToInt32( (value - IMinValue) * IRangeInv * palettesteps );
 
-      // Values outside the range are clamped to the first or last step. The palette must hold at
-      // least palettesteps entries, or the lookup throws.
-      int c = Math387.EnsureRange( 0, v, palettesteps - 1 );
+      // Values outside the range are clamped to the first or last entry of the palette, which
+      // holds fewer than palettesteps entries until it is built again.
+      int c = Math387.EnsureRange( 0, v, palette.Count - 1 );
 
       return palette[ c ].Color;
     }

@@ -688,11 +688,11 @@ namespace Zalveria.Math.Tee{
 	}
 
 	/// <summary>
-	/// Adds one placeholder point. Sample mode is switched on only when a non-empty matrix exists
-	/// and sampling is not already on.
+	/// Adds one placeholder point. Sample mode is switched on only when the matrix is empty, so
+	/// a series holding data keeps it, and sampling is not already on.
 	/// </summary>
 	override protected void AddSampleValues(int numValues){
-	  if (this.Matrix!=null && (this.Matrix.Rows!=0 || this.Matrix.Cols!=0) && !sampleValues){
+	  if (this.Matrix!=null && this.Matrix.Rows==0 && this.Matrix.Cols==0 && !sampleValues){
 	    base.Add(0,0);
 	    sampleValues=true;
 	  }else{

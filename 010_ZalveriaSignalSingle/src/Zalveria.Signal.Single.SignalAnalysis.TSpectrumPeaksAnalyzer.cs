@@ -147,7 +147,7 @@ namespace Zalveria.Signal.Single
 
         protected internal float Tau(float x)
         {
-            float Result = (float)(0.25 * Math387.Log10((float)(3.0 * ((double)x * (double)x) + 6.0 * x + 1.0)) - Borland.Delphi.Units.System.Sqrt(6.0) / 24.0 * ((x + 1.0 - Borland.Delphi.Units.System.Sqrt(0.6666666666666666)) / (x + 1.0 + Borland.Delphi.Units.System.Sqrt(0.6666666666666666))));
+            float Result = (float)(0.25 * Borland.Delphi.Units.System.Ln(3.0 * ((double)x * (double)x) + 6.0 * x + 1.0) - Borland.Delphi.Units.System.Sqrt(6.0) / 24.0 * Borland.Delphi.Units.System.Ln((x + 1.0 - Borland.Delphi.Units.System.Sqrt(0.6666666666666666)) / (x + 1.0 + Borland.Delphi.Units.System.Sqrt(0.6666666666666666))));
             return Result;
         }
 
@@ -996,8 +996,8 @@ namespace Zalveria.Signal.Single
                     stop++;
                     do
                     {
-                        // fundamentalfreq is absolute here, unlike in FreqHarmonics, where
-                        // BandWidthL is added to each multiple.
+                        // fundamentalfreq is absolute here, as in FreqHarmonics, so its
+                        // multiples are too.
                         TempPeak.Freq = (float)((double)fundamentalfreq * (i + 1));
                         if (TempPeak.Freq > Spectrum.BandWidthH)
                         {
@@ -1064,7 +1064,7 @@ namespace Zalveria.Signal.Single
                         stop++;
                         do
                         {
-                            fOneEntry.Freq = (float)((double)FundamentalFreq * (i + 1) + Spectrum.BandWidthL);
+                            fOneEntry.Freq = (float)((double)FundamentalFreq * (i + 1));
                             if (fOneEntry.Freq > Spectrum.BandWidthH)
                             {
                                 break;

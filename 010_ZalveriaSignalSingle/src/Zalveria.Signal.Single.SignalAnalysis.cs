@@ -1679,6 +1679,12 @@ namespace Zalveria.Signal.Single
                 {
                     Math387.ERaise("Num = nil");
                 }
+                // A temporary Output left by an earlier call with a denominator is dropped with
+                // its entry of Inputs, so Num gives a plain spectrum.
+                if (OutputTemp != null && object.Equals(Output, OutputTemp))
+                {
+                    Inputs.Count = 1;
+                }
                 Input = InputTemp;
                 Input.Data.Copy(Num);
                 Input.SamplingFrequency = FS;

@@ -264,8 +264,7 @@ namespace Zalveria.Signal.Single.Units
 				Inc = (float)((PhaseLag * 180) / Src.Length);
 
 			int LastIndex = Dst.Length - 1;
-			// The loop starts at 1; Dst.Values[0] is never written here.
-			for (int I = 1; I <= LastIndex; I++)
+			for (int I = 0; I <= LastIndex; I++)
 				Dst.Values[I] = (float)(Src.Values[I] - I * Inc);
 		}
 

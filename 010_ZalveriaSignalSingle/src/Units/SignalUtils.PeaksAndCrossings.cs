@@ -332,12 +332,12 @@ namespace Zalveria.Signal.Single.Units
             {
                 Index = 0;
             }
-            if (Index > (Data.Length - 1))
+            // Data.Values[Index+1] is read here, so a Pos at or past the last sample starts from
+            // the sample before it.
+            if (Index > (Data.Length - 2))
             {
-                Index = Data.Length - 1;
+                Index = Data.Length - 2;
             }
-            // Data.Values[Index+1] is read here, so Pos should round to an index below the last
-            // sample.
             if ((Data.Values[Index] <= DC) && (Data.Values[Index] < Data.Values[Index + 1]))
             {
                 for (Index = Index; ((Index < (Data.Length - 1)) && ((Data.Values[Index] > DC) || (Data.Values[Index + 1] < DC))); Index++) ;

@@ -562,9 +562,8 @@ namespace Zalveria.Signal.Single.Units {
         I = (int)System.Math.Ceiling((Max - Min) / delta);
         if (I > MaxSteps) {
           I = MaxSteps;
-          // When the step count is capped, delta is rounded up to a whole number, so the grid can
-          // become much coarser than MaxSteps steps would need.
-          delta = (float)System.Math.Ceiling((Max - Min) / (double)MaxSteps);
+          // When the step count is capped, MaxSteps steps span the range.
+          delta = (float)((Max - Min) / (double)MaxSteps);
         }
 
         StdDevsArr = new float[(StdDevs != null ? StdDevs.Length:0)];

@@ -369,9 +369,13 @@ namespace Zalveria.Signal.Single.Units
 			}
 
 			if (ToneState.EdgeFreq) {
-				// Every sample gets cos(Phase) and ToneState.Phase is not advanced, so later calls
-				// repeat the same value.
-				Dst.SetVal((float)System.Math.Cos(ToneState.Phase));
+				// Every sample gets Mag*cos(Phase), with the sign alternating at Nyquist, where the
+				// phase advances by PI a sample so that later calls continue the same sequence.
+				Dst.SetVal((float)(ToneState.Mag * System.Math.Cos(ToneState.Phase)));
+				if (ToneState.Freq == 0.5) {
+					for (int i = 1; i < Dst.Length; i += 2) Dst.Values[i] = -Dst.Values[i];
+					ToneState.Phase = CircularPhase((float)(ToneState.Phase + Math387.PI * Dst.Length));
+				}
 				return;
 			}
 

@@ -45,17 +45,21 @@ namespace Zalveria.Math.Single.Controls {
     
     /// <summary>
     /// Runs on the form's thread through Invoke. Setting loopthread to null is what Stop and
-    /// WaitToFinish wait for, and setting Cancel back to true lets Start run again.
+    /// WaitToFinish wait for, and setting Cancel back to true lets Start run again. Both happen
+    /// even when a CleanUp or ProgressUpdate handler throws.
     /// </summary>
     private void CleanPD() {                  
       pdialog.timer.Enabled = false;
       pdialog.timer.Tick -= new EventHandler(timer_Tick);
       if (pdialog.ShowDialog)
         pdialog.Form.Hide();
-      pdialog.DoProgressUpdate(MtxProgressEvent.peCleanUp);
-      pdialog.DoCleanup();      
-      pdialog.Cancel = true;
-      pdialog.loopthread = null;              
+      try {
+        pdialog.DoProgressUpdate(MtxProgressEvent.peCleanUp);
+        pdialog.DoCleanup();      
+      } finally {
+        pdialog.Cancel = true;
+        pdialog.loopthread = null;              
+      }
     }
 
     public void IOnTerminate() { 

@@ -554,15 +554,15 @@ namespace Zalveria.Math.Single.Editors {
             int Rows, Cols;
             if (this.ShowingVector) {
                 strRows = Zalveria.Math.Editors.InputBox.ShowInputBox("Matrix rows", "Enter vector length", workMtx.Rows.ToString());
-                // Cancelling the input box returns null and keeps the current size. Text that is
-                // not a number makes Convert.ToInt32 throw.
-                Rows = (strRows != null) ? Convert.ToInt32(strRows) : workMtx.Rows;
+                // Cancelling the input box returns null and keeps the current size, as does text
+                // that is not a number.
+                Rows = (strRows != null && int.TryParse(strRows, out Rows)) ? Rows : workMtx.Rows;
                 Cols = 1;
             } else {
                 strRows = Zalveria.Math.Editors.InputBox.ShowInputBox("Matrix rows", "Enter number of matrix rows", workMtx.Rows.ToString());
-                Rows = (strRows != null) ? Convert.ToInt32(strRows) : workMtx.Rows;
+                Rows = (strRows != null && int.TryParse(strRows, out Rows)) ? Rows : workMtx.Rows;
                 strRows = Zalveria.Math.Editors.InputBox.ShowInputBox("Matrix columns", "Enter number of matrix columns", workMtx.Cols.ToString());
-                Cols = (strRows != null) ? Convert.ToInt32(strRows) : workMtx.Cols;
+                Cols = (strRows != null && int.TryParse(strRows, out Cols)) ? Cols : workMtx.Cols;
             }
             // Resize and the grid refresh run only when a dimension actually changes.
             if (Rows != workMtx.Rows || Cols != workMtx.Cols) {

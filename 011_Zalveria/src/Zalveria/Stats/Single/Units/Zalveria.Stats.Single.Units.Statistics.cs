@@ -120,14 +120,15 @@ namespace Zalveria.Stats.Single.Units
 			PCIHigh = new float[2];
 			try
 			{
-				// Each bound moves inward by alpha times the observed range. Example: low 0, high
-				// 10, alpha 0.05 gives [0, 9.5] for the low bound and [0.5, 10] for the high
-				// bound.
-				float z = System.Convert.ToSingle((high - low) * alpha);
-				PCILow[1] = System.Convert.ToSingle(high - z);
-				PCILow[0] = low;
-				PCIHigh[1] = high;
-				PCIHigh[0] = System.Convert.ToSingle(low + z);
+				// Given the minimum, the other n - 1 values are uniform up to the high bound, so
+				// that bound lies within z = range / alpha^(1/(n-1)) of the minimum with
+				// probability 1 - alpha; the low bound likewise within z of the maximum. Example:
+				// low 0, high 10, n 10, alpha 0.05 gives [-3.95, 0] and [10, 13.95].
+				float z = System.Convert.ToSingle((high - low) / System.Math.Pow(alpha, 1.0 / (X.Length - 1)));
+				PCILow[1] = low;
+				PCILow[0] = System.Convert.ToSingle(high - z);
+				PCIHigh[1] = System.Convert.ToSingle(low + z);
+				PCIHigh[0] = high;
 			}
 			catch (Exception ex)
 			{
