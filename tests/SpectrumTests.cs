@@ -275,6 +275,12 @@ public class SpectrumTests
         sa.Process(Vec(1, 0.5f), null, null, null, 128);
         TSpectrumAnalyzer plain = Run(new TSpectrumAnalyzer { DCDump = false, ZeroPadding = 64 }, Vec(1, 0.5f), 128);
         Near(new double[] { plain.Amplt.Values[0], plain.Amplt.Values[16] }, Vec(sa.Amplt.Values[0], sa.Amplt.Values[16]), 1e-6);
+        // So does a signal of one's own as Input after a transfer function, on every update.
+        sa.Process(Vec(1, 0.5f), Vec(1, -0.5f), null, null, 128);
+        sa.Input = plain.Input;
+        sa.Update();
+        sa.Update();
+        Near(plain.Amplt.Values[16], sa.Amplt.Values[16], 1e-6);
     }
 
     // Sines of amplitude 1, 3, 2, 5 at one line, recursive averaging: the running result after each.

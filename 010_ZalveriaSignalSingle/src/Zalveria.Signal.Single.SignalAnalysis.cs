@@ -399,10 +399,11 @@ namespace Zalveria.Signal.Single
                 {
                     // Input and Output may be InputTemp and OutputTemp, set by ComputeSpectrum.
                     // When the caller has since switched Input to another signal, a leftover
-                    // temporary Output is dropped so it is not used as the second signal.
+                    // temporary Output is dropped with its entry of Inputs, so it is not used as
+                    // the second signal and later updates do not find an empty entry.
                     if (!object.Equals(Input, InputTemp) && object.Equals(Output, OutputTemp))
                     {
-                        Output = null;
+                        Inputs.Count = 1;
                     }
                     // Temporary signals that are no longer attached are freed here, so
                     // ComputeSpectrum has to create new ones the next time it runs.
